@@ -1,0 +1,33 @@
+namespace Brinetra.ThreeG.CommonControls.PassThruConfigWizard.Views
+{
+    internal partial class AdvancedVciConfigFinished
+    {
+        private System.ComponentModel.IContainer components;
+        private System.Windows.Forms.Label lblCaption;
+
+        private void InitializeComponent()
+        {
+            this.lblCaption = new System.Windows.Forms.Label();
+            this.SuspendLayout();
+            // 
+            // lblCaption
+            // 
+            this.lblCaption.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.lblCaption.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lblCaption.Location = new System.Drawing.Point(0, 0);
+            this.lblCaption.Name = "lblCaption";
+            this.lblCaption.Padding = new System.Windows.Forms.Padding(24);
+            this.lblCaption.Size = new System.Drawing.Size(350, 200);
+            this.lblCaption.TabIndex = 0;
+            this.lblCaption.Text = "";
+            this.lblCaption.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            // 
+            // Finished
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.Controls.Add(this.lblCaption);
+            this.Name = "Finished";
+            this.ResumeLayout(false);
+        }
+    }
+}

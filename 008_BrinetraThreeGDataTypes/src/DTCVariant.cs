@@ -1,0 +1,13 @@
+namespace Brinetra.ThreeG.DataTypes
+{
+    /// <summary>
+    /// Numeric values may be stored, so existing values must not change.
+    /// </summary>
+    public enum DTCVariant
+    {
+        DTC_FaultCode = 0x00,
+        DTC_Pending = 0x01,
+        DTC_FreezeFrame = 0x02,   
+        DTC_Unknown = 0X03
+    }
+}

@@ -1,0 +1,9 @@
+namespace Brinetra.ThreeG.DataTypes
+{
+    public enum MessageAddressingType
+    {
+        Default,
+        Functional,
+        Physical
+    }
+}

@@ -1,0 +1,13 @@
+namespace Brinetra.ThreeG.DataTypes.WiPort
+{
+    /// <summary>
+    /// Security scheme; None is zero and so the default.
+    /// </summary>
+    public enum NetworkSecurtyTypes
+    {
+        None = 0,
+        WEP,
+        WPA,
+        WPA2
+    }
+}

@@ -1,0 +1,7 @@
+namespace Brinetra.ThreeG.Runtime.AppLayer.FaultCodes
+{
+    /// <summary>
+    /// Delegate StartFaultReadDelegate
+    /// </summary>
+    public delegate void StartFaultReadDelegate();
+}

@@ -1,0 +1,12 @@
+namespace Brinetra.ThreeG.Runtime.CommsFramework.FaultCodes
+{
+    public enum RenderFaultCodes
+    {
+        /// <summary>
+        /// Undefined is 0, the value an unset field holds.
+        /// </summary>
+        Undefined,
+        RenderAllFaults,
+        RenderKnownFaultsOnly
+    }
+}

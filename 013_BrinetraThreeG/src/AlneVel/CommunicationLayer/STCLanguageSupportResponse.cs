@@ -1,0 +1,19 @@
+using System.Collections.Generic;
+using Brinetra.ThreeG.AlneVel.CommunicationLayer.Payload_Types;
+
+namespace Brinetra.ThreeG.AlneVel.CommunicationLayer
+{
+    public class STCLanguageSupportResponse : STCBase
+    {
+        public STCLanguageSupportResponse() { Command = ScanToolSubCommand.LanguageSupportResponse; }
+
+        public override bool ParseMessage(List<byte> messageBytes)
+        {
+            // Always true unless the LanguageSupport constructor throws.
+            Payload = new LanguageSupport(messageBytes);
+            return (Payload != null);
+        }
+
+    }
+
+} //End namespace Brinetra.ThreeG.AlneVel.CommunicationLayer

@@ -1,0 +1,3 @@
+namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types
+{
+}

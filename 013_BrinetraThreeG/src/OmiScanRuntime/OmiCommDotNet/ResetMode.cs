@@ -1,0 +1,18 @@
+namespace Brinetra.ThreeG.OmiScanRuntime.OmiCommDotNet
+{
+    /// <summary>
+    /// Specifies the tool reset modes.
+    /// </summary>
+    public enum ResetMode
+    {
+        /// <summary>
+        /// The tool is to run normally.
+        /// </summary>
+        Running,
+
+        /// <summary>
+        /// The tool is to enter programming mode after reset.
+        /// </summary>
+        Program
+    }
+}

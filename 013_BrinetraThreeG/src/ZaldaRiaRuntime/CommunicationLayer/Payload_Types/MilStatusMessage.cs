@@ -1,0 +1,35 @@
+using System;
+using System.Collections.Generic;
+
+namespace Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types
+{
+    public class MilStatusMessage
+    {
+        private const int _minSize = 4;
+
+        private const int _indexIdx = 2;
+        private const int _statusIdx = 3;
+        private const int _cmIdIdx = 4;
+
+        public int Index { get; private set; }
+        public bool MilStatus { get; private set; }
+        public string CMId { get; private set; }
+
+        public MilStatusMessage(List<byte> messageBytes)
+        {
+            Index = 0;
+            MilStatus = false;
+            CMId = string.Empty;
+
+            // The index and status are single bytes. Any non-zero status byte means the MIL is on.
+            if (messageBytes.Count >= _minSize)
+            {
+
+                Index = messageBytes[_indexIdx];
+                MilStatus = Convert.ToBoolean(messageBytes[_statusIdx]);
+                // A four-byte message reads the text from byte 4, the first byte past the end.
+                CMId = ScanMath.ToChars(messageBytes, _cmIdIdx);
+            }
+        }
+    }
+}

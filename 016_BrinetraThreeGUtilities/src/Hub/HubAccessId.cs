@@ -1,0 +1,141 @@
+namespace Brinetra.ThreeG.Utilities.Hub
+{
+    /// <summary>
+    /// The high nibble, selected by BaseMask, names the data group and the low bits number items
+    /// within it.
+    /// </summary>
+    public enum HubAccessId
+    {
+        //Base ids.
+        BaseMask = 0xF000,
+
+        //Language Specific
+        lbLanguageBase = 0x0,
+        /// <summary>
+        /// Each entry after a group base counts up from it, e.g. lbLanguageCultureName is 0x1.
+        /// </summary>
+        lbLanguageCultureName,
+        lbLanguageCultureId,
+        lbLanguageName,
+        lbLanguageCultureInfo,
+
+        //Vehicle Selection Data
+        vsVehicleSelectionBase = 0x1000,
+        /// <summary>
+        /// vsManufacturer is 0x1001; adding an entry mid-group shifts every later value in that
+        /// group.
+        /// </summary>
+        vsManufacturer,
+        vsSeries,
+        vsModel,
+        vsECUId,
+        vsPath,
+        vsEcuList,
+        vsSelectedSystemName,
+        vsMarket,
+        vsModelYear,
+        vsKTypNr,
+        vsBreadCrumb,
+        vsModelMnemonic,
+        vsEOBD,
+        vsEOBDFaultCodesSelected,
+        vsEOBDLiveDataSelected,
+        vsEOBDSpecialFunctionsSelected,
+        vsBreadCrumbMnemonic,
+        vsEngineCode,
+        vsPowerKW,
+        vsCubicCapacity,
+        vsHP,
+        vsEcuIdentXml,
+        vsEcuType,
+        vsCubicCapacityType,
+
+        //Vehicle Details Data
+        vdVehicleDetailsBase = 0x2000,
+        /// <summary>
+        /// vdVIN is 0x2001.
+        /// </summary>
+        vdVIN,
+        vdVINRead,
+        vdCalibrationId,
+        vdHardwareVersion,
+        vdSerialNumber,
+        vdValidVINEntered,
+        vdValidVINRead,
+        vdABSPartNumber,
+        vdTCUCalibrationId,
+        vdDatasetContainer,
+        vdDatasetId,
+        vdDatasetPath,
+        vdSWPartNumber,
+        vdECULastFlashDate,
+        vdTCUHardwareVersion,
+        vdTCUSerialNumber,
+        vdVRN,
+        vdVariantCode,
+
+        //Fault Analysis Data
+        faFaultAnalysisBase = 0x3000,
+        faFaultAnalysisGroupId,
+        faSelectedDTC,
+        faPinPointMetaData,
+
+        //Application Model
+        apAppModelBase = 0x4000,
+        /// <summary>
+        /// apAppModelLayer is 0x4001.
+        /// </summary>
+        apAppModelLayer,
+
+        //User Data
+        usrUserBase = 0x5000,
+        /// <summary>
+        /// usrUsername is 0x5001.
+        /// </summary>
+        usrUsername,
+        usrPassword,
+        usrPassword_SHA1,
+        usrEntitlement,
+        usrExpert,
+
+        //Parts List
+        paPartsListBase = 0x6000,
+        /// <summary>
+        /// paPartsList is 0x6001.
+        /// </summary>
+        paPartsList,
+        paPartNumber,
+        paPartDescription,
+        paHaynesCarType,
+
+        //Message Bus
+        msgMessageBase = 0xE000,
+        /// <summary>
+        /// Message ids start at 0xE001 with msgPrintClicked, and the others follow in order.
+        /// </summary>
+        msgPrintClicked,
+        msgShowTabFocus,
+        msgResetSystemResources,
+        msgClosingAuditTrace,
+        msgOpenAuditTrace,
+        msgCloseAuditTrace,
+        msgCloseLiveData,
+        msgCloseForceData,
+        msgDisposeComms,
+        msgFaultsRead,
+        msgSystemShutdown,
+        msgMessage,
+        msgPinPointSelected,
+        msgMinimizeHost,
+        msgShowSavedData,
+        msgSystemLoadComplete,
+        msgSystemShownComplete,
+        msgSystemShutdownRequest,
+        msgSettingsCheckScreenFlag,
+        msgSettingsUsbModeSelected,
+        msgSettingsWiFiModeSelected,
+        msgCheckLiveItemsRead,
+        msgCheckLiveItemsRequired,
+        msgSettingsVCISSIDSelected
+    }
+}
