@@ -1,0 +1,2 @@
+// Lets the one test project reach the internal classes of every assembly.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo("Tests")]
