@@ -1,4 +1,3 @@
-using Brinetra.ThreeG.Utilities.Synchronize;
 using System.Diagnostics;
 
 namespace Brinetra.ThreeG.Utilities.Diagnostics

@@ -1,7 +1,6 @@
 using System;
 using System.Reflection;
 using System.Collections.Generic;
-using Brinetra.ThreeG.Utilities.Socket;
 using Brinetra.ThreeG.Utilities.Diagnostics;
 using System.Xml;
 

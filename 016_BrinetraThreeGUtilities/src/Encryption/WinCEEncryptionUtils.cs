@@ -1,5 +1,4 @@
 using System.Xml;
-using Brinetra.ThreeG.Utilities.Socket;
 using Brinetra.ThreeG.Utilities.Diagnostics;
 
 namespace Brinetra.ThreeG.Utilities.Encryption

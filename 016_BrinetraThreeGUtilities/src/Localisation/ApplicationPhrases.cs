@@ -518,6 +518,7 @@ namespace Brinetra.ThreeG.Utilities.Localisation
             ECU_IDENT_PAGE_TITLE,
             WIZARD_ADMIN_WARNING_TEXT,
             WEB_BROWSER,
+            systemName,
         }
 
         /// <summary>

@@ -13,6 +13,7 @@ namespace Brinetra.ThreeG.Utilities.Logging
         /// </summary>
         AppendOff = 0,
         RollingFile = 0x01,
+        File = RollingFile,
         OutputDebugStringAppender = 0x02,
         Console = 0x04,
     }
