@@ -28,9 +28,9 @@ namespace ConfigurationUtility
         private string GetTachoServerPath()
         {
             RegistryKey rkSettings = m_rkHKLM.OpenSubKey(m_sRegistryDataserverKey + "\\Tacho");
-            if (rkSettings != null && rkSettings.GetValue("path") != null)
+            if (rkSettings != null && rkSettings.GetValue("Path") != null)
             {
-                return rkSettings.GetValue("path").ToString();
+                return rkSettings.GetValue("Path").ToString();
             }
             return "";
         } 
@@ -113,8 +113,6 @@ namespace ConfigurationUtility
                 }
                 else
                 {
-                    // The path value is written as "Path" but read back as "path"; registry value
-                    // names ignore case, so both refer to the same value.
                     rkSettings.SetValue("Path", path);
                     rkSettings.SetValue("IP", "127.0.0.1");
                     // The string "1656" is stored as a DWORD, which the registry API converts to a

@@ -40,6 +40,8 @@ namespace ConfigurationUtility
             // _ports must be assigned, trimmed and sorted before MakePortNamesList runs. The
             // generic list reads _ports.Count, and _portNames[i] is built to match _ports[i].
             this._ports = new List<string>(SerialPort.GetPortNames());
+            // Mono lists serial devices by path (/dev/ttyS0); they are numbered as COM ports from 1.
+            if (Type.GetType("Mono.Runtime") != null) this._ports = this._ports.ConvertAll(p => "COM" + (this._ports.IndexOf(p) + 1));
             this._ports = this.TrimC0MPortList(this._ports);
             // Numeric order puts COM9 before COM10, whereas a string sort would put COM10 first.
             this._ports.Sort(this.CompareComportsByNumber);
@@ -442,7 +444,7 @@ namespace ConfigurationUtility
 
             // Versions below 5.1 get the generic list. Its numbers count from 1 and need not match
             // the real port numbers.
-            if (Environment.OSVersion.Version < new Version(5, 1))
+            if (Environment.OSVersion.Version < new Version(5, 1) || Type.GetType("Mono.Runtime") != null) // Mono has no WMI
             {
                 portNames = this.MakeGenericPortList();
                 return portNames;

@@ -8,8 +8,8 @@ namespace ConfigurationUtility
         NotInUse = 0,
         BrinetraBluetoothRadio = 0x1,
         BrinetraWired = 0x2,
-        PellatraBluetoothClassic = 0x10,
-        PellatraCypressUSB = 0x20
+        SindriBluetoothClassic = 0x10,
+        SindriCypressUSB = 0x20
     }
 
 }

@@ -26,7 +26,7 @@ namespace ConfigurationUtility
     protected string m_sInstallFolder;
     protected string m_sBluetoothConnectionLostMessage;
     protected string m_sBluetoothService;
-    public string _bluetoothAddress;
+    public string _bluetoothAddress = string.Empty; // Mono's MaskedTextBox throws on a null Text
     public string _originalBluetoothAddress;
 
     protected bool m_bWired;

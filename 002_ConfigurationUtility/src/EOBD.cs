@@ -177,7 +177,7 @@ namespace ConfigurationUtility
 			RegistryKey passthruRegistry = m_rkHKLM.CreateSubKey(m_sRegistryPlatformPath);
 			if (passthruRegistry != null)
 			{
-				passthruRegistry.SetValue("passthruregistry", passthruName);
+				passthruRegistry.SetValue("PassThruRegistry", passthruName);
 				passthruRegistry.Close();
 				SetRegistryServerPath(GetGenericServerPath());
 			}

@@ -527,9 +527,7 @@ namespace ConfigurationUtility
                 {
                     if (rkIXLARENKey != null)
                     {
-                        // Registry value names are case-insensitive, so this matches the
-                        // "ClientEndPoint" read above.
-                        rkIXLARENKey.SetValue("ClientEndpoint", _clientEndPoint, RegistryValueKind.String);
+                        rkIXLARENKey.SetValue("ClientEndPoint", _clientEndPoint, RegistryValueKind.String);
                     }
                 }
             }

@@ -1,5 +1,3 @@
-using ConfigInterface;
-using INIFileParser;
 using System;
 using System.Collections.Generic;
 using System.IO;
