@@ -92,6 +92,11 @@ namespace Brinetra.ThreeG.DataTypes
         Vauxhall,
         Volvo,
         VW,
-        Unset
+        Unset,
+        // Names the callers use: new values first, then names for values above.
+        HAC,
+        Unknown,
+        All,
+        UnknownManufacturer = Unknown
     }
 }

@@ -8,12 +8,22 @@ namespace Brinetra.ThreeG.DataTypes
         ThreeG,
         H8,
         ThreeGAndH8,
-        None
+        None,
+        // Names the callers use: new values first, then names for values above.
+        QUALDB,
+        N2Resource,
+        Database,
+        InThreeG = ThreeG,
+        InH8 = H8,
+        InBoth = ThreeGAndH8
     }
 
     public enum MenuListType
     {
         MenuList,
-        ECUList
+        ECUList,
+        // Names the callers use: new values first, then names for values above.
+        MANUFACTURER,
+        ECU = ECUList
     }
 }

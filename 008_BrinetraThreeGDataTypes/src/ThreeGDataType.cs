@@ -34,6 +34,9 @@ namespace Brinetra.ThreeG.DataTypes
         FastCheckBody = 2097152,
         FastCheckDPF = 4194304,
         Rvd = 8388608,
-        BroadcastItem = 16777216
+        BroadcastItem = 16777216,
+        // Names the callers use: new values first, then names for values above.
+        ArrayValue = 33554432,
+        IdentDataType = EcuIdentification
     }
 }

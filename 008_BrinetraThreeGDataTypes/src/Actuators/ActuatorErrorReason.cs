@@ -9,6 +9,12 @@ namespace Brinetra.ThreeG.DataTypes.Actuators
         FailedPreRoutine = 1,
         ErrorActuating = 2,
         ErrorDuringPostRoutine = 3,
-        FailedPostRoutine = 4
+        FailedPostRoutine = 4,
+        // Names the callers use: new values first, then names for values above.
+        None,
+        OverlineValue,
+        ResetUnable,
+        SecurityProblem,
+        SeednKeyProblem
     }
 }

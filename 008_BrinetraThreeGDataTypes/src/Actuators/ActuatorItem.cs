@@ -281,5 +281,9 @@ namespace Brinetra.ThreeG.DataTypes.Actuators
         MultiState = 4,
         Sequence = 5,
         Selective = 6,
+        // Names the callers use: new values first, then names for values above.
+        Unspecified,
+        MeasurementByte,
+        ControlAnaloguePin
     }
 }

@@ -1,6 +1,6 @@
 using Brinetra.ThreeG.DataTypes.Errors;
 
-namespace Brinetra.ThreeG.DataTypes.Actuators
+namespace Brinetra.ThreeG.DataTypes.ForceData
 {
     /// <summary>
     /// Returns an Error and hands back the raw response through an out parameter.

@@ -21,5 +21,7 @@ namespace Brinetra.ThreeG.DataTypes.Autodetect
         J1850PWM        = 0x0100,   // Pulse-width modulation
         J1850VPW        = 0x0200,   // Variable pulse-width
         SCI             = 0x0400,   // Serial communication interface
+        // Names the callers use: new values first, then names for values above.
+        KLINE = ISO14230 | ISO9141
     }
 }

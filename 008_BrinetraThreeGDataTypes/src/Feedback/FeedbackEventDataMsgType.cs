@@ -10,6 +10,15 @@ namespace Brinetra.ThreeG.DataTypes.Feedback
         IgnitionOff,
         IgnitionOn,
         IgnitionOffOn,
-        ErrorNotification
+        ErrorNotification,
+        // Names the callers use: new values first, then names for values above.
+        UpdateStatusStrip,
+        NotificationShowVciConnectForm,
+        NotificationUpdateStatus,
+        Timeout,
+        TimedDisplayMsg,
+        MsgTypeIgnitionOffTimeout,
+        Dialog,
+        OK__IGNITION_OFF_ON = IgnitionOffOn
     }
 }

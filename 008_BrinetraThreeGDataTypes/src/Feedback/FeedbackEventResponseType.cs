@@ -18,6 +18,19 @@ namespace Brinetra.ThreeG.DataTypes.Feedback
         LeftRight,
         Up,
         Down,
-        AppDefined
+        AppDefined,
+        // Names the callers use: new values first, then names for values above.
+        Abort,
+        Cleardtcs,
+        Fault,
+        Generic,
+        ListSelect,
+        Next,
+        Options3,
+        Page1,
+        Page2,
+        Quit,
+        Reset,
+        OK = Ok
     }
 }

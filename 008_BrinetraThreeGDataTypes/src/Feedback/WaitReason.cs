@@ -6,6 +6,9 @@ namespace Brinetra.ThreeG.DataTypes.Feedback
     public enum WaitReason
     {
         None,
-        ConnectingVCI
+        ConnectingVCI,
+        // Names the callers use: new values first, then names for values above.
+        WaitingForCommunications,
+        WaitingForDevice
     }
 }

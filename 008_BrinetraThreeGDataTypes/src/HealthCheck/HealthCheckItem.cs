@@ -25,7 +25,7 @@ namespace Brinetra.ThreeG.DataTypes.HealthCheck
         /// first.
         /// </summary>
         public int FaultCount { get { if (Faults != null) return Faults.Length; else return 0; } }
-        public DataTypes.HealthCheck.Fault[] Faults { set; get; }
+        public DataTypes.Fault[] Faults { set; get; }
         public Brinetra.ThreeG.DataTypes.Errors.Error FaultsErrorContainer { get; set; }
         public Brinetra.ThreeG.DataTypes.Errors.Error ErrorContainer { get; set; }
         public int EcuMnemonicPhysicalLayers { get; set; }

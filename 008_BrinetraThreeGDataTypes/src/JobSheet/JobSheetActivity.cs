@@ -11,6 +11,14 @@ namespace Brinetra.ThreeG.DataTypes.JobSheet
         Actuator,
         Data,
         LiveDataStream,
-        EcuIdents
+        EcuIdents,
+        // Names the callers use: new values first, then names for values above.
+        RAW,
+        HARDCODED_MEASSAGE,
+        LIVEDATA = LiveData,
+        ECUINFORMATION = EcuIdents,
+        READFAULTCODES = DTCRead,
+        CLEARFAULTCODES = DTCClear,
+        ACTUATION = Actuator
     };
 }

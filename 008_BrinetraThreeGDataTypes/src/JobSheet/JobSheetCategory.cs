@@ -7,6 +7,8 @@ namespace Brinetra.ThreeG.DataTypes.JobSheet
     {
         Suspended,
         Completed,
-        Searched
+        Searched,
+        // Names the callers use: new values first, then names for values above.
+        Search = Searched
     };
 }

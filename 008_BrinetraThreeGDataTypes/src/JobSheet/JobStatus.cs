@@ -9,6 +9,11 @@ namespace Brinetra.ThreeG.DataTypes.JobSheet
         Completed,
         New,
         Empty,
-        Report
+        Report,
+        // Names the callers use: new values first, then names for values above.
+        Open,
+        In_Progress,
+        Closed,
+        Complete = Completed
     };
 }

@@ -13,5 +13,7 @@ namespace Brinetra.ThreeG.DataTypes.Legislation
         PortalAndSecurity = 5,
         FlashAndSecurity = 6,
         PortalFlashAndSecurity = 7,
+        // Names the callers use: new values first, then names for values above.
+        UNKNOWN = -1
     }
 }

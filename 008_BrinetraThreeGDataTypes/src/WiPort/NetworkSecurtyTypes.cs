@@ -6,8 +6,8 @@ namespace Brinetra.ThreeG.DataTypes.WiPort
     public enum NetworkSecurtyTypes
     {
         None = 0,
-        WEP,
-        WPA,
-        WPA2
+        Wep,
+        Wpa,
+        Wpa2
     }
 }

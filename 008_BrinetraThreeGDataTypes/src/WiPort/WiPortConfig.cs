@@ -49,7 +49,7 @@ namespace Brinetra.ThreeG.DataTypes.WiPort
             // the security type changes back.
             get
             {
-                if (SecurityType == NetworkSecurtyTypes.WPA || SecurityType == NetworkSecurtyTypes.WPA2)
+                if (SecurityType == NetworkSecurtyTypes.Wpa || SecurityType == NetworkSecurtyTypes.Wpa2)
                     return AuthenicationTypes.Shared;
                 else
                     return _Authentication;

@@ -1,0 +1,10 @@
+namespace Brinetra.ThreeG.DataTypes
+{
+    /// <summary>
+    /// Whether a system test has been run yet.
+    /// </summary>
+    public enum SystemTestStatus
+    {
+        NotExecuted
+    }
+}
