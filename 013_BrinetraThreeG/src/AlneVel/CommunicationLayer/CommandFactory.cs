@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 
-namespace Brinetra.ThreeG.AlneVel.CommunicationLayer
+namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
 {
     /// <summary>
     /// Command Factory implementation.  Used to convert response byte array into 
@@ -91,7 +91,7 @@ namespace Brinetra.ThreeG.AlneVel.CommunicationLayer
                         break;
 
                     case ScanToolSubCommand.StationId:
-                        ret = new FenmeNia.CommunicationLayer.STCStationId();
+                        ret = new STCStationId();
                         break;
                     
                     case ScanToolSubCommand.WholeMenu:
@@ -102,7 +102,7 @@ namespace Brinetra.ThreeG.AlneVel.CommunicationLayer
                     default:
                         // Reflection lookup by name, so renaming an enum member or an STC class
                         // silently changes which type is built here.
-                        ret = Assembly.GetExecutingAssembly().CreateInstance("Brinetra.ThreeG.AlneVel.CommunicationLayer.STC" + cmd.ToString()) as IScanToolCommand;
+                        ret = Assembly.GetExecutingAssembly().CreateInstance("Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.STC" + cmd.ToString()) as IScanToolCommand;
                         break;
                 }
 
@@ -112,7 +112,7 @@ namespace Brinetra.ThreeG.AlneVel.CommunicationLayer
                 {
                     // Only the public instance constructor of STCBase that takes a
                     // ScanToolSubCommand is used, so STCBase must keep that signature.
-                    ret = Assembly.GetExecutingAssembly().CreateInstance("Brinetra.ThreeG.AlneVel.CommunicationLayer.STCBase", false, BindingFlags.Instance | BindingFlags.Public, null, new object[] { cmd }, null, null) as IScanToolCommand;
+                    ret = Assembly.GetExecutingAssembly().CreateInstance("Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.STCBase", false, BindingFlags.Instance | BindingFlags.Public, null, new object[] { cmd }, null, null) as IScanToolCommand;
                 }
             }
             catch (Exception ex)

@@ -2,10 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
-using Brinetra.ThreeG.AlneVel.CommunicationLayer.Payload_Types;
+using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
 
 
-namespace Brinetra.ThreeG.AlneVel.CommunicationLayer
+namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
 {
     /// <summary>
     /// Parses a multi-language message box. The layout after the 2-byte header is: language id,
@@ -62,7 +62,7 @@ namespace Brinetra.ThreeG.AlneVel.CommunicationLayer
             {
                 ++iPos;
                 var scanKey = (ScanToolKeys)messageBytes[iPos];
-                if (scanKey != ScanToolKeys.None)
+                if (scanKey != ScanToolKeys.NO_KEY)
                 {
                     Buttons.Add(new MultiLangMsgboxButton((ScanToolKeys)messageBytes[iPos]));  //extract button info
                 }

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
-using Brinetra.ThreeG.AlneVel.CommunicationLayer.Payload_Types;
+using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
 
-namespace Brinetra.ThreeG.AlneVel.CommunicationLayer
+namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
 {
     public class STCActivateUnit : STCBase
     {

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Brinetra.ThreeG.AlneVel.CommunicationLayer
+namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
 {
     /// <summary>
     /// Keep-alive request of just the two command bytes. Any reply parses as success.

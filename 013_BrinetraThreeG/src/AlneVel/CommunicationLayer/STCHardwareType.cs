@@ -1,7 +1,7 @@
-using Brinetra.ThreeG.AlneVel.CommunicationLayer.Payload_Types;
+using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
 using System.Collections.Generic;
 
-namespace Brinetra.ThreeG.AlneVel.CommunicationLayer
+namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
 {
     public class STCHardwareType : STCBase
     {

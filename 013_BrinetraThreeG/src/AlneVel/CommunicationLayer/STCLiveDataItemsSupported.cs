@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Brinetra.ThreeG.AlneVel.CommunicationLayer
+namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
 {
     public class STCLiveDataItemsSupported : STCBase
     {

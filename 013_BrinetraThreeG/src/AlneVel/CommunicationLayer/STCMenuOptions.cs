@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 
-namespace Brinetra.ThreeG.AlneVel.CommunicationLayer
+namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
 {
     internal class STCMenuOptions : STCBase //To take a List<MenuReference> and convert to a byte Array to transmit
     {

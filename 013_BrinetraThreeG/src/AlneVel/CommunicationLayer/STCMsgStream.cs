@@ -1,8 +1,8 @@
 using System.Collections.Generic;
-using Brinetra.ThreeG.AlneVel.CommunicationLayer.Payload_Types;
+using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
 using System.Text;
 
-namespace Brinetra.ThreeG.AlneVel.CommunicationLayer
+namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
 {
     /// <summary>
     /// Layout: start flag at byte 2, 16-bit log number at 3, 16-bit log max at 5, and an optional

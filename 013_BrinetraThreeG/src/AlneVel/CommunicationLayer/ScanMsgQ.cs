@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.Text;
 using System.Timers;
 using System.IO;
-using Brinetra.ThreeG.AlneVel.CommunicationLayer.Payload_Types;
+using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
 
 
-namespace Brinetra.ThreeG.AlneVel.CommunicationLayer
+namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
 {
     /// <summary>
     /// Holds recorded messages for replay. A single-shot timer, restarted for each message, fires

@@ -4,6 +4,7 @@ using System.Threading;
 
 using FTD2XX_NET;
 using System.IO.Ports;
+using Brinetra.ThreeG.OmiScanRuntime.OmiCommDotNet;
 
 namespace Brinetra.ThreeG.BravitecScanRuntime.BravitecCommDotNet
 {

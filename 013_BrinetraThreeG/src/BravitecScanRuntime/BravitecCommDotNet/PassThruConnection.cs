@@ -3,6 +3,7 @@ using System.Runtime.InteropServices;
 using Brinetra.ThreeG.Runtime.CommsFramework.Hardware.J2534.Registry;
 using Brinetra.ThreeG.Runtime.CommsFramework.Hardware.J2534;
 using Brinetra.ThreeG.Utilities.Configuration;
+using Brinetra.ThreeG.OmiScanRuntime.OmiCommDotNet;
 
 namespace Brinetra.ThreeG.BravitecScanRuntime.BravitecCommDotNet
 {

@@ -1,6 +1,7 @@
 using System;
 using System.IO.Ports;
 using System.Threading;
+using Brinetra.ThreeG.OmiScanRuntime.OmiCommDotNet;
 
 namespace Brinetra.ThreeG.BravitecScanRuntime.BravitecCommDotNet
 {

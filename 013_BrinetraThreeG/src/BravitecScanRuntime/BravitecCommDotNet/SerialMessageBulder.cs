@@ -1,5 +1,6 @@
 using System.Collections.Generic;
-using Brinetra.ThreeG.BravitecScanRuntime.CommunicationLayer.Payload_Types;
+using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
+using Brinetra.ThreeG.OmiScanRuntime.OmiCommDotNet;
 
 namespace Brinetra.ThreeG.BravitecScanRuntime.BravitecCommDotNet
 {
@@ -12,7 +13,7 @@ namespace Brinetra.ThreeG.BravitecScanRuntime.BravitecCommDotNet
         #region Fields
 
         List<byte> _byteStream = new List<byte>();
-        Queue<BravitecCommRxMessage> _messages = new Queue<BravitecCommRxMessage>();
+        Queue<OmiCommRxMessage> _messages = new Queue<OmiCommRxMessage>();
         int _messageLength = 0;
         private const int c_HeaderLength = 2;
         private object  _lockObj = new object();
@@ -68,9 +69,9 @@ namespace Brinetra.ThreeG.BravitecScanRuntime.BravitecCommDotNet
 
         }
 
-        public BravitecCommRxMessage GetMessage()
+        public OmiCommRxMessage GetMessage()
         {
-            BravitecCommRxMessage msg = null;
+            OmiCommRxMessage msg = null;
 
             lock (_lockObj)
             {
@@ -141,7 +142,7 @@ namespace Brinetra.ThreeG.BravitecScanRuntime.BravitecCommDotNet
                 {
                     // The message keeps the command and the payload and leaves out the length and
                     // checksum. For a length of 10, that is bytes 2 to 7.
-                    _messages.Enqueue(new BravitecCommRxMessage(_byteStream.GetRange(2, _messageLength - 4)));
+                    _messages.Enqueue(new OmiCommRxMessage(_byteStream.GetRange(2, _messageLength - 4)));
                     _byteStream.RemoveRange(0, _messageLength);
                     result = SerialMessageBuilderStatus.Complete;
                 }

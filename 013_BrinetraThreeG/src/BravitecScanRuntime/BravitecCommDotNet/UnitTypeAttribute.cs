@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Reflection;
-using Brinetra.ThreeG.BravitecScanRuntime.CommunicationLayer.Payload_Types;
+using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
 
 namespace Brinetra.ThreeG.BravitecScanRuntime.BravitecCommDotNet
 {

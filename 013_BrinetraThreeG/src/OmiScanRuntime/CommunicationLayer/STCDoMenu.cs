@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
+using Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types;
 
 namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
 {
@@ -19,7 +20,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
         {
             ScanToolMenuId menu = Payload as ScanToolMenuId;
             List<byte> msg = new List<byte>() { 
-                (byte)MessageType.ScanTool, 
+                (byte)ScanToolCommand.Command, 
                 (byte)Command, 
                 Convert.ToByte(menu.MenuLevel),
                 Convert.ToByte(menu.MenuKey) };

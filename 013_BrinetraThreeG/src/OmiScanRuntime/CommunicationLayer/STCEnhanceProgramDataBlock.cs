@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Brinetra.ThreeG.OmiScanInterface.CommunicationLayer.Payload_Types;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
 
 namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer

@@ -37,7 +37,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
         public override List<byte> CreateMessage()
         {
             List<byte> message = new List<byte>() {
-                (byte)MessageType.ScanTool,
+                (byte)ScanToolCommand.Command,
                 (byte)Command, 
                 (byte)0 };  // delay 
             message.TrimExcess();

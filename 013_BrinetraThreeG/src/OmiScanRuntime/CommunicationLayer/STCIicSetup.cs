@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
+using Brinetra.ThreeG.BravitecScanRuntime.CommunicationLayer;
+using Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types;
 
 namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
 {
@@ -23,7 +25,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
             IicSetup setup = Payload as IicSetup;
 
             List<byte> message = new List<byte>() { 
-                (byte)MessageType.ScanTool,
+                (byte)ScanToolCommand.Command,
                 (byte)Command, 
                 Convert.ToByte(setup.IICBlock),
                 (byte)0 };  // delay 

@@ -25,7 +25,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
         public override List<byte> CreateMessage()
         {
             List<byte> message = new List<byte>() {
-                (byte)MessageType.ScanToolResponse,
+                (byte)ScanToolCommand.Response,
                 (byte)ScanToolSubCommand.InitSerialComms, 
                 Convert.ToByte(ConnectionType.TECH_CENTER) };
             message.TrimExcess();

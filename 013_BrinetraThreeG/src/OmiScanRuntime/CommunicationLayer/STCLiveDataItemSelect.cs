@@ -20,7 +20,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
         {
             List<ushort> groupData = Payload as List<ushort>;
             List<byte> message = new List<byte>() { 
-                (byte)MessageType.ScanTool, 
+                (byte)ScanToolCommand.Command, 
                 (byte)Command, 
                 Convert.ToByte(groupData.Count) };
             foreach (ushort value in groupData)

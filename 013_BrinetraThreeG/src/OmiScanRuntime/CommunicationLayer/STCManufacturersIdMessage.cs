@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
+using Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types;
 
 namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
 {
@@ -25,7 +26,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
             ManufacturersId Id = Payload as ManufacturersId;
 
             List<byte> message = new List<byte>() { 
-                (byte)MessageType.ScanTool, 
+                (byte)ScanToolCommand.Command, 
                 (byte)Command,
                 Convert.ToByte(Id.AppId),
                 };

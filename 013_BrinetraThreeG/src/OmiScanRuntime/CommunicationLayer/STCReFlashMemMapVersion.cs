@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
-using Brinetra.ThreeG.OmiScanInterface.CommunicationLayer.Payload_Types;
 
 namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Linq;
-using Brinetra.ThreeG.OmiScanInterface.CommunicationLayer.Payload_Types;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
+using Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types;
 
 namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
 {

@@ -1,3 +1,4 @@
+using Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types;
 namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
 {
     using System.Collections.Generic;

@@ -49,6 +49,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
         MultiLanguageMessageBox = 66, // 0x42
         AreYouStillThere = 68, // 0x44
         Idle = 69, // 0x45
+        CommandProcessingMessage = 70, // 0x46 the unit is still working on the last command
         // 0x50 - <cmd>
         InitSerialComms = 0x50,
         VehicleCommsTries = 81, // 0x51
@@ -78,6 +79,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
         RequestSecurityAccess = 160, // 0xa0
         ActivateUnit = 161, // 0xA1
         LiveDataItemsSupported = 162, // 0xa2
+        SecurityStatusMessage = 163, // 0xa3 the unit reports the security key was set
     };
 
     /// <summary>
@@ -88,6 +90,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
         // ReSharper disable InconsistentNaming
         Invalid = 0x00,
         Command = 0x10,
+        STCCommand = Command,
         ResponseMask = 0x80,
         Response = Command | ResponseMask,
         Other = 0x01

@@ -210,6 +210,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
                 if (ScanToolSubCommand.ScreenReady == cmd)
                 {
                     ScanReadyEvent(LogScan.LogTypes.RX);
+                    DoCommandReceived(lstMsgData, LogScan.LogTypes.RX);
                     EventStreamingPlayback();
                     return;
                 }

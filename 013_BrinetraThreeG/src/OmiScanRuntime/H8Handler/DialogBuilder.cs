@@ -6,6 +6,7 @@ using Brinetra.TwoG.Logging;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
 using MsgBoxTranslatedButton = Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types.MsgBoxTranslatedButton;
+using Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types;
 
 namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler
 {

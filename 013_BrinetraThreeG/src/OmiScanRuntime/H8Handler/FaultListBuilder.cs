@@ -7,6 +7,7 @@ using System.Timers;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
 using Brinetra.TwoG.Logging;
+using Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types;
 
 namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler
 {

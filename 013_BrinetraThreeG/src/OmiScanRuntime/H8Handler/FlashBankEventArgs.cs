@@ -1,8 +1,7 @@
 using System;
 using System.Timers;
-using Brinetra.ThreeG.OmiScanInterface.CommunicationLayer.Payload_Types;
-using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
+using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer;
 
 namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler
 {

@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
-using Brinetra.ThreeG.OmiScanInterface.CommunicationLayer.Payload_Types;
-using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
+using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer;
 
 namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler
 {

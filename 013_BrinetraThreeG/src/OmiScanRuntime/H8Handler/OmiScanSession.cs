@@ -6,9 +6,9 @@ using Brinetra.TwoG.Logging;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
 using Brinetra.ThreeG.OmiScanRuntime.OmiCommDotNet;
-using LogType = Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types.LogType;
-using Brinetra.ThreeG.OmiScanInterface.CommunicationLayer.Payload_Types;
+using LogType = Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.LogScan.LogTypes;
 using Brinetra.ThreeG.H8Debuging;
+using Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types;
 
 namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler
 {

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Timers;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
+using Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types;
 
 namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler
 {
@@ -423,7 +424,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler
             {
                 omiChars.Add(_screenChars[3, i]);
             }
-            return new OmiScanDialog(type: DialogType.Screen, text: txt, omiChars: omiChars, buttons: _options);
+            return new OmiScanDialog(type: DialogType.Screen, text: txt, screenChars: omiChars, options: _options);
         }
 
         /// <summary>

@@ -124,6 +124,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler
         }
     }
 
+#if false // older copy of MSGStreamEventArgs; the one in MSGStreamEventArgs.cs is built
     /// <summary>
     /// MSG_STREAM Event Arguments
     /// </summary>
@@ -202,4 +203,5 @@ namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler
         /// </summary>
         public int MsgMax { get; private set; }
     }
+#endif
 }

@@ -18,6 +18,6 @@ namespace Brinetra.ThreeG.OmiScanRuntime.OmiCommDotNet
         /// <summary>
         /// The tool is connected using an RS232 connection.
         /// </summary>
-        RS232Connection
+        RS232
     }
 }

@@ -1,5 +1,3 @@
-using FTD2CmdsDotNet;
-using Brinetra.ThreeG.Utility.WinApi;
 
 namespace Brinetra.ThreeG.OmiScanRuntime.OmiCommDotNet
 {

@@ -8,7 +8,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.OmiCommDotNet
         /// <summary>
         /// The tool is to run normally.
         /// </summary>
-        Running,
+        Menu,
 
         /// <summary>
         /// The tool is to enter programming mode after reset.

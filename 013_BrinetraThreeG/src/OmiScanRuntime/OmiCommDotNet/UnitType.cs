@@ -1,3 +1,4 @@
+using Brinetra.ThreeG.BravitecScanRuntime.BravitecCommDotNet;
 namespace Brinetra.ThreeG.OmiScanRuntime.OmiCommDotNet
 {
     /// <summary>

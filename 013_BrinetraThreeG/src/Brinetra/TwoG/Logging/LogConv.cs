@@ -14,8 +14,18 @@ namespace Brinetra.TwoG.Logging
   public class LogConv
     {
 
+        /// <summary>
+        /// Writes the HTML beside the log, with the log's name and an .html extension.
+        /// </summary>
         public void XML2HTML(string sXMLfile, string XSLTFullName, bool bDeleteUponComplete)
         {
+            XslCompiledTransform xslt = new XslCompiledTransform();
+            xslt.Load(XSLTFullName);
+            xslt.Transform(sXMLfile, Path.ChangeExtension(sXMLfile, ".html"));
+            if (bDeleteUponComplete)
+            {
+                DeleteFile(sXMLfile);
+            }
         }
 
         public void HTML2PDF(string sHTMLFile, string sTitle, string sPara1, bool bDeleteUponComplete)

@@ -19,14 +19,14 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types
             int val = hardwareInfo & _hardwareTypeMask;
             this.HardwareType = (Enum.IsDefined(typeof(OmiscanHardwareType), val)) 
                 ? (OmiscanHardwareType)val 
-                : OmiscanHardwareType.Unknow;
+                : OmiscanHardwareType.NotSpecified;
 
             val = hardwareInfo & _brandMask;
             // The brand value is compared without shifting, so Brand members must be defined with
             // their values in the 0xF000 bit positions.
             this.HardwareBrand = (Enum.IsDefined(typeof(Brand), val))
                 ? (Brand)val
-                : Brand.Unknown;
+                : Brand.NotSpecified;
         }
 
         #endregion Constructor

@@ -296,10 +296,10 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types
         public WordFaultFormatParser()
         {
             ParseList.Add(OmiScanDataFormat.WORD);                      // '02'
-            ParseList.Add(OmiScanDataFormat.J1939_SPN_0_65535);         // '09'
-            ParseList.Add(OmiScanDataFormat.IXVIVAN_DME_FAULT_CODE);        // '0A'
-            ParseList.Add(OmiScanDataFormat.IXVIVAN_DDE_FAULT_CODE);        // '0B'
-            ParseList.Add(OmiScanDataFormat.CHRYSLER_SOT_FRAMEWORK);    // '0C'
+            ParseList.Add(OmiScanDataFormat.PENDING_FAULTS_WORD);         // '09'
+            ParseList.Add(OmiScanDataFormat.KOEO);        // '0A'
+            ParseList.Add(OmiScanDataFormat.KOER);        // '0B'
+            ParseList.Add(OmiScanDataFormat.FREEZE_FRAME_WORD);    // '0C'
         }
         #endregion
 
@@ -393,7 +393,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types
         #region Constructors
         public FiveCharFaultFormatParser()
         {
-            ParseList.Add(OmiScanDataFormat.TOYOTA_FAULT_CODE);
+            ParseList.Add(OmiScanDataFormat.FIVE_CHAR);
         }
         #endregion
 
@@ -415,7 +415,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types
         #region Constructors
         public IXVIVANFaultFormatParser()
         {
-            ParseList.Add(OmiScanDataFormat.IXVIVAN_ECU_FAULT_CODE);
+            ParseList.Add(OmiScanDataFormat.IXVIVAN_FORMAT);
         }
         #endregion
 
@@ -438,8 +438,8 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types
         public DtcFaultFormatParser()
         {
             ParseList.Add(OmiScanDataFormat.DTC);
-            ParseList.Add(OmiScanDataFormat.UDS_DTC);
-            ParseList.Add(OmiScanDataFormat.OBD2_DTC_FAULT_CODE);
+            ParseList.Add(OmiScanDataFormat.PENDING_FAULTS_DTC);
+            ParseList.Add(OmiScanDataFormat.VEHICLE_DTC);
         }
         #endregion
 
@@ -480,7 +480,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types
         public EOBDFaultFormatParser()
         {
             ParseList.Add(OmiScanDataFormat.EOBD_DTC);
-            ParseList.Add(OmiScanDataFormat.EOBD_GENERIC_DTC);
+            ParseList.Add(OmiScanDataFormat.EOBD_PENDING);
         }
         #endregion
         #region IFaultFormatParser Members
@@ -498,7 +498,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types
         #region Constructors
         public EOBDFreezeFrameParser()
         {
-            ParseList.Add(OmiScanDataFormat.FORMAT_EOBD_FREEZE_FRAME);
+            ParseList.Add(OmiScanDataFormat.EOBD_FREEZE_FRAME);
         }
         #endregion
 
@@ -517,7 +517,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types
         #region Constructors
         public GMDtcParser()
         {
-            ParseList.Add(OmiScanDataFormat.STRATEGY_BASED_DTC );
+            ParseList.Add(OmiScanDataFormat.GM_DTC);
         }
         #endregion
 
@@ -536,7 +536,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types
 
         public DTCWithFMIParser()
         {
-            ParseList.Add(OmiScanDataFormat.DD15_SIMPLIFIED_J1939);
+            ParseList.Add(OmiScanDataFormat.DTC_FMI);
         }
         #endregion
 
@@ -554,7 +554,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types
         #region Constructors
         public DTCPreviouslyActive()
         {
-            ParseList.Add(OmiScanDataFormat.DD15_SIMPLIFIED_J1939_PREVIOUS_ACTIVE);
+            ParseList.Add(OmiScanDataFormat.Active_Previous_EOBD_DTC);
         }
         #endregion
 

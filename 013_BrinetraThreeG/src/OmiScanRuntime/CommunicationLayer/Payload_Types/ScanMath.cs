@@ -160,7 +160,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types
             return sTmp;
         }
 
-        public static void Int16IntoListByte(List<byte> lstBytes, int i2Add)
+        public static void Int16IntoListByte(this List<byte> lstBytes, int i2Add)
         {
             lstBytes.Add((byte)(i2Add & 0xFF));
             // Only the low 16 bits are written, low byte first; higher bits are dropped.
@@ -194,7 +194,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types
         /// </summary>
         /// <param name="value">Value to convert</param>
         /// <returns>List of 2 bytes</returns>
-        public static List<byte> Uint16ToListBytes(uint value)
+        public static List<byte> Uint16ToListBytes(this uint value)
         {
             // Bits above 16 are dropped: 0x12345 gives {0x45, 0x23}.
             return new List<byte>() { (byte)(value & 0xFF), (byte)((value & 0xFF00) >> 8) };
@@ -250,7 +250,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types
         /// </summary>
         /// <param name="lstBytes">List of bytes</param>
         /// <returns>The hex represetation of bytes and returns an empty string is the list was null.</returns>
-        public static string BytesAsString(List<byte> lstBytes)
+        public static string BytesAsString(this List<byte> lstBytes)
         {
             if (null == lstBytes)
             {

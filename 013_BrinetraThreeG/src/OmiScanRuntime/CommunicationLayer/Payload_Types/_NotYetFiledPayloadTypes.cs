@@ -130,7 +130,8 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types
         ACRefrigerant = 8,
         O2Sensor = 9,
         HeatedO2Sensor = 10,
-        EGRSystem = 11
+        EGRSystem = 11,
+        SystemReadinessList = 0xFF // marks the end of the list
     };
 
     public enum SystemReadinessResult

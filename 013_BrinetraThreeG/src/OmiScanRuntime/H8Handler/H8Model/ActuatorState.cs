@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer;
+using Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types;
 
 namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model
 {
@@ -74,7 +75,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model
                     {
                         // Asks the tool for the actuator option of the ECU menu; the reply arrives
                         // later through OmiScanListComplete.
-                        _omiScanSession.EcuMenuSelect(new Payload_Types.ScanToolMenuId(Convert.ToInt32(H8_MENU_LEVELS.MENU_ECU),
+                        _omiScanSession.EcuMenuSelect(new ScanToolMenuId(Convert.ToInt32(H8_MENU_LEVELS.MENU_ECU),
                             Convert.ToInt32(H8_ECU_OPTIONS.ACT)));
 
                         // Clearing the cache makes the next non-ECU list become the new top-level
@@ -98,13 +99,13 @@ namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model
             // and the model is told to refresh.
             if (IsEcuMenu(omiScanList))
             {
-                H8CurrentPosition = H8Model.H8Position.AtEcuMenu;
+                H8CurrentPosition = H8Position.AtEcuMenu;
                 _omiScanList.Clear();
                 H8ModelObject.SignalModelStateChanged();
             }
             else
             {
-                H8CurrentPosition = H8Model.H8Position.InActuators;
+                H8CurrentPosition = H8Position.InActuators;
                 // Empty cache means this is the first list since initialise, so it is stored as
                 // the top-level menu.
                 if (_actuatorTests.Count == 0)

@@ -4,6 +4,7 @@ using System.Linq;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer;
 using Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
+using Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types;
 
 namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model
 {

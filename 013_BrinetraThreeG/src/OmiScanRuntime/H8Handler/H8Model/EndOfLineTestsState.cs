@@ -73,7 +73,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model
                     {
                         // Position is set before the lookup, so it changes even when the parameter
                         // is not a string.
-                        H8CurrentPosition = H8Model.H8Position.InEndOfLineTests;
+                        H8CurrentPosition = H8Position.InEndOfLineTests;
                         // A non-string or missing first parameter sends no selection; an unknown
                         // key throws from the provider lookup.
                         String val = paramList[0] as String;
@@ -96,7 +96,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model
             if (IsEcuMenu(omiScanList))
             {
                 _omiScanList.Clear();
-                H8CurrentPosition = H8Model.H8Position.AtEcuMenu;
+                H8CurrentPosition = H8Position.AtEcuMenu;
                 H8ModelObject.SignalModelStateChanged();
                 return;
             }

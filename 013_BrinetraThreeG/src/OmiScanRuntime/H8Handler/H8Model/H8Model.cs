@@ -5,11 +5,9 @@ using Brinetra.ThreeG.Runtime.CommsFramework;
 using Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model;
 using Brinetra.ThreeG.OmiScanRuntime.OmiCommDotNet;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
-using Brinetra.ThreeG.OmiScanInterface.CommunicationLayer.Payload_Types;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer;
-using Brinetra.ThreeG.OmiScanInterface.CommunicationLayer;
-using Brinetra.ThreeG.OmiScanInterface.H8Handler.H8Model;
-using Brinetra.ThreeG.OmiScanInterface.H8Handler.H8Model.H8Operations;
+using static Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model.H8Operations;
+using Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types;
 
 namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model
 {

@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
-using Com.Brinetra.OmiScanSession.Common;
+using Brinetra.ThreeG.OmiScanRuntime.H8Handler;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer;
 using System.Threading;
-using Com.Brinetra.CTSubsystem.H8Device;
-using Brinetra.ThreeG.OmiScanRuntime.ClientScanApplication;
+using Brinetra.ThreeG.OmiScanRuntime.OmiCommDotNet;
+using Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types;
 
 namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model
 {

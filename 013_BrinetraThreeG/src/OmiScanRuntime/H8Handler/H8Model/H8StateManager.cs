@@ -3,10 +3,10 @@ using System.Collections.Generic;
 using System.Reflection;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
-using OmiScanRuntime.H8Model;
+using Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model;
 using Brinetra.ThreeG.OmiScanRuntime.OmiCommDotNet;
 using Brinetra.ThreeG.DataTypes.Errors;
-using Brinetra.ThreeG.DataTypes.ExceptionHandling;
+using Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types;
 
 namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model
 {

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Brinetra.ThreeG.OmiScanRuntime.ApplicationDataAccessLayer.DtcHexCodeDescription;
+using Brinetra.ThreeG.OmiScanRuntime.H8Handler;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
 
 namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model

@@ -1,5 +1,6 @@
 using System;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
+using Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types;
 
 namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model
 {

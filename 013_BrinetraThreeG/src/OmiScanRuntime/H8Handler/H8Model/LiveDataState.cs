@@ -2,8 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
-using Brinetra.ThreeG.OmiScanInterface.H8Handler.H8Model;
+using Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
+using Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types;
 
 namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model
 {
@@ -289,7 +290,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model
                         // The first key of the provider dictionary picks the ECU menu entry for
                         // live data.
                         List<string> keys = new List<string>(_liveDataProviders.Keys);
-                        _omiScanSession.EcuMenuSelect((int)_liveDataProviders[keys[0]]);
+                        _omiScanSession.EcuMenuSelect(_liveDataProviders[keys[0]]);
                     }
 
                     H8Model.Instance.SignalModelStateChanged();
@@ -335,7 +336,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model
                 if (_liveDataProviders.Count > 0 && _availableLiveItems.Count > 0)
                 {
                     List<string> keys = new List<string>(_liveDataProviders.Keys);
-                    _omiScanSession.EcuMenuSelect((int)_liveDataProviders[keys[0]]);
+                    _omiScanSession.EcuMenuSelect(_liveDataProviders[keys[0]]);
                 }
                 else
                 {

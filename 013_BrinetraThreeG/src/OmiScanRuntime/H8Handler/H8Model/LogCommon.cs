@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
+using Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types;
 
 namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model
 {
@@ -14,7 +15,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model
     {
         public delegate void LogDelegate(string sEvent, string sXML2Add);
 
-        public void LogFreeze(LogDelegate LogFunc, List<FaultType> DTCList, List<Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types.H8LiveDataItem> liveItemsList)
+        public void LogFreeze(LogDelegate LogFunc, List<FaultType> DTCList, List<Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types.H8LiveDataItem> liveItemsList)
         {
             StringBuilder builder = new StringBuilder("<" + "FREEZEFRAMEDTCS" + ">" + "\n");
 

@@ -1,4 +1,4 @@
-using Brinetra.ThreeG.OmiScanInterface.H8Handler.H8Model;
+using Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
 
 namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model

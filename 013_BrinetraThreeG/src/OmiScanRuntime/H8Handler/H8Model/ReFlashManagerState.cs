@@ -1,6 +1,5 @@
-using Brinetra.ThreeG.OmiScanInterface.H8Handler.H8Model;
+using Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
-using Brinetra.ThreeG.OmiScanInterface.CommunicationLayer.Payload_Types;
 
 namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model
 {
@@ -64,7 +63,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model
                     if (rfibKey != null)
                     {
                         // A key missing from RFIBProviders throws KeyNotFoundException.
-                        _omiScanSession.EcuMenuSelect((int)RFIBProviders[rfibKey]);
+                        _omiScanSession.EcuMenuSelect(RFIBProviders[rfibKey]);
                     }
 
                     break;

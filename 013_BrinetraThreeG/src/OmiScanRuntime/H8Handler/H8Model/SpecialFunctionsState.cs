@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Brinetra.ThreeG.OmiScanInterface.H8Handler.H8Model;
+using Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
 
 namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model
@@ -42,7 +42,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model
                     if (sfKey != null)
                     {
                         // A key that is not in SpecialFunctionProviders throws.
-                        _omiScanSession.EcuMenuSelect((int)SpecialFunctionProviders[sfKey]);
+                        _omiScanSession.EcuMenuSelect(SpecialFunctionProviders[sfKey]);
                     }
 
                     break;

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Brinetra.ThreeG.OmiScanInterface.H8Handler.H8Model;
+using Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
 
 namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model
@@ -33,7 +33,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model
 
                     if (sfKey != null)
                     {
-                        _omiScanSession.EcuMenuSelect((int)SystemInfoProviders[sfKey]);
+                        _omiScanSession.EcuMenuSelect(SystemInfoProviders[sfKey]);
                     }
                     break;
             }

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Brinetra.ThreeG.OmiScanInterface.H8Handler.H8Model;
+using Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
 
 namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model
@@ -42,7 +42,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model
 
             _listType = listType;
 
-            if (Depth == UnwindDepth.Single)
+            if (Depth == UnwindDepth.EcuMenu)
             {
                 // For a single step, the unwind ends at the ECU menu. If it is already at the top
                 // level, the depth is raised to TopLevelMenu and the unwind counts as done.

@@ -1,3 +1,4 @@
+using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
 namespace Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types
 {
     /// <summary>

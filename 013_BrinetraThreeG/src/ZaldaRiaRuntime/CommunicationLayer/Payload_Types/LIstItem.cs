@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
 
 namespace Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types
 {

@@ -1,5 +1,7 @@
 using System.Globalization;
 using System.Text;
+using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer;
+using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
 
 namespace Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types
 {
@@ -10,10 +12,10 @@ namespace Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types
     {
         public int AppId { get; private set; }
         public int EcuCode { get; private set; }
-        public ZaldaRiaDtc Fault { get; private set; }
-        public ZaldaRiaDtc ExtraData { get; private set; }
+        public OmiScanDtc Fault { get; private set; }
+        public OmiScanDtc ExtraData { get; private set; }
 
-        public LookupDtcRequest(int p_appId, int p_ecuCode, ZaldaRiaDtc p_fault, ZaldaRiaDtc p_extraData)
+        public LookupDtcRequest(int p_appId, int p_ecuCode, OmiScanDtc p_fault, OmiScanDtc p_extraData)
         {
             AppId = p_appId;
             EcuCode = p_ecuCode;

@@ -1,10 +1,20 @@
 using System;
 using System.Collections.Generic;
+using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
 
 namespace Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types
 {
     public class NonContinuousTestItem
     {
+        /// <summary>
+        /// Index values that mark the first and the last message of a list.
+        /// </summary>
+        public enum ItemType
+        {
+            StartOfListItems = 0x00,
+            EndOfListItems = 0xFF
+        }
+
         private const int _size = 10;
 
         private const int _indexIdx = 2;

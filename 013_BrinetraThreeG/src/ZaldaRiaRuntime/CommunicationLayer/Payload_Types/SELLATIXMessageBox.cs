@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
+using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer;
+using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
 
 namespace Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types
 {
@@ -19,7 +21,7 @@ namespace Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types
         public int ProgressBarValue { get; set; } 
         public int ProgressBarMaxValue { get; set; } 
         public ScanToolKeys DefaultKey { get; set; } 
-        public List<ZaldaRiaButton> KeyList { get; set; } 
+        public List<OmiScanButton> KeyList { get; set; } 
         public int Icon { get; set; } 
         public bool ProgressBarValueEnabled { get; set; } 
         public bool DefaultKeyEnabled { get; set; } 
@@ -85,38 +87,38 @@ namespace Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types
         void PoulateKeys()
         {
 
-             KeyList = new List<ZaldaRiaButton>();
+             KeyList = new List<OmiScanButton>();
              switch (this.BoxType)
              { 
                  case SELLATIXMessageBoxType.BOX_CANCEL:
-                     KeyList.Add(new ZaldaRiaButton(ButtonType.Cancel, ScanToolKeys.GOBACK));
+                     KeyList.Add(new OmiScanButton(ButtonType.Cancel, ScanToolKeys.GOBACK));
                      break;
 
                  case SELLATIXMessageBoxType.BOX_OFF:
-                     KeyList.Add(new ZaldaRiaButton(ButtonType.Off, ScanToolKeys.GOBACK));
+                     KeyList.Add(new OmiScanButton(ButtonType.Off, ScanToolKeys.GOBACK));
                      break;
 
                  case SELLATIXMessageBoxType.BOX_OK:
-                     KeyList.Add(new ZaldaRiaButton(ButtonType.Ok, ScanToolKeys.ACCEPT));
+                     KeyList.Add(new OmiScanButton(ButtonType.Ok, ScanToolKeys.ACCEPT));
                      break;
 
                  case SELLATIXMessageBoxType.BOX_OK_CANCEL:
-                     KeyList.Add(new ZaldaRiaButton(ButtonType.Ok, ScanToolKeys.ACCEPT));
-                     KeyList.Add(new ZaldaRiaButton(ButtonType.Cancel, ScanToolKeys.GOBACK));
+                     KeyList.Add(new OmiScanButton(ButtonType.Ok, ScanToolKeys.ACCEPT));
+                     KeyList.Add(new OmiScanButton(ButtonType.Cancel, ScanToolKeys.GOBACK));
                      break;
 
                  case SELLATIXMessageBoxType.BOX_ON:
-                     KeyList.Add(new ZaldaRiaButton(ButtonType.On, ScanToolKeys.ACCEPT));
+                     KeyList.Add(new OmiScanButton(ButtonType.On, ScanToolKeys.ACCEPT));
                      break;
 
                  case SELLATIXMessageBoxType.BOX_ON_OFF:
-                     KeyList.Add(new ZaldaRiaButton(ButtonType.On, ScanToolKeys.ACCEPT));
-                     KeyList.Add(new ZaldaRiaButton(ButtonType.Off, ScanToolKeys.GOBACK));
+                     KeyList.Add(new OmiScanButton(ButtonType.On, ScanToolKeys.ACCEPT));
+                     KeyList.Add(new OmiScanButton(ButtonType.Off, ScanToolKeys.GOBACK));
                      break;
 
                  case SELLATIXMessageBoxType.BOX_YES_NO:
-                     KeyList.Add(new ZaldaRiaButton(ButtonType.Yes, ScanToolKeys.ACCEPT));
-                     KeyList.Add(new ZaldaRiaButton(ButtonType.No, ScanToolKeys.GOBACK));
+                     KeyList.Add(new OmiScanButton(ButtonType.Yes, ScanToolKeys.ACCEPT));
+                     KeyList.Add(new OmiScanButton(ButtonType.No, ScanToolKeys.GOBACK));
                      break;
 
                  // A close box, and the wait and information boxes that no case handles, get an

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
+using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer;
 
 namespace Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types
 {
@@ -39,7 +41,7 @@ namespace Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types
 
                     DefaultKey = (ScanToolKeys)messageBytes[iPos++];
 
-                    KeyList = new List<ZaldaRiaButton>(6);
+                    KeyList = new List<OmiScanButton>(6);
                     List<ScanToolKeys> keyCodeList = new List<ScanToolKeys>(6);
 
                     for (int ix = 0; ix < 6; ix++)
@@ -63,7 +65,7 @@ namespace Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types
                             
                             iPos += caption.Length + 1;
 
-                            KeyList.Add(new ZaldaRiaButton(GetZeroTerminatedString(range), scanToolKey, persistOnBoxReturn));
+                            KeyList.Add(new OmiScanButton(GetZeroTerminatedString(range), scanToolKey, persistOnBoxReturn));
                         }
                         else
                         {

@@ -1,5 +1,7 @@
 using System;
 using System.Collections.Generic;
+using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
+using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer;
 
 namespace Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types
 {
@@ -27,7 +29,7 @@ namespace Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types
 
                 if (iPos != _defaultDataSize && iPos < messageBytes.Count)
                 {
-                    ZaldaRiaButton key = new ZaldaRiaButton();
+                    OmiScanButton key = new OmiScanButton();
 
                     Icon = messageBytes[iPos++]; // this can either be 0 or 255 if there
                     key.Persistence = Convert.ToBoolean(messageBytes[iPos++]);
@@ -40,7 +42,7 @@ namespace Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types
                                                                  // no length variable - but there is a 0 terminator
 
 
-                    KeyList = new List<ZaldaRiaButton>(1) { key };
+                    KeyList = new List<OmiScanButton>(1) { key };
 
                     // An empty caption with nothing after it leaves only the terminator, which is
                     // then used as the value.

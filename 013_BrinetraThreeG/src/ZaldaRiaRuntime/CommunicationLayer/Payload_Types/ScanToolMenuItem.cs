@@ -1,6 +1,8 @@
 using System.Collections.Generic;
 using System.Globalization;
 using System.Text;
+using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer;
+using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
 
 namespace Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types
 {

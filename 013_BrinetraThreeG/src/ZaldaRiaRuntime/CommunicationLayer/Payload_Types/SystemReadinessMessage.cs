@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
 
 namespace Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types
 {

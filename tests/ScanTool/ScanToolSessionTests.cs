@@ -1,0 +1,91 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using Brinetra.ThreeG.OmiScanRuntime.H8Handler;
+using Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model;
+using Brinetra.ThreeG.OmiScanRuntime.OmiCommDotNet;
+using Xunit;
+
+namespace Tests.ScanTool
+{
+    public class ScanToolSessionTests
+    {
+        /// <summary>Starts stubs/ScanTool/scantool.py with its port linked at the returned path.</summary>
+        internal static Process StartTool(string port, string mode = "")
+        {
+            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            while (!File.Exists(Path.Combine(dir, "stubs", "ScanTool", "scantool.py")))
+                dir = Path.GetDirectoryName(dir);
+            Process tool = Process.Start(new ProcessStartInfo("python3", Path.Combine(dir, "stubs", "ScanTool", "scantool.py") + " " + port + " " + mode) { UseShellExecute = false });
+            for (int i = 0; i < 50 && !File.Exists(port); i++) Thread.Sleep(100);
+            return tool;
+        }
+
+        internal static bool WaitFor(Func<bool> condition)
+        {
+            for (int i = 0; i < 200 && !condition(); i++) Thread.Sleep(100);
+            return condition();
+        }
+
+        /// <summary>Runs StartSync in a domain whose config names the tool's port, as a program's would.</summary>
+        public class StartWithPortSetting : MarshalByRefObject
+        {
+            public string[] Run()
+            {
+                H8Model model = H8Model.CreateInstance(ConnectionType.RS232);
+                Stopwatch watch = Stopwatch.StartNew();
+                Assert.Null(model.StartSync());
+                Assert.True(watch.ElapsedMilliseconds < 10000, "session not initialised");
+                WaitFor(() => model.OmiScanList.Count == 3);
+                string[] menu = model.OmiScanList.ToArray();
+                Assert.Null(model.Stop());
+                return menu;
+            }
+        }
+
+        [Fact]
+        public void SessionInitialisesAndReceivesTheToolMenu()
+        {
+            string port = Path.Combine(Path.GetTempPath(), "scantool-" + Guid.NewGuid().ToString("N"));
+            string config = port + ".config";
+            File.WriteAllText(config, "<configuration><appSettings><add key=\"ScanToolPort\" value=\"" + port + "\" /></appSettings></configuration>");
+            Process tool = StartTool(port);
+            AppDomain domain = AppDomain.CreateDomain("h8", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
+            try
+            {
+                var session = (StartWithPortSetting)domain.CreateInstanceAndUnwrap(typeof(StartWithPortSetting).Assembly.FullName, typeof(StartWithPortSetting).FullName);
+                Assert.Equal(new[] { "EOBD", "Engine", "Transmission" }, session.Run());
+            }
+            finally
+            {
+                AppDomain.Unload(domain);
+                tool.Kill();
+            }
+        }
+
+        [Fact]
+        public void RecordedMessageStreamIsReplayed()
+        {
+            string port = Path.Combine(Path.GetTempPath(), "scantool-" + Guid.NewGuid().ToString("N"));
+            Process tool = StartTool(port, "stream");
+            H8Model model = H8Model.CreateInstance(ConnectionType.RS232);
+            bool captured = false, replayed = false;
+            EventHandler<MSGStreamEventArgs> onStream = (s, e) => { captured |= e.Loading && e.StreamingComplete; replayed |= e.PlayingBack; };
+            model._MSGStream += onStream;
+            try
+            {
+                Assert.Null(model.Start(status => { }, port));
+                Assert.True(WaitFor(() => model.OmiScanList.Contains("Recorded")), "stream not replayed");
+                Assert.True(captured);
+                Assert.True(replayed);
+                Assert.Null(model.Stop());
+            }
+            finally
+            {
+                model._MSGStream -= onStream;
+                tool.Kill();
+            }
+        }
+    }
+}
