@@ -4,7 +4,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Input;
-using TestHistoryManager.Annotations;
+using Brinetra.ThreeG.Runtime.Annotations;
 using TestHistoryManager.Commands;
 using TestHistoryManager.Model;
 using TestHistoryManager.Properties;

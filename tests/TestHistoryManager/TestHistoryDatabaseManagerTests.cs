@@ -1,0 +1,66 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using Microsoft.Win32;
+using TestHistoryManager.Model;
+using TestHistoryManager.Utilities;
+using Xunit;
+
+namespace Tests.TestHistoryManager
+{
+    public class TestHistoryDatabaseManagerTests
+    {
+        [Fact]
+        public void BacksUpRestoresAndResetsTheDatabase()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            string backupDir = Directory.CreateDirectory(Path.Combine(dir, "backup")).FullName;
+            string sdf = Path.Combine(dir, "TestHistory.sdf");
+            File.WriteAllText(sdf, "history");
+            const string key = @"HKEY_CURRENT_USER\SOFTWARE\Elbenor\TestHistory\Database";
+            Registry.SetValue(key, "ConnectionString", "Data Source=" + sdf + ";Password=");
+            Registry.SetValue(key, "LastBackup", "");
+            try
+            {
+                var manager = new TestHistoryDatabaseManager(new ProcessManager(), new RegistryManager(), new FileManagement());
+                Assert.True(manager.CheckUserDatabaseExists());
+                Assert.True(manager.BackupData(backupDir));
+                Assert.Equal(DateTime.Now.Date.ToShortDateString(), manager.GetLastBackupDate());
+                File.WriteAllText(sdf, "changed");
+                Assert.True(manager.RestoreFromBackup(backupDir));
+                Assert.Equal("history", File.ReadAllText(sdf));
+                Assert.False(manager.RestoreFromBackup(dir));
+                Assert.Equal(TestHistoryDatabaseManagerErrorState.BackupFileNotFound, manager.ErrorState);
+                Assert.True(manager.ResetDatabase());
+                Assert.False(File.Exists(sdf));
+                Assert.False(manager.CheckUserDatabaseExists());
+                Assert.Equal(TestHistoryDatabaseManagerErrorState.TestHistoryDataFileMissing, manager.ErrorState);
+            }
+            finally
+            {
+                Registry.CurrentUser.DeleteSubKeyTree(@"SOFTWARE\Elbenor\TestHistory", false);
+                Directory.Delete(dir, true);
+            }
+        }
+
+        [Fact]
+        public void WaitsUntilTheEmissionsAppHasClosed()
+        {
+            string app = Path.Combine(Path.GetTempPath(), "webapp80");
+            File.Copy("/bin/sleep", app, true);
+            var processManager = new ProcessManager();
+            var closed = new ManualResetEventSlim();
+            processManager.ProcessCompleted += (s, e) => closed.Set();
+            using (Process running = Process.Start(app, "30"))
+            {
+                Assert.True(processManager.EmissionsApplicationsRunning);
+                processManager.PollEmissionAppRunningState();
+                Assert.False(closed.Wait(500));
+                running.Kill();
+                Assert.True(closed.Wait(5000));
+            }
+            File.Delete(app);
+        }
+    }
+}
