@@ -5,7 +5,6 @@ using System.Text;
 using System.Timers;
 
 using Elbenor.Dataservers.DataserverFramework.EventArguments;
-using Elbenor.Dataservers.DataserverFramework.Exceptions;
 
 namespace Elbenor.Dataservers.DataserverFramework
 {
@@ -143,7 +142,9 @@ namespace Elbenor.Dataservers.DataserverFramework
         {
             UnInitialised,
             NotConnected,
-            Dispatched
+            Dispatched,
+            Accepted,
+            CommandDeferred
         }
 
         /// <summary>

@@ -18,7 +18,7 @@ namespace TorveDor.Data
     [JsonConverter(typeof(Newtonsoft.Json.Converters.StringEnumConverter))]
     public enum FuelType
     {
-        UNDEFINED,
+        NONE,
         PETROL,
         DIESEL
     }

@@ -100,10 +100,12 @@ namespace TorveDor.IoT
                 {
                     AllowUntrustedCertificates = false,
                     UseTls = true,
+                    // SerializedCert cannot be exported outside Windows; Cert and an unprotected
+                    // Pfx carry the same certificates, the client's with its private key.
                     Certificates = new List<byte[]>()
                     {
-                        _amazonCaCert.Export(X509ContentType.SerializedCert),
-                        _clientCert.Export(X509ContentType.SerializedCert)
+                        _amazonCaCert.Export(X509ContentType.Cert),
+                        _clientCert.Export(X509ContentType.Pfx, string.Empty)
                     },
                     CertificateValidationCallback = (X509Certificate certificate, X509Chain chain, System.Net.Security.SslPolicyErrors sslPolicyErrors, IMqttClientOptions options) => { return IsServerCertificateTrusted(certificate, sslPolicyErrors); },
                     IgnoreCertificateChainErrors = false,
@@ -572,7 +574,7 @@ namespace TorveDor.IoT
             {
                 using (var client = new WebClient())
                 {
-                    using (client.OpenRead("http://www.google.com"))
+                    using (client.OpenRead(System.Configuration.ConfigurationManager.AppSettings["InternetCheckAddress"] ?? "http://www.google.com"))
                     {
                         return true;
                     }

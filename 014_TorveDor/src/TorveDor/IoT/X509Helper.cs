@@ -41,7 +41,7 @@ namespace TorveDor.IoT
                 store.Save(p12Stream, "password".ToCharArray(), random);
 
                 // Must use the same password the store was saved with.
-                return new X509Certificate2(p12Stream.GetBuffer(), "password");
+                return new X509Certificate2(p12Stream.ToArray(), "password");
             }
             else
             {
