@@ -8,6 +8,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Downloader
         AllTasks,
         PreDownloadTasks,
         DownloadTasks,
-        PostDownloadTasks
+        PostDownloadTasks,
+        PreAndDownload
     }
 }

@@ -7,6 +7,8 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.FaultCodes
         /// </summary>
         Undefined,
         RenderAllFaults,
-        RenderKnownFaultsOnly
+        RenderKnownFaultsOnly,
+        All = RenderAllFaults,
+        None = RenderKnownFaultsOnly
     }
 }

@@ -110,6 +110,8 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Extended.Factories
                         // be null here while the returned error is set.
                         device = this._devices["J2534"];
                         break;
+                    case AvailableDevices.ContinentalDAD:
+                    case AvailableDevices.AutoDiagnos:
                     case AvailableDevices.J2534:
                         // The cache key is the configured PassThruName, the same key
                         // CreateStandardJ2534Device stores under, so the check and the lookup must

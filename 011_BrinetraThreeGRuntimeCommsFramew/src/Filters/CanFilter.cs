@@ -1,0 +1,27 @@
+namespace Brinetra.ThreeG.Runtime.CommsFramework.Filters
+{
+    /// <summary>
+    /// A filter on the 4-byte CAN identifier at the start of a CAN message.
+    /// </summary>
+    public class CanFilter : Filter
+    {
+        public CanFilter(byte[] maskFilter, byte[] patternFilter, FilterType filterType)
+            : base(maskFilter, patternFilter, null, filterType)
+        {
+        }
+
+        /// <summary>
+        /// Passes the identifier the ECU answers on (testerAddress); on ISO15765 the flow-control
+        /// frames go to the ECU's identifier (ecuAddress).
+        /// </summary>
+        public CanFilter(int testerAddress, int ecuAddress, bool can29bit)
+            : base(ToBytes(can29bit ? 0x1FFFFFFF : 0x7FF), ToBytes(testerAddress), ToBytes(ecuAddress), FilterType.Pass)
+        {
+        }
+
+        internal static byte[] ToBytes(int id)
+        {
+            return new byte[] { (byte)(id >> 24), (byte)(id >> 16), (byte)(id >> 8), (byte)id };
+        }
+    }
+}

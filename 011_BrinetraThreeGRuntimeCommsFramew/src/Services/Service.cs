@@ -1,0 +1,706 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Brinetra.ThreeG.DataTypes;
+using Brinetra.ThreeG.DataTypes.Errors;
+using Brinetra.ThreeG.Runtime.CommsFramework.Configurations;
+using Brinetra.ThreeG.Runtime.CommsFramework.FaultCodes;
+using Brinetra.ThreeG.Runtime.CommsFramework.Hardware;
+using Brinetra.ThreeG.Utilities.Conversion;
+
+namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
+{
+    /// <summary>
+    /// The diagnostic services of one ECU over its channel. The base exchanges requests and
+    /// answers (transactions), starts and stops communication and runs raw requests; the
+    /// services of a diagnostic standard (ISO 14229, SAE J2190, CCP, EOBD) derive from it and
+    /// implement the rest, which the base reports as not supported.
+    /// </summary>
+    public abstract class Service
+    {
+        protected Channel _channel;
+        protected FaultCodeDecoder _faultCodeDecoder;
+        protected Configuration _config;
+
+        /// <summary>
+        /// Where an answer's data starts: after the service id.
+        /// </summary>
+        protected byte _dataOffset = 1;
+
+        /// <summary>
+        /// How the standard's services read further answers; null reads one.
+        /// </summary>
+        protected Transaction.MoreToReadDelegate ai;
+
+        /// <summary>
+        /// Fault-code request and erase: service ids and status groups, from the configuration
+        /// (DTCRequestServiceID, DTCRequestStatusGroup, DTCEraseServiceID, DTCEraseStatusGroup).
+        /// </summary>
+        protected byte _dtcRequestServiceId;
+        protected byte[] _requestStatusGroupOfDtc;
+        protected byte _dtcEraseServiceId;
+        protected byte[] _eraseStatusGroupOfDtc;
+
+        protected List<ForceDataItem> _forceDataItems = new List<ForceDataItem>();
+
+        private readonly List<int> _periodicMessageIds = new List<int>();
+
+        protected Service(Channel channel, FaultCodeDecoder faultCodeDecoder, Configuration config)
+        {
+            _channel = channel;
+            _faultCodeDecoder = faultCodeDecoder;
+            _config = config ?? new Configuration();
+        }
+
+        public event LiveDataUpdateEventHandler LiveDataUpdateEvent;
+
+        public event ForceUpdateEventHandler ForceUpdateEvent;
+
+        public event EcuIdentUpdateEventHandler EcuIdentUpdateEvent;
+
+        protected void FireLiveDataUpdate(List<LiveDataItem> dataItems)
+        {
+            LiveDataUpdateEventHandler handler = LiveDataUpdateEvent;
+            if (handler != null)
+            {
+                handler(this, new LiveDataUpdateEventArgs(dataItems));
+            }
+        }
+
+        protected void FireForceUpdate(List<ForceDataItem> dataItems)
+        {
+            ForceUpdateEventHandler handler = ForceUpdateEvent;
+            if (handler != null)
+            {
+                handler(this, new ForceUpdateEventArgs(dataItems));
+            }
+        }
+
+        protected void FireEcuIdentUpdate(List<EcuIdentItem> dataItems)
+        {
+            EcuIdentUpdateEventHandler handler = EcuIdentUpdateEvent;
+            if (handler != null)
+            {
+                handler(this, new EcuIdentUpdateEventArgs(dataItems, EcuMnemonic));
+            }
+        }
+
+        public Channel Channel
+        {
+            get { return _channel; }
+            set { _channel = value; }
+        }
+
+        public Configuration Config
+        {
+            get { return _config; }
+        }
+
+        public FaultCodeDecoder FaultCodeDecoder
+        {
+            get { return _faultCodeDecoder; }
+        }
+
+        /// <summary>
+        /// The ECU's mnemonic, as its configuration names it.
+        /// </summary>
+        public virtual string EcuMnemonic
+        {
+            get { return _config.EcuMnemonic ?? (_config.KeyExists("EcuMnemonic") ? _config["EcuMnemonic"] : string.Empty); }
+            set { _config.EcuMnemonic = value; }
+        }
+
+        public virtual bool IsCommsRunning
+        {
+            get { return _channel != null && _channel.IsCommsRunning; }
+        }
+
+        /// <summary>
+        /// Whether the channel is open already.
+        /// </summary>
+        public virtual bool CheckChannelExists()
+        {
+            return _channel != null && _channel.IsOpen;
+        }
+
+        #region Communication
+
+        /// <summary>
+        /// Wakes the ECU; the standard's services send their start request.
+        /// </summary>
+        public virtual Error StartComms(out byte[][] keyBytes)
+        {
+            keyBytes = null;
+            Message response;
+            _channel.EcuMnemonic = EcuMnemonic;
+            Error error = _channel.StartComms(null, out response);
+            if (error == null && response != null && response.Length > 0)
+            {
+                keyBytes = new[] { response.Data.Take(response.Length).ToArray() };
+            }
+
+            return error ?? StartAllPeriodMessages();
+        }
+
+        public virtual Error StopComms(out byte[] responseData)
+        {
+            responseData = null;
+            Error periodicError = StopAllPeriodicMessages();
+            Message response;
+            Error error = _channel.StopComms(null, out response);
+            return error ?? periodicError;
+        }
+
+        /// <summary>
+        /// Marks communication as started without waking the ECU (it is awake already).
+        /// </summary>
+        public virtual void SkipWakeUp()
+        {
+            Message response;
+            _channel.StartComms(null, out response);
+        }
+
+        public virtual Error Close()
+        {
+            return _channel == null ? null : _channel.Close();
+        }
+
+        /// <summary>
+        /// Sends tester present and checks that the ECU answers.
+        /// </summary>
+        public virtual Error CheckCommsActive()
+        {
+            return _channel.TesterPresent();
+        }
+
+        /// <summary>
+        /// Starts the protocol's periodic messages on the channel.
+        /// </summary>
+        public virtual Error StartAllPeriodMessages()
+        {
+            Error error = null;
+            if (_channel != null && _channel.Protocol != null)
+            {
+                for (int i = 0; error == null && i < _channel.Protocol.PeriodicMessages.Count; i++)
+                {
+                    int id;
+                    error = _channel.StartPeriodicMessage(_channel.Protocol.PeriodicMessages[i], out id);
+                    if (error == null)
+                    {
+                        _periodicMessageIds.Add(id);
+                    }
+                }
+            }
+
+            return error;
+        }
+
+        public virtual Error StopAllPeriodicMessages()
+        {
+            Error error = null;
+            foreach (int id in _periodicMessageIds)
+            {
+                error = error ?? _channel.StopPeriodicMessage(id);
+            }
+
+            _periodicMessageIds.Clear();
+            return error;
+        }
+
+        #endregion
+
+        #region Transactions
+
+        protected Transaction DoServiceTransaction(byte serviceId, Transaction.MoreToReadDelegate moreToRead, int dataStartPosition, params byte[] requestData)
+        {
+            List<byte> request = new List<byte> { serviceId };
+            if (requestData != null)
+            {
+                request.AddRange(requestData);
+            }
+
+            return DoServiceTransaction(new Message(request.ToArray()), moreToRead, dataStartPosition);
+        }
+
+        protected Transaction DoServiceTransaction(byte serviceId, int dataStartPosition, params byte[] requestData)
+        {
+            return DoServiceTransaction(serviceId, null, dataStartPosition, requestData);
+        }
+
+        /// <summary>
+        /// Sends the request and reads its answers: answers to other requests are skipped, "response
+        /// pending" answers extend the wait, a negative answer ends the transaction with an error,
+        /// and more answers are read while moreToRead asks for them.
+        /// </summary>
+        public virtual Transaction DoServiceTransaction(Message requestMsg, Transaction.MoreToReadDelegate moreToRead, int dataStartPosition)
+        {
+            Transaction transaction = new Transaction(requestMsg, dataStartPosition);
+            transaction.Status = Transaction.TransactionStatus.InProgress;
+            try
+            {
+                transaction.Error = _channel.Send(requestMsg);
+                while (transaction.Error == null && transaction.Status == Transaction.TransactionStatus.InProgress)
+                {
+                    Message response;
+                    Error error = _channel.Receive(out response);
+                    if (error != null)
+                    {
+                        if (transaction.Responses.Length > 0)
+                        {
+                            transaction.Status = Transaction.TransactionStatus.Complete;
+                        }
+                        else
+                        {
+                            transaction.Status = Transaction.TransactionStatus.TimedOut;
+                            transaction.Error = new Error(null, ErrorLevel.Major, ErrorNumberType.TransactionError, "No answer from the ECU to " + Hex(requestMsg) + ": " + error.ErrorDescription, EcuMnemonic ?? string.Empty);
+                        }
+                    }
+                    else if (response == null || _channel.Protocol.IsResponsePending(response) || !_channel.Protocol.ResponseMatchesRequest(requestMsg, response))
+                    {
+                        continue;
+                    }
+                    else if (_channel.Protocol.IsNegativeResponse(response))
+                    {
+                        transaction.AddResponse(response);
+                        transaction.Status = Transaction.TransactionStatus.NegativeResponse;
+                        transaction.Error = new Error(null, ErrorLevel.Minor, _channel.Protocol.NegativeResponse(response), "Negative answer " + Hex(response) + " to " + Hex(requestMsg), EcuMnemonic ?? string.Empty);
+                    }
+                    else
+                    {
+                        transaction.AddResponse(response);
+                        if (moreToRead == null || !moreToRead(transaction, response))
+                        {
+                            transaction.Status = Transaction.TransactionStatus.Complete;
+                        }
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                transaction.Status = Transaction.TransactionStatus.Failed;
+                transaction.Error = new Error(ex, ErrorLevel.HardFail, ErrorNumberType.TransactionError, "Transaction failed: " + ex.Message, string.Empty);
+            }
+
+            return transaction;
+        }
+
+        /// <summary>
+        /// Sends a message and reads its answer.
+        /// </summary>
+        public virtual Transaction Dispatch(Message message)
+        {
+            return DoServiceTransaction(message, null, _dataOffset);
+        }
+
+        /// <summary>
+        /// Sends a request given as hexadecimal text ("01 0C") and gives the answer's data from
+        /// dataStartPosition on, and the whole answer, as hexadecimal text.
+        /// </summary>
+        public virtual Error SendCommand(string requestData, int dataStartPosition, out string responseData, out string fullResponse)
+        {
+            responseData = fullResponse = string.Empty;
+            Transaction transaction = DoServiceTransaction(new Message(ConvertUtil.ToByteArray(requestData)), null, dataStartPosition);
+            if (transaction.Error == null)
+            {
+                fullResponse = Hex(transaction.ResponsePayload);
+                responseData = BitConverter.ToString(transaction.PayloadData).Replace("-", " ");
+            }
+
+            return transaction.Error;
+        }
+
+        public virtual Error GRDoServiceTransaction(byte serviceId, string dataBytes)
+        {
+            return DoServiceTransaction(serviceId, _dataOffset, ConvertUtil.ToByteArray(dataBytes ?? string.Empty)).Error;
+        }
+
+        public virtual Error GRDoServiceTransactionMsg(string requestMessage)
+        {
+            return DoServiceTransaction(new Message(ConvertUtil.ToByteArray(requestMessage)), null, _dataOffset).Error;
+        }
+
+        /// <summary>
+        /// Sends the request without waiting for an answer.
+        /// </summary>
+        public virtual Error GRDoServiceTransactionNoResponseCheck(byte serviceId, string dataBytes)
+        {
+            List<byte> request = new List<byte> { serviceId };
+            request.AddRange(ConvertUtil.ToByteArray(dataBytes ?? string.Empty));
+            return _channel.Send(new Message(request.ToArray()));
+        }
+
+        public virtual Error GRDoServiceTransactionMsgNoResponseCheck(string requestMessage)
+        {
+            return _channel.Send(new Message(ConvertUtil.ToByteArray(requestMessage)));
+        }
+
+        /// <summary>
+        /// Sends the service id and the parameter id (hexadecimal text) and gives size bytes of the
+        /// answer from dataPosition on as hexadecimal text.
+        /// </summary>
+        public virtual Error GRReadDataByServiceId(byte servicedId, string pid, int dataPosition, int size, out string responseData)
+        {
+            responseData = string.Empty;
+            Transaction transaction = DoServiceTransaction(servicedId, 0, ConvertUtil.ToByteArray(pid ?? string.Empty));
+            if (transaction.Error == null)
+            {
+                Message response = transaction.ResponsePayload;
+                if (dataPosition + size > response.Length)
+                {
+                    return new Error(null, ErrorLevel.Minor, ErrorNumberType.InvalidInput, "The answer " + Hex(response) + " is too short", string.Empty);
+                }
+
+                responseData = BitConverter.ToString(response.Data, dataPosition, size).Replace("-", " ");
+            }
+
+            return transaction.Error;
+        }
+
+        /// <summary>
+        /// Runs a diagnostic service; a transaction that ends without a complete answer gets an
+        /// error with the given text.
+        /// </summary>
+        public virtual Transaction RequestDiagnosticService(byte serviceId, byte[] requestData, string failText)
+        {
+            Transaction transaction = DoServiceTransaction(serviceId, ai, _dataOffset, requestData ?? new byte[0]);
+            if (transaction.Error == null && transaction.Status != Transaction.TransactionStatus.Complete)
+            {
+                transaction.Error = new Error(new Exception(failText), ErrorLevel.HardFail, ErrorNumberType.TransactionError, failText);
+            }
+
+            return transaction;
+        }
+
+        /// <summary>
+        /// Reads a fault-code service id (hexadecimal) and its status group (hexadecimal bytes)
+        /// from the configuration; false when the service id is not configured. Index n &gt; 0
+        /// reads the keys with n appended.
+        /// </summary>
+        protected bool SetFaultCodeConfigs(int index, string serviceIdKey, string statusGroupKey)
+        {
+            string suffix = index > 0 ? index.ToString() : string.Empty;
+            if (!_config.KeyExists(serviceIdKey + suffix))
+            {
+                return false;
+            }
+
+            byte serviceId = ConvertUtil.ToByte(_config[serviceIdKey + suffix]);
+            byte[] statusGroup = _config.KeyExists(statusGroupKey + suffix) ? ConvertUtil.ToByteArray(_config[statusGroupKey + suffix]) : new byte[0];
+            if (serviceIdKey.IndexOf("Erase", StringComparison.OrdinalIgnoreCase) >= 0)
+            {
+                _dtcEraseServiceId = serviceId;
+                _eraseStatusGroupOfDtc = statusGroup;
+            }
+            else
+            {
+                _dtcRequestServiceId = serviceId;
+                _requestStatusGroupOfDtc = statusGroup;
+            }
+
+            return true;
+        }
+
+        protected static string Hex(Message message)
+        {
+            return message == null ? string.Empty : BitConverter.ToString(message.Data, 0, message.Length).Replace("-", " ");
+        }
+
+        #endregion
+
+        #region Services of the diagnostic standards
+
+        protected Error NotSupported(string service)
+        {
+            return new Error(new NotSupportedException(service), ErrorLevel.Minor, ErrorNumberType.NotImplemented, GetType().Name + " does not support " + service, EcuMnemonic ?? string.Empty);
+        }
+
+        public virtual Error ReadIdent(out Ident ident)
+        {
+            ident = null;
+            return NotSupported("ReadIdent");
+        }
+
+        public virtual Error ResetEcu(params byte[] resetMode)
+        {
+            return NotSupported("ResetEcu");
+        }
+
+        public virtual Error ReadData(byte id, int length, out byte[] data)
+        {
+            data = null;
+            return NotSupported("ReadData");
+        }
+
+        public virtual Error ReadData(int id, int length, out byte[] data)
+        {
+            data = null;
+            return NotSupported("ReadData");
+        }
+
+        public virtual Error ReadData(ushort id, int length, out byte[] data)
+        {
+            data = null;
+            return NotSupported("ReadData");
+        }
+
+        public virtual Error WriteData(byte id, byte[] data)
+        {
+            return NotSupported("WriteData");
+        }
+
+        public virtual Error WriteData(int id, byte[] data)
+        {
+            return NotSupported("WriteData");
+        }
+
+        public virtual Error ReadMemory(int address, int length, out byte[] data)
+        {
+            data = null;
+            return NotSupported("ReadMemory");
+        }
+
+        public virtual Error WriteMemory(int address, byte[] data)
+        {
+            return NotSupported("WriteMemory");
+        }
+
+        /// <summary>
+        /// Reads the fault codes with the configured request service and decodes them.
+        /// </summary>
+        public virtual Error ReadFaults(out Fault[] faults, params object[] args)
+        {
+            faults = new Fault[0];
+            if (_dtcRequestServiceId == 0 || _faultCodeDecoder == null)
+            {
+                return NotSupported("ReadFaults");
+            }
+
+            Transaction transaction = RequestDiagnosticService(_dtcRequestServiceId, _requestStatusGroupOfDtc, GetType().Name + " ReadFaults fail");
+            _faultCodeDecoder.Clear();
+            Error error = _faultCodeDecoder.DecodeFaultTransaction(transaction);
+            faults = _faultCodeDecoder.Faults;
+            return error;
+        }
+
+        public virtual Error ReadBitEncodedFaults(out Fault[] faults, Fault[] fullFaultList)
+        {
+            faults = new Fault[0];
+            return NotSupported("ReadBitEncodedFaults");
+        }
+
+        public virtual Error DecodeBitEncodedFaults(out Fault[] faults, Fault[] fullFaultList, byte[] payloadData)
+        {
+            faults = new Fault[0];
+            return NotSupported("DecodeBitEncodedFaults");
+        }
+
+        /// <summary>
+        /// Erases the fault codes with the configured erase service.
+        /// </summary>
+        public virtual Error ClearFaults(out int count)
+        {
+            count = 0;
+            if (_dtcEraseServiceId == 0)
+            {
+                return NotSupported("ClearFaults");
+            }
+
+            return RequestDiagnosticService(_dtcEraseServiceId, _eraseStatusGroupOfDtc, GetType().Name + " ClearFaults fail").Error;
+        }
+
+        public virtual Error StopFaultRead()
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Sends the item's request; the answer's data after the echoed request is the item's
+        /// payload, which it scales.
+        /// </summary>
+        public virtual Error ReadDataItem(LiveDataItem dataItem, out double readValue)
+        {
+            readValue = 0;
+            Transaction transaction = DoServiceTransaction(dataItem.Request, null, dataItem.Request.Length);
+            dataItem.ErrorContainer = transaction.Error;
+            if (transaction.Error == null)
+            {
+                dataItem.RespPayload = transaction.PayloadData;
+                dataItem.ProcessandScaleLiveData();
+                if (!dataItem.DataValid)
+                {
+                    dataItem.ErrorContainer = new Error(null, ErrorLevel.Minor, ErrorNumberType.DatalayerNoLiveData, "The answer " + Hex(transaction.ResponsePayload) + " holds no value for " + dataItem.Mnemonic, EcuMnemonic ?? string.Empty);
+                }
+
+                readValue = dataItem.ScaledValue;
+            }
+
+            return dataItem.ErrorContainer;
+        }
+
+        public virtual Error ReadDataItemIsDigital(LiveDataItem liveItem, out string displayText)
+        {
+            displayText = string.Empty;
+            return NotSupported("ReadDataItemIsDigital");
+        }
+
+        public virtual Error ReadDataItems(List<LiveDataItem> dataItems)
+        {
+            return NotSupported("ReadDataItems");
+        }
+
+        public virtual Error InitialiseStartReadDataItems(List<LiveDataItem> dataItems)
+        {
+            return NotSupported("InitialiseStartReadDataItems");
+        }
+
+        public virtual Error StopReadDataItems()
+        {
+            return null;
+        }
+
+        public virtual Error ProcessReadDataRequest(ref Dictionary<string, Transaction> transactions)
+        {
+            return NotSupported("ProcessReadDataRequest");
+        }
+
+        public virtual Error ProcessReadDataResponses(List<LiveDataItem> dataItems, Dictionary<string, Transaction> transactions)
+        {
+            return NotSupported("ProcessReadDataResponses");
+        }
+
+        public virtual Error ReadFreezeFrameDataItems(ref List<LiveDataItem> supportedData)
+        {
+            return NotSupported("ReadFreezeFrameDataItems");
+        }
+
+        public virtual Error GRGetLiveItemValue(LiveDataItem liveItem, out string liveItemText, out float scaledValue, out string liveItemUnits)
+        {
+            liveItemText = liveItemUnits = string.Empty;
+            scaledValue = 0;
+            return NotSupported("GRGetLiveItemValue");
+        }
+
+        public virtual Error GRGetLiveItemValueIsDigital(LiveDataItem liveItem, out string liveItemText, out string displayText, out string scaledValue)
+        {
+            liveItemText = displayText = scaledValue = string.Empty;
+            return NotSupported("GRGetLiveItemValueIsDigital");
+        }
+
+        public virtual Error ReadEcuIdentItems(List<EcuIdentItem> dataItems)
+        {
+            return NotSupported("ReadEcuIdentItems");
+        }
+
+        public virtual Error ProcessIdentRequests(ref Dictionary<string, Transaction> transactions)
+        {
+            return NotSupported("ProcessIdentRequests");
+        }
+
+        public virtual Error ProcessIdentResponses(List<EcuIdentItem> dataItems, Dictionary<string, Transaction> transactions)
+        {
+            return NotSupported("ProcessIdentResponses");
+        }
+
+        public virtual Error ProcessIdentKeyBytesAndUnsolicitedResponse(List<EcuIdentItem> dataItems, Message m)
+        {
+            return NotSupported("ProcessIdentKeyBytesAndUnsolicitedResponse");
+        }
+
+        public virtual Error ReadVIN(out string vin)
+        {
+            vin = string.Empty;
+            return NotSupported("ReadVIN");
+        }
+
+        public virtual Error WriteVIN(string vin)
+        {
+            return NotSupported("WriteVIN");
+        }
+
+        public virtual Error ReadSerialNumber(out string serialNumber)
+        {
+            serialNumber = string.Empty;
+            return NotSupported("ReadSerialNumber");
+        }
+
+        public virtual Error ReadHardwareNumber(out string hwNumber)
+        {
+            hwNumber = string.Empty;
+            return NotSupported("ReadHardwareNumber");
+        }
+
+        public virtual Error ReadSoftwareNumber(out string swNumbder)
+        {
+            swNumbder = string.Empty;
+            return NotSupported("ReadSoftwareNumber");
+        }
+
+        public virtual Error ForceDataItem(ForceDataItem dataItem, int forceIndex)
+        {
+            return NotSupported("ForceDataItem");
+        }
+
+        public virtual Error SetupForceValues(List<ForceDataItem> dataItems, Dictionary<Guid, byte[]> updateValues)
+        {
+            return NotSupported("SetupForceValues");
+        }
+
+        public virtual Error StartForceDataItems(List<ForceDataItem> dataItems, Dictionary<Guid, byte[]> updateValues)
+        {
+            return NotSupported("StartForceDataItems");
+        }
+
+        public virtual Error UpdateForceDataItems(List<ForceDataItem> dataItems, Dictionary<Guid, byte[]> updateValues)
+        {
+            return NotSupported("UpdateForceDataItems");
+        }
+
+        public virtual Error ProcessForceDataRequest()
+        {
+            return NotSupported("ProcessForceDataRequest");
+        }
+
+        public virtual Error StopForceDataItems()
+        {
+            return null;
+        }
+
+        public virtual Error RequestTestResults(TestItem testItem)
+        {
+            return NotSupported("RequestTestResults");
+        }
+
+        public virtual Error RequestO2SensorTestResults(byte sensorId, TestItem testItem)
+        {
+            return NotSupported("RequestO2SensorTestResults");
+        }
+
+        public virtual Error StopTest(TestItem testItem)
+        {
+            return null;
+        }
+
+        public virtual Error CheckO2SensorsSupported()
+        {
+            return NotSupported("CheckO2SensorsSupported");
+        }
+
+        public virtual void HandleRealTimeRequests()
+        {
+        }
+
+        public virtual void HandleRealTimeResponses()
+        {
+        }
+
+        public virtual void HandleForceOutput()
+        {
+        }
+
+        public virtual void HandleLoggingRequest()
+        {
+        }
+
+        #endregion
+    }
+}
