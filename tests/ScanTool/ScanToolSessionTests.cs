@@ -1,10 +1,13 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using Brinetra.ThreeG.OmiScanRuntime.H8Handler;
 using Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model;
 using Brinetra.ThreeG.OmiScanRuntime.OmiCommDotNet;
+using Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types;
 using Xunit;
 
 namespace Tests.ScanTool
@@ -84,6 +87,49 @@ namespace Tests.ScanTool
             finally
             {
                 model._MSGStream -= onStream;
+                tool.Kill();
+            }
+        }
+
+        [Fact]
+        public void FaultsAndLiveDataAreReadThroughTheEcuMenu()
+        {
+            string port = Path.Combine(Path.GetTempPath(), "scantool-" + Guid.NewGuid().ToString("N"));
+            Process tool = StartTool(port);
+            H8Model model = H8Model.CreateInstance(ConnectionType.RS232);
+            List<FaultType> faults = null;
+            LiveDataReading reading = null;
+            EventHandler<OmiScanFaultCodesEventArgs> onFaults = (s, e) => faults = e.DTCList;
+            EventHandler<LiveDataEventArgs> onLiveData = (s, e) => reading = e.Item.Reading;
+            model._dtcListReceived += onFaults;
+            model._liveDataReceived += onLiveData;
+            try
+            {
+                Assert.Null(model.Start(status => { }, port));
+                model.VehicleSelectionInitialise();
+                Assert.True(WaitFor(() => model.OmiScanList.Contains("Engine")), "no vehicle menu");
+                model.OmiScanListItemSelect("Engine");
+                Assert.True(WaitFor(() => model.EcuSelected && model.FaultsReadMenuAvailable), "no ECU menu");
+
+                model.FaultInitialise();
+                model.ReadFaults();
+                Assert.True(WaitFor(() => faults != null), "no faults");
+                Assert.Equal(new[] { "P-0100", "P-0301" }, faults.Select(f => f.FaultCodes[0]));
+                Assert.Equal(new[] { "Mass air flow circuit", "Cylinder 1 misfire detected" }, faults.Select(f => f.FaultText));
+
+                model.LiveDataInitialize();
+                Assert.True(WaitFor(() => model.AvailableLiveDataItems.Count == 3), "no live data items");
+                model.LiveDataSelect(model.AvailableLiveDataItems.Where(i => i.Title == "Battery voltage").ToList());
+                model.LiveDataStart();
+                Assert.True(WaitFor(() => reading != null), "no live data");
+                Assert.Equal("V", reading.Units);
+                Assert.InRange(double.Parse(reading.Value, System.Globalization.CultureInfo.InvariantCulture), 13.8, 14.0);
+                Assert.Null(model.Stop());
+            }
+            finally
+            {
+                model._dtcListReceived -= onFaults;
+                model._liveDataReceived -= onLiveData;
                 tool.Kill();
             }
         }

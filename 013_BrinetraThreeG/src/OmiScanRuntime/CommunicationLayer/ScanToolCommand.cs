@@ -49,7 +49,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
         MultiLanguageMessageBox = 66, // 0x42
         AreYouStillThere = 68, // 0x44
         Idle = 69, // 0x45
-        CommandProcessingMessage = 70, // 0x46 the unit is still working on the last command
+        CommandProcessingMessage = 70, // 0x46 the unit is still working on the last command (value not given by the code)
         // 0x50 - <cmd>
         InitSerialComms = 0x50,
         VehicleCommsTries = 81, // 0x51
@@ -79,7 +79,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
         RequestSecurityAccess = 160, // 0xa0
         ActivateUnit = 161, // 0xA1
         LiveDataItemsSupported = 162, // 0xa2
-        SecurityStatusMessage = 163, // 0xa3 the unit reports the security key was set
+        SecurityStatusMessage = 163, // 0xa3 the unit reports the security key was set (value not given by the code)
     };
 
     /// <summary>

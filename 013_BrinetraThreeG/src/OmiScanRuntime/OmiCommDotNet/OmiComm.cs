@@ -57,6 +57,12 @@ namespace Brinetra.ThreeG.OmiScanRuntime.OmiCommDotNet
                 case ConnectionType.RS232:
                     _connection = new RS232Connection(unitType);
                     return Result.NO_ERROR;
+                case ConnectionType.FtdiDirectDriveConnection:
+                    _connection = new FtdiDirectDriveConnection(unitType);
+                    return Result.NO_ERROR;
+                case ConnectionType.PassThruConnection:
+                    _connection = new PassThruConnection();
+                    return Result.NO_ERROR;
                 default:
                     return Result.ERROR;
             }

@@ -131,7 +131,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types
         O2Sensor = 9,
         HeatedO2Sensor = 10,
         EGRSystem = 11,
-        SystemReadinessList = 0xFF // marks the end of the list
+        SystemReadinessList = 0xFF // marks the end of the list (value not given by the code)
     };
 
     public enum SystemReadinessResult

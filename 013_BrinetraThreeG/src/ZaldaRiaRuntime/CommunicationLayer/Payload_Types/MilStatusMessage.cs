@@ -7,7 +7,7 @@ namespace Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types
     public class MilStatusMessage
     {
         /// <summary>
-        /// Index values that mark the first and the last message of a list.
+        /// Index values that mark the first and the last message of a list (the values are not given by the code).
         /// </summary>
         public enum StatusType
         {
