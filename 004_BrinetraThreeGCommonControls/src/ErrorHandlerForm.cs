@@ -135,7 +135,7 @@ namespace Brinetra.ThreeG.CommonControls
         /// </summary>
         public ErrorHandlerForm()
         {
-            // deliberately empty
+            InitializeComponent();
         }
 
         /// <summary>

@@ -357,7 +357,7 @@ namespace Brinetra.ThreeG.CommonControls
                 ReportPrintManager reportPrinter = new ReportPrintManager();
                 // The report is always written as file.pdf in the chosen folder, whatever the
                 // dealer or VIN. LogoPath is passed as-is and is null if the host never set it.
-                error = reportPrinter.GenerateReport(reportFolderSelect.SelectedPath, LogoPath, "file.pdf", supportFormData);
+                error = reportPrinter.GenerateReport(reportFolderSelect.SelectedPath, "file.pdf", LogoPath, supportFormData);
             }
             return error;
         }

@@ -11,7 +11,6 @@ using Brinetra.ThreeG.DataTypes.Errors;
 using Brinetra.ThreeG.Runtime.AppLayer.DataAccess;
 using Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification;
 using Brinetra.ThreeG.Runtime.AppLayer.EOBD;
-using Brinetra.ThreeG.Runtime.AppLayer.EOBD.Enumerations;
 using Brinetra.ThreeG.Runtime.AppLayer.FaultCodes;
 using Brinetra.ThreeG.Runtime.AppLayer.FreezeFrame;
 using Brinetra.ThreeG.Runtime.AppLayer.RealTime;
@@ -436,6 +435,15 @@ namespace Elbenor.Dataservers.OBDPassThruServer
                 }
                 return _modelManager;
             }
+        }
+
+        /// <summary>
+        /// The commands' models for the static helpers of the Models namespace: built through a
+        /// command's Models property when no command has asked for them yet.
+        /// </summary>
+        internal static ModelManager SharedModels
+        {
+            get { return _modelManager ?? new ExitCommand().Models; }
         }
 
         protected virtual J2534Device Device

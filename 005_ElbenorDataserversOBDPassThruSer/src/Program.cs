@@ -13,7 +13,6 @@ using Brinetra.ThreeG.Runtime.AppLayer.DataAccess;
 using Brinetra.ThreeG.Runtime.CommsFramework.Enumerations;
 
 using Brinetra.ThreeG.Runtime.CommsFramework.Factories;
-using Brinetra.ThreeG.Runtime.ServiceLayer.DataAccess;
 using Brinetra.ThreeG.Utilities.Configuration;
 using Brinetra.ThreeG.Utilities.Logging;
 

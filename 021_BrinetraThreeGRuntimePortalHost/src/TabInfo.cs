@@ -8,7 +8,7 @@ namespace Brinetra.ThreeG.Runtime.Portal.Host
     /// Settings of a single tab page, read from the XML configuration.        
     /// </summary>
     [XmlType()]    
-    public class TabInfo : IDisposable, Brinetra.ThreeG.Runtime.Portal.PlugIns.ITabInfo
+    public class TabInfo : IDisposable, Brinetra.ThreeG.Runtime.Portal.PlugIns.ITabInfo, Brinetra.ThreeG.Runtime.Portal.ProductionLinePlugIns.ITabInfo
     {
         /// <summary>
         /// Each field backs both the public property and the explicit ITabInfo member, so a change

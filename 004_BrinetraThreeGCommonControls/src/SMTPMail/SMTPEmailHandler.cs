@@ -6,8 +6,8 @@ namespace Brinetra.ThreeG.CommonControls.SMTPMail
 {
     /// <summary>
     /// Sends support and error reports as HTML mail. Plain sends use the app configuration;
-    /// attachment sends use SMTPRegistry. FormatEmailBody must run before any plain send, because
-    /// it supplies the sender address.
+    /// attachment sends use SMTPRegistry. The sender is the address given to FormatEmailBody, or
+    /// the support address when none was given.
     /// </summary>
     public class SMTPEmailHandler
     {
@@ -93,8 +93,8 @@ namespace Brinetra.ThreeG.CommonControls.SMTPMail
         }
 
         /// <summary>
-        /// Stores a body that is already formatted. This overload leaves the sender address alone,
-        /// so it still comes from the last FormatEmailBody call.
+        /// Stores a body that is already formatted. This overload leaves the sender address alone:
+        /// it is the last FormatEmailBody address, or else the support address.
         /// </summary>
         public void InitialiseErrorMailSend(String subject, String formattedMailBody)
         {
@@ -255,7 +255,7 @@ namespace Brinetra.ThreeG.CommonControls.SMTPMail
             {
                 MailMessage emailMessage = new MailMessage();
 
-                emailMessage.From = new MailAddress(_emailFrom);
+                emailMessage.From = new MailAddress(_emailFrom ?? _supportEmailAddress);
                 emailMessage.To.Add(new MailAddress(_supportEmailAddress));
                 emailMessage.Subject = subject;
                 emailMessage.IsBodyHtml = true;

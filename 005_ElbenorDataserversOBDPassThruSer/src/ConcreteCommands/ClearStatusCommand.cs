@@ -4,18 +4,14 @@ using Brinetra.ThreeG.Runtime.CommsFramework.Factories;
 using Brinetra.ThreeG.Runtime.CommsFramework.Hardware;
 using Brinetra.ThreeG.Runtime.CommsFramework.Services;
 using Brinetra.ThreeG.Runtime.AppLayer.DataAccess;
-using Brinetra.ThreeG.Runtime.AppLayer.DataServices;
 using Brinetra.ThreeG.Runtime.AppLayer.SessionManagement;
 using Brinetra.ThreeG.Runtime.AppLayer.FaultCodes;
 using Brinetra.ThreeG.Utilities.Configuration;
 using Brinetra.ThreeG.Runtime.AppLayer.EOBD;
 using Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification;
-using Brinetra.ThreeG.Runtime.CommsFramework.Services.ECU;
 
-using Brinetra.ThreeG.Runtime.CommsFramework.Messages;
 using Brinetra.ThreeG.Runtime.CommsFramework.Enumerations;
 
-using Brinetra.ThreeG.Runtime.CommsFramework.Messages.EOBD;
 
 using Brinetra.ThreeG.Runtime.CommsFramework.Hardware.J2534;
 

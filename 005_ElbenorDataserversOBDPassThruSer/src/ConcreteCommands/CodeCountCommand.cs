@@ -1,7 +1,6 @@
 using Elbenor.Dataservers.DataserverFramework;
 using Brinetra.ThreeG.Runtime.CommsFramework.Factories;
 using Brinetra.ThreeG.Runtime.CommsFramework.Hardware;
-using Brinetra.ThreeG.Runtime.CommsFramework.Messages.EOBD;
 using Brinetra.ThreeG.Runtime.CommsFramework.Services;
 using Brinetra.ThreeG.Runtime.CommsFramework.Hardware.J2534;
 using Brinetra.ThreeG.Utilities.Configuration;

@@ -1,10 +1,7 @@
 using System;
 using Elbenor.Dataservers.OBDPassThruServer.ConcreteCommands;
 using Brinetra.ThreeG.DataTypes;
-using Brinetra.ThreeG.DataTypes.Connection;
 using Brinetra.ThreeG.DataTypes.Errors;
-using Brinetra.ThreeG.DataTypes.TCP;
-using Brinetra.ThreeG.Runtime.CommsFramework.Comms;
 using Brinetra.ThreeG.Runtime.CommsFramework.Hardware;
 using Brinetra.ThreeG.Runtime.CommsFramework.Hardware.J2534;
 

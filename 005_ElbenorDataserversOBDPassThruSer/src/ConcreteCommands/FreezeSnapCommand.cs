@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 
-using Elbenor.Dataservers.OBDPassThruServer.Helpers;
 using Brinetra.ThreeG.DataTypes;
 using Brinetra.ThreeG.DataTypes.Errors;
 

@@ -2,7 +2,6 @@ using System;
 using System.Linq;
 using System.Text;
 using Brinetra.ThreeG.DataTypes.Errors;
-using Brinetra.ThreeG.Runtime.CommsFramework.Extended.Comms.ECUProtocols;
 
 namespace Elbenor.Dataservers.OBDPassThruServer.ConcreteCommands
 {

@@ -3,10 +3,8 @@ using System.Linq;
 using System.Text;
 using Brinetra.ThreeG.Runtime.CommsFramework.Hardware;
 using Brinetra.ThreeG.Runtime.CommsFramework.Hardware.J2534;
-using Elbenor.Dataservers.OBDPassThruServer.Helpers;
 using Brinetra.ThreeG.DataTypes;
 using Brinetra.ThreeG.DataTypes.Errors;
-using Brinetra.ThreeG.Runtime.CommsFramework.Extended.Comms.ECUProtocols;
 
 namespace Elbenor.Dataservers.OBDPassThruServer.ConcreteCommands
 {
@@ -76,7 +74,7 @@ namespace Elbenor.Dataservers.OBDPassThruServer.ConcreteCommands
 			LastError = Services.ReadDataItem(liveItem, out value);
 			if (LastError != null)
 			{
-				if (LastError.ErrorNumber == UnableToConnectError || LastError.ErrorNumber == FailedToConnectError)
+				if ((uint)LastError.ErrorNumber == UnableToConnectError || (uint)LastError.ErrorNumber == FailedToConnectError)
 				{
 					if (Services.IsCommsRunning)
 					{

@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using System.Text;
-using Elbenor.Dataservers.OBDPassThruServer.Helpers;
 using Brinetra.ThreeG.DataTypes;
 using Brinetra.ThreeG.DataTypes.Errors;
 using System.Globalization;

@@ -1,4 +1,3 @@
-using Brinetra.ThreeG.DataTypes.EOBDUtils;
 using Brinetra.ThreeG.Runtime.AppLayer.SessionManagement;
 using Brinetra.ThreeG.DataTypes.Errors;
 using System;

@@ -1,7 +1,5 @@
 using Brinetra.ThreeG.DataTypes.Errors;
 using Brinetra.ThreeG.Runtime.AppLayer.SessionManagement;
-using Brinetra.ThreeG.Runtime.AppLayer.Base;
-using Brinetra.ThreeG.Runtime.AppLayer.SystemCommunication;
 
 namespace Elbenor.Dataservers.OBDPassThruServer.ConcreteCommands
 {

@@ -1,11 +1,7 @@
 using Brinetra.ThreeG.DataTypes;
 using Brinetra.ThreeG.DataTypes.Errors;
-using Brinetra.ThreeG.DataTypes.EOBDUtils;
 using Elbenor.Dataservers.OBDPassThruServer;
-using Brinetra.ThreeG.Runtime.AppLayer.EOBDData;
 using System.Collections.Generic;
-using Brinetra.ThreeG.DataTypes.Live;
-using Brinetra.ThreeG.Runtime.DeviceLayer.CommsFramework;
 
 namespace Elbenor.Dataservers.OBDPassThruServer.ConcreteCommands
 {

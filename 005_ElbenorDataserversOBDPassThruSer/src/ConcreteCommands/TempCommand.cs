@@ -1,7 +1,6 @@
 using Brinetra.ThreeG.DataTypes;
 using Brinetra.ThreeG.Utilities.Comparison;
 using System;
-using Brinetra.ThreeG.DataTypes.EOBDUtils;
 
 namespace Elbenor.Dataservers.OBDPassThruServer.ConcreteCommands
 {

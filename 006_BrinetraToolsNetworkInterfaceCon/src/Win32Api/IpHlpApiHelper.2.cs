@@ -10,7 +10,7 @@ namespace Brinetra.Tools.NetworkInterfaceConfiguration.Win32Api
     /// Wraps the Win32 IP Helper API. All members are static, so InterfaceIndexes is shared and is
     /// replaced on every call to GetInterfaceDetails.
     /// </summary>
-    public class IpHlpApiHelper
+    public partial class IpHlpApiHelper
     {
         private static Dictionary<Guid, int> _interfaceIndexes;
 
@@ -129,22 +129,22 @@ namespace Brinetra.Tools.NetworkInterfaceConfiguration.Win32Api
                     string addressType = string.Empty;
                     switch (entry.Type)
                     {
-                        case IpHlpApi_Structures.MIB_IF_TYPE_ETHERNET:
+                        case IpHlpApi_Constants.MIB_IF_TYPE_ETHERNET:
                             addressType = "Ethernet";
                             break;
-                        case IpHlpApi_Structures.MIB_IF_TYPE_TOKENRING:
+                        case IpHlpApi_Constants.MIB_IF_TYPE_TOKENRING:
                             addressType = "Token Ring";
                             break;
-                        case IpHlpApi_Structures.MIB_IF_TYPE_FDDI:
+                        case IpHlpApi_Constants.MIB_IF_TYPE_FDDI:
                             addressType = "FDDI";
                             break;
-                        case IpHlpApi_Structures.MIB_IF_TYPE_PPP:
+                        case IpHlpApi_Constants.MIB_IF_TYPE_PPP:
                             addressType = "PPP";
                             break;
-                        case IpHlpApi_Structures.MIB_IF_TYPE_LOOPBACK:
+                        case IpHlpApi_Constants.MIB_IF_TYPE_LOOPBACK:
                             addressType = "Loopback";
                             break;
-                        case IpHlpApi_Structures.MIB_IF_TYPE_SLIP:
+                        case IpHlpApi_Constants.MIB_IF_TYPE_SLIP:
                             addressType = "Slip";
                             break;
                         default:

@@ -11,7 +11,7 @@ namespace Brinetra.Tools.NetworkInterfaceConfiguration.Win32Api
     /// This helper class is used to obtain simple network information such as network interface names and network interface detailed information
     /// by using DllImported IP HELP Api of which documentation can be found here: http://msdn.microsoft.com/en-us/library/aa366071(VS.85).aspx.
     /// </summary>
-    internal class IpHlpApiHelper
+    public partial class IpHlpApiHelper
     {
         /// <summary>
         /// Win32 error code 122, which the size query of some IP Helper calls returns in place of
@@ -23,7 +23,7 @@ namespace Brinetra.Tools.NetworkInterfaceConfiguration.Win32Api
         /// Returns a dictionary where keys are interface id's and values are the <see cref="InterfaceDetails"/> of the interfaces that have a configured IP Address.
         /// </summary>
         /// <returns>Dictionary of guid (key), InterfaceDetails (value) pairs.</returns>
-        internal static Dictionary<Guid, InterfaceDetails> GetInterfaceDetails()
+        internal static Dictionary<Guid, InterfaceDetails> GetConfiguredInterfaceDetails()
         {
             Dictionary<Guid, InterfaceDetails> ret = new Dictionary<Guid, InterfaceDetails>();
 

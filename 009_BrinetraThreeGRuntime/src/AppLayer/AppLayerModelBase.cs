@@ -549,7 +549,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer
             // example "Some-Make 2" becomes "SomeMake2". Anything that still fails to parse
             // becomes UnknownManufacturer.
             string manufacturerNormalised = Regex.Replace(manufacturer, "[^a-zA-Z0-9]", string.Empty);
-            if (!EnumUtil.TryParse<Manufacturer>(manufacturerNormalised, ref this._manufacturer))
+            if (!EnumUtil.TryParse<Manufacturer>(manufacturerNormalised, out this._manufacturer))
             {
                 this._manufacturer = Manufacturer.UnknownManufacturer;
             }
@@ -1289,6 +1289,26 @@ namespace Brinetra.ThreeG.Runtime.AppLayer
         /// <param name="responseData"></param>
         /// <returns></returns>
         public virtual Error ResponseSelected(string feedbackIdentifier, FeedbackEventResponse response, List<byte> responseData)
+        {
+            return null;
+        }
+
+        public virtual Error ResetVCI()
+        {
+            return null;
+        }
+
+        public virtual Error StopVCI()
+        {
+            return null;
+        }
+
+        public virtual Error MenuUpSelected()
+        {
+            return null;
+        }
+
+        public virtual Error ListItemSelected(MenuItem3G menuOption)
         {
             return null;
         }

@@ -1,7 +1,6 @@
 using System;
 using System.Net;
 using System.Windows.Forms;
-using Brinetra.ThreeG.Common.Application;
 using Brinetra.Tools.NetworkInterfaceConfiguration;
 
 namespace Brinetra.ThreeG.CommonControls.PassThruConfigWizard.Views

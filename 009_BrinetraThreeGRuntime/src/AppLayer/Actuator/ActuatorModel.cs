@@ -8,9 +8,7 @@ using Brinetra.ThreeG.DataTypes.Actuators;
 using Brinetra.ThreeG.Runtime.AppLayer.DataAccess;
 using Brinetra.ThreeG.Runtime.CommsFramework.Services.Actuator;
 using Brinetra.ThreeG.Runtime.CommsFramework.Services.Interfaces;
-using Brinetra.ThreeG.Runtime.CommsFramework.Services.Measurements.Events;
 using Brinetra.ThreeG.Utilities;
-using Brinetra.ThreeG.Utilities.ErrorManagement;
 using Brinetra.ThreeG.Utilities.Localisation;
 using Brinetra.ThreeG.DataTypes.Errors;
 

@@ -1,4 +1,3 @@
-using Brinetra.ThreeG.DataTypes.DataAccess;
 using Brinetra.ThreeG.DataTypes.Errors;
 using Brinetra.ThreeG.Utilities.Configuration;
 

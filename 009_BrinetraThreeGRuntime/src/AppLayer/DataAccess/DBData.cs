@@ -411,7 +411,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.DataAccess
                 ActuatorControlType parseControlType = ActuatorControlType.Unspecified;
                 // An unrecognised or empty ControlType drops the whole actuator rather than
                 // leaving it Unspecified.
-                if (EnumUtil.TryParse(GetStringByOrdinalHelper(results, "ControlType"), ref parseControlType))
+                if (EnumUtil.TryParse(GetStringByOrdinalHelper(results, "ControlType"), out parseControlType))
                 {
                     actuator.ControlType = parseControlType;
                 }
@@ -441,7 +441,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.DataAccess
                     string requestData = (string)results[ordinal];
                     // A malformed RequestData string makes byte parsing throw, which is caught
                     // below and discards the whole actuator.
-                    actuator.Request = new Message(StringToByteList(requestData));
+                    actuator.Request = new Message(StringToByteList(requestData).ToArray());
                 }
                 actuator.PayloadLength = GetIntByOrdinalHelper(results, "PayloadLength");
 
@@ -714,7 +714,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.DataAccess
                 // Message built from an empty byte list.
                 if (requestBytes != null)
                 {
-                    routineData.Request = new Message(requestBytes);
+                    routineData.Request = new Message(requestBytes.ToArray());
                 }
                 routineData.PayloadLength = GetIntByOrdinalHelper(results, "PayloadLength");
 

@@ -5,8 +5,6 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.DataAccess
     using Brinetra.ThreeG.DataTypes;
     using Brinetra.ThreeG.DataTypes.Actuators;
     using Brinetra.ThreeG.DataTypes.Autodetect;
-    using Brinetra.ThreeG.DataTypes.Logging;
-    using OBD;
 
     /// <summary>
     /// Application's Database interface

@@ -2,20 +2,12 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.DataAccess
 {
     using System.Diagnostics.CodeAnalysis;
     using System.Transactions;
-    using Errors;
-    using Helpers;
     using DataTypes;
     using DataTypes.Actuators;
     using DataTypes.Autodetect;
     using DataTypes.Errors;
     using DataTypes.Feedback;
-    using DataTypes.J1939;
-    using DataTypes.J2534;
-    using DataTypes.Logging;
-    using DataTypes.Messages;
     using CommsFramework.Configurations;
-    using CommsFramework.Views.Connections;
-    using DataTypes.OBD;
 
     /// <summary>
     /// The 3G Application's queries for connecting to database

@@ -20,6 +20,14 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.DataAccess
         }
 
         /// <summary>
+        /// Only the mnemonic is known: the first read of Text resolves it.
+        /// </summary>
+        public TextData(Guid textId, string mnemonic)
+            : this(textId, mnemonic, null)
+        {
+        }
+
+        /// <summary>
         /// Keeps the given text as is; if it is null, empty or equals the mnemonic, the first read
         /// of Text resolves it from the mnemonic.
         /// </summary>

@@ -6,6 +6,7 @@ using System.Xml.Schema;
 using System.IO;
 using Brinetra.ThreeG.DataTypes;
 using Brinetra.ThreeG.DataTypes.Errors;
+using Brinetra.ThreeG.Runtime.FlashIQ;
 
 namespace Brinetra.ThreeG.Runtime.AppLayer.DataSetAnalysis
 {

@@ -5,10 +5,6 @@ using System.Collections.Generic;
 
 using Brinetra.ThreeG.DataTypes.Errors;
 using Brinetra.ThreeG.DataTypes.Feedback;
-using Brinetra.ThreeG.DataTypes.Messages;
-using Brinetra.ThreeG.DataTypes.VCI;
-using Brinetra.ThreeG.DataTypes.Protocols;
-using Brinetra.ThreeG.Runtime.CommsFramework.J2534;
 using Brinetra.ThreeG.Runtime.AppLayer.ErrorHandling;
 using Brinetra.ThreeG.Runtime.AppLayer.DataAccess;
 using Brinetra.ThreeG.Runtime.CommsFramework.Downloader;
@@ -71,10 +67,10 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.ECUProgramming
 
             try
             {
-                KeyValuePair<string, Guid>[] ecuList = DBData.Instance.GetEcus(_ecuId);
+                Dictionary<string, Guid> ecuList = DBData.Instance.GetEcus(_ecuId);
                 foreach (KeyValuePair<string, Guid> pair in ecuList)
                 {
-                    AssemblyClassData[] serviceList = DBData.Instance.GetECUServices(pair.Value);
+                    List<AssemblyClassData> serviceList = DBData.Instance.GetECUServices(pair.Value);
 
                     foreach (AssemblyClassData service in serviceList)
                     {

@@ -276,7 +276,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
                         // The value goes to val but is unused here; decoding uses the item's own
                         // fields. err holds only the last item's result, so a failure earlier in
                         // the loop is hidden by a later success.
-                        err = _ecuSystem.Services.ReadDataItem(pair.Value, ref val);
+                        err = _ecuSystem.Services.ReadDataItem(pair.Value, out val);
                         if (err == null)
                         {
                             DecodeLiveDataItem(pair.Value);
@@ -632,7 +632,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
                 int dictHash = liveDataItem.UID.GetHashCode();
                 if (!_liveDataItemList.ContainsKey(dictHash))
                 {
-                    if (EnumUtil.HasFlag(liveDataItem.ThreeGDataType, ThreeGDataType.IdentDataType))
+                    if (EnumUtil.HasFlag((ThreeGDataType)liveDataItem.ThreeGDataType, ThreeGDataType.IdentDataType))
                     {
                         _liveDataItemList.Add(dictHash, liveDataItem);
                     }

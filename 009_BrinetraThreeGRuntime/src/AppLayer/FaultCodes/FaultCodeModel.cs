@@ -5,10 +5,8 @@ using Brinetra.ThreeG.DataTypes;
 using Brinetra.ThreeG.DataTypes.Autodetect;
 using Brinetra.ThreeG.DataTypes.Errors;
 using Brinetra.ThreeG.Runtime.AppLayer.DataAccess;
-using Brinetra.ThreeG.Runtime.AppLayer.DataAccess.Base;
 using Brinetra.ThreeG.Runtime.AppLayer.ErrorHandling;
 using Brinetra.ThreeG.Runtime.AppLayer.XmlDataAccess;
-using Brinetra.ThreeG.Runtime.CommsFramework.EcuSystems;
 using Brinetra.ThreeG.Runtime.CommsFramework.Services;
 using Brinetra.ThreeG.Runtime.UIModelLayer.Autodetect;
 using Brinetra.ThreeG.Utilities.Hub;
@@ -244,7 +242,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.FaultCodes
                         bool bitEncodedFaults = Convert.ToBoolean(_database.GetECUConfigValue(_ecuId, "CurrentDefault", "BitEncodedFaults"));
                         if (!bitEncodedFaults)
                         {
-                            error = _ecuSystem.Services.ReadFaults(ref _faults, faultParams);
+                            error = _ecuSystem.Services.ReadFaults(out _faults, faultParams);
                         }
                         else
                         {
@@ -834,10 +832,10 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.FaultCodes
                                 fault.DtcDisplayString = dtcData.DtcDisplay;
                             }
                             // load default values based on DB
-                            fault.Description = LanguageManager.Instance.GetString(dtcData.DtcText.Mnemonic, dtcData.DtcText.Text);
+                            fault.Description = LanguageManager.Instance.GetString(dtcData.DtcText.Mnemonic, dtcData.DtcText.Text, true);
 
-                            dtcData.PresetTypeText.Text = LanguageManager.Instance.GetString(dtcData.PresetTypeText.Mnemonic, dtcData.PresetTypeText.Text);
-                            dtcData.PresetStatusText.Text = LanguageManager.Instance.GetString(dtcData.PresetStatusText.Mnemonic, dtcData.PresetStatusText.Text);
+                            dtcData.PresetTypeText.Text = LanguageManager.Instance.GetString(dtcData.PresetTypeText.Mnemonic, dtcData.PresetTypeText.Text, true);
+                            dtcData.PresetStatusText.Text = LanguageManager.Instance.GetString(dtcData.PresetStatusText.Mnemonic, dtcData.PresetStatusText.Text, true);
                             fault.OverrideTX = dtcData.OverrideTX;
                             fault.OverrideRX = dtcData.OverrideRX;
 
@@ -985,7 +983,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.FaultCodes
                 TextData text = _database.GetDtcParamText(paramListId, param);
                 if (text != null)
                 {
-                    paramText = LanguageManager.Instance.GetString(text.Mnemonic, text.Text);
+                    paramText = LanguageManager.Instance.GetString(text.Mnemonic, text.Text, true);
                 }
                 else
                 {
@@ -993,7 +991,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.FaultCodes
                     text = _database.GetDtcParamText(paramListId, "default");
                     if (text != null)
                     {
-                        paramText = LanguageManager.Instance.GetString(text.Mnemonic, text.Text);
+                        paramText = LanguageManager.Instance.GetString(text.Mnemonic, text.Text, true);
                     }
                 }
             }
@@ -1082,7 +1080,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.FaultCodes
         private static Fault ConvertDTCDataToFault(DTCData dtcData)
         {
             // load localised value from database
-            dtcData.DtcText.Text = LanguageManager.Instance.GetString(dtcData.DtcText.Mnemonic, dtcData.DtcText.Text);
+            dtcData.DtcText.Text = LanguageManager.Instance.GetString(dtcData.DtcText.Mnemonic, dtcData.DtcText.Text, true);
 
             // create fault to display
             Fault fault;

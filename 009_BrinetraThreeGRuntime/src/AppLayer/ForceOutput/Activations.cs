@@ -3,7 +3,6 @@ using Brinetra.ThreeG.DataTypes;
 using Brinetra.ThreeG.DataTypes.Actuators;
 using Brinetra.ThreeG.DataTypes.Errors;
 using Brinetra.ThreeG.DataTypes.ForceData;
-using Brinetra.ThreeG.Runtime.Logging;
 using Brinetra.ThreeG.Utilities.Conversion;
 
 namespace Brinetra.ThreeG.Runtime.AppLayer.ForceOutput

@@ -381,6 +381,17 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.ForceOutput
             }
         }
 
+        public bool CanStartActuators
+        {
+            get { return this._currentModel != null && this._currentModel.CanStartActuators; }
+        }
+
+        public ActuatorModelStateType ModelState
+        {
+            get { return this._currentModel == null ? ActuatorModelStateType.Idle : this._currentModel.ModelState; }
+            set { if (this._currentModel != null) this._currentModel.ModelState = value; }
+        }
+
         public bool ForceOutputCanNavigateBack
         {
             get

@@ -4,22 +4,16 @@ using System.Threading;
 using System.Windows.Forms;
 using Brinetra.ThreeG.DataTypes;
 using Brinetra.ThreeG.DataTypes.Actuators;
-using Brinetra.ThreeG.DataTypes.Enums;
 using Brinetra.ThreeG.DataTypes.Errors;
 using Brinetra.ThreeG.Runtime.AppLayer;
+using Brinetra.ThreeG.Runtime.AppLayer.Actuator;
 using Brinetra.ThreeG.Runtime.AppLayer.DataAccess;
 using Brinetra.ThreeG.Runtime.AppLayer.ErrorHandling;
-using Brinetra.ThreeG.Runtime.AppLayer.ToolsCheck;
 using Brinetra.ThreeG.Utilities.Hub;
 using Brinetra.ThreeG.Utilities;
-using Brinetra.ThreeG.Utilities.GeneralDataLoggingUtilities;
 using Brinetra.ThreeG.Utilities.Localisation;
 using Brinetra.ThreeG.Runtime.CommsFramework;
-using Brinetra.ThreeG.Runtime.CommsFramework.Interfaces;
 using Brinetra.ThreeG.Runtime.CommsFramework.Services;
-using Brinetra.ThreeG.Utilities.Exceptions;
-using Brinetra.ThreeG.Runtime.CommsFramework.ExceptionsLib;
-using Brinetra.ThreeG.Runtime.CommsFramework.Exceptions;
 
 namespace Brinetra.ThreeG.Runtime.AppLayer.ForceOutput
 {
@@ -66,6 +60,18 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.ForceOutput
         public bool CanStartForceOutput
         {
             get { return false; }
+        }
+
+        public ActuatorModelStateType ModelState { get; set; }
+
+        public bool CanStartActuators
+        {
+            get { return CanStartForceOutput; }
+        }
+
+        public void ReturnToMainMenu()
+        {
+            throw new NotSupportedException();
         }
 
         public bool ForceOutputCanNavigateBack

@@ -4,7 +4,6 @@ using Brinetra.ThreeG.DataTypes.Actuators;
 using System.Collections.Generic;
 using Brinetra.ThreeG.DataTypes.Errors;
 using Brinetra.ThreeG.Utilities.Hub;
-using Brinetra.ThreeG.Utilities.Hub.OmiScanHub;
 using Brinetra.ThreeG.Runtime.AppLayer;
 using Brinetra.ThreeG.OmiScanRuntime.H8Handler;
 using System.Resources;

@@ -1,8 +1,6 @@
 using Brinetra.ThreeG.DataTypes;
 using Brinetra.ThreeG.DataTypes.Errors;
 using Brinetra.ThreeG.Runtime.AppLayer.ErrorHandling;
-using Brinetra.ThreeG.Runtime.AppLayer.SessionLayer;
-using Brinetra.ThreeG.Runtime.AppLayer.SessionLayer.ECUSystems;
 using System.Collections.Generic;
 
 namespace Brinetra.ThreeG.Runtime.AppLayer.FreezeFrame

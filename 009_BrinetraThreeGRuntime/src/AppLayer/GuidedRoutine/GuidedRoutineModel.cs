@@ -176,7 +176,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine
             // Comms are closed before the error is passed on, so listeners see the hardware
             // already released.
             _sessionMgr.CloseAllComms();
-            long errorNumber = data.ErrorContainer.ErrorNumber;
+            long errorNumber = (long)data.ErrorContainer.ErrorNumber;
             // The file path is overwritten with fixed text before the error is forwarded.
             data.ErrorContainer.ErrorFilePath = "Full Error File Path";
             CommsErrorEvent(e);

@@ -3,8 +3,6 @@ using System.Data.SqlClient;
 
 using Brinetra.ThreeG.Utilities;
 using Brinetra.ThreeG.Runtime.AppLayer.DataAccess;
-using Brinetra.ThreeG.Runtime.AppLayer.UserAccounts;
-using Brinetra.ThreeG.Runtime.AppLayer.ConfigurationManager;
 using Brinetra.ThreeG.DataTypes;
 
 namespace Brinetra.ThreeG.Runtime.AppLayer.H8MenuDataAccess

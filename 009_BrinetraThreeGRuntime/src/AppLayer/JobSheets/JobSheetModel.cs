@@ -3,13 +3,11 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Text;
-using Brinetra.ThreeG.CommonDialogs;
 using Brinetra.ThreeG.DataTypes;
 using Brinetra.ThreeG.DataTypes.Errors;
 using Brinetra.ThreeG.DataTypes.JobSheet;
 using Brinetra.ThreeG.Runtime.AppLayer.SystemConfiguration;
 using Brinetra.ThreeG.Runtime.AppLayer.UserDataAccess;
-using Brinetra.ThreeG.Runtime.ProcessInteractionHandler;
 using Brinetra.ThreeG.Utilities;
 using Brinetra.ThreeG.Utilities.Conversion;
 using Brinetra.ThreeG.Utilities.Hub;
@@ -214,7 +212,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.JobSheets
         {
 
             object vrn;
-            IDictionary<HubAccessId, object> data = ap.GetData(HubAccessId.VehicleSelectionVRN);
+            IDictionary<HubAccessId, object> data = ap.GetData(new[] { HubAccessId.VehicleSelectionVRN });
             if (!data.TryGetValue(HubAccessId.VehicleSelectionVRN, out vrn))
                 return string.Empty;
 
@@ -227,7 +225,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.JobSheets
         /// </summary>
         private string GetVinFromHub()
         {
-            IDictionary<HubAccessId, object> data = ap.GetData(HubAccessId.VehicleSelectionVin, HubAccessId.VehicleSelectionDTC_VIN);
+            IDictionary<HubAccessId, object> data = ap.GetData(new[] { HubAccessId.VehicleSelectionVin, HubAccessId.VehicleSelectionDTC_VIN });
             object obdvin;
             string obdVinString = data.TryGetValue(HubAccessId.VehicleSelectionVin, out obdvin) ? ValidateHubData(obdvin) : string.Empty;
             object dtcvin;

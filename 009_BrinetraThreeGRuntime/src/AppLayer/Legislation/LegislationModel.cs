@@ -4,15 +4,10 @@ using System.Windows.Forms;
 
 using Brinetra.ThreeG.DataTypes.Errors;
 using Brinetra.ThreeG.DataTypes.Legislation;
-using Brinetra.ThreeG.DataTypes.Results;
 using Brinetra.ThreeG.Runtime.CommsFramework.Hardware.J2534;
 using Brinetra.ThreeG.Runtime.CommsFramework.Hardware.J2534.Registry;
 using Brinetra.ThreeG.Utilities;
-using Brinetra.ThreeG.Utilities.Events;
 using Brinetra.ThreeG.Utilities.Hub;
-using Brinetra.ThreeG.Utilities.SAE_J1939;
-using Brinetra.ThreeG.Utilities.UDS;
-using Brinetra.ThreeG.Utilities.VariantCoding;
 
 namespace Brinetra.ThreeG.Runtime.AppLayer.Legislation
 {

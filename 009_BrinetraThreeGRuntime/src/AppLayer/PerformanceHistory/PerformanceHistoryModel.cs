@@ -1,19 +1,13 @@
 using System;
 using System.Collections.Generic;
-using Brinetra.ThreeG.Runtime.AppLayer.LogFileDetails;
 using Brinetra.ThreeG.Runtime.AppLayer.ErrorHandling;
-using Brinetra.ThreeG.Runtime.CommsFramework.FallBack;
 using Brinetra.ThreeG.Runtime.CommsFramework;
 using Brinetra.ThreeG.DataTypes;
 using Brinetra.ThreeG.DataTypes.Errors;
 using Brinetra.ThreeG.Runtime.CommsFramework.Enumerations;
 using System.IO;
-using Brinetra.ThreeG.Utilities.Enumerations;
-using Brinetra.ThreeG.Utilities.GenericPlatform;
-using Brinetra.ThreeG.Runtime.AppLayer.VehicleFunction;
+using ErrorEventArgs = Brinetra.ThreeG.DataTypes.Errors.ErrorEventArgs;
 using Brinetra.ThreeG.Runtime.CommsFramework.Services;
-using Brinetra.ThreeG.Runtime.CommsFramework.MapModule;
-using Brinetra.ThreeG.Runtime.CommsFramework.DataTable;
 
 namespace Brinetra.ThreeG.Runtime.AppLayer.PerformanceHistory
 {

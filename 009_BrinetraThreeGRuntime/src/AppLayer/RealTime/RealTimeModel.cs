@@ -3,28 +3,23 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Text;
 using Brinetra.ThreeG.Utilities.Logging;
-using Brinetra.ThreeG.Utilities.CommsProcessing;
 using System.Threading;
 using Brinetra.ThreeG.Runtime.AppLayer.XmlDataAccess;
-using Brinetra.ThreeG.Runtime.CommsFramework.Transmissions;
 using Brinetra.ThreeG.DataTypes;
 using Brinetra.ThreeG.DataTypes.Errors;
 using Brinetra.ThreeG.DataTypes.Feedback;
-using Brinetra.ThreeG.CommonControls.Controls;
 using Brinetra.ThreeG.Runtime.CommsFramework.Services;
 using Brinetra.ThreeG.Runtime.AppLayer.ErrorHandling;
 using Brinetra.ThreeG.Utilities;
 using Brinetra.ThreeG.Runtime.AppLayer.Scalings;
-using Brinetra.ThreeG.Runtime.CommsFramework.ComponentFramework;
 using System.Xml.Linq;
 using System.IO;
 using Brinetra.ThreeG.Utilities.Configuration;
-using Brinetra.ThreeG.DataTypes.Filesystem;
-using Brinetra.ThreeG.DataTypes.HubDataTypes;
 using Krypton.Navigator;
-using Brinetra.ThreeG.Utilities.Security;
 using Brinetra.ThreeG.Runtime.CommsFramework.Services.Interfaces;
 using Brinetra.ThreeG.Utilities.Localisation;
+using Brinetra.ThreeG.Utilities.Hub;
+using ErrorEventArgs = Brinetra.ThreeG.DataTypes.Errors.ErrorEventArgs;
 
 namespace Brinetra.ThreeG.Runtime.AppLayer.RealTime
 {
@@ -478,10 +473,10 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.RealTime
             //Unregister from error and hub events
             _ehmInstance.ErrorEvent -= new EventHandler<ErrorEventArgs>(_ehmInstance_ErrorEvent);
             _ehmInstance.ErrorNotificationEvent -= new EventHandler<ErrorEventArgs>(_ehmInstance_ErrorNotificationEvent);
-            ap._languageUpdated -= new Hub.LanguageUpdatedEventHandler(_hub__languageUpdated);
-            ap._vehicleSelectionUpdated -= new Hub.VehicleSelectionUpdatedEventHandler(_hub__vehicleSelectionUpdated);
-            ap._vehicleDetailsUpdated -= new Hub.VehicleDetailsUpdatedEventHandler(_hub__vehicleDetailsUpdated);
-            ap._messagesUpdated -= new Hub.MessagesUpdatedEventHandler(_hub__messagesUpdated);
+            ap._languageUpdated -= new LanguageUpdatedEventHandler(_hub__languageUpdated);
+            ap._vehicleSelectionUpdated -= new VehicleSelectionUpdatedEventHandler(_hub__vehicleSelectionUpdated);
+            ap._vehicleDetailsUpdated -= new VehicleDetailsUpdatedEventHandler(_hub__vehicleDetailsUpdated);
+            ap._messagesUpdated -= new MessagesUpdatedEventHandler(_hub__messagesUpdated);
         }
 
         public LiveDataItem CreateManualLiveDataItem(int requestValue, int liveItemNumber)
@@ -1166,6 +1161,31 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.RealTime
             }
         }
 
+        /// <summary>
+        /// Registers for the services' live data updates and has the services poll the items. The
+        /// state stays RtdPending until the first update arrives (Services_LiveDataUpdateEvent).
+        /// </summary>
+        protected virtual Error StartReadingItems(List<LiveDataItem> items)
+        {
+            Error rv = ObtainECUSystem();
+            if (rv != null)
+            {
+                return rv;
+            }
+
+            _ecuSystem.Services.LiveDataUpdateEvent += Services_LiveDataUpdateEvent;
+            _savedDataModel.StoreCachedData = _storeLiveData;
+            ChangeModelState(RealTimeModelState.RtdPending);
+            if ((rv = _ecuSystem.Services.ReadDataItems(items)) != null)
+            {
+                _ecuSystem.Services.LiveDataUpdateEvent -= Services_LiveDataUpdateEvent;
+                _savedDataModel.StoreCachedData = false;
+                ChangeModelState(RealTimeModelState.RtdIdle);
+            }
+
+            return rv;
+        }
+
         protected virtual void StopReadingItems()
         {
             if (_state == RealTimeModelState.RtdRunning)
@@ -1343,7 +1363,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.RealTime
 
                 // Progress is reported as finished even if building the list failed, so the
                 // progress feedback always completes.
-                OnProgress(new FeedbackEventDataProgress(false, 100, 0));
+                OnProgress(new FeedbackEventDataProgress(false, 100, 0, string.Empty));
             }
 
             if (enable)
@@ -1449,8 +1469,8 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.RealTime
 
         private void SetCheckLiveItemsOnHub(bool set)
         {
-            Dictionary<Hub.HubAccessId, object> data = new Dictionary<Hub.HubAccessId, object>();
-            data[Hub.HubAccessId.CheckLiveItems] = set;
+            Dictionary<HubAccessId, object> data = new Dictionary<HubAccessId, object>();
+            data[HubAccessId.CheckLiveItems] = set;
             ap.SetData(data);
         }
 
@@ -1458,8 +1478,8 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.RealTime
         {
             object result;
             // A missing flag on the hub reads as false.
-            return ap.GetData(Hub.HubAccessId.CheckLiveItems)
-                .TryGetValue(Hub.HubAccessId.CheckLiveItems, out result) && (bool)result;
+            return ap.GetData(new[] { HubAccessId.CheckLiveItems })
+                .TryGetValue(HubAccessId.CheckLiveItems, out result) && (bool)result;
         }
 
         public virtual Error CreateLiveDataList()
@@ -1738,7 +1758,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.RealTime
 
         private void _hubAccess__messagesUpdated(Object obj, HubUpdateEventArgs e)
         {
-            foreach (Hub.HubAccessId hubAccessId in e._data.Keys)
+            foreach (HubAccessId hubAccessId in e._data.Keys)
             {
             }
         }

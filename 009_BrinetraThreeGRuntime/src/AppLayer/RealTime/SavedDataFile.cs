@@ -1,5 +1,76 @@
+using System;
+using System.IO;
+
 namespace Brinetra.ThreeG.Runtime.AppLayer.RealTime
 {
+    /// <summary>
+    /// A file of recorded live data, named "name#ticks.TYPE" or, with the vehicle's VIN,
+    /// "name#ticks#VIN.TYPE" in its directory.
+    /// </summary>
+    public class SavedDataFile
+    {
+        private readonly string _name;
+        private readonly string _vin;
+        private readonly DateTime _created;
+        private readonly FileType _fileType;
+        private readonly string _directory;
+
+        /// <summary>
+        /// An existing file, from its file name and directory.
+        /// </summary>
+        public SavedDataFile(string fileName, string path)
+        {
+            string[] parts = Path.GetFileNameWithoutExtension(fileName).Split('#');
+            _name = parts[0];
+            _created = new DateTime(Convert.ToInt64(parts[1]));
+            _vin = parts.Length > 2 ? parts[2] : string.Empty;
+            _fileType = (FileType)Enum.Parse(typeof(FileType), Path.GetExtension(fileName).TrimStart('.'), true);
+            _directory = path;
+        }
+
+        /// <summary>
+        /// A new file, created now.
+        /// </summary>
+        public SavedDataFile(string name, string vin, FileType type, string path)
+        {
+            _name = name;
+            _vin = vin ?? string.Empty;
+            _created = DateTime.Now;
+            _fileType = type;
+            _directory = path;
+        }
+
+        public string Name
+        {
+            get { return _name; }
+        }
+
+        public string Vin
+        {
+            get { return _vin; }
+        }
+
+        public DateTime Created
+        {
+            get { return _created; }
+        }
+
+        public FileType Type
+        {
+            get { return _fileType; }
+        }
+
+        public string Filename
+        {
+            get { return _name + "#" + _created.Ticks + (_vin.Length > 0 ? "#" + _vin : string.Empty) + "." + _fileType; }
+        }
+
+        public string FullName
+        {
+            get { return Path.Combine(_directory, Filename); }
+        }
+    }
+
     /// <summary>
     /// Represents the type of file used to log live data sessions.
     /// </summary>

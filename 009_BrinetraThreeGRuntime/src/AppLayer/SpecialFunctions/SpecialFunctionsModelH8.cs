@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using Brinetra.ThreeG.DataTypes;
 using Brinetra.ThreeG.DataTypes.Feedback;
-using Brinetra.ThreeG.OmiScanInterface.H8Handler.H8Model;
+using Brinetra.ThreeG.DataTypes.Errors;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
 using Brinetra.ThreeG.OmiScanRuntime.H8Handler;
 using Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model;

@@ -342,22 +342,22 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.SystemConfiguration
         {
             switch (e.MailStatus)
             {
-                case SendStatusType.idle:
+                case SendStatusType.Idle:
                     ChangeUiState(MailState.idle);
                     break;
-                case SendStatusType.completeWithErrors:
-                case SendStatusType.credentialsFailed:
-                case SendStatusType.initFailed:
+                case SendStatusType.SendingFailed:
+                case SendStatusType.ConfigurationFailed:
+                case SendStatusType.InitialiseFailed:
                     ChangeUiState(MailState.sendingFailed);
                     break;
-                case SendStatusType.initialised:
+                case SendStatusType.Initialised:
                     ChangeUiState(MailState.initialised);
                     break;
-                // No event is raised while sending, so listeners stay in the initialised state
-                // until a final status arrives. Statuses not listed here also raise nothing.
-                case SendStatusType.sending:
+                // Configured means the report is being sent. No event is raised while sending, so
+                // listeners stay in the initialised state until a final status arrives. Statuses not listed here also raise nothing.
+                case SendStatusType.Configured:
                     break;
-                case SendStatusType.complete:
+                case SendStatusType.Sent:
                     ChangeUiState(MailState.sendingComplete);
                     break;
             }
@@ -370,6 +370,17 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.SystemConfiguration
                 _updateMailSending(this, e);
         }
 
+        /// <summary>
+        /// The languages SelectLanguage(int) offers, by name with their culture, in its index order.
+        /// </summary>
+        public Dictionary<string, string> SupportedLanguages
+        {
+            get
+            {
+                return new Dictionary<string, string> { { "English", "en-GB" }, { "Italian", "it-IT" }, { "French", "fr-FR" }, { "Portuguese", "pt-PT" }, { "Spanish", "es-ES" } };
+            }
+        }
+
         public void SelectLanguage(int selectedIndex)
         {
             Culture m_culture;
@@ -379,27 +390,27 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.SystemConfiguration
             switch (selectedIndex)
             {
                 case 0:
-                    m_culture = Culture.English;
+                    m_culture = Culture.enGB;
                     cultInfo = new CultureInfo("en-GB");
                     break;
                 case 1:
-                    m_culture = Culture.Italian;
+                    m_culture = Culture.itIT;
                     cultInfo = new CultureInfo("it-IT");
                     break;
                 case 2:
-                    m_culture = Culture.French;
+                    m_culture = Culture.frFR;
                     cultInfo = new CultureInfo("fr-FR");
                     break;
                 case 3:
-                    m_culture = Culture.Portuguese;
+                    m_culture = Culture.ptPT;
                     cultInfo = new CultureInfo("pt-PT");
                     break;
                 case 4:
-                    m_culture = Culture.Spanish;
+                    m_culture = Culture.esES;
                     cultInfo = new CultureInfo("es-ES");
                     break;
                 default:
-                    m_culture = Culture.English;
+                    m_culture = Culture.enGB;
                     cultInfo = new CultureInfo("en-GB");
                     break;
             }

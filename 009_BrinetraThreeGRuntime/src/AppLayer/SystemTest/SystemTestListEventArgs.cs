@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Brinetra.ThreeG.DataTypes;
-using Brinetra.ThreeG.DataTypes.TestResults;
 
 namespace Brinetra.ThreeG.Runtime.AppLayer.SystemTest
 {

@@ -4,11 +4,9 @@ using Brinetra.ThreeG.DataTypes;
 using Brinetra.ThreeG.DataTypes.Errors;
 using Brinetra.ThreeG.Runtime.AppLayer.DataAccess;
 using Brinetra.ThreeG.Runtime.AppLayer.ErrorHandling;
-using Brinetra.ThreeG.Runtime.AppLayer.OBD2ModeScalings;
 using Brinetra.ThreeG.Runtime.AppLayer.Scalings;
 using Brinetra.ThreeG.Utilities;
 using Brinetra.ThreeG.DataTypes.Feedback;
-using Brinetra.ThreeG.DataTypes.Enumerators;
 
 namespace Brinetra.ThreeG.Runtime.AppLayer.SystemTest
 {
@@ -86,7 +84,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.SystemTest
             // On a comms error all sessions are closed before the error is passed on, so listeners
             // see the comms already shut.
             _sessionMgr.CloseAllComms();
-            uint errorNumber = ree.ErrorContainer.ErrorNumber;
+            uint errorNumber = (uint)ree.ErrorContainer.ErrorNumber;
             ree.ErrorContainer.ErrorFilePath = "Full Error File Path";
             CommsErrorEvent(e);
         }

@@ -10,7 +10,6 @@ using Brinetra.ThreeG.Runtime.AppLayer.DataAccess;
 namespace Brinetra.ThreeG.Runtime.AppLayer.UserDataAccess
 {
     using Brinetra.ThreeG.DataTypes.Errors;
-    using Brinetra.ThreeG.Security.SecurityUtilities;
 
 
     /// <summary>
@@ -69,8 +68,9 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.UserDataAccess
                 connString = connString.Replace(@"%COMMONAPPDATA%", fp.CommonApplicationData);
             }
             dbAccess = new DBAccess(connString);
-            // The type is checked first so the ALTER runs at most once per database.
-            if (!TestActivityResultNtextField())
+            // The type is checked first so the ALTER runs at most once per database. SQLite has
+            // no information_schema and no ALTER COLUMN; its text columns have no length limit.
+            if (dbAccess.ConnectionType != DBAccess.DbConnectionType.Sqlite && !TestActivityResultNtextField())
             {
                 ConvertActivityResultFieldToNtext();
             }
@@ -91,6 +91,14 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.UserDataAccess
             }
         }
         #endregion
+
+        /// <summary>
+        /// The last identity made on this connection: SQLite names it last_insert_rowid().
+        /// </summary>
+        private string IdentityQuery
+        {
+            get { return dbAccess.ConnectionType == DBAccess.DbConnectionType.Sqlite ? "SELECT last_insert_rowid()" : "SELECT @@Identity"; }
+        }
 
         public static string Shomenuchi
         {
@@ -1090,7 +1098,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.UserDataAccess
             {
                 // @@Identity gives the last identity value generated on this connection. It has to
                 // be read right after the insert, before any other insert runs.
-                return Convert.ToInt32(dbAccess.CreateCommand("SELECT @@Identity").ExecuteScalar().ToString());
+                return Convert.ToInt32(dbAccess.CreateCommand(IdentityQuery).ExecuteScalar().ToString());
             }
             else
             {
@@ -1158,7 +1166,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.UserDataAccess
 
             if (command.ExecuteNonQuery() > 0)
             {
-                command = dbAccess.CreateCommand("SELECT @@Identity");
+                command = dbAccess.CreateCommand(IdentityQuery);
                 return Convert.ToInt32(command.ExecuteScalar().ToString());
             }
             else
@@ -1260,7 +1268,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.UserDataAccess
 
             if (command.ExecuteNonQuery() > 0)
             {
-                return Convert.ToInt32(dbAccess.CreateCommand("SELECT @@Identity").ExecuteScalar().ToString());
+                return Convert.ToInt32(dbAccess.CreateCommand(IdentityQuery).ExecuteScalar().ToString());
             }
             else
             {
@@ -1307,7 +1315,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.UserDataAccess
 
             if (command.ExecuteNonQuery() > 0)
             {
-                return Convert.ToInt32(dbAccess.CreateCommand("SELECT @@Identity").ExecuteScalar().ToString());
+                return Convert.ToInt32(dbAccess.CreateCommand(IdentityQuery).ExecuteScalar().ToString());
             }
             else
             {
@@ -1413,7 +1421,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.UserDataAccess
 
             if (command.ExecuteNonQuery() > 0)
             {
-                return Convert.ToInt32(dbAccess.CreateCommand("SELECT @@Identity").ExecuteScalar().ToString());
+                return Convert.ToInt32(dbAccess.CreateCommand(IdentityQuery).ExecuteScalar().ToString());
             }
             else
             {
@@ -1564,7 +1572,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.UserDataAccess
 
             if (command.ExecuteNonQuery() > 0)
             {
-                return Convert.ToInt32(dbAccess.CreateCommand("SELECT @@Identity").ExecuteScalar().ToString());
+                return Convert.ToInt32(dbAccess.CreateCommand(IdentityQuery).ExecuteScalar().ToString());
             }
             else
             {
@@ -1681,7 +1689,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.UserDataAccess
             {
                 try
                 {
-                    ID = Convert.ToInt32(dbAccess.CreateCommand("SELECT @@Identity").ExecuteScalar().ToString());
+                    ID = Convert.ToInt32(dbAccess.CreateCommand(IdentityQuery).ExecuteScalar().ToString());
                 }
                 catch
                 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Brinetra.ThreeG.DataTypes.Errors;
 using Brinetra.ThreeG.Runtime.AppLayer;
 using Brinetra.ThreeG.Runtime.AppLayer.DataAccess;
-using Brinetra.ThreeG.Runtime.CommsFramework.ApplicationLayer.ISO15765;
 using Brinetra.ThreeG.Runtime.AppLayer.ErrorHandling;
 using Brinetra.ThreeG.DataTypes;
 using System.IO;
@@ -454,7 +453,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.VehicleConfiguration
                         foreach (VehicleConfigurationDetailsEcuConfigDataBlock block in config.DataBlock)
                         {
                             byte[] readData = new byte[block.lengthByte];
-                            myError = _ecuSystem.Services.ReadData(block.PIDByte, 1, ref readData);
+                            myError = _ecuSystem.Services.ReadData(block.PIDByte, 1, out readData);
                             if (myError != null)
                             {
                                 return myError;

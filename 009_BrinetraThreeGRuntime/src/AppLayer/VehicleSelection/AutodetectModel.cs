@@ -6,7 +6,6 @@ using Brinetra.ThreeG.DataTypes.Autodetect;
 using Brinetra.ThreeG.DataTypes.Errors;
 using Brinetra.ThreeG.DataTypes.Feedback;
 using Brinetra.ThreeG.Runtime.AppLayer.DataAccess;
-using Brinetra.ThreeG.Runtime.AppLayer.Session;
 using Brinetra.ThreeG.Utilities;
 using Brinetra.ThreeG.Utilities.Configuration;
 using Brinetra.ThreeG.Utilities.Conversion;
@@ -126,7 +125,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection
                 {
                     // A VCI connect failure gets its own feedback ident and message. Every other
                     // error, and no error at all, falls through to the generic failure.
-                    if (error.ErrorNumber == (long)ErrorCodes.VCI_CONNECT_FAILED)
+                    if (error.ErrorNumber == ErrorCodes.VCI_CONNECT_FAILED)
                     {
                         SendFeedbackMsg(FEEDBACKIDENT_AUTODETECT_CONNECT_FAILED,
                                 LanguageManager.Instance.GetString("GENERIC_VCICONNECTFAILED"));
@@ -451,7 +450,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection
             }
             else
             {
-                error = _ecuSystem.Services.SendCommand(currentStep.RequestBytes, currentStep.BytePosition, ref responseStr, ref classResponseStr);
+                error = _ecuSystem.Services.SendCommand(currentStep.RequestBytes, currentStep.BytePosition, out responseStr, out classResponseStr);
             }
 
             if (error == null)

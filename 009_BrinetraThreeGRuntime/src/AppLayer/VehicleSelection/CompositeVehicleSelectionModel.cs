@@ -8,7 +8,6 @@ using Brinetra.ThreeG.DataTypes.Feedback;
 using Brinetra.ThreeG.Utilities.Hub;
 using Brinetra.ThreeG.Runtime.AppLayer;
 using Brinetra.ThreeG.Runtime.AppLayer.AppLayerBase;
-using Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection.Delegates;
 using System.Collections;
 
 namespace Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection

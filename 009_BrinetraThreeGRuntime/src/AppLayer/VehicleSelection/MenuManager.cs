@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using Brinetra.ThreeG.Runtime.AppLayer.DataAccess;
 using Brinetra.ThreeG.DataTypes;
-using Brinetra.ThreeG.Runtime.AppLayer.Firmware;
 using Brinetra.ThreeG.Utilities.Localisation;
 using System.Text;
+using Errors = Brinetra.ThreeG.DataTypes.Errors;
 
 namespace Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection
 {

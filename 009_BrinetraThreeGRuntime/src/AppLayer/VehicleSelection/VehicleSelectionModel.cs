@@ -18,6 +18,12 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection
 {
     public class VehicleSelectionModel : AutodetectConsumer, IVehicleSelectionModel
     {
+        // The parts of the number of an unexpected exception here: the display-model area, the
+        // core type and the C# exception kind.
+        private const ErrorNumberType ERROR_NUMBER_DISPLAY_MODEL_BASE = (ErrorNumberType)0x000D0000;
+        private const ErrorNumberType ERROR_NUM_TYPE_CORE = (ErrorNumberType)0x20000000;
+        private const ErrorNumberType ERRO_NUM_TYPE_CSHARP_EXCEPTION = (ErrorNumberType)0x0000FFFF;
+
         public event EventHandler<EventArgs> CablesUpdated;
         public event EventHandler<EventArgs> ConnectorLocationsUpdated;
 
@@ -701,6 +707,32 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection
                     "Exception in SetSelectedSystemDetails().", "");
             }
             return error;
+        }
+
+        public void SetSelectionFromHealthCheck(Guid ecuId)
+        {
+            throw new NotSupportedException();
+        }
+
+        // Language configuration belongs to the scan tool (H8); the 3G model has none to enable,
+        // request or start.
+        public void EnableStartLanguageConfiguration()
+        {
+        }
+
+        public Error RequestLanguage()
+        {
+            return null;
+        }
+
+        public Error RequestLanguageChange()
+        {
+            return null;
+        }
+
+        public Error StartLanguage()
+        {
+            return null;
         }
 
         public List<MenuItem3G> CurrentMenuSelections

@@ -11,7 +11,6 @@ using Brinetra.ThreeG.DataTypes.Feedback;
 using Brinetra.ThreeG.Utilities.Localisation;
 using Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
-using Brinetra.ThreeG.OmiScanInterface.H8Handler.H8Model;
 
 namespace Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection
 {

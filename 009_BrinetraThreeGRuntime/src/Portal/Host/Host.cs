@@ -322,7 +322,7 @@ namespace Brinetra.ThreeG.Runtime.Portal.Host
             object isEOBD;
             // GetData is expected to return a dictionary. A missing key reads as false, but a
             // stored value that is not a bool throws on the cast.
-            return _hubAccess.GetData(HubAccessId.IsEOBDPanel)
+            return _hubAccess.GetData(new HubAccessId[] { HubAccessId.IsEOBDPanel })
                 .TryGetValue(HubAccessId.IsEOBDPanel, out isEOBD)
                 && (bool)isEOBD;
         }

@@ -15,14 +15,13 @@ using Brinetra.ThreeG.Runtime.AppLayer.ErrorHandling;
 using Brinetra.ThreeG.Runtime.CommsFramework.Enumerations;
 using Brinetra.ThreeG.Runtime.Portal.Common;
 using Brinetra.ThreeG.Runtime.Portal.PlugIns;
-using Brinetra.ThreeG.Runtime.Utilities.FrmWrkHost;
+using ExpandingForm = Brinetra.ThreeG.Runtime.Portal.ProductionLineHost.ExpandingForm;
 using Brinetra.ThreeG.Utilities.Hub;
 using Brinetra.ThreeG.Utilities.Localisation;
 using ComponentFactory.Krypton.Toolkit;
 using ComponentFactory.Krypton.Navigator;
 using System.Configuration;
 
-using Brinetra.ThreeG.Utilities.Interfaces;
 using ErrorEventArgs = Brinetra.ThreeG.DataTypes.Errors.ErrorEventArgs;
 
 namespace Brinetra.ThreeG.Runtime.Portal.Host
@@ -941,7 +940,7 @@ namespace Brinetra.ThreeG.Runtime.Portal.Host
         {
             StringBuilder sb = new StringBuilder();
             errorFilePath = System.Reflection.Assembly.GetExecutingAssembly().Location;
-            errorFilePath = errorFilePath.Remove(errorFilePath.LastIndexOf('\\'));
+            errorFilePath = Path.GetDirectoryName(errorFilePath);
             sb.Append(errorFilePath);
             sb.Append(@"\Data\ErrorFiles\");
             errorFilePath = sb.ToString();

@@ -18,6 +18,7 @@ namespace Brinetra.ThreeG.Runtime.Portal.PlugIns
     public enum IconType
     {
         Enabled=0,
+        DehighlightedNormal = Enabled,
         Disabled=1
     }
     /// <summary>

@@ -9,15 +9,14 @@ using System.Windows.Forms;
 
 using Brinetra.ThreeG.DataTypes;
 using Brinetra.ThreeG.CommonControls;
-using Brinetra.ThreeG.Runtime.Portal.Eventing;
 using Brinetra.ThreeG.Utilities.Hub;
 using ComponentFactory.Krypton.Toolkit;
 using Brinetra.ThreeG.Utilities.Localisation;
 using System.Text;
 
 using Brinetra.ThreeG.DataTypes.Feedback;
-using Brinetra.ThreeG.Runtime.General;
 using Brinetra.ThreeG.Runtime.CommsFramework;
+using PrintScreen = Brinetra.ThreeG.Runtime.Portal.ProductionLinePlugIns.PrintScreen;
 using System.Threading;
 
 namespace Brinetra.ThreeG.Runtime.Portal.PlugIns

@@ -1,6 +1,7 @@
 using System;
 using System.Xml.Serialization;
 using Brinetra.ThreeG.Runtime.Portal.ProductionLinePlugIns;
+using TabInfo = Brinetra.ThreeG.Runtime.Portal.Host.TabInfo;
 
 namespace Brinetra.ThreeG.Runtime.Portal.ProductionLineHost
 {

@@ -1,6 +1,4 @@
 using Brinetra.ThreeG.Runtime.AppLayer.ErrorHandling;
-using Brinetra.ThreeG.Runtime.BusinessLogic;
-using Brinetra.ThreeG.DataTypes.Workshop;
 namespace Brinetra.ThreeG.Runtime.Portal.ProductionLineHost
 {
     partial class ExpandingForm

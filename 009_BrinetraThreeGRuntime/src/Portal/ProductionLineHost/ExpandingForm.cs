@@ -1,6 +1,4 @@
 using System;
-using Brinetra.ThreeG.Runtime.BusinessLogic;
-using Brinetra.ThreeG.DataTypes.Workshop;
 using Brinetra.ThreeG.DataTypes.Errors;
 using Brinetra.ThreeG.Runtime.AppLayer.ErrorHandling;
 

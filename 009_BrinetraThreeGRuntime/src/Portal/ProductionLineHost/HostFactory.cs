@@ -1,5 +1,3 @@
-using Brinetra.ThreeG.Diagnostics;
-using Brinetra.ThreeG.Runtime.BusinessLogic;
 using Brinetra.ThreeG.Runtime.Portal.ProductionLinePlugIns;
 using Brinetra.ThreeG.Utilities.Localisation;
 using System.Globalization;

@@ -15,7 +15,8 @@ using System.IO;
 using ComponentFactory.Krypton.Toolkit;
 using ComponentFactory.Krypton.Navigator;
 using Brinetra.ThreeG.Runtime.AppLayer.DataAccess;
-using TabControl = Brinetra.ThreeG.Runtime.Portal.ProductionLineHost.TabControl;
+using TabControl = Brinetra.ThreeG.Runtime.Portal.TabControl;
+using TabControlList = Brinetra.ThreeG.Runtime.Portal.Host.TabControlList;
 using Brinetra.ThreeG.DataTypes.Errors;
 using Brinetra.ThreeG.Utilities.Diagnostics;
 using Brinetra.ThreeG.Runtime.AppLayer.ErrorHandling;
@@ -815,7 +816,7 @@ namespace Brinetra.ThreeG.Runtime.Portal.ProductionLineHost
 
             // Only one notification is shown at a time. The state is set before ShowDialog, so
             // notifications arriving while the dialog is displayed are dropped.
-            if (_expandingErrorForm.ErrorFormStatus == ErrorFormState.hidden)
+            if (_expandingErrorForm.ErrorFormStatus == ErrorFormState.idle)
             {
                 _expandingErrorForm.ErrorFormStatus = ErrorFormState.displayed;
 

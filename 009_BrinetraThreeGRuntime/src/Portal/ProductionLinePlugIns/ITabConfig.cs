@@ -14,6 +14,7 @@ namespace Brinetra.ThreeG.Runtime.Portal.ProductionLinePlugIns
     public enum IconType
     {
         Enabled=0,
+        Normal = Enabled,
         Disabled=1
     }
     /// <summary>

@@ -5,8 +5,6 @@ using System.Windows.Forms;
 
 using Brinetra.ThreeG.DataTypes;
 using Brinetra.ThreeG.DataTypes.Feedback;
-using Brinetra.ThreeG.DataTypes.VehicleConfiguration;
-using Brinetra.ThreeG.DataTypes.VehicleInfo;
 using Brinetra.ThreeG.Runtime.CommsFramework.Extended;
 
 using Brinetra.ThreeG.Utilities.Hub;
@@ -16,8 +14,6 @@ using ComponentFactory.Krypton.Toolkit;
 
 using System.Drawing;
 using System.Reflection;
-using Brinetra.ThreeG.DataTypes.PlugIns;
-using Brinetra.ThreeG.OmiScan.Security;
 using Brinetra.ThreeG.Utilities;
 using Brinetra.ThreeG.Security;
 using System.Text;

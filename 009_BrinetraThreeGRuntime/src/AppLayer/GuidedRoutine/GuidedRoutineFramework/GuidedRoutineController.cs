@@ -5,7 +5,6 @@ using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Brinetra.ThreeG.DataTypes;
-using Brinetra.ThreeG.DataTypes.Commands;
 using Brinetra.ThreeG.DataTypes.Errors;
 using Brinetra.ThreeG.Runtime.AppLayer.DataAccess;
 using Brinetra.ThreeG.Runtime.AppLayer.ErrorHandling;

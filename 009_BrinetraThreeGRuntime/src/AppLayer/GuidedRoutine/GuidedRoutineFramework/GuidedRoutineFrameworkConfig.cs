@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using System.Xml.Serialization;
-using Brinetra.ThreeG.Utilities.Caching;
 
 using Brinetra.ThreeG.Utilities.Configuration;
 

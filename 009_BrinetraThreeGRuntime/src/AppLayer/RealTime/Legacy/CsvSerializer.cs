@@ -5,7 +5,6 @@ using System.Linq;
 using System.Text;
 using System.Xml;
 using System.IO;
-using Brinetra.ThreeG.Runtime.Utils;
 using Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types;
 #endregion
 

@@ -3,7 +3,6 @@ using System.Xml.Serialization;
 using System.Text;
 using Brinetra.ThreeG.DataTypes;
 using Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.Nodes.Phrases;
-using Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.Nodes.Exceptions;
 
 namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.Nodes
 {

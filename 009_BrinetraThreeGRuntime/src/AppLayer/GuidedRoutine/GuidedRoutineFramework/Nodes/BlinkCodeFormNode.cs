@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 using System.Xml.Serialization;
-using Brinetra.ThreeG.Runtime.AppLayer.BlinkCodes;
 
 namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.Nodes
 {

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Xml;
 using System.Xml.Serialization;
 using Brinetra.ThreeG.DataTypes;
-using Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.Nodes.Exceptions;
 using Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.Nodes.Phrases;
 using Brinetra.ThreeG.Runtime.AppLayer.VehicleConfiguration;
 

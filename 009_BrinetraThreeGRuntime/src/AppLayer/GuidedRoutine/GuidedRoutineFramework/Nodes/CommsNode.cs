@@ -9,13 +9,11 @@ using System.Globalization;
 
 using Brinetra.ThreeG.DataTypes;
 using Brinetra.ThreeG.DataTypes.Errors;
-using Brinetra.ThreeG.DataTypes.Datalog.SampleGroups;
 using Brinetra.ThreeG.Runtime.CommsFramework;
 using Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.Nodes.Phrases;
 using Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.ExpressionEvaluation;
 using Brinetra.ThreeG.Runtime.AppLayer.DataAccess;
 using Brinetra.ThreeG.Runtime.AppLayer.SessionManagement;
-using Brinetra.ThreeG.Runtime.AppLayer.Vehicle;
 using Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection;
 using Brinetra.ThreeG.Runtime.AppLayer.ErrorHandling;
 

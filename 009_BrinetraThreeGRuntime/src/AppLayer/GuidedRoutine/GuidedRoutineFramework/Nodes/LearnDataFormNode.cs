@@ -1,9 +1,6 @@
 using System;
 using System.Text;
 using System.Windows.Forms;
-using Brinetra.ThreeG.Runtime.Translator;
-using Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.Nodes.VarGenerators;
-using Brinetra.ThreeG.Runtime.Device;
 using System.Xml.Serialization;
 using System.Xml.XPath;
 using System.Security.Cryptography;

@@ -14,11 +14,8 @@ using System.Windows.Forms;
 using System.ComponentModel.Design;
 using System.Drawing.Design;
 using System.Xml.Serialization;
-using Brinetra.ThreeG.Runtime.AppLayer.AppLayerError;
 using Brinetra.ThreeG.DataTypes;
 using Brinetra.ThreeG.DataTypes.Errors;
-using Brinetra.ThreeG.DataTypes.Messages;
-using Brinetra.ThreeG.Runtime.AppLayer.Enumerations;
 using Brinetra.ThreeG.Runtime.CommsFramework;
 using Brinetra.ThreeG.Utilities.Localisation;
 

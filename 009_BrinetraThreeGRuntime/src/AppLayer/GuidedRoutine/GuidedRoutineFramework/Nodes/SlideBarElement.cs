@@ -5,7 +5,6 @@ using System.Drawing.Design;
 using System.Xml.Serialization;
 using Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework;
 using Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.Nodes;
-using Brinetra.ThreeG.Utilities.InputValidation;
 
 namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.Nodes
 {

@@ -6,7 +6,6 @@ using Brinetra.ThreeG.DataTypes;
 using Brinetra.ThreeG.DataTypes.Errors;
 
 using Brinetra.ThreeG.Runtime.AppLayer.DataAccess;
-using Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineSystem;
 using Brinetra.ThreeG.Runtime.AppLayer.SessionManagement;
 using Brinetra.ThreeG.Runtime.CommsFramework;
 using Brinetra.ThreeG.Utilities;
@@ -74,7 +73,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.
             Guid sessionId = Guid.Empty;
             MethodInfo method = null;
             Type serviceType = null;
-            DBData db = DBData.Instance;
+            IDBData db = DBData.Instance;
             // Nothing is sent unless the ECU system exists and its comms are running. A failure
             // here is dropped silently, without raising ErrorEvent.
             if (CreateEcuSystem())

@@ -1,0 +1,190 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Brinetra.ThreeG.CommonControls;
+using Brinetra.ThreeG.DataTypes.Errors;
+using Brinetra.ThreeG.Runtime.AppLayer.ErrorHandling;
+using Brinetra.ThreeG.Runtime.Portal;
+using Brinetra.ThreeG.Runtime.Portal.Common;
+using Brinetra.ThreeG.Runtime.Portal.Host;
+using Brinetra.ThreeG.Runtime.Portal.PlugIns;
+using Brinetra.ThreeG.Utilities.Hub;
+using Xunit;
+
+namespace Tests.PortalHost
+{
+    /// <summary>A plug-in tab for the host to load from this assembly (Tests.dll).</summary>
+    public class SampleTab : PlugInBase
+    {
+    }
+
+    /// <summary>Runs alone: the host runs with bin/ as the current directory, where it finds its plug-ins.</summary>
+    [CollectionDefinition(nameof(PortalHostTests), DisableParallelization = true)]
+    public class PortalHostCollection
+    {
+    }
+
+    [Collection(nameof(PortalHostTests))]
+    public class PortalHostTests
+    {
+        static readonly string Bin = Path.GetDirectoryName(typeof(PortalHostTests).Assembly.Location);
+
+        const string Sample = "<TabInfo Name='Sample Tab' TypeName='Tests,Tests.PortalHost.SampleTab' TabPhrase='SAMPLE_TAB' Visible='true' Enable='true'/>";
+
+        /// <summary>The host program's configuration, as host/App.config holds it, with the given tabs.</summary>
+        static string Config(string tabs) =>
+            "<configuration><configSections><section name='TechcenterConfigData' type='Brinetra.ThreeG.Runtime.Portal.Host.XmlSerializerSectionHandler, Brinetra.ThreeG.Runtime'/></configSections>" +
+            "<TechcenterConfigData type='Brinetra.ThreeG.Runtime.Portal.Host.Configuration, Brinetra.ThreeG.Runtime'><Tabs>" + tabs + "</Tabs></TechcenterConfigData></configuration>";
+
+        /// <summary>Runs in a program whose configuration is Config, started the way host/src/Program.cs starts it.</summary>
+        public class Program : MarshalByRefObject
+        {
+            HostForm _form;
+            HostManager _manager;
+            ApplicationContext _context;
+            readonly List<string> _dialogs = new List<string>();
+
+            static object Field(object target, string name) =>
+                target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+
+            /// <summary>Closes every other window that opens (message boxes, dialogs) and notes its type and text.</summary>
+            void Answer(DialogResult answer)
+            {
+                var timer = new System.Windows.Forms.Timer { Interval = 100 };
+                timer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                    {
+                        if (f == _form || f is Brinetra.ThreeG.Runtime.Portal.SplashScreen || !f.Visible)
+                            continue;
+                        var text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                        _dialogs.Add(f.GetType().Name + ": " + (text != null ? text.GetValue(f) : f.Text));
+                        f.DialogResult = answer;
+                    }
+                };
+                timer.Start();
+            }
+
+            void Start()
+            {
+                Answer(DialogResult.Retry);
+                _form = new HostForm();
+                _manager = new HostManager(_form) { FadeInHostForm = true };
+                _manager.SetDefaultLanguage("English (United Kingdom)");
+                _context = _manager.StartHost();
+            }
+
+            public string[] SplashShowsAndCloses()
+            {
+                Start();
+                var splash = (Form)Field(_manager, "newSplash");
+                bool ended = ((Thread)Field(_manager, "splashThread")).Join(10000);
+                _form.Close();
+                return new[] { splash.GetType().Name, ended.ToString(), splash.IsDisposed.ToString(), _context.MainForm.Name };
+            }
+
+            public string[] OpenWithTabs()
+            {
+                Start();
+                var header = (IHeaderControl)_form.pnlHeaderContainer.Controls[0];
+                var tabs = _form.Controls.Find("kNav", true)[0].Controls.Cast<TabPage>()
+                    .Select(p => p.Text + "=" + ((PlugInBase)p.Controls[0]).ControlName);
+                var result = new[] { header.GetType().Name, header.HeaderCaption }
+                    .Concat(tabs).Concat(_dialogs).ToArray();
+                _form.Close();
+                return result;
+            }
+
+            public ErrorHandlingReturnStatus ShowError()
+            {
+                Start();
+                var status = ErrorHandlingModel.Instance.HandleError(
+                    new Error(null, ErrorLevel.Error, ErrorNumberType.AppLayerCommsFnc, "Lost the vehicle"));
+                _form.Close();
+                return status;
+            }
+
+            public string[] ShutdownClosesTheWindow()
+            {
+                Start();
+                var timer = new System.Windows.Forms.Timer { Interval = 200 };
+                timer.Tick += (s, e) =>
+                {
+                    timer.Stop();
+                    Hub.Instance.SetData(new Dictionary<HubAccessId, object> { { HubAccessId.Shutdown, false } });
+                };
+                timer.Start();
+                Application.Run(_context);
+                return new[] { _form.IsDisposed.ToString(), Convert.ToString(Hub.Instance.GetData(HubAccessId.ExecuteShutdown)) };
+            }
+
+            public string[] Dialogs() => _dialogs.ToArray();
+        }
+
+        /// <summary>Runs a job in a fresh program (own configuration and singletons) started in bin/.</summary>
+        static T Run<T>(string tabs, Func<Program, T> job)
+        {
+            var config = Path.GetTempFileName();
+            File.WriteAllText(config, Config(tabs));
+            // Host wants Splash.bmp in the folder of the program that runs it, here the test runner's.
+            var splash = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Splash.bmp");
+            if (!File.Exists(splash))
+                File.Copy(Path.Combine(Bin, "Splash.bmp"), splash);
+            var directory = Environment.CurrentDirectory;
+            var domain = AppDomain.CreateDomain("host", null, new AppDomainSetup { ApplicationBase = Bin, ConfigurationFile = config });
+            try
+            {
+                Environment.CurrentDirectory = Bin;
+                return job((Program)domain.CreateInstanceAndUnwrap(typeof(Program).Assembly.FullName, typeof(Program).FullName));
+            }
+            finally
+            {
+                Environment.CurrentDirectory = directory;
+                AppDomain.Unload(domain);
+                File.Delete(config);
+            }
+        }
+
+        [Fact]
+        public void TheSplashShowsWhileTheHostStartsAndThenCloses()
+        {
+            Assert.Equal(new[] { "SplashScreen", "True", "True", "HostForm" }, Run(Sample, p => p.SplashShowsAndCloses()));
+        }
+
+        [Fact]
+        public void TheHostOpensWithItsHeaderAndTheConfiguredTabs()
+        {
+            Assert.Equal(new[] { "StandardHeaderControl", "TECHCENTRE_TITLE", "SAMPLE_TAB=Sample_Tab" },
+                         Run(Sample, p => p.OpenWithTabs()));
+        }
+
+        [Fact]
+        public void AMissingPlugInIsReportedAndSkippedAndAnUnknownTypeStopsTheTabs()
+        {
+            const string missing = "<TabInfo Name='Missing' TypeName='NoSuchPlugIn,NoSuch.Tab' TabPhrase='MISSING_TAB' Visible='true' Enable='true'/>";
+            const string unknownType = "<TabInfo Name='Unknown' TypeName='Tests,Tests.PortalHost.NoSuchTab' TabPhrase='UNKNOWN_TAB' Visible='true' Enable='true'/>";
+            Assert.Equal(new[] { "StandardHeaderControl", "TECHCENTRE_TITLE", "SAMPLE_TAB=Sample_Tab", "MessageBoxForm: Tab Could not be loaded" },
+                         Run(missing + Sample, p => p.OpenWithTabs()));
+            Assert.Equal(new[] { "StandardHeaderControl", "TECHCENTRE_TITLE", "MessageBoxForm: Cannot Find Configuration Section" },
+                         Run(unknownType + Sample, p => p.OpenWithTabs()));
+        }
+
+        [Fact]
+        public void AnErrorIsShownInTheErrorDialogAndItsAnswerReturned()
+        {
+            string[] dialogs = null;
+            Assert.Equal(ErrorHandlingReturnStatus.Retry, Run(Sample, p => { var status = p.ShowError(); dialogs = p.Dialogs(); return status; }));
+            Assert.Equal(nameof(ErrorHandlerForm), dialogs.Single().Split(':')[0]);
+        }
+
+        [Fact]
+        public void AShutdownRequestClosesTheWindowAndShutsTheHubDown()
+        {
+            Assert.Equal(new[] { "True", "0" }, Run(Sample, p => p.ShutdownClosesTheWindow()));
+        }
+    }
+}
