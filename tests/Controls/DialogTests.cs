@@ -8,6 +8,7 @@ using Xunit;
 
 namespace Tests.Controls
 {
+    [Collection("WinForms")]
     public class DialogTests
     {
         private static DialogResult ShowAndPress(Form form, string button)

@@ -4,6 +4,7 @@ using Xunit;
 
 namespace Tests.Controls
 {
+    [Collection("WinForms")]
     public class LabeledTextBoxTests
     {
         [Fact]

@@ -13,7 +13,8 @@ namespace Tests.Controls
     /// </summary>
     public sealed class LocalSmtp : IDisposable
     {
-        private const string Server = @"import smtpd, asyncore, sys, os
+        private const string Server = @"import smtpd, asyncore, sys, os, threading
+threading.Thread(target=lambda: (sys.stdin.read(), os._exit(0)), daemon=True).start()
 class Sink(smtpd.SMTPServer):
     def process_message(self, peer, mailfrom, rcpttos, data, **kw):
         name = os.path.join(sys.argv[2], '%d.eml' % len(os.listdir(sys.argv[2])))
@@ -35,7 +36,7 @@ asyncore.loop()";
             probe.Stop();
             var script = Path.Combine(MailDir, "..", "threeg-smtp-sink.py");
             File.WriteAllText(script, Server);
-            _process = Process.Start(new ProcessStartInfo("python3", "-W ignore \"" + script + "\" " + Port + " \"" + MailDir + "\"") { UseShellExecute = false });
+            _process = Process.Start(new ProcessStartInfo("python3", "-W ignore \"" + script + "\" " + Port + " \"" + MailDir + "\"") { UseShellExecute = false, RedirectStandardInput = true, RedirectStandardOutput = true, RedirectStandardError = true });
             for (int i = 0; i < 50; i++)
             {
                 try { using (new TcpClient("127.0.0.1", Port)) return; } catch (SocketException) { Thread.Sleep(100); }
@@ -58,7 +59,8 @@ asyncore.loop()";
 
         public void Dispose()
         {
-            try { _process.Kill(); } catch (InvalidOperationException) { }
+            _process.StandardInput.Close(); // the server exits when its input closes
+            _process.WaitForExit(5000);
             Directory.Delete(MailDir, true);
         }
     }

@@ -7,6 +7,7 @@ using Xunit;
 
 namespace Tests.Controls
 {
+    [Collection("WinForms")]
     public class MenuListControlTests
     {
         [Fact]
