@@ -31,6 +31,11 @@ namespace Brinetra.ThreeG.DataTypes
             Array.Copy(data, _data, length);
         }
 
+        public Message(List<byte> data)
+            : this(data.ToArray())
+        {
+        }
+
         public Message(List<byte> data, int destAddr)
             : this(data.ToArray())
         {

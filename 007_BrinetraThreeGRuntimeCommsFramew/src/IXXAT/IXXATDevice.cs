@@ -9,6 +9,7 @@ using Brinetra.ThreeG.DataTypes;
 using Brinetra.ThreeG.DataTypes.Errors;
 using Brinetra.ThreeG.Runtime.CommsFramework.Hardware;
 using Brinetra.ThreeG.Runtime.CommsFramework.Filters;
+using CanFilter = Ixxat.Vci3.Bal.Can.CanFilter;
 
 namespace Brinetra.ThreeG.Runtime.CommsFramework.Extended.Hardware.IXXAT
 {

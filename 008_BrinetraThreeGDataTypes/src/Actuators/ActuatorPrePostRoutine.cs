@@ -105,7 +105,11 @@ namespace Brinetra.ThreeG.DataTypes.Actuators
             RAWREQUEST = 0x00,
             LIVEITEM = 0x01,
             DELEGATEFUNCTION = 0x02,
-            INVALID = 0x03
+            INVALID = 0x03,
+            // The names the actuator services use for the same kinds.
+            ReadTransactionResponse = RAWREQUEST,
+            ReadMeasurement = LIVEITEM,
+            ExtendedFunction = DELEGATEFUNCTION
         }
 
         /// <summary>

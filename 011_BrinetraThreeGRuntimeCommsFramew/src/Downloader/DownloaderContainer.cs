@@ -6,6 +6,15 @@ using Brinetra.ThreeG.DataTypes.Errors;
 namespace Brinetra.ThreeG.Runtime.CommsFramework.Downloader
 {
     /// <summary>
+    /// How a programming run ended.
+    /// </summary>
+    public enum ProgrammingStatus
+    {
+        Completed,
+        Failed
+    }
+
+    /// <summary>
     /// The state of a programming task, raised while an ECU is programmed.
     /// </summary>
     public class ProgrammingStatusEventArgs : EventArgs
@@ -16,6 +25,16 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Downloader
             State = state;
             Status = status;
         }
+
+        /// <summary>
+        /// The end of the whole programming run.
+        /// </summary>
+        public ProgrammingStatusEventArgs(ProgrammingStatus status)
+        {
+            ProgrammingStatus = status;
+        }
+
+        public ProgrammingStatus ProgrammingStatus { get; private set; }
 
         public ProgrammingTasks Task { get; private set; }
 

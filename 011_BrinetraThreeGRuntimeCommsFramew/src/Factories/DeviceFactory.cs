@@ -33,6 +33,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Factories
         public AvailableDevices DeviceInUse
         {
             get { return _deviceInUse; }
+            set { _deviceInUse = value; }
         }
 
         public Error GetDevice(AvailableDevices selectedDevice, out Device device, params string[] args)

@@ -11,7 +11,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.FaultCodes
     /// </summary>
     public class FaultCodeDecoder
     {
-        private readonly List<Fault> _faults = new List<Fault>();
+        protected readonly List<Fault> _faults = new List<Fault>();
 
         public FaultCodeDecoder()
         {

@@ -150,6 +150,10 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Protocols
             return new Message(bytes.ToArray());
         }
 
+        /// <summary>
+        /// Takes the CAN identifier off an answer; it stays as the answer's source address (the
+        /// ECU that answered).
+        /// </summary>
         public virtual Message UnwrapMessage(Message message)
         {
             if (message == null || !IsAnyCanPhysicalLayer())
@@ -157,7 +161,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Protocols
                 return message;
             }
 
-            return message.Length > CanIdLength ? new Message(message.Data.Skip(CanIdLength).Take(message.Length - CanIdLength).ToArray()) : null;
+            return message.Length > CanIdLength ? new Message(message.Data.Skip(CanIdLength).Take(message.Length - CanIdLength).ToArray()) { SrcAddr = ExtractCanAddress(message) } : null;
         }
 
         public virtual List<Filter> GetFilters()

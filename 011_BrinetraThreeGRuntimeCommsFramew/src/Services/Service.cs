@@ -1,11 +1,15 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Threading;
 using Brinetra.ThreeG.DataTypes;
+using Brinetra.ThreeG.DataTypes.EOBD;
 using Brinetra.ThreeG.DataTypes.Errors;
+using Brinetra.ThreeG.DataTypes.Feedback;
 using Brinetra.ThreeG.Runtime.CommsFramework.Configurations;
 using Brinetra.ThreeG.Runtime.CommsFramework.FaultCodes;
 using Brinetra.ThreeG.Runtime.CommsFramework.Hardware;
+using Brinetra.ThreeG.Runtime.CommsFramework.Hardware.J2534;
 using Brinetra.ThreeG.Utilities.Conversion;
 
 namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
@@ -45,6 +49,15 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
 
         private readonly List<int> _periodicMessageIds = new List<int>();
 
+        // Live data polling: the items read over and over on a thread of their own until stopped
+        // (paused polling keeps the thread waiting), and the items InitialiseStartReadDataItems sets
+        // for ProcessLiveDataItems.
+        private readonly object _liveDataLock = new object();
+        private List<LiveDataItem> _liveDataItems;
+        private Thread _liveDataThread;
+        private volatile bool _liveDataRunning;
+        private volatile bool _liveDataPaused;
+
         protected Service(Channel channel, FaultCodeDecoder faultCodeDecoder, Configuration config)
         {
             _channel = channel;
@@ -57,6 +70,20 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
         public event ForceUpdateEventHandler ForceUpdateEvent;
 
         public event EcuIdentUpdateEventHandler EcuIdentUpdateEvent;
+
+        /// <summary>
+        /// Progress of a long service (e.g. finding the ECUs), for the testing environment.
+        /// </summary>
+        public event EventHandler<FeedbackEventArgs> ProgressEvent;
+
+        protected void OnProgress(FeedbackEventData progress)
+        {
+            EventHandler<FeedbackEventArgs> handler = ProgressEvent;
+            if (handler != null)
+            {
+                handler(this, new FeedbackEventArgs(progress));
+            }
+        }
 
         protected void FireLiveDataUpdate(List<LiveDataItem> dataItems)
         {
@@ -108,6 +135,19 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
         {
             get { return _config.EcuMnemonic ?? (_config.KeyExists("EcuMnemonic") ? _config["EcuMnemonic"] : string.Empty); }
             set { _config.EcuMnemonic = value; }
+        }
+
+        /// <summary>
+        /// How the system was chosen (manually, by autodetection, as EOBD...).
+        /// </summary>
+        public EcuSystemType EcuType { get; set; }
+
+        /// <summary>
+        /// The addresses of the ECUs that answered; none for a service of one ECU.
+        /// </summary>
+        public virtual IEnumerable<int> AvailableECUs
+        {
+            get { return new int[0]; }
         }
 
         public virtual bool IsCommsRunning
@@ -400,6 +440,20 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
             return true;
         }
 
+        /// <summary>
+        /// Puts the bits of value that mask selects into existing, keeping its other bits; a zero
+        /// mask selects the whole byte.
+        /// </summary>
+        public static byte HandleMaskMerge(byte mask, byte value, byte existing)
+        {
+            if (mask == 0)
+            {
+                mask = 0xFF;
+            }
+
+            return (byte)((existing & ~mask) | (value & mask));
+        }
+
         protected static string Hex(Message message)
         {
             return message == null ? string.Empty : BitConverter.ToString(message.Data, 0, message.Length).Replace("-", " ");
@@ -543,19 +597,168 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
             return NotSupported("ReadDataItemIsDigital");
         }
 
+        /// <summary>
+        /// Starts polling the items: each round reads them all and raises LiveDataUpdateEvent,
+        /// until StopReadDataItems (PauseReadDataItems holds the rounds).
+        /// </summary>
         public virtual Error ReadDataItems(List<LiveDataItem> dataItems)
         {
-            return NotSupported("ReadDataItems");
+            StopReadDataItems();
+            lock (_liveDataLock)
+            {
+                _liveDataItems = new List<LiveDataItem>(dataItems);
+                _liveDataRunning = true;
+                _liveDataPaused = false;
+                _liveDataThread = new Thread(PollLiveDataItems) { IsBackground = true, Name = "LiveData " + EcuMnemonic };
+                _liveDataThread.Start();
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// Reads the items once, raising LiveDataUpdateEvent when raiseUpdate is set; the error is
+        /// that of the first item that could not be read when none could.
+        /// </summary>
+        public virtual Error ReadDataItems(List<LiveDataItem> dataItems, bool raiseUpdate)
+        {
+            Error error = ReadDataItemsOnce(dataItems);
+            if (raiseUpdate)
+            {
+                FireLiveDataUpdate(dataItems);
+            }
+
+            return error;
         }
 
         public virtual Error InitialiseStartReadDataItems(List<LiveDataItem> dataItems)
         {
-            return NotSupported("InitialiseStartReadDataItems");
+            _liveDataItems = new List<LiveDataItem>(dataItems);
+            return null;
+        }
+
+        /// <summary>
+        /// Reads the items InitialiseStartReadDataItems set once and raises LiveDataUpdateEvent.
+        /// </summary>
+        public virtual Error ProcessLiveDataItems()
+        {
+            List<LiveDataItem> items = _liveDataItems;
+            if (items == null)
+            {
+                return new Error(null, ErrorLevel.Minor, ErrorNumberType.DatalayerNoLiveData, "No live data items are set to read", EcuMnemonic ?? string.Empty);
+            }
+
+            return ReadDataItems(items, true);
+        }
+
+        /// <summary>
+        /// Holds the polling until ReadDataItems starts it again.
+        /// </summary>
+        public virtual Error PauseReadDataItems()
+        {
+            _liveDataPaused = true;
+            return null;
         }
 
         public virtual Error StopReadDataItems()
         {
+            Thread thread;
+            lock (_liveDataLock)
+            {
+                _liveDataRunning = false;
+                thread = _liveDataThread;
+                _liveDataThread = null;
+            }
+
+            if (thread != null && thread != Thread.CurrentThread)
+            {
+                thread.Join(5000);
+            }
+
             return null;
+        }
+
+        private void PollLiveDataItems()
+        {
+            List<LiveDataItem> items = _liveDataItems;
+            while (_liveDataRunning)
+            {
+                if (_liveDataPaused)
+                {
+                    Thread.Sleep(50);
+                    continue;
+                }
+
+                ReadDataItemsOnce(items);
+                if (_liveDataRunning && !_liveDataPaused)
+                {
+                    FireLiveDataUpdate(items);
+                }
+            }
+        }
+
+        private Error ReadDataItemsOnce(List<LiveDataItem> dataItems)
+        {
+            Error first = null;
+            bool anyValid = false;
+            foreach (LiveDataItem item in dataItems)
+            {
+                double value;
+                Error error = ReadDataItem(item, out value);
+                anyValid |= error == null;
+                first = first ?? error;
+            }
+
+            return anyValid ? null : first;
+        }
+
+        /// <summary>
+        /// Whether items can be made up from a request number (none by default).
+        /// </summary>
+        public virtual bool ManualLiveDataSupported
+        {
+            get { return false; }
+        }
+
+        public virtual LiveDataItem CreateManualLiveDataItem(int requestValue, int liveItemNumber)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// The variant whose live items the ECU supports, for ECUs that report one; empty when it
+        /// reports none.
+        /// </summary>
+        public virtual Error ObtainServiceSupportLiveDataItemsVariant(out string response)
+        {
+            response = string.Empty;
+            return null;
+        }
+
+        public virtual Error ObtainServiceSupportedLiveDataItems(ref List<LiveDataItem> availableDataItems, Dictionary<int, LiveDataItem> allDataItems)
+        {
+            return NotSupported("ObtainServiceSupportedLiveDataItems");
+        }
+
+        /// <summary>
+        /// The items of the mode the ECU supports, chosen from the standard's items.
+        /// </summary>
+        public virtual Error ObtainSupportedLiveDataItems(byte requestedMode, ref List<LiveDataItem> availableDataItems, Dictionary<int, EOBDDataItem> allEOBDDataItems, Dictionary<int, LiveDataItem> allDataItems)
+        {
+            return NotSupported("ObtainSupportedLiveDataItems");
+        }
+
+        /// <summary>
+        /// The supported items of the mode for each ECU, keyed by ECU address.
+        /// </summary>
+        public virtual Error ObtainSupportedAllLiveDataItems(byte requestedMode, Dictionary<int, EOBDDataItem> allEOBDDataItems, Dictionary<int, LiveDataItem> allDataItems, ref Dictionary<int, List<LiveDataItem>> ecuDataItems)
+        {
+            return NotSupported("ObtainSupportedAllLiveDataItems");
+        }
+
+        public virtual Error ObtainSupportedPerformanceDataItems(byte requestedMode, ref List<PerformanceDataItem> availableItems, Dictionary<int, PerformanceDataItem> allItems)
+        {
+            return NotSupported("ObtainSupportedPerformanceDataItems");
         }
 
         public virtual Error ProcessReadDataRequest(ref Dictionary<string, Transaction> transactions)
@@ -569,6 +772,14 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
         }
 
         public virtual Error ReadFreezeFrameDataItems(ref List<LiveDataItem> supportedData)
+        {
+            return NotSupported("ReadFreezeFrameDataItems");
+        }
+
+        /// <summary>
+        /// Reads the freeze frame items of each ECU, keyed by ECU address.
+        /// </summary>
+        public virtual Error ReadFreezeFrameDataItems(ref Dictionary<int, List<LiveDataItem>> ecuDataItems)
         {
             return NotSupported("ReadFreezeFrameDataItems");
         }
@@ -678,6 +889,103 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
         public virtual Error StopTest(TestItem testItem)
         {
             return null;
+        }
+
+        /// <summary>
+        /// The request a text stands for; the base reads the text as hexadecimal bytes.
+        /// </summary>
+        public virtual Message DecodeRequestStructure(RequestStructureType type, string rawData)
+        {
+            return new Message(ConvertUtil.ToByteArray(rawData ?? string.Empty));
+        }
+
+        public virtual Error ReadVehicleInfoData(ref List<VInfoItem> supportedPIDS)
+        {
+            return NotSupported("ReadVehicleInfoData");
+        }
+
+        public virtual Transaction RequestSelfTestResults(SelfTestItem testItem)
+        {
+            return new Transaction(testItem == null ? null : testItem.Request, _dataOffset) { Status = Transaction.TransactionStatus.Failed, Error = NotSupported("RequestSelfTestResults") };
+        }
+
+        public virtual Error StopSelfTest(SelfTestItem testItem)
+        {
+            return null;
+        }
+
+        public virtual Error StartTest(TestItem testItem)
+        {
+            return NotSupported("StartTest");
+        }
+
+        /// <summary>
+        /// The tests of allTestItems the ECU supports, keyed by test id.
+        /// </summary>
+        public virtual Error ObtainSupportedTestItems(List<TestItem> allTestItems, ref Dictionary<int, TestItem> availableTests)
+        {
+            return NotSupported("ObtainSupportedTestItems");
+        }
+
+        /// <summary>
+        /// The supported tests of each ECU, keyed by ECU address, then by test id.
+        /// </summary>
+        public virtual Error ObtainAllSupportedTestItems(List<TestItem> allTestItems, ref Dictionary<int, Dictionary<int, TestItem>> availableTests)
+        {
+            return NotSupported("ObtainAllSupportedTestItems");
+        }
+
+        /// <summary>
+        /// The oxygen sensors present, keyed by sensor number (1 is bank 1 sensor 1), with their names.
+        /// </summary>
+        public virtual Error ObtainSupportedO2Sensors(ref Dictionary<int, string> availableO2Sensors)
+        {
+            return NotSupported("ObtainSupportedO2Sensors");
+        }
+
+        public virtual Error ObtainSupportedO2SensorTestItems(byte sensor, List<TestItem> allO2SensorTestItems, ref Dictionary<int, TestItem> availableO2Tests)
+        {
+            return NotSupported("ObtainSupportedO2SensorTestItems");
+        }
+
+        /// <summary>
+        /// Whether the monitors the ECU supports have all completed.
+        /// </summary>
+        public virtual Error ObtainMonitoringStatus(ref bool status)
+        {
+            return NotSupported("ObtainMonitoringStatus");
+        }
+
+        public virtual Error ObtainSupportedOnBoardSystemTestsOrComponents(ref Dictionary<int, List<Mode08TestID>> supportedTests)
+        {
+            return NotSupported("ObtainSupportedOnBoardSystemTestsOrComponents");
+        }
+
+        public virtual Error RequestControlOnBoardSystemTestOrComponent(byte testId)
+        {
+            return NotSupported("RequestControlOnBoardSystemTestOrComponent");
+        }
+
+        /// <summary>
+        /// Runs the ECU's security access; an ECU that needs none has nothing to run.
+        /// </summary>
+        public virtual Error DoSecurityAccessRoutine()
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// The versions of the J2534 interface the channel runs on.
+        /// </summary>
+        public virtual Error ReadPassThruVersion(ref string firmwareVersion, ref string dllVersion, ref string apiVersion)
+        {
+            J2534Device device = _channel == null ? null : _channel.Device as J2534Device;
+            if (device == null)
+            {
+                return NotSupported("ReadPassThruVersion");
+            }
+
+            return device.ReadPassThruVersion(out firmwareVersion, out dllVersion, out apiVersion);
         }
 
         public virtual Error CheckO2SensorsSupported()

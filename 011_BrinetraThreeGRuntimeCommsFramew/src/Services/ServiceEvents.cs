@@ -12,9 +12,15 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
         public LiveDataUpdateEventArgs(List<LiveDataItem> dataItems)
         {
             DataItems = dataItems;
+            ValidData = dataItems != null && dataItems.Exists(item => item.DataValid);
         }
 
         public List<LiveDataItem> DataItems { get; private set; }
+
+        /// <summary>
+        /// Whether any item was read.
+        /// </summary>
+        public bool ValidData { get; private set; }
     }
 
     /// <summary>

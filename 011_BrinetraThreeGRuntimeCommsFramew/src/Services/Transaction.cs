@@ -3,7 +3,7 @@ using System.Linq;
 using Brinetra.ThreeG.DataTypes;
 using Brinetra.ThreeG.DataTypes.Errors;
 
-namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
+namespace Brinetra.ThreeG.Runtime.CommsFramework
 {
     /// <summary>
     /// One request to an ECU and the answers it gave.

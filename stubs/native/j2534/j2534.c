@@ -10,8 +10,10 @@
  * State: supported PIDs, live values from a small engine model (idle speed, warming coolant),
  * stored, pending and permanent trouble codes (service 04 clears them and the freeze frame),
  * freeze frame, service 05 oxygen sensor and service 06 monitor results, VIN, calibration id,
- * CVN and ECU name. It also answers the ISO 14229 services 10, 11, 14, 19 (02), 22 (F190 VIN,
- * F188 calibration id, F40C engine speed) and 3E. Integer types are 32-bit, as the Windows ABI's "unsigned long".
+ * CVN and ECU name. Each PassThruOpen is a new ignition cycle: the faults are still there, so the
+ * codes, freeze frame and monitor results a clear removed are set again. It also answers the ISO 14229 services 10, 11, 14, 19 (02), 22 (F190 VIN,
+ * F188 calibration id, F40C engine speed) and 3E. The VCI's Wi-Fi module keeps its settings here too
+ * (vendor ioctls GET/SET_WIPORT_CONFIG on the device). Integer types are 32-bit, as the Windows ABI's "unsigned long".
  */
 #include <stdint.h>
 #include <stdio.h>
@@ -130,7 +132,7 @@ static int pid_value(unsigned char pid, unsigned char *v, int frozen)
     uint16_t rpm = frozen ? freeze_rpm : rpm_now();
     int running = (int)(now_seconds() - cleared_at);
     switch (pid) {
-    case 0x00: v[0] = 0x98; v[1] = 0x3B; v[2] = 0x80; v[3] = 0x13; return 4;   /* 01 04 05 0B 0C 0D 0F 10 11 1C 1F 20 */
+    case 0x00: v[0] = frozen ? 0x58 : 0x98; v[1] = 0x3B; v[2] = 0x80; v[3] = 0x13; return 4;   /* 01 (02 frozen) 04 05 0B 0C 0D 0F 10 11 1C 1F 20 */
     case 0x20: v[0] = 0x80; v[1] = 0x02; v[2] = 0x00; v[3] = 0x01; return 4;   /* 21 2F 40 */
     case 0x40: v[0] = 0x44; v[1] = 0x00; v[2] = 0x00; v[3] = 0x00; return 4;   /* 42 46 */
     case 0x01:
@@ -356,6 +358,7 @@ int32_t PassThruOpen(void *pName, ulong32 *pDeviceID)
     if (device_open) { r = ERR_DEVICE_IN_USE; set_error("device already open"); }
     else {
         device_open = 1; *pDeviceID = DEVICE_ID;
+        ecu_initialised = 0;                /* a new ignition cycle: faults still present are set again */
         if (started.tv_sec == 0) clock_gettime(CLOCK_MONOTONIC, &started);
     }
     pthread_mutex_unlock(&lock);
@@ -538,12 +541,41 @@ int32_t PassThruGetLastError(char *pErrorDescription)
     return STATUS_NOERROR;
 }
 
+/* The VCI's Wi-Fi module: its settings as "Name=value" lines, read and written with the vendor
+   ioctls GET_WIPORT_CONFIG / SET_WIPORT_CONFIG on the open device (SBYTE_ARRAY in and out). */
+enum { GET_WIPORT_CONFIG = 0x10010, SET_WIPORT_CONFIG = 0x10011 };
+static char wiport[2048] =
+    "SSID=SIMVCI\nChannel=6\nNetworkInterface=Wifi\nNetworkType=Infrastructure\nSecurityType=None\n"
+    "Authentication=None\nEncryptionMethod=None\nTxPowerLevel=_0dBm\nTxDataRate=Rate1Mbps\nAutoRate=True\n"
+    "PowerManagementEnable=False\nDHCP=True\nDhcpHostName=SIMVCI\nKeyIsPassphrase=False\nPassPhrase=\n";
+
+static long wiport_ioctl(ulong32 IoctlID, SBYTE_ARRAY *in, SBYTE_ARRAY *out)
+{
+    ulong32 n;
+    if (!device_open) { set_error("device not open"); return ERR_INVALID_DEVICE_ID; }
+    if (IoctlID == GET_WIPORT_CONFIG) {
+        n = (ulong32)strlen(wiport);
+        if (!out || out->NumOfBytes < n) return ERR_NULL_PARAMETER;
+        memcpy(out->BytePtr, wiport, n); out->NumOfBytes = n;
+        return STATUS_NOERROR;
+    }
+    if (!in || in->NumOfBytes >= sizeof wiport) return ERR_NULL_PARAMETER;
+    memcpy(wiport, in->BytePtr, in->NumOfBytes); wiport[in->NumOfBytes] = 0;
+    if (out) out->NumOfBytes = 0;
+    return STATUS_NOERROR;
+}
+
 int32_t PassThruIoctl(ulong32 ChannelID, ulong32 IoctlID, void *pInput, void *pOutput)
 {
     channel_t *ch;
     ulong32 i;
     long r = STATUS_NOERROR;
     pthread_mutex_lock(&lock);
+    if (IoctlID == GET_WIPORT_CONFIG || IoctlID == SET_WIPORT_CONFIG) {
+        r = ChannelID == DEVICE_ID ? wiport_ioctl(IoctlID, (SBYTE_ARRAY *)pInput, (SBYTE_ARRAY *)pOutput) : ERR_INVALID_DEVICE_ID;
+        pthread_mutex_unlock(&lock);
+        return r;
+    }
     if (IoctlID == READ_VBATT || IoctlID == READ_PROG_VOLTAGE) {
         if (!pOutput) r = ERR_NULL_PARAMETER;
         else *(ulong32 *)pOutput = IoctlID == READ_VBATT ? 12600 : 0;

@@ -1,0 +1,122 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Brinetra.ThreeG.DataTypes;
+using Brinetra.ThreeG.DataTypes.Errors;
+using Brinetra.ThreeG.Runtime.CommsFramework;
+using Brinetra.ThreeG.Runtime.CommsFramework.Configurations;
+using Brinetra.ThreeG.Runtime.CommsFramework.Factories;
+using Brinetra.ThreeG.Runtime.CommsFramework.Services;
+using Brinetra.ThreeG.Utilities.Configuration;
+using Xunit;
+
+namespace Tests.Comms
+{
+    /// <summary>
+    /// The EOBD system as the database names it (service class EOBDServices) against the J2534
+    /// stand-in's engine ECU; each test opens the device anew, a new ignition cycle of the car.
+    /// </summary>
+    [Collection("J2534")]
+    public class EOBDServicesTests
+    {
+        private static void WithEobdSystem(Action<Service> job)
+        {
+            J2534StandIn.Register();
+            ConfigurationSettings.AppSettings["PassThruName"] = J2534StandIn.Name;
+            Configuration config = J2534ChannelTests.CanConfig("ISO15765");
+            config["Device"] = "J2534";
+            IEcuSystem system;
+            var services = new Dictionary<string, List<AssemblyClassData>>
+            {
+                { "SYSTEM_EOBD", new List<AssemblyClassData> { new AssemblyClassData("Brinetra.ThreeG.Runtime.CommsFramework.dll", "Brinetra.ThreeG.Runtime.CommsFramework.Services", "EOBDServices") } }
+            };
+            try
+            {
+                Assert.Null(SystemFactory.Instance.CreateEcu(new Dictionary<string, Configuration> { { "SYSTEM_EOBD", config } }, services, true, out system));
+                Assert.Equal(new[] { 0x7E8 }, system.Services.AvailableECUs);
+                job(system.Services);
+                Assert.Null(system.Close());
+            }
+            finally
+            {
+                DeviceFactory.Instance.ClearDownDevices();
+            }
+        }
+
+        private static string[] Codes(Service services, byte mode)
+        {
+            Fault[] faults;
+            Assert.Null(services.ReadFaults(out faults, new byte[] { mode }));
+            return faults.Select(f => f.Code).ToArray();
+        }
+
+        [Fact]
+        public void CodesAreReadByKindAndAClearRemovesThemAndTheFreezeFrame()
+        {
+            WithEobdSystem(services =>
+            {
+                Assert.Equal(new[] { "P0300", "P0171" }, Codes(services, 0x03));
+                Assert.Equal(new[] { "P0420" }, Codes(services, 0x07));
+                Assert.Equal(new[] { "P0300" }, Codes(services, 0x0A));
+
+                List<LiveDataItem> frozen = null;
+                Assert.Null(services.ObtainSupportedLiveDataItems(0x02, ref frozen, EOBDUIDContainer.GetEOBDDataItems(0x02), null));
+                Assert.Null(services.ReadFreezeFrameDataItems(ref frozen));
+                Assert.Equal(2100, frozen.Single(i => i.Mnemonic == "EOBD_ENGINE_RPM").ScaledValue);
+
+                int count;
+                Assert.Null(services.ClearFaults(out count));
+                Assert.Empty(Codes(services, 0x03));
+                Assert.Empty(Codes(services, 0x07));
+                Error noFrame = services.ObtainSupportedLiveDataItems(0x02, ref frozen, EOBDUIDContainer.GetEOBDDataItems(0x02), null);
+                Assert.Equal(ErrorNumbers.DATA.FREEZE_FRAME_DATA_NOT_EXISTING, noFrame.ErrorNumber);
+            });
+        }
+
+        [Fact]
+        public void SupportedLiveItemsAreChosenAndReadScaled()
+        {
+            WithEobdSystem(services =>
+            {
+                var perEcu = new Dictionary<int, List<LiveDataItem>>();
+                Assert.Null(services.ObtainSupportedAllLiveDataItems(0x01, EOBDUIDContainer.GetEOBDDataItems(0x01), null, ref perEcu));
+                List<LiveDataItem> items = perEcu[0x7E8];
+                Assert.Contains(items, i => i.Mnemonic == "EOBD_ENGINE_RPM");
+                Assert.DoesNotContain(items, i => i.Mnemonic == "EOBD_FUEL_PRESSURE");
+
+                double rpm;
+                Assert.Null(services.ReadDataItem(items.Single(i => i.Mnemonic == "EOBD_ENGINE_RPM"), out rpm));
+                Assert.InRange(rpm, 755, 805);
+
+                LiveDataUpdateEventArgs update = null;
+                services.LiveDataUpdateEvent += (sender, e) => update = e;
+                Assert.Null(services.ReadDataItems(items, true));
+                Assert.True(update.ValidData);
+                Assert.Equal(25, items.Single(i => i.Mnemonic == "EOBD_INTAKE_AIR_TEMP").ScaledValue);
+            });
+        }
+
+        [Fact]
+        public void VehicleInformationAndMonitorResultsAreRead()
+        {
+            WithEobdSystem(services =>
+            {
+                string vin;
+                Assert.Null(services.ReadVIN(out vin));
+                Assert.Equal("1BR1N3TRA0S1M0001", vin);
+
+                var tests = new Dictionary<int, Dictionary<int, TestItem>>();
+                var all = new List<TestItem> { new EOBDTestItem(17, 0x21, new Message(new byte[] { 0x06, 0x21 }), "", "CATALYST_MONITOR_BANK_1", "", "", SystemTestStatus.NotExecuted) };
+                Assert.Null(services.ObtainAllSupportedTestItems(all, ref tests));
+                EOBDTestItem catalyst = (EOBDTestItem)tests[0x7E8][0x21];
+                Assert.Null(services.RequestTestResults(catalyst));
+                Assert.Equal(0x96, catalyst.EOBDTestResults.Single().TestValue);
+                Assert.Equal(0x64, catalyst.EOBDTestResults.Single().MaxTestLimit);
+
+                bool complete = true;
+                Assert.Null(services.ObtainMonitoringStatus(ref complete));
+                Assert.False(complete);
+            });
+        }
+    }
+}
