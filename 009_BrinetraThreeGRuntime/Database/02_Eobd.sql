@@ -52,17 +52,17 @@ INSERT INTO EcuInstanceEcuConfigInstance VALUES (1, '232cdecc-180c-5290-b573-4ff
 INSERT INTO EcuInstanceEcuConfigInstance VALUES (2, '232cdecc-180c-5290-b573-4ff52b70d3c8');
 INSERT INTO ConfigParam VALUES (9, '436e5e26-ad73-587b-b967-86a051598b73', 'EcuAddress');
 INSERT INTO EcuConfigAbstract VALUES ('66f59a16-9ab0-5216-904d-52d6826bd608', 'c944ce6f-70c4-50fa-acf2-9830aed999eb', '436e5e26-ad73-587b-b967-86a051598b73');
-INSERT INTO EcuConfigInstance VALUES ('689afa23-13a3-5237-b53d-f97ffef0a93b', '66f59a16-9ab0-5216-904d-52d6826bd608', '7E8');
+INSERT INTO EcuConfigInstance VALUES ('689afa23-13a3-5237-b53d-f97ffef0a93b', '66f59a16-9ab0-5216-904d-52d6826bd608', '0x7E0');
 INSERT INTO EcuInstanceEcuConfigInstance VALUES (1, '689afa23-13a3-5237-b53d-f97ffef0a93b');
 INSERT INTO EcuInstanceEcuConfigInstance VALUES (2, '689afa23-13a3-5237-b53d-f97ffef0a93b');
 INSERT INTO ConfigParam VALUES (10, '2ca2bcac-f7f3-5754-8910-b04af824d510', 'TesterAddress');
 INSERT INTO EcuConfigAbstract VALUES ('5ccf43ff-9f55-5d44-8a76-34db0397a15b', 'c944ce6f-70c4-50fa-acf2-9830aed999eb', '2ca2bcac-f7f3-5754-8910-b04af824d510');
-INSERT INTO EcuConfigInstance VALUES ('ebb408dd-3ac0-5f10-99ec-0c81228c49c7', '5ccf43ff-9f55-5d44-8a76-34db0397a15b', '7E0');
+INSERT INTO EcuConfigInstance VALUES ('ebb408dd-3ac0-5f10-99ec-0c81228c49c7', '5ccf43ff-9f55-5d44-8a76-34db0397a15b', '0x7E8');
 INSERT INTO EcuInstanceEcuConfigInstance VALUES (1, 'ebb408dd-3ac0-5f10-99ec-0c81228c49c7');
 INSERT INTO EcuInstanceEcuConfigInstance VALUES (2, 'ebb408dd-3ac0-5f10-99ec-0c81228c49c7');
 INSERT INTO ConfigParam VALUES (11, 'eb688e98-d1d5-55e8-85e3-143a78c6424f', 'FunctionalAddress');
 INSERT INTO EcuConfigAbstract VALUES ('5d2a665a-8469-5d2c-8a5f-005452c5d899', 'c944ce6f-70c4-50fa-acf2-9830aed999eb', 'eb688e98-d1d5-55e8-85e3-143a78c6424f');
-INSERT INTO EcuConfigInstance VALUES ('d435ce62-5dfb-5e1c-8db4-14e9999b64f9', '5d2a665a-8469-5d2c-8a5f-005452c5d899', '7DF');
+INSERT INTO EcuConfigInstance VALUES ('d435ce62-5dfb-5e1c-8db4-14e9999b64f9', '5d2a665a-8469-5d2c-8a5f-005452c5d899', '0x7DF');
 INSERT INTO EcuInstanceEcuConfigInstance VALUES (1, 'd435ce62-5dfb-5e1c-8db4-14e9999b64f9');
 INSERT INTO EcuInstanceEcuConfigInstance VALUES (2, 'd435ce62-5dfb-5e1c-8db4-14e9999b64f9');
 

@@ -59,7 +59,7 @@ namespace Elbenor.Dataservers.OBDPassThruServer.ConcreteCommands
                     _log.Debug("In Dataserver StopComms Command : Calling System.Services.Close");
                 }
                 // The result of StopComms is ignored; the mode is reset regardless.
-                Services.StopComms(ref responseData);
+                Services.StopComms(out responseData);
             }
             Mode = HostMode.Init;
             FireCompleteEvent();

@@ -292,7 +292,10 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.DataAccess
         public void AddParameter(IDbCommand command, string name, DbType dbType, object value)
         {
             IDbDataParameter param = command.CreateParameter();
-            param.ParameterName = name;
+            // SQLite matches parameter names by case and the queries spell some differently from
+            // their callers (@EcuID, @EcuId), as SQL Server allows: take the query's spelling.
+            int at = _dbConnectionType == DbConnectionType.Sqlite ? command.CommandText.IndexOf(name, StringComparison.OrdinalIgnoreCase) : -1;
+            param.ParameterName = at >= 0 ? command.CommandText.Substring(at, name.Length) : name;
 
             // Only string values longer than 4000 characters are switched to NText, for both
             // compact and SQL Server. A null value gives a null stringValue, but the "value is

@@ -256,7 +256,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.FaultCodes
                                 // services layer can map response bits onto known faults.
                                 faultList = (_faultList.ToArray(typeof(Fault)) as Fault[]);
 
-                                error = _ecuSystem.Services.ReadBitEncodedFaults(ref _faults, faultList);
+                                error = _ecuSystem.Services.ReadBitEncodedFaults(out _faults, faultList);
                             }
                         }
 
