@@ -59,6 +59,14 @@ namespace Brinetra.ThreeG.CommonControls.PassThruConfigWizard
             lblAdminWarning.Text = ADMIN_WARNING;
         }
 
+        /// <summary>
+        /// Reports the option still checked from an earlier run, so Next follows the choice shown.
+        /// </summary>
+        internal override void LoadData()
+        {
+            UpdateMoveNextState();
+        }
+
         private void OnOptionChanged(object sender, EventArgs e)
         {
             if (((RadioButton)sender).Checked)
