@@ -83,9 +83,15 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Extended.Hardware.J2534
             StringBuilder text = new StringBuilder();
             foreach (PropertyInfo property in typeof(IWiPortConfig).GetProperties())
             {
+                if (property.Name == "PassPhrase" && !config.KeyIsPassphrase)
+                {
+                    // A raw (WEP) key has no passphrase text: its getter would throw.
+                    continue;
+                }
+
                 object value = property.GetValue(config, null);
                 byte[] bytes = value as byte[];
-                text.Append(property.Name).Append('=').Append(bytes != null ? BitConverter.ToString(bytes).Replace("-", string.Empty) : Convert.ToString(value, CultureInfo.InvariantCulture)).Append('\n');
+                text.Append(property.Name).Append('=').Append(bytes != null ? BitConverter.ToString(bytes).Replace("-", string.Empty) : Convert.ToString(value, CultureInfo.InvariantCulture).TrimEnd('\0')).Append('\n');
             }
 
             Ioctl(SET_WIPORT_CONFIG, text.ToString());
