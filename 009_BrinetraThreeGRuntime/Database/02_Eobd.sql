@@ -1019,3 +1019,24 @@ INSERT INTO TextId VALUES ('8e40e44d-f8e1-5e5f-bba8-46ff81fdf7c3', 'DTC_P0560');
 INSERT INTO TextTranslation VALUES ('8e40e44d-f8e1-5e5f-bba8-46ff81fdf7c3', 'System voltage malfunction');
 INSERT INTO TextId VALUES ('421ca7c6-4dc1-5126-a960-019ab5a98e1b', 'DTC_P0700');
 INSERT INTO TextTranslation VALUES ('421ca7c6-4dc1-5126-a960-019ab5a98e1b', 'Transmission control system malfunction');
+
+-- Texts of the test ids and monitors the EOBD system test model names (mode $05 TIDs 01-06, the
+-- mode $06 monitors of the oxygen sensors and the catalyst of bank 1)
+INSERT INTO TextId VALUES ('d63ad647-f2d2-53ff-a819-6615abd85061', 'RICH_TO_LEAN_SENSOR_THRESHOLD_VOLTAGE_CONSTANT');
+INSERT INTO TextTranslation VALUES ('d63ad647-f2d2-53ff-a819-6615abd85061', 'Rich to lean sensor threshold voltage');
+INSERT INTO TextId VALUES ('6bc4a6f2-59b1-5119-b4d1-0bb5e9c97364', 'LEAN_TO_RICH_SENSOR_THRESHOLD_VOLTAGE_CONSTANT');
+INSERT INTO TextTranslation VALUES ('6bc4a6f2-59b1-5119-b4d1-0bb5e9c97364', 'Lean to rich sensor threshold voltage');
+INSERT INTO TextId VALUES ('c92aa610-1b74-55fc-bc12-3189d32fe89e', 'LOW_SENSOR_VOLTAGE_FOR_SWITCH_TIME_CALCULATION_CONSTANT');
+INSERT INTO TextTranslation VALUES ('c92aa610-1b74-55fc-bc12-3189d32fe89e', 'Low sensor voltage for switch time calculation');
+INSERT INTO TextId VALUES ('81838efa-d9f1-56fd-8730-7c055100c36c', 'HIGH_SENSOR_VOLTAGE_FOR_SWITCH_TIME_CALCULATION_CONSTANT');
+INSERT INTO TextTranslation VALUES ('81838efa-d9f1-56fd-8730-7c055100c36c', 'High sensor voltage for switch time calculation');
+INSERT INTO TextId VALUES ('b9ac8efe-abfa-5a71-9962-031c4be99ccf', 'RICH_TO_LEAN_SENSOR_SWITCH_TIME_CALCULATED');
+INSERT INTO TextTranslation VALUES ('b9ac8efe-abfa-5a71-9962-031c4be99ccf', 'Rich to lean sensor switch time');
+INSERT INTO TextId VALUES ('57d3ace6-86cb-54a3-b11d-44f5ab13af75', 'LEAN_TO_RICH_SENSOR_SWITCH_TIME_CALCULATED');
+INSERT INTO TextTranslation VALUES ('57d3ace6-86cb-54a3-b11d-44f5ab13af75', 'Lean to rich sensor switch time');
+INSERT INTO TextId VALUES ('d7ac0b2a-8049-51e7-b95b-46e9f0a750d9', 'OXYGEN_SENSOR_MONITOR_BANK_1_SENSOR_1');
+INSERT INTO TextTranslation VALUES ('d7ac0b2a-8049-51e7-b95b-46e9f0a750d9', 'Oxygen sensor monitor bank 1 sensor 1');
+INSERT INTO TextId VALUES ('fd50992c-4c28-54f2-ae4a-24b1ce530a2b', 'OXYGEN_SENSOR_MONITOR_BANK_1_SENSOR_2');
+INSERT INTO TextTranslation VALUES ('fd50992c-4c28-54f2-ae4a-24b1ce530a2b', 'Oxygen sensor monitor bank 1 sensor 2');
+INSERT INTO TextId VALUES ('7d05bca2-95a5-5de0-ae73-74c8e101b377', 'CATALYST_MONITOR_BANK_1');
+INSERT INTO TextTranslation VALUES ('7d05bca2-95a5-5de0-ae73-74c8e101b377', 'Catalyst monitor bank 1');

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net.Sockets;
 using System.Threading;
 using Microsoft.Win32;
@@ -24,8 +25,6 @@ namespace Tests.OBDPassThruServer
         public const int Port = 1650;
         static readonly string Bin = Path.GetDirectoryName(typeof(OBDPassThruServerProcess).Assembly.Location);
         readonly Process _process;
-
-        public OBDPassThruServerProcess() : this(true) { }
 
         public OBDPassThruServerProcess(bool noAutoShutdown)
         {
@@ -92,7 +91,7 @@ namespace Tests.OBDPassThruServer
         }
 
         /// <summary>The reply line after "NAME: OK".</summary>
-        public static string Ask(string command) => Send(2, command)[1];
+        public static string Ask(string command) => Send(2, command).Last();
 
         public void Dispose()
         {

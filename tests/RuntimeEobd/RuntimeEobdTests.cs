@@ -2,6 +2,11 @@ using System;
 using System.IO;
 using System.Linq;
 using Brinetra.ThreeG.Runtime.AppLayer.DataAccess;
+using Brinetra.ThreeG.Runtime.AppLayer.FreezeFrame;
+using Brinetra.ThreeG.Runtime.AppLayer.SessionManagement;
+using Brinetra.ThreeG.Runtime.CommsFramework.Enumerations;
+using Brinetra.ThreeG.Runtime.CommsFramework.Factories;
+using Brinetra.ThreeG.Utilities.Configuration;
 using Xunit;
 
 namespace Tests.RuntimeEobd
@@ -30,6 +35,29 @@ namespace Tests.RuntimeEobd
                                rpm.ShortDescription, rpm.ScaledValue.ToString(), db.GetECUServices(ecu.Id).Single().ClassName };
             }
 
+            /// <summary>The freeze frame model's read, on the EOBD system of the J2534 stand-in.</summary>
+            public string[] ReadFreezeFrame(string passThruRegistry)
+            {
+                DBLanguageManager.Instance.GetType();
+                ConfigurationSettings.AppSettings["PassThruName"] = Comms.J2534StandIn.Name;
+                ConfigurationSettings.AppSettings["PassThruVersion"] = "DashOne";
+                ConfigurationSettings.AppSettings["PassThruRegistry"] = passThruRegistry;
+                DeviceFactory.Instance.DeviceInUse = AvailableDevices.J2534;
+                var model = new FreezeFrameModel { ECUID = DBData.Instance.GetECUFromMnemonic("SYSTEM_EOBD").Id };
+                var items = new System.Collections.Generic.List<Brinetra.ThreeG.DataTypes.LiveDataItem>();
+                model._freezeFrameUpdateEvent += (sender, e) => items.AddRange(e.DataItems);
+                try
+                {
+                    Assert.Null(model.ReadFreezeFrame());
+                }
+                finally
+                {
+                    SessionManager.Instance.CloseAllComms();
+                    DeviceFactory.Instance.ClearDownDevices();
+                }
+                return items.Select(i => i.ShortDescription + " " + i.ScaledValue).ToArray();
+            }
+
             public object[] ReadMissingRows()
             {
                 var db = DBData.Instance;
@@ -40,7 +68,7 @@ namespace Tests.RuntimeEobd
             }
         }
 
-        static T Run<T>(Func<Program, T> job)
+        internal static T Run<T>(Func<Program, T> job)
         {
             var config = Path.GetTempFileName();
             File.WriteAllText(config, Config);
@@ -67,6 +95,20 @@ namespace Tests.RuntimeEobd
         public void MissingRowsGiveNothingAndAMissingTextItsMnemonic()
         {
             Assert.Equal(new object[] { null, null, 0, "DTC_NO_TEXT" }, Run(p => p.ReadMissingRows()));
+        }
+    }
+
+    /// <summary>Runs with the pass-thru servers' tests: one process holds the J2534 stand-in at a time.</summary>
+    [Collection("OBDPassThruServerProcess")]
+    public class RuntimeEobdFreezeFrameTests
+    {
+        [Fact]
+        public void TheFreezeFrameIsReadFromTheEcuAndScaled()
+        {
+            Comms.J2534StandIn.Register();
+            var frame = RuntimeEobdTests.Run(p => p.ReadFreezeFrame(Comms.J2534StandIn.RegistryName));
+            Assert.Contains("Engine speed 2100", frame);
+            Assert.Contains("Vehicle speed 62", frame);
         }
     }
 }

@@ -6,6 +6,8 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using Brinetra.ThreeG.DataTypes.JobSheet;
+using Brinetra.ThreeG.Runtime.AppLayer.JobSheets;
+using Brinetra.ThreeG.Runtime.AppLayer.SystemConfiguration;
 using Brinetra.ThreeG.Runtime.AppLayer.TechInfo;
 using Xunit;
 
@@ -29,6 +31,52 @@ namespace Tests.RuntimeWorkshop
         /// <summary>Runs in a program whose configuration file is Config, with fresh singletons.</summary>
         public class Program : MarshalByRefObject
         {
+            public string[] SaveSearchAndReopenAJob()
+            {
+                var model = JobSheetModel.Instance;
+                model.CreateNewJob();
+                var job = model.CurrentJob;
+                job._Customer._Surname = "Okafor";
+                job._Customer._Address._Postcode = "LS1 4AB";
+                job._VehicleSession._Vehicle._Manufacturer = "Skoda";
+                job._VehicleSession._Vehicle._RegistrationNumber = "YX11ABC";
+                job._VehicleSession._Mileage = 84000;
+                model.RecordActivity(new List<Activity> { new Activity { _ActivityID = JobSheetActivity.READFAULTCODES, _ECUDescription = "Engine", _ActivityResult = "P0301", _ActivityDate = new DateTime(2024, 5, 1) } });
+                model.AppendUnsavedData();
+                model.UpdateStatus(JobStatus.Completed);
+                var saved = model.SaveJobSheet(job);
+
+                var found = model.GetJobSheetsBySearchCriteria("Okafor");
+                var none = model.GetJobSheetsBySearchCriteria("Nobody");
+                model.CreateNewJob();
+                model.LoadJobSheet(JobSheetCategory.Completed, 0);
+                var reopened = model.CurrentJob;
+                return new[] { saved == null ? "saved" : saved.ToString(), found.Count.ToString(), none == null ? "none" : "some",
+                               model.TableJobSheetsSearch.Rows.Count.ToString(), reopened._Customer._Surname, reopened._Customer._Address._Postcode,
+                               reopened._VehicleSession._Vehicle._RegistrationNumber, reopened._VehicleSession._Mileage.ToString(),
+                               reopened._VehicleSession._SessionActivity.Single()._ActivityResult, model.TableSessionActivity.Rows[0][3].ToString() };
+            }
+
+            public string[] ChangeAndSaveACompanySetting(string settingsFile)
+            {
+                var model = new SystemConfigurationModel();
+                model.UserSettingsFilePath = settingsFile;
+                model.CurrentCompanyName = "Leeds Motors";
+                model.CurrentCompanyTelephone = "0113 496 0000";
+                model.SetCompanyDetails();
+                var details = new SystemConfigurationModel().GetCompanyDetails();
+                return new[] { details.Name, details.Telephone, details.Address };
+            }
+
+            public string[] SendABugReport()
+            {
+                var states = new List<string>();
+                var model = new SystemConfigurationModel();
+                model._updateMailSending += (s, e) => states.Add(e.MailState.ToString());
+                model.SendBugReport("Ann Tester", "ann@workshop.test", "Live data freezes", "Open live data");
+                return states.ToArray();
+            }
+
             public string[] ListTechInfoDocuments(string folder)
             {
                 var model = new TechInfoModel(folder);
@@ -40,7 +88,7 @@ namespace Tests.RuntimeWorkshop
 
         static T Run<T>(Func<Program, T> job, int smtpPort = 25)
         {
-            var userDb = Path.GetTempFileName();
+            var userDb = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".db");
             File.Copy(Path.Combine(Bin, "ThreeGData.db"), userDb, true);
             var config = Path.GetTempFileName();
             File.WriteAllText(config, Config(userDb, smtpPort));
@@ -54,6 +102,53 @@ namespace Tests.RuntimeWorkshop
                 AppDomain.Unload(domain);
                 File.Delete(config);
                 File.Delete(userDb);
+            }
+        }
+
+        [Fact]
+        public void AJobSheetIsSavedFoundAndReopened()
+        {
+            Assert.Equal(new[] { "saved", "1", "none", "0", "Okafor", "LS1 4AB", "YX11ABC", "84000", "P0301", "P0301" },
+                         Run(p => p.SaveSearchAndReopenAJob()));
+        }
+
+        [Fact]
+        public void ACompanySettingIsSavedAndReadBack()
+        {
+            var file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".xml");
+            try
+            {
+                Assert.Equal(new[] { "Leeds Motors", "0113 496 0000", "" }, Run(p => p.ChangeAndSaveACompanySetting(file)));
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        [Fact]
+        public void ABugReportReachesTheSmtpServer()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            var mailbox = Path.GetTempFileName();
+            var server = Process.Start(new ProcessStartInfo("python3", "-W ignore -c \"import smtpd,asyncore\nclass S(smtpd.SMTPServer):\n" +
+                "    def process_message(self, peer, mailfrom, rcpttos, data, **kw):\n        open(r'" + mailbox + "','ab').write(data+b'\\n.\\n')\n" +
+                "S(('127.0.0.1'," + port + "),None)\nasyncore.loop(timeout=0.2)\"") { UseShellExecute = false });
+            try
+            {
+                System.Threading.Thread.Sleep(1000);
+                Assert.Equal(new[] { "initialised", "sendingComplete" }, Run(p => p.SendABugReport(), port));
+                var mail = File.ReadAllText(mailbox);
+                Assert.Contains("Subject: MTS Bug Report", mail);
+                Assert.Contains("Live data freezes", mail);
+            }
+            finally
+            {
+                server.Kill();
+                File.Delete(mailbox);
             }
         }
 

@@ -4,7 +4,6 @@ using System.Diagnostics;
 using System.Threading;
 using Brinetra.ThreeG.DataTypes.DisplayValue;
 using Brinetra.ThreeG.DataTypes.Errors;
-using Brinetra.ThreeG.DataTypes.Results;
 using Brinetra.ThreeG.Runtime.AppLayer.Oscilloscope;
 
 namespace Brinetra.ThreeG.Runtime.AppLayer.Oscilloscope
