@@ -96,6 +96,15 @@ namespace Tests.OBDPassThruServer
         }
 
         [Fact]
+        public void OxygenSensorsAreLocatedAndRead()
+        {
+            Steps.ToLive();
+            Assert.Matches(@"^O2SLOC: DATA: B1: S[SVI-]{3} B2: [SVI-]{4} B3: [SVI-]{4} B4: [SVI-]{4}$", Ask("O2SLOC"));
+            Assert.Matches(@"^O2S: DATA: BANK: 1 SENSOR: 1 VALUE: [\d.]+V STF: -?[\d.]+%$", Ask("O2S?bank=1&sensor=1"));
+            Assert.Matches(@"^O2SWR: DATA: BANK: 1 SENSOR: 1 EQ: [\d.]+ VALUE: [\d.]+V$", Ask("O2SWR?bank=1&sensor=1"));
+        }
+
+        [Fact]
         public void MonitorStatusGivesTheMilAndCodeCount()
         {
             Steps.ToLive();
@@ -157,7 +166,17 @@ namespace Tests.OBDPassThruServer
         {
             using (var server = new OBDPassThruServerProcess(true))
             {
-                Assert.Equal("EXIT received, closing down", Send(1, "EXIT").Single());
+                using (var client = new System.Net.Sockets.TcpClient("127.0.0.1", Port))
+                {
+                    var reader = new System.IO.StreamReader(client.GetStream());
+                    var writer = new System.IO.StreamWriter(client.GetStream()) { AutoFlush = true };
+                    // An answer first: 003 takes a client's EXIT only once it has taken the client on.
+                    writer.Write("MODE\r\n");
+                    Assert.Equal("MODE: OK", reader.ReadLine());
+                    writer.Write("EXIT\r\n");
+                    Assert.Equal("MODE: INIT", reader.ReadLine());
+                    Assert.Equal("EXIT received, closing down", reader.ReadLine());
+                }
                 Assert.True(server.Exited(10000));
             }
         }
@@ -167,6 +186,8 @@ namespace Tests.OBDPassThruServer
         {
             using (var server = new OBDPassThruServerProcess(false))
             {
+                // The server listens before its message loop runs; an exit asked for earlier is lost.
+                Thread.Sleep(2000);
                 Assert.Equal("MODE: INIT", Ask("MODE"));
                 Assert.True(server.Exited(10000));
             }

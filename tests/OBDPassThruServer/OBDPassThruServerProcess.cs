@@ -57,14 +57,13 @@ namespace Tests.OBDPassThruServer
                 key.SetValue("SelectedLanguage", "EN");
         }
 
-        public static bool Listening
-        {
-            get
-            {
-                try { using (new TcpClient("127.0.0.1", Port)) return true; }
-                catch (SocketException) { return false; }
-            }
-        }
+        /// <summary>
+        /// Looked up in the kernel's socket table (state 0A: listening) without connecting: a
+        /// client that leaves starts the idle shutdown.
+        /// </summary>
+        public static bool Listening =>
+            File.ReadAllLines("/proc/net/tcp").Skip(1).Select(line => line.Split((char[])null, StringSplitOptions.RemoveEmptyEntries))
+                .Any(fields => fields[1].EndsWith(":" + Port.ToString("X4")) && fields[3] == "0A");
 
         public bool Exited(int milliseconds) => _process.WaitForExit(milliseconds);
 

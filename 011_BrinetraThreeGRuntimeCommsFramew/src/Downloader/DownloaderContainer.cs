@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Brinetra.ThreeG.DataTypes.Errors;
+using Brinetra.ThreeG.Runtime.CommsFramework.Services;
 
 namespace Brinetra.ThreeG.Runtime.CommsFramework.Downloader
 {
@@ -56,6 +57,11 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Downloader
         public event EventHandler<ProgrammingStatusEventArgs> ProgramTaskStatusUpdate;
 
         public bool UserCancelledDownload { get; set; }
+
+        /// <summary>
+        /// The services of the ECU system the stage programs (set when the system is built).
+        /// </summary>
+        public Service Services { get; set; }
 
         /// <summary>
         /// The files to download (tunes, calibrations).

@@ -84,21 +84,26 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Factories
         }
 
         /// <summary>
-        /// Closes the open devices and forgets them, so the next request creates them anew.
+        /// Closes the open devices and forgets them, so the next request creates them anew. A
+        /// programming run closes them from its own thread, so closing is done by one at a time.
         /// </summary>
         public Error ClearDownDevices()
         {
             Error error = null;
-            foreach (Device device in _devices.Values)
+            lock (_devices)
             {
-                if (device.IsOpen)
+                foreach (Device device in _devices.Values)
                 {
-                    Error closeError = device.Close();
-                    error = error ?? closeError;
+                    if (device.IsOpen)
+                    {
+                        Error closeError = device.Close();
+                        error = error ?? closeError;
+                    }
                 }
+
+                _devices.Clear();
             }
 
-            _devices.Clear();
             return error;
         }
 

@@ -122,6 +122,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Factories
                     return new Error(new InvalidOperationException("No service class"), ErrorLevel.Fatal, ErrorNumberType.ConfigurationError, "No service class is configured for " + mnemonic, string.Empty);
                 }
 
+                stages.ForEach(stage => stage.Services = service);
                 DownloaderContainer downloader = new DownloaderContainer
                 {
                     PreDownload = stages.Count > 2 ? stages[0] : null,

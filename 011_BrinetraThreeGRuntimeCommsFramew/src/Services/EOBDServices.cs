@@ -433,6 +433,51 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
             return transaction.Error;
         }
 
+        /// <summary>
+        /// The performance items of $09 info type requestedMode (in-use performance tracking: $08
+        /// spark, $0B compression ignition): those of allItems that request it, when an ECU lists
+        /// the info type as supported.
+        /// </summary>
+        public override Error ObtainSupportedPerformanceDataItems(byte requestedMode, ref List<PerformanceDataItem> availableItems, Dictionary<int, PerformanceDataItem> allItems)
+        {
+            Dictionary<int, List<InfoType>> infoTypes = new Dictionary<int, List<InfoType>>();
+            Error error = GetSupportedPIDS(infoTypes, RequestVehicleInformation);
+            if (availableItems == null)
+            {
+                availableItems = new List<PerformanceDataItem>();
+            }
+
+            availableItems.Clear();
+            if (error == null && infoTypes.Values.Any(types => types.Contains((InfoType)requestedMode)))
+            {
+                availableItems.AddRange(allItems.Values.Where(item => item.Request.Length == 2 && item.Request[0] == 0x09 && item.Request[1] == requestedMode));
+            }
+
+            return error;
+        }
+
+        /// <summary>
+        /// Sends each items' request once and takes every item's counter from the answer after the
+        /// echoed request; an item without answer keeps the error.
+        /// </summary>
+        public override Error ObtainPerformanceData(ref List<PerformanceDataItem> items)
+        {
+            Error first = null;
+            foreach (IGrouping<string, PerformanceDataItem> request in items.GroupBy(item => Hex(item.Request)))
+            {
+                Message message = request.First().Request;
+                Transaction transaction = Completed(DoServiceTransaction(message, null, message.Length), "No answer to " + request.Key);
+                foreach (PerformanceDataItem item in request)
+                {
+                    item.ErrorContainer = transaction.Error;
+                }
+
+                first = first ?? transaction.Error;
+            }
+
+            return first;
+        }
+
         #endregion
 
         #region Tests and monitors

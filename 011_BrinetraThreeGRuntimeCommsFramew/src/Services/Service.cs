@@ -761,6 +761,14 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
             return NotSupported("ObtainSupportedPerformanceDataItems");
         }
 
+        /// <summary>
+        /// Reads the values of the supported performance items.
+        /// </summary>
+        public virtual Error ObtainPerformanceData(ref List<PerformanceDataItem> items)
+        {
+            return NotSupported("ObtainPerformanceData");
+        }
+
         public virtual Error ProcessReadDataRequest(ref Dictionary<string, Transaction> transactions)
         {
             return NotSupported("ProcessReadDataRequest");

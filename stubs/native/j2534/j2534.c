@@ -10,9 +10,9 @@
  * State: supported PIDs, live values from a small engine model (idle speed, warming coolant),
  * stored, pending and permanent trouble codes (service 04 clears them and the freeze frame),
  * freeze frame, service 05 oxygen sensor and service 06 monitor results, VIN, calibration id,
- * CVN and ECU name. Each PassThruOpen is a new ignition cycle: the faults are still there, so the
+ * CVN, ECU name and in-use performance counters (service 09 info type 08). Each PassThruOpen is a new ignition cycle: the faults are still there, so the
  * codes, freeze frame and monitor results a clear removed are set again. It also answers the ISO 14229 services 10, 11, 14, 19 (02), 22 (F190 VIN,
- * F188 calibration id, F40C engine speed) and 3E. The VCI's Wi-Fi module keeps its settings here too
+ * F188 calibration id, F40C engine speed), 3E, and a download into its program memory (23, 34, 36, 37). The VCI's Wi-Fi module keeps its settings here too
  * (vendor ioctls GET/SET_WIPORT_CONFIG on the device). Integer types are 32-bit, as the Windows ABI's "unsigned long".
  */
 #include <stdint.h>
@@ -88,6 +88,16 @@ static uint16_t freeze_dtc;
 static unsigned char freeze_load, freeze_coolant, freeze_speed;
 static uint16_t freeze_rpm;
 static double cleared_at;
+static uint16_t ignition_cycles;                 /* counted by the in-use performance tracking */
+
+/* The ECU's program memory: erased (0xFF) once, kept across ignition cycles, written by a download
+   ($34 request download, $36 transfer data, $37 transfer exit) in the programming session ($10 02)
+   and read back by $23 read memory by address (3 address bytes, 1 size byte). */
+#define FLASH_SIZE 0x20000
+static unsigned char flash[FLASH_SIZE];
+static int flash_ready, session = 1, download_active;
+static uint32_t download_address, download_left;
+static unsigned char download_sequence;
 
 static double now_seconds(void)
 {
@@ -106,6 +116,9 @@ static void ecu_reset_state(void)
     mil_on = 1;
     freeze_valid = 1; freeze_dtc = 0x0300; freeze_rpm = 2100 * 4; freeze_load = 0x80; freeze_coolant = 40 + 85; freeze_speed = 62;
     cleared_at = -1800.0;
+    ignition_cycles++;
+    session = 1; download_active = 0;
+    if (!flash_ready) { memset(flash, 0xFF, sizeof flash); flash_ready = 1; }
     ecu_initialised = 1;
 }
 
@@ -229,20 +242,30 @@ static int ecu_answer(const unsigned char *req, int n, unsigned char *out, int c
         if (n < 2) return negative(out, 0x09, 0x13);
         out[len++] = 0x49; out[len++] = req[1];
         switch (req[1]) {
-        case 0x00: out[len++] = 0x54; out[len++] = 0x40; out[len++] = 0; out[len++] = 0; return len;  /* 02 04 06 0A */
+        case 0x00: out[len++] = 0x55; out[len++] = 0x40; out[len++] = 0; out[len++] = 0; return len;  /* 02 04 06 08 0A */
         case 0x02: out[len++] = 1; memcpy(out + len, VIN, 17); return len + 17;
         case 0x04: out[len++] = 1; memcpy(out + len, CALID, 16); return len + 16;
         case 0x06: out[len++] = 1; memcpy(out + len, CVN, 4); return len + 4;
         case 0x0A: out[len++] = 1; memcpy(out + len, ECU_NAME, 20); return len + 20;
+        case 0x08: {                /* in-use performance tracking: OBDCOND, IGNCNTR, then completions and
+                                       conditions of catalyst, O2 sensor (banks 1, 2), EGR, AIR and EVAP */
+            uint16_t c = 40 + ignition_cycles;
+            uint16_t ipt[16] = { c, c + 3, c * 3 / 4, c, 0, 0, c * 9 / 10, c, 0, 0, c / 2, c, 0, 0, c / 4, c };
+            out[len++] = 16;
+            for (i = 0; i < 16; i++) { out[len++] = ipt[i] >> 8; out[len++] = ipt[i] & 0xFF; }
+            return len;
+        }
         }
         return can ? 0 : negative(out, 0x09, 0x12);
     case 0x10:                                                                  /* ISO 14229 diagnostic session */
         if (n < 2) return negative(out, 0x10, 0x13);
         if (req[1] < 1 || req[1] > 3) return negative(out, 0x10, 0x12);
+        session = req[1];
         out[0] = 0x50; out[1] = req[1]; out[2] = 0x00; out[3] = 0x32; out[4] = 0x01; out[5] = 0xF4;
         return 6;
     case 0x11:                                                                  /* ECU reset */
         if (n < 2) return negative(out, 0x11, 0x13);
+        session = 1; download_active = 0;
         out[0] = 0x51; out[1] = req[1];
         return 2;
     case 0x14:                                                                  /* clear diagnostic information */
@@ -262,6 +285,38 @@ static int ecu_answer(const unsigned char *req, int n, unsigned char *out, int c
         if (req[1] == 0xF1 && req[2] == 0x88) { memcpy(out + len, CALID, 16); return len + 16; }
         if (req[1] == 0xF4 && req[2] == 0x0C) { uint16_t r = rpm_now(); out[len++] = r >> 8; out[len++] = r & 0xFF; return len; }
         return negative(out, 0x22, 0x31);
+    case 0x34: {                                                                /* request download: format 00, 4+4 address and size bytes */
+        uint32_t address, size;
+        if (n != 11 || req[2] != 0x44) return negative(out, 0x34, 0x13);
+        if (session != 2) return negative(out, 0x34, 0x22);
+        address = (uint32_t)req[3] << 24 | (uint32_t)req[4] << 16 | (uint32_t)req[5] << 8 | req[6];
+        size = (uint32_t)req[7] << 24 | (uint32_t)req[8] << 16 | (uint32_t)req[9] << 8 | req[10];
+        if (address >= FLASH_SIZE || size > FLASH_SIZE - address) return negative(out, 0x34, 0x31);
+        download_address = address; download_left = size; download_sequence = 1; download_active = 1;
+        out[0] = 0x74; out[1] = 0x20; out[2] = 0x01; out[3] = 0x02;             /* blocks of up to 258 bytes */
+        return 4;
+    }
+    case 0x36:
+        if (!download_active) return negative(out, 0x36, 0x24);
+        if (n < 2 || req[1] != download_sequence) return negative(out, 0x36, 0x73);
+        if ((uint32_t)(n - 2) > download_left) return negative(out, 0x36, 0x71);
+        memcpy(flash + download_address, req + 2, n - 2);
+        download_address += n - 2; download_left -= n - 2; download_sequence++;
+        out[0] = 0x76; out[1] = req[1];
+        return 2;
+    case 0x37:
+        if (!download_active || download_left) return negative(out, 0x37, 0x24);
+        download_active = 0;
+        out[0] = 0x77;
+        return 1;
+    case 0x23: {
+        uint32_t address;
+        if (n != 5) return negative(out, 0x23, 0x13);
+        address = (uint32_t)req[1] << 16 | (uint32_t)req[2] << 8 | req[3];
+        if (address + req[4] > FLASH_SIZE) return negative(out, 0x23, 0x31);
+        out[0] = 0x63; memcpy(out + 1, flash + address, req[4]);
+        return 1 + req[4];
+    }
     case 0x3E:
         if (n > 1 && (req[1] & 0x80)) return 0;
         out[0] = 0x7E; out[1] = n > 1 ? req[1] : 0;

@@ -85,11 +85,19 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.PerformanceHistory
         /// <returns>Error Object</returns>
         protected virtual Error ObtainSupportedList(bool CANEOBD)
         {
-            // Subclasses must override this to build the supported list; this base version always
-            // reports not implemented, so both read methods fail at this step.
-            Error returnError = new Error(new Exception(""), ErrorLevel.Verbose, ErrorNumber.ErrorNotImplementedAtThisLayer, "Not implemented as project specific",string.Empty);
-            return returnError;
+            // The in-use performance tracking counters of spark ignition engines (mode $09 info
+            // type $08), two bytes each after the count byte; a project may override this.
+            InitialiseControl();
+            for (int i = 0; i < _iptCounters.Length; i++)
+            {
+                _allPerformanceList[i] = new PerformanceDataItem { Request = new Message(new byte[] { 0x09, 0x08 }), Mnemonic = _iptCounters[i],
+                                                                   ShortDescription = _iptCounters[i], DataPosition = 1 + 2 * i, DataWidth = 2 };
+            }
+            return ObtainSupportedPerformanceDataItems(0x08);
         }
+
+        private static readonly string[] _iptCounters = { "OBDCOND", "IGNCNTR", "CATCOMP1", "CATCOND1", "CATCOMP2", "CATCOND2", "O2SCOMP1", "O2SCOND1",
+                                                          "O2SCOMP2", "O2SCOND2", "EGRCOMP", "EGRCOND", "AIRCOMP", "AIRCOND", "EVAPCOMP", "EVAPCOND" };
 
         /// <summary>
         /// Obtains Supported Performance Data Items
@@ -158,14 +166,14 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.PerformanceHistory
                     returnError = ObtainECUSystem();
                     if (returnError == null)
                     {
-                        // Only PhysicalLayer None and CAN are handled here: None asks
-                        // ObtainSupportedList for the non-CAN list (false), CAN asks for the CAN
-                        // list (true).
+                        // Only PhysicalLayer None and CAN (or ISO 15765 on CAN) are handled here:
+                        // None asks ObtainSupportedList for the non-CAN list (false), CAN asks for
+                        // the CAN list (true).
                         if (_ecuSystem.Services.Channel.PhysicalLayer == PhysicalLayer.None)
                         {
                             returnError = ObtainSupportedList(false);
                         }
-                        else if (_ecuSystem.Services.Channel.PhysicalLayer == PhysicalLayer.CAN)
+                        else if (_ecuSystem.Services.Channel.PhysicalLayer == PhysicalLayer.CAN || _ecuSystem.Services.Channel.PhysicalLayer == PhysicalLayer.ISO15765)
                         {
                             returnError = ObtainSupportedList(true);
                         }
@@ -233,7 +241,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.PerformanceHistory
                         {
                             returnError = ObtainSupportedList(false);
                         }
-                        else if (_ecuSystem.Services.Channel.PhysicalLayer == PhysicalLayer.CAN)
+                        else if (_ecuSystem.Services.Channel.PhysicalLayer == PhysicalLayer.CAN || _ecuSystem.Services.Channel.PhysicalLayer == PhysicalLayer.ISO15765)
                         {
                             returnError = ObtainSupportedList(true);
                         }

@@ -1,0 +1,87 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+using Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.ExpressionEvaluation;
+using Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework;
+using Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.Nodes;
+using Brinetra.ThreeG.Utilities.Configuration;
+using Xunit;
+
+namespace Tests.RuntimeDiagnosis
+{
+    public class GuidedRoutineTests
+    {
+        // Start, then an assignment that counts @Count up and loops on itself while @Count < 3,
+        // then the stop node.
+        internal const string CountingRoutine = @"<?xml version=""1.0""?>
+<GuidedRoutine>
+  <Nodes>
+    <StartNode Id=""0""><Branches><Branch NextNodeId=""1"" /></Branches></StartNode>
+    <AssignmentNode Id=""1"" NodeName=""Count"">
+      <Branches>
+        <Branch NextNodeId=""1""><Condition TheExpression=""@Count &lt; 3"" /></Branch>
+        <Branch NextNodeId=""2147483647"" />
+      </Branches>
+      <Assignments><Assignment VariableName=""@Count""><Expression TheExpression=""@Count + 1"" /></Assignment></Assignments>
+    </AssignmentNode>
+    <StopNode Id=""2147483647"" />
+  </Nodes>
+  <Variables><Variable Name=""@Count"" Type=""Int"" Value=""0"" /></Variables>
+</GuidedRoutine>";
+
+        /// <summary>
+        /// The form the host shows for start and stop nodes: going on leaves the start node, and
+        /// the stop node closes the routine.
+        /// </summary>
+        public class StepControl : UserControl, IFormControl
+        {
+            private FormNode _node;
+
+            public new event EventHandler Close;
+
+            public void InitialiseControl(FormNode node, string title)
+            {
+                _node = node;
+            }
+
+            void IFormControl.Refresh()
+            {
+                if (_node is StopNode)
+                    Close(this, EventArgs.Empty);
+                else
+                    _node.ExitNode();
+            }
+        }
+
+        [Fact]
+        public void RoutineFromXmlFileRunsThroughItsNodesToTheEnd()
+        {
+            ConfigurationSettings.AppSettings["FormControlAssembly"] = typeof(StepControl).Assembly.Location;
+            ConfigurationSettings.AppSettings["StartNodeControl"] = typeof(StepControl).FullName;
+            ConfigurationSettings.AppSettings["StopNodeControl"] = typeof(StepControl).FullName;
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, CountingRoutine);
+            GuidedRoutine routine = GuidedRoutine.LoadFromFile(file);
+            File.Delete(file);
+
+            bool closed = false;
+            GuidedRoutineControl control = new GuidedRoutineControl();
+            control.Close += (sender, e) => closed = true;
+            control.LaunchWizard(routine);
+
+            Assert.True(closed);
+            Assert.Equal("3", routine.Variables["@Count"].Value);
+            Assert.Throws<FileNotFoundException>(() => GuidedRoutine.LoadFromFile(file));
+        }
+
+        [Fact]
+        public void ExpressionsFollowPrecedenceAndRejectWhatTheyCannotEvaluate()
+        {
+            Assert.Equal(14L, ExpressionEval.Evaluate("2 + 3 * 4"));
+            Assert.True(ExpressionEval.EvaluateBool("(2 + 3) * 4 = 20 && \"a\" != \"b\" || false"));
+            Assert.Equal("ab1", ExpressionEval.Evaluate("\"ab\" + 1"));
+            Assert.Throws<Exception>(() => ExpressionEval.Evaluate("@Unknown + 1"));
+            Assert.Throws<Exception>(() => ExpressionEval.EvaluateBool("\"text\""));
+        }
+    }
+}
