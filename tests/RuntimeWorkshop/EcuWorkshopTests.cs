@@ -52,7 +52,7 @@ namespace Tests.RuntimeWorkshop
                     SessionManager.Instance.CloseAllComms();
                     DeviceFactory.Instance.ClearDownDevices();
                 }
-                return items.Where(i => i.ErrorContainer == null).Select(i => i.Mnemonic).ToArray();
+                return items.Where(i => i.ErrorContainer == null && i.DataValid).Select(i => i.Mnemonic + "=" + i.ScaledValue).ToArray();
             }
 
             /// <summary>Picks the datasets for the vehicle's VIN and programs them into the ECU; gives the end status and the tasks passed.</summary>
@@ -108,7 +108,9 @@ namespace Tests.RuntimeWorkshop
         {
             var read = Run(p => p.ReadPerformanceHistory(Comms.J2534StandIn.RegistryName));
             Assert.Equal(16, read.Length);
-            Assert.Equal("IGNCNTR", read[1]);
+            Assert.StartsWith("IGNCNTR=", read[1]);
+            var counts = read.Select(r => double.Parse(r.Split('=')[1])).ToArray();
+            Assert.True(counts[0] > 0 && counts[1] >= counts[0], string.Join(" ", read));
         }
 
         [Fact]

@@ -470,6 +470,8 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
                 foreach (PerformanceDataItem item in request)
                 {
                     item.ErrorContainer = transaction.Error;
+                    item.RespPayload = transaction.Error == null ? transaction.PayloadData : null;
+                    item.ProcessandScaleLiveData();
                 }
 
                 first = first ?? transaction.Error;
