@@ -114,6 +114,8 @@ namespace Elbenor.Dataservers.DataserverFramework
                         // A new client cancels any pending idle shutdown.
                         KillShutdownTimer();
                     }
+
+                    client.Start();
                 }
             }
             catch (SocketException socketEx)

@@ -21,7 +21,8 @@ namespace Elbenor.Dataservers.DataserverFramework
         }
 
         /// <summary>
-        /// The reading thread starts at once, so the socket must already be connected.
+        /// The socket must already be connected. The reading thread starts with Start, once the
+        /// owner has subscribed to the events, so a command sent at once is not lost.
         /// </summary>
         public DataserverClient(Socket socket)
         {
@@ -31,6 +32,10 @@ namespace Elbenor.Dataservers.DataserverFramework
             _commandScheduler = CommandScheduler.Instance;
             _commsThread = new Thread(HandleComms);
             _commsThread.Name="Client ID:"+Id.ToString();
+        }
+
+        public void Start()
+        {
             _commsThread.Start();
         }
 

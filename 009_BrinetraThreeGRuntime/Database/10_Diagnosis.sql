@@ -47,3 +47,33 @@ INSERT INTO TextId VALUES ('bb8fdfae-b077-5ed6-a950-7e20d0c6b0c7', 'MENU_DEMO_MO
 INSERT INTO TextTranslation VALUES ('bb8fdfae-b077-5ed6-a950-7e20d0c6b0c7', 'Models');
 INSERT INTO TextId VALUES ('d0fa37ab-b1ed-5e96-a75f-b34f02f2df6f', 'MODEL_DEMO_EOBD');
 INSERT INTO TextTranslation VALUES ('d0fa37ab-b1ed-5e96-a75f-b34f02f2df6f', 'Demo model (EOBD)');
+
+-- Autodetect (as read by the GetInitialAutodetectStep / GetAutodetectWakeupStep queries): a second
+-- model whose ECU group holds an autodetect system. Its wake-up step starts EOBD comms on 11-bit
+-- CAN with the EOBD system's own configuration (02_Eobd.sql); an ECU that answers is SYSTEM_EOBD.
+CREATE TABLE AutodetectWakeupEcuConfig (
+    FK_AutodetectWakeupStepInfo_Id uniqueidentifier NOT NULL REFERENCES AutodetectWakeUpStepInfo(PK_AutodetectWakeUpStepInfoID),
+    FK_EcuConfigInstance_Id uniqueidentifier NOT NULL REFERENCES EcuConfigInstance(PK_EcuConfigInstanceId));
+
+INSERT INTO Ecu VALUES (101, '1d17a5df-3bcf-4484-9898-182411284a15', 'SYSTEM_DEMO_AUTODETECT', 1, NULL, NULL);
+INSERT INTO EcuGroup VALUES (102, 'd4365b27-2608-458f-bd9d-5d25b5bc97ea', 'ECU_GROUP_DEMO_AUTODETECT', NULL);
+INSERT INTO EcuGroupItem VALUES (102, 101, 0, NULL, NULL);
+INSERT INTO MenuItem VALUES (3, '4f7cac5d-0650-4a95-91a5-7f29e503da50', 'MODEL_DEMO_AUTODETECT', 2, 0, 0, 2, NULL, 102);
+
+INSERT INTO AutodetectStep VALUES ('4b43ca40-cd5d-4a41-a645-3ca06c45edd5', 'AUTODETECT_CAN_11BIT', 'AUTODETECT_CAN_11BIT', NULL, 101, NULL, NULL);
+INSERT INTO AutodetectWakeUpStepInfo VALUES ('2fedefc4-18d5-454f-962f-cc6020075951', '4b43ca40-cd5d-4a41-a645-3ca06c45edd5', 'True', NULL, NULL, '55dec29e-5e24-54d2-9d36-d8e2ca1c6af9', NULL, 1);
+
+INSERT INTO AutodetectWakeupEcuConfig SELECT '2fedefc4-18d5-454f-962f-cc6020075951', FK_EcuConfigInstance_Id FROM EcuInstanceEcuConfigInstance WHERE FK_Ecu_Id = 1;
+
+INSERT INTO TextId VALUES ('30d0fb93-5924-4bd2-a314-411310e54342', 'MODEL_DEMO_AUTODETECT');
+INSERT INTO TextTranslation VALUES ('30d0fb93-5924-4bd2-a314-411310e54342', 'Demo model (autodetect)');
+INSERT INTO TextId VALUES ('9d9e0681-e8f9-43ea-88ad-facfe9d6c6ed', 'SYSTEM_DEMO_AUTODETECT');
+INSERT INTO TextTranslation VALUES ('9d9e0681-e8f9-43ea-88ad-facfe9d6c6ed', 'Engine (autodetect)');
+INSERT INTO TextId VALUES ('135d7f24-b15f-48e3-bb1b-56b2e390e961', 'AUTODETECT_CAN_11BIT');
+INSERT INTO TextTranslation VALUES ('135d7f24-b15f-48e3-bb1b-56b2e390e961', 'CAN 11-bit');
+INSERT INTO TextId VALUES ('9c7c8ab8-05bf-4a52-bb7c-17e9da860e8f', 'AUTODETECT_WAKEUP_STEP');
+INSERT INTO TextTranslation VALUES ('9c7c8ab8-05bf-4a52-bb7c-17e9da860e8f', 'Waking the vehicle');
+INSERT INTO TextId VALUES ('5f18d813-5b1a-4973-85b0-ca27d61290c9', 'AUTODETECT_SUCCESS');
+INSERT INTO TextTranslation VALUES ('5f18d813-5b1a-4973-85b0-ca27d61290c9', 'ECU detected');
+INSERT INTO TextId VALUES ('255b80d1-6d2b-4dd4-8824-08ac2899befe', 'AUTODETECT_FAILURE');
+INSERT INTO TextTranslation VALUES ('255b80d1-6d2b-4dd4-8824-08ac2899befe', 'No ECU detected');

@@ -103,7 +103,7 @@ namespace Tests.Comms
             {
                 string vin;
                 Assert.Null(services.ReadVIN(out vin));
-                Assert.Equal("1BR1N3TRA0S1M0001", vin);
+                Assert.Equal("1BR1N3TRA0S101234", vin);
 
                 var tests = new Dictionary<int, Dictionary<int, TestItem>>();
                 var all = new List<TestItem> { new EOBDTestItem(17, 0x21, new Message(new byte[] { 0x06, 0x21 }), "", "CATALYST_MONITOR_BANK_1", "", "", SystemTestStatus.NotExecuted) };

@@ -42,7 +42,7 @@ namespace Tests.Comms
 
                 byte[] data;
                 Assert.Null(system.Services.ReadData((ushort)0xF190, 17, out data));
-                Assert.Equal("1BR1N3TRA0S1M0001", Encoding.ASCII.GetString(data, 2, 17));
+                Assert.Equal("1BR1N3TRA0S101234", Encoding.ASCII.GetString(data, 2, 17));
                 Assert.NotNull(system.Services.ReadData((ushort)0x1234, 2, out data));
                 Assert.Null(system.Close());
             }

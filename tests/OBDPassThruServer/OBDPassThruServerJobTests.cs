@@ -78,12 +78,12 @@ namespace Tests.OBDPassThruServer
         public void LiveAndFreezeFrameValuesComeFromTheEcu()
         {
             Steps.ToLive();
-            Assert.Equal("LIVECONFIG: LiveItems: 16 FreezeItems: 13 FreezeFrame: Y ECUMode: M", Ask("LIVECONFIG"));
+            Assert.Equal("LIVECONFIG: LiveItems: 21 FreezeItems: 13 FreezeFrame: Y ECUMode: M", Ask("LIVECONFIG"));
             Assert.Equal("LIVESTATUS: DATA: STATUS: COMPLETE MODE: ENHANCED", Ask("LIVESTATUS"));
             Assert.Matches(@"^LIVEDATA: DATA: TEXTID: 0 IDX: 5 CH: Y PID: 0C ECU: 01 RESP: 01 VALUE: \d+rpm DESC: Engine speed$", Ask("LIVEDATA?ecu=1&id=5"));
-            var snap = Send(18, "LIVESNAP?ecu=1");
-            Assert.Equal("LIVESNAP: DONE", snap[17]);
-            Assert.Contains("LIVESNAP DATA: TEXTID: 0 IDX: 10 CH: N PID: 1C ECU: 01 RESP: 01 VALUE: 6 DESC: OBD requirements the vehicle is designed to", snap);
+            var snap = Send(23, "LIVESNAP?ecu=1");
+            Assert.Equal("LIVESNAP: DONE", snap[22]);
+            Assert.Contains("LIVESNAP DATA: TEXTID: 0 IDX: 13 CH: N PID: 1C ECU: 01 RESP: 01 VALUE: 6 DESC: OBD requirements the vehicle is designed to", snap);
             var freeze = Send(15, "FREEZESNAP?ecu=1");
             Assert.Contains("FREEZESNAP DATA: TEXTID: 0 IDX: 3 CH: N PID: 0C ECU: 1 RESP: 01 VALUE: 2100rpm DESC: Engine speed", freeze);
             Assert.Equal("FREEZESNAP: DONE", freeze[14]);
@@ -99,9 +99,10 @@ namespace Tests.OBDPassThruServer
         public void OxygenSensorsAreLocatedAndRead()
         {
             Steps.ToLive();
-            Assert.Matches(@"^O2SLOC: DATA: B1: S[SVI-]{3} B2: [SVI-]{4} B3: [SVI-]{4} B4: [SVI-]{4}$", Ask("O2SLOC"));
-            Assert.Matches(@"^O2S: DATA: BANK: 1 SENSOR: 1 VALUE: [\d.]+V STF: -?[\d.]+%$", Ask("O2S?bank=1&sensor=1"));
+            Assert.Equal("O2SLOC: DATA: B1: VS-- B2: ---- B3: ---- B4: ----", Ask("O2SLOC"));
+            Assert.Matches(@"^O2S: DATA: BANK: 1 SENSOR: 2 VALUE: 0\.(7|69\d*)V STF: 0%$", Ask("O2S?bank=1&sensor=2"));
             Assert.Matches(@"^O2SWR: DATA: BANK: 1 SENSOR: 1 EQ: [\d.]+ VALUE: [\d.]+V$", Ask("O2SWR?bank=1&sensor=1"));
+            Assert.Equal("O2S: FAILED", Ask("O2S?bank=1&sensor=1"));
         }
 
         [Fact]
@@ -124,7 +125,7 @@ namespace Tests.OBDPassThruServer
         {
             Steps.ToComm();
             Assert.Equal("INFOCONFIG: DATA: 4", Ask("INFOCONFIG"));
-            Assert.Equal("INFO: DATA: TEXTID: IDENT_VIN ECU: 01 VALUE: 1BR1N3TRA0S1M0001 DESC: Vehicle identification number", Ask("INFO?id=4"));
+            Assert.Equal("INFO: DATA: TEXTID: IDENT_VIN ECU: 01 VALUE: 1BR1N3TRA0S101234 DESC: Vehicle identification number", Ask("INFO?id=4"));
         }
 
         [Fact]
@@ -170,11 +171,7 @@ namespace Tests.OBDPassThruServer
                 {
                     var reader = new System.IO.StreamReader(client.GetStream());
                     var writer = new System.IO.StreamWriter(client.GetStream()) { AutoFlush = true };
-                    // An answer first: 003 takes a client's EXIT only once it has taken the client on.
-                    writer.Write("MODE\r\n");
-                    Assert.Equal("MODE: OK", reader.ReadLine());
                     writer.Write("EXIT\r\n");
-                    Assert.Equal("MODE: INIT", reader.ReadLine());
                     Assert.Equal("EXIT received, closing down", reader.ReadLine());
                 }
                 Assert.True(server.Exited(10000));

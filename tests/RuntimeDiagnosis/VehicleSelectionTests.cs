@@ -1,9 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Brinetra.ThreeG.DataTypes;
+using Brinetra.ThreeG.DataTypes.Feedback;
 using Brinetra.ThreeG.Runtime.AppLayer.DataAccess;
+using Brinetra.ThreeG.Runtime.AppLayer.SessionManagement;
 using Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection;
+using Brinetra.ThreeG.Runtime.CommsFramework.Enumerations;
+using Brinetra.ThreeG.Runtime.CommsFramework.Factories;
+using Brinetra.ThreeG.Utilities.Configuration;
 using Xunit;
 
 namespace Tests.RuntimeDiagnosis
@@ -26,20 +32,58 @@ namespace Tests.RuntimeDiagnosis
                 string make = string.Join(",", model.MenuItems.Select(item => item.MenuItemName));
                 Assert.Null(model.MenuItemSelected(model.MenuItems.Single()));
                 string models = string.Join(",", model.MenuItems.Select(item => item.MenuItemName));
-                Assert.Null(model.MenuItemSelected(model.MenuItems.Single()));
+                Assert.Null(model.MenuItemSelected(model.MenuItems.First()));
                 MenuItem3G ecu = model.MenuItems.Single();
-                return new[] { make, models, ecu.ECUMnemonic, ecu.IsEndPoint.ToString(), model.CanGoUp.ToString() };
+                bool couldGoUp = model.CanGoUp;
+                // An empty selection takes the menu back to the makes.
+                Assert.Null(model.MenuItemSelected(new Stack<MenuItem3G>()));
+                return new[] { make, models, ecu.ECUMnemonic, ecu.IsEndPoint.ToString(), couldGoUp.ToString(),
+                    model.MenuItems.Single().MenuItemName, model.CanGoUp.ToString() };
+            }
+
+            /// <summary>Sets the program's VCI settings as the configuration utility writes them.</summary>
+            protected static void UseVci(string passThruName, string passThruRegistry)
+            {
+                DBLanguageManager.Instance.GetType();
+                ConfigurationSettings.AppSettings["PassThruName"] = passThruName;
+                ConfigurationSettings.AppSettings["PassThruVersion"] = "DashOne";
+                ConfigurationSettings.AppSettings["PassThruRegistry"] = passThruRegistry;
+                DeviceFactory.Instance.DeviceInUse = AvailableDevices.J2534;
+            }
+
+            /// <summary>Picks the autodetect model's ECU with the J2534 stand-in as the VCI.</summary>
+            public string[] Autodetect(string passThruName, string passThruRegistry)
+            {
+                UseVci(passThruName, passThruRegistry);
+                VehicleSelectionModel model = new VehicleSelectionModel();
+                List<string> feedback = new List<string>();
+                model.AppLayerFeedbackEvent += (sender, e) => feedback.Add((e.FeedbackEventData as FeedbackEventDataProgress)?.Message
+                    ?? (e.FeedbackEventData as FeedbackEventDataFlexiMsg)?.Message);
+                try
+                {
+                    model.Initialise();
+                    model.MenuItemSelected(model.MenuItems.Single());
+                    model.MenuItemSelected(model.MenuItems.Single(item => item.MenuItemName == "Demo model (autodetect)"));
+                    model.MenuItemSelected(model.MenuItems.Single());
+                }
+                finally
+                {
+                    SessionManager.Instance.CloseAllComms();
+                    DeviceFactory.Instance.ClearDownDevices();
+                }
+                feedback.Add(DBData.Instance.GetECU(model.ECUID).Mnemonic);
+                return feedback.Distinct().ToArray();
             }
         }
 
-        static T Run<T>(Func<Program, T> job)
+        internal static T Run<T>(Func<Program, T> job, Type program = null)
         {
             string config = Path.GetTempFileName();
             File.WriteAllText(config, Config);
             AppDomain domain = AppDomain.CreateDomain("program", null, new AppDomainSetup { ApplicationBase = Bin, ConfigurationFile = config });
             try
             {
-                return job((Program)domain.CreateInstanceAndUnwrap(typeof(Program).Assembly.FullName, typeof(Program).FullName));
+                return job((Program)domain.CreateInstanceAndUnwrap(typeof(Program).Assembly.FullName, (program ?? typeof(Program)).FullName));
             }
             finally
             {
@@ -51,7 +95,26 @@ namespace Tests.RuntimeDiagnosis
         [Fact]
         public void MakeModelAndEcuComeFromTheMenus()
         {
-            Assert.Equal(new[] { "Demo make", "Demo model (EOBD)", "SYSTEM_EOBD", "True", "True" }, Run(p => p.ChooseMakeAndModel()));
+            Assert.Equal(new[] { "Demo make", "Demo model (EOBD),Demo model (autodetect)", "SYSTEM_EOBD", "True", "True", "Demo make", "False" }, Run(p => p.ChooseMakeAndModel()));
+        }
+    }
+
+    /// <summary>Holds the J2534 stand-in, as the other tests that open it do.</summary>
+    [Collection("J2534")]
+    public class AutodetectTests
+    {
+        /// <summary>
+        /// The wake-up step finds the engine ECU on the stand-in and its EOBD system is opened; with
+        /// a VCI name that is not installed nothing is detected and the autodetect system stays.
+        /// </summary>
+        [Fact]
+        public void AutodetectFindsTheEcuThroughTheStandIn()
+        {
+            Comms.J2534StandIn.Register();
+            Assert.Equal(new[] { "Waking the vehicle: CAN 11-bit", "ECU detected : EOBD", "SYSTEM_EOBD" },
+                VehicleSelectionTests.Run(p => p.Autodetect(Comms.J2534StandIn.Name, Comms.J2534StandIn.RegistryName)).Where(text => !text.EndsWith("...")));
+            Assert.Equal(new[] { "Waking the vehicle: CAN 11-bit", "No ECU detected.", "SYSTEM_DEMO_AUTODETECT" },
+                VehicleSelectionTests.Run(p => p.Autodetect("NoSuchPassThru", "No such VCI")));
         }
     }
 }

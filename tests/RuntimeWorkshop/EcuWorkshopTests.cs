@@ -55,8 +55,8 @@ namespace Tests.RuntimeWorkshop
                 return items.Where(i => i.ErrorContainer == null && i.DataValid).Select(i => i.Mnemonic + "=" + i.ScaledValue).ToArray();
             }
 
-            /// <summary>Picks the datasets for the vehicle's VIN and programs them into the ECU; gives the end status and the tasks passed.</summary>
-            public string[] ProgramTheEcu(string passThruRegistry, string dataSets, string vin)
+            /// <summary>Picks the datasets for the VIN read from the ECU (EOBD, $09 $02) and programs them into it; gives the end status and the tasks passed.</summary>
+            public string[] ProgramTheEcu(string passThruRegistry, string dataSets)
             {
                 UseStandIn(passThruRegistry);
                 var model = new ECUProgrammingModel { ECUID = DBData.Instance.GetECUFromMnemonic("SYSTEM_ENGINE_PROGRAMMING").Id };
@@ -68,6 +68,8 @@ namespace Tests.RuntimeWorkshop
                 model.ProgrammingTaskStateUpdateEvent += (sender, e) => { if (e.State == ProgrammingTaskStateType.Pass) passed.Add(e.Task.ToString()); };
                 try
                 {
+                    string vin;
+                    Assert.Null(new ECUProgrammingModel { ECUID = DBData.Instance.GetECUFromMnemonic("SYSTEM_EOBD").Id }.ReadVin(out vin));
                     var analyser = new DataSetAnalyser();
                     analyser.Deserialize(dataSets);
                     Dictionary<int, string> files;
@@ -122,11 +124,11 @@ namespace Tests.RuntimeWorkshop
                 File.WriteAllLines(Path.Combine(folder, "tune.hex"), new[] { ":020000040001F9", ":10020000000102030405060708090A0B0C0D0E0F76", ":02021000AABB87", ":00000001FF" });
                 File.WriteAllBytes(Path.Combine(folder, "calibration.bin"), Enumerable.Range(0, 600).Select(i => (byte)(i * 7)).ToArray());
                 File.WriteAllText(Path.Combine(folder, "DataSets.xml"), "<DataSets>" +
-                    "<DataSetItem ECUType=\"EMS\" Order=\"1\" FileName=\"tune.hex\" VINFrom=\"WVWZZZ1JZXW000100\" VINTo=\"WVWZZZ1JZXW004999\" VINMask=\"WVWZZZ1JZXW******\"/>" +
-                    "<DataSetItem ECUType=\"EMS\" Order=\"2\" FileName=\"calibration.bin\" VINFrom=\"WVWZZZ1JZXW000100\" VINTo=\"WVWZZZ1JZXW004999\" VINMask=\"WVWZZZ1JZXW******\"/>" +
-                    "<DataSetItem ECUType=\"EMS\" Order=\"3\" FileName=\"other.hex\" VINFrom=\"WVWZZZ1JZXW005000\" VINMask=\"WVWZZZ1JZXW******\"/></DataSets>");
+                    "<DataSetItem ECUType=\"EMS\" Order=\"1\" FileName=\"tune.hex\" VINFrom=\"1BR1N3TRA0S100100\" VINTo=\"1BR1N3TRA0S104999\" VINMask=\"1BR1N3TRA0S******\"/>" +
+                    "<DataSetItem ECUType=\"EMS\" Order=\"2\" FileName=\"calibration.bin\" VINFrom=\"1BR1N3TRA0S100100\" VINTo=\"1BR1N3TRA0S104999\" VINMask=\"1BR1N3TRA0S******\"/>" +
+                    "<DataSetItem ECUType=\"EMS\" Order=\"3\" FileName=\"other.hex\" VINFrom=\"1BR1N3TRA0S105000\" VINMask=\"1BR1N3TRA0S******\"/></DataSets>");
                 Assert.Equal(new[] { "Completed", "INITIALISING_DOWNLOAD", "SECURITY_ACCESS", "DOWNLOADING_PROGRAM", "VERIFYING_DOWNLOAD", "RESETTING_ECU" },
-                             Run(p => p.ProgramTheEcu(Comms.J2534StandIn.RegistryName, Path.Combine(folder, "DataSets.xml"), "WVWZZZ1JZXW001234")));
+                             Run(p => p.ProgramTheEcu(Comms.J2534StandIn.RegistryName, Path.Combine(folder, "DataSets.xml"))));
             }
             finally
             {

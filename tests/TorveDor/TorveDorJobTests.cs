@@ -138,9 +138,6 @@ namespace Tests.TorveDor
             using (var server = new TorveDorServer(true))
             using (var client = new System.Net.Sockets.TcpClient("127.0.0.1", TorveDorServer.Port))
             {
-                // The server hooks a client's EXIT only once it has listed the client, just after
-                // the client's reader starts, so EXIT is not sent in the first instant.
-                Thread.Sleep(500);
                 var stream = client.GetStream();
                 stream.Write(System.Text.Encoding.ASCII.GetBytes("EXIT\r\n"), 0, 6);
                 Assert.Equal("EXIT received, closing down", new System.IO.StreamReader(stream).ReadLine());

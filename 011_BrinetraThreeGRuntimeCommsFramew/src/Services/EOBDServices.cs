@@ -396,8 +396,9 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
         #region Vehicle information
 
         /// <summary>
-        /// Reads each item's request ($09 info types) and keeps the answer after the echoed info
-        /// type, then reports the items read; an item without answer keeps its error.
+        /// Reads each item's request ($09 info types) and keeps the item's DataWidth bytes from its
+        /// DataPosition in the answer after the echoed info type (after the item count), then
+        /// reports the items read; an item without answer keeps its error.
         /// </summary>
         public override Error ReadEcuIdentItems(List<EcuIdentItem> dataItems)
         {
@@ -408,7 +409,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
                 Transaction transaction = Completed(DoServiceTransaction(item.Request, null, item.Request.Length), "No answer to " + Hex(item.Request));
                 item.ErrorContainer = transaction.Error;
                 item.DataValid = transaction.Error == null;
-                item.RespPayload = transaction.Error == null ? transaction.PayloadData : null;
+                item.RespPayload = transaction.Error == null ? transaction.PayloadData.Skip(item.DataPosition).Take(item.DataWidth > 0 ? item.DataWidth : int.MaxValue).ToArray() : null;
                 anyRead |= item.DataValid;
                 first = first ?? transaction.Error;
             }

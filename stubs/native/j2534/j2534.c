@@ -7,7 +7,8 @@
  * The ECU answers on CAN/ISO15765 (requests to 0x7DF or 0x7E0, answers from 0x7E8, both as the
  * 4-byte identifier in front of the data) and on K-line protocols (bare service bytes). Answers
  * are delivered only through a matching pass or flow-control filter, as on a real interface.
- * State: supported PIDs, live values from a small engine model (idle speed, warming coolant),
+ * State: supported PIDs, live values from a small engine model (idle speed, warming coolant, a
+ * wide-range oxygen sensor before the catalyst and a narrow-band one after it, bank 1),
  * stored, pending and permanent trouble codes (service 04 clears them and the freeze frame),
  * freeze frame, service 05 oxygen sensor and service 06 monitor results, VIN, calibration id,
  * CVN, ECU name and in-use performance counters (service 09 info type 08). Each PassThruOpen is a new ignition cycle: the faults are still there, so the
@@ -78,7 +79,7 @@ static struct timespec started;
 /* ---- the simulated engine ECU ---- */
 
 typedef struct { uint16_t code; } dtc_t;
-static const char VIN[] = "1BR1N3TRA0S1M0001";
+static const char VIN[] = "1BR1N3TRA0S101234";
 static const char CALID[] = "SIMECU-CAL-00001";
 static const unsigned char CVN[4] = { 0x1A, 0x2B, 0x3C, 0x4D };
 static const char ECU_NAME[20] = "ECM\0-EngineControl";
@@ -145,8 +146,8 @@ static int pid_value(unsigned char pid, unsigned char *v, int frozen)
     uint16_t rpm = frozen ? freeze_rpm : rpm_now();
     int running = (int)(now_seconds() - cleared_at);
     switch (pid) {
-    case 0x00: v[0] = frozen ? 0x58 : 0x98; v[1] = 0x3B; v[2] = 0x80; v[3] = 0x13; return 4;   /* 01 (02 frozen) 04 05 0B 0C 0D 0F 10 11 1C 1F 20 */
-    case 0x20: v[0] = 0x80; v[1] = 0x02; v[2] = 0x00; v[3] = 0x01; return 4;   /* 21 2F 40 */
+    case 0x00: v[0] = frozen ? 0x58 : 0x98; v[1] = 0x3B; v[2] = frozen ? 0x80 : 0xA8; v[3] = 0x13; return 4;   /* 01 (02 frozen) 04 05 0B 0C 0D 0F 10 11 (13 15) 1C 1F 20 */
+    case 0x20: v[0] = frozen ? 0x80 : 0x90; v[1] = 0x02; v[2] = 0x00; v[3] = 0x01; return 4;   /* 21 (24) 2F 40 */
     case 0x40: v[0] = 0x44; v[1] = 0x00; v[2] = 0x00; v[3] = 0x00; return 4;   /* 42 46 */
     case 0x01:
         if (frozen) return -1;
@@ -161,6 +162,10 @@ static int pid_value(unsigned char pid, unsigned char *v, int frozen)
     case 0x0F: v[0] = 25 + 40; return 1;
     case 0x10: v[0] = 0x01; v[1] = 0xF4; return 2;
     case 0x11: v[0] = 0x24; return 1;
+    case 0x13: if (frozen) return -1; v[0] = 0x03; return 1;                   /* O2 sensors: bank 1 sensors 1 and 2 */
+    case 0x15: if (frozen) return -1; v[0] = 0x8C; v[1] = 0x80; return 2;      /* B1S2 (narrow band): 0.7 V, trim 0 % */
+    case 0x24: if (frozen) return -1;                                          /* B1S1 (wide range): equivalence ratio, voltage */
+        v[0] = 0x80; v[1] = (unsigned char)(rpm_now() & 0x3F); v[2] = 0x66; v[3] = 0x66; return 4;
     case 0x1C: v[0] = 0x06; return 1;                                          /* EOBD */
     case 0x1F: v[0] = (running > 0xFFFF ? 0xFF : running >> 8); v[1] = running & 0xFF; return 2;
     case 0x21: v[0] = 0; v[1] = mil_on ? 0x2A : 0; return 2;

@@ -108,10 +108,10 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.ForceOutput
             _ehmInstance.ErrorEvent -= new EventHandler<ErrorEventArgs>(_ehmInstance_ErrorEvent);
             _ehmInstance.ErrorNotificationEvent -= new EventHandler<ErrorEventArgs>(_ehmInstance_ErrorNotificationEvent);
 
-            appLayerProperties._languageUpdated -= new LanguageUpdatedEventHandler(_hub__languageUpdated);
-            appLayerProperties._vehicleSelectionUpdated -= new VehicleSelectionUpdatedEventHandler(_hub__vehicleSelectionUpdated);
-            appLayerProperties._vehicleDetailsUpdated -= new VehicleDetailsUpdatedEventHandler(_hub__vehicleDetailsUpdated);
-            appLayerProperties._messagesUpdated -= new MessagesUpdatedEventHandler(_hub__messagesUpdated);
+            ap._languageUpdated -= new LanguageUpdatedEventHandler(_hub__languageUpdated);
+            ap._vehicleSelectionUpdated -= new VehicleSelectionUpdatedEventHandler(_hub__vehicleSelectionUpdated);
+            ap._vehicleDetailsUpdated -= new VehicleDetailsUpdatedEventHandler(_hub__vehicleDetailsUpdated);
+            ap._messagesUpdated -= new MessagesUpdatedEventHandler(_hub__messagesUpdated);
         }
         
         /// <summary>
@@ -211,8 +211,8 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.ForceOutput
                         // Removing the handler before adding it keeps exactly one subscription on
                         // the services object across retries and restarts, so each update is not
                         // raised twice.
-                        _ecuSystem.Services.ForceUpdateEvent -= new ForceUpdateEventHandler(Services_ForceUpdateEvent);
-                        _ecuSystem.Services.ForceUpdateEvent += new ForceUpdateEventHandler(Services_ForceUpdateEvent);
+                        _ecuSystem.Services.ForceUpdateEvent -= Services_ForceUpdateEvent;
+                        _ecuSystem.Services.ForceUpdateEvent += Services_ForceUpdateEvent;
 
                         error = _ecuSystem.Services.StartForceDataItems(dataItems, updateValues);
 
@@ -387,7 +387,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.ForceOutput
             // left alone.
             if (forceRunning)
             {
-                _ecuSystem.Services.ForceUpdateEvent -= new ForceUpdateEventHandler(Services_ForceUpdateEvent);
+                _ecuSystem.Services.ForceUpdateEvent -= Services_ForceUpdateEvent;
                 // Stop session
                 error = _ecuSystem.Services.StopForceDataItems();
                 forceRunning = false;

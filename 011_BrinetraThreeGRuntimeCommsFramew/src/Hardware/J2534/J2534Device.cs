@@ -29,23 +29,29 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Hardware.J2534
             _info = info;
         }
 
+        private static readonly Dictionary<string, J2534Device> _created = new Dictionary<string, J2534Device>();
+
         /// <summary>
-        /// The device class for a registry entry: the J2534-2 Brinetra interface, the 04.04
-        /// Brinetra interface, or a plain J2534 device.
+        /// The device for a registry entry: the J2534-2 Brinetra interface, the 04.04 Brinetra
+        /// interface, or a plain J2534 device. A pass-thru library opens its interface once a
+        /// process, so every factory asking for the same entry shares one device.
         /// </summary>
         public static J2534Device Create(J2534DeviceInformation info)
         {
-            if (info.Layout == J2534Version.DashTwo)
+            lock (_created)
             {
-                return new BrinetraJ2534DashTwoDevice(info);
-            }
+                J2534Device device;
+                string key = info.RegistryKeyName ?? string.Empty;
+                if (!_created.TryGetValue(key, out device))
+                {
+                    device = info.Layout == J2534Version.DashTwo ? new BrinetraJ2534DashTwoDevice(info)
+                        : info.IsBrinetraVci ? new BrinetraJ2534DashOneDevice(info)
+                        : new J2534Device(info);
+                    _created[key] = device;
+                }
 
-            if (info.IsBrinetraVci)
-            {
-                return new BrinetraJ2534DashOneDevice(info);
+                return device;
             }
-
-            return new J2534Device(info);
         }
 
         public J2534DeviceInformation Information
