@@ -152,9 +152,12 @@ namespace Elbenor.Dataservers.DataserverFramework
         /// </summary>
         private void Client_ExitReceived(object sender, EventArgs e)
         {
-            foreach (DataserverClient client in _clientConnections)
+            lock (_clientConnections)
             {
-                client.WriteLine("EXIT received, closing down");
+                foreach (DataserverClient client in _clientConnections)
+                {
+                    client.WriteLine("EXIT received, closing down");
+                }
             }
 
             if (RequestShutdown != null)

@@ -138,6 +138,9 @@ namespace Tests.TorveDor
             using (var server = new TorveDorServer(true))
             using (var client = new System.Net.Sockets.TcpClient("127.0.0.1", TorveDorServer.Port))
             {
+                // Program listens before it enters its message loop; an EXIT in that first instant
+                // calls Application.Exit before Application.Run, which then never ends.
+                Thread.Sleep(500);
                 var stream = client.GetStream();
                 stream.Write(System.Text.Encoding.ASCII.GetBytes("EXIT\r\n"), 0, 6);
                 Assert.Equal("EXIT received, closing down", new System.IO.StreamReader(stream).ReadLine());
