@@ -66,5 +66,33 @@ namespace Brinetra.ThreeG.DataTypes
         public string[] ForceLabelPair { get; set; }
         public List<ForceDataMapping> ActivationMapping { get; set; }
         public double CurrentEcuValue { get; set; }
+
+        /// <summary>
+        /// Sets the value the next activation sends: its bytes replace the request's data from
+        /// DataPosition on.
+        /// </summary>
+        public virtual void UpdateValue(byte[] newValue)
+        {
+            if (_request == null || newValue == null)
+                return;
+            byte[] data = _request.Data;
+            if (data.Length < _dataPosition + newValue.Length)
+                Array.Resize(ref data, _dataPosition + newValue.Length);
+            Array.Copy(newValue, 0, data, _dataPosition, newValue.Length);
+            _request.Data = data;
+        }
+
+        /// <summary>
+        /// Sends the request through the service; the value the unit reports back is the response
+        /// byte at DataPosition.
+        /// </summary>
+        public virtual Errors.Error Activate(ServiceCallback serviceCallback)
+        {
+            byte[] response;
+            Errors.Error error = serviceCallback(_request, out response);
+            if (error == null && response != null && response.Length > _dataPosition)
+                CurrentEcuValue = response[_dataPosition];
+            return error;
+        }
     }
 }

@@ -77,3 +77,77 @@ INSERT INTO TextId VALUES ('5f18d813-5b1a-4973-85b0-ca27d61290c9', 'AUTODETECT_S
 INSERT INTO TextTranslation VALUES ('5f18d813-5b1a-4973-85b0-ca27d61290c9', 'ECU detected');
 INSERT INTO TextId VALUES ('255b80d1-6d2b-4dd4-8824-08ac2899befe', 'AUTODETECT_FAILURE');
 INSERT INTO TextTranslation VALUES ('255b80d1-6d2b-4dd4-8824-08ac2899befe', 'No ECU detected');
+
+-- Actuators (as read by the GET_ACTUATORS_BY_ECU, GET_ACTUATOR_ITEM_GROUPS, GET_DISPLAY_MAP_DATA and
+-- GET_PRE/POST_ROUTINES_BY_ACTUATOR queries): the EOBD system's cooling fan, an analogue output whose
+-- one-byte duty follows the ISO 14229 output control request (2F 01 01 03) that the stand-in answers.
+CREATE TABLE ActuatorAbstract (
+    PK_ActuatorAbstractID uniqueidentifier PRIMARY KEY,
+    Mnemonic nvarchar(255) NOT NULL,
+    HelpTextMnemonic nvarchar(255), PreActHelpTextMnemonic nvarchar(255), PostActHelpTextMnemonic nvarchar(255),
+    UnitTextMnemonic nvarchar(255),
+    FK_PreRoutineAbstract_Id uniqueidentifier, FK_PostRoutineAbstract_Id uniqueidentifier);
+CREATE TABLE ActuatorInstance (
+    PK_ActuatorInstanceID uniqueidentifier PRIMARY KEY,
+    FK_ActuatorAbstract_Id uniqueidentifier NOT NULL REFERENCES ActuatorAbstract(PK_ActuatorAbstractID),
+    FK_Request_Id uniqueidentifier REFERENCES Request(PK_RequestID),
+    FK_ActItemMap_Id uniqueidentifier, FK_ActuatorClassName_Id uniqueidentifier REFERENCES ClassName(PK_ClassNameID),
+    ActArrayPosition int, ActBitPosition int, DataLength int, DataPosition int, PayloadLength int,
+    DefaultForceValue int, PreActuatorDefaultForceValue int, PostActuatorDefaultForceValue int,
+    ForceCount int, Timeout int, IsDigital bit, IsExclusive bit, Mask int, Scale real, Offset real,
+    MinValue int, MaxValue int, ControlType nvarchar(50), ActuatorRoutineGroup nvarchar(255));
+CREATE TABLE EcuInstanceActuatorItemInstance (
+    FK_Ecu_Id int NOT NULL REFERENCES Ecu(PK_ID),
+    FK_ActuatorItemInstance_Id uniqueidentifier NOT NULL REFERENCES ActuatorInstance(PK_ActuatorInstanceID));
+CREATE TABLE ActuatorGroup (PK_ActuatorGroupID uniqueidentifier PRIMARY KEY, Mnemonic nvarchar(255), FK_Text_Id uniqueidentifier);
+CREATE TABLE ActuatorGroupItem (
+    FK_ActuatorGroup_Id uniqueidentifier NOT NULL REFERENCES ActuatorGroup(PK_ActuatorGroupID),
+    FK_ActuatorInstance_Id uniqueidentifier NOT NULL REFERENCES ActuatorInstance(PK_ActuatorInstanceID),
+    FK_Ecu_Id int REFERENCES Ecu(PK_ID));
+CREATE TABLE ActuatorDigitalItem (PK_ActuatorDigitalItemID uniqueidentifier PRIMARY KEY);
+CREATE TABLE ActuatorDigitalMap (
+    PK_ActuatorDigitalMapID uniqueidentifier PRIMARY KEY,
+    FK_ActuatorDigitalItem_Id uniqueidentifier NOT NULL REFERENCES ActuatorDigitalItem(PK_ActuatorDigitalItemID),
+    FK_Request_Id uniqueidentifier, FK_Text_Id uniqueidentifier, Mnemonic nvarchar(255),
+    OverrideRX nvarchar(255), OverrideTX nvarchar(255), Data nvarchar(255),
+    DisplayOrder int, PayloadLength int, DataLength int, RequestOrder int, RequestDelay int);
+CREATE TABLE FunctionName (PK_FunctionNameID uniqueidentifier PRIMARY KEY, FunctionName nvarchar(255), FK_ClassName_Id uniqueidentifier REFERENCES ClassName(PK_ClassNameID));
+CREATE TABLE ActuatorPrePostRoutinesAbstract (PK_ActuatorPrePostRoutinesAbstractID uniqueidentifier PRIMARY KEY, ActuatorRoutineID int);
+CREATE TABLE ActuatorPrePostRoutinesInstance (
+    FK_ActuatorPrePostRoutinesAbstract_Id uniqueidentifier NOT NULL REFERENCES ActuatorPrePostRoutinesAbstract(PK_ActuatorPrePostRoutinesAbstractID),
+    FK_FunctionName_Id uniqueidentifier, FK_LiveItemAbstract_Id uniqueidentifier, FK_Request_Id uniqueidentifier,
+    Description nvarchar(255), BytePosition int, DataLength int, Mask int, Scale real, Offset real,
+    ExpectedValueMin real, ExpectedValueMax real, RoutineOrder int, RoutineDelay int, PayloadLength int);
+-- The routine queries join live items by their Guid.
+ALTER TABLE LiveItemAbstract ADD COLUMN PK_LiveItemAbstractId uniqueidentifier;
+
+INSERT INTO Request VALUES (101, 'c4b1f0a2-6d1e-4f5b-8a39-1f0c2d3e4a01', 'OUTPUT_CONTROL_COOLING_FAN', '2F 01 01 03', '6F 01 01 03');
+INSERT INTO ActuatorAbstract VALUES ('0c3e6f41-2b7d-4a8e-9f10-5d2c7b8a9e01', 'ACT_COOLING_FAN', NULL, NULL, NULL, 'UNIT_PERCENT', NULL, NULL);
+INSERT INTO ActuatorInstance VALUES ('7f2a9c13-4e5b-4d6f-8a71-2b3c4d5e6f01', '0c3e6f41-2b7d-4a8e-9f10-5d2c7b8a9e01', 'c4b1f0a2-6d1e-4f5b-8a39-1f0c2d3e4a01',
+    NULL, NULL, 0, 0, 1, 0, 1, 0, -1, -1, 1, 0, 0, 0, 255, 1, 0, 0, 100, 'SlideBar', NULL);
+INSERT INTO EcuInstanceActuatorItemInstance VALUES (1, '7f2a9c13-4e5b-4d6f-8a71-2b3c4d5e6f01');
+INSERT INTO TextId VALUES ('3a8d2e61-9b4c-4f7a-8e21-6c5d4b3a2f01', 'ACT_COOLING_FAN');
+INSERT INTO TextTranslation VALUES ('3a8d2e61-9b4c-4f7a-8e21-6c5d4b3a2f01', 'Cooling fan');
+
+-- Force outputs (as read by the GetEcuForceItems and GetForceDigitalDisplayMappings queries): the same
+-- cooling fan as a simple force item, whose value byte (position 4) follows the output control request.
+CREATE TABLE ActivationItemAbstract (PK_ActivationItemAbstractID uniqueidentifier PRIMARY KEY, Mnemonic nvarchar(255) NOT NULL, UnitTextMnemonic nvarchar(255));
+CREATE TABLE ActivationItemInstance (
+    PK_ActivationItemInstanceID uniqueidentifier PRIMARY KEY,
+    FK_ActivationItemAbstract_Id uniqueidentifier NOT NULL REFERENCES ActivationItemAbstract(PK_ActivationItemAbstractID),
+    FK_Activation_ID uniqueidentifier, FK_Request_Id uniqueidentifier REFERENCES Request(PK_RequestID), FK_ActivationItemInstanceMap_Id uniqueidentifier,
+    DataPos int, DataSize int, DataMask int, Timeout int, isExclusive bit, ActArrayPosition int, ActBitPosition int,
+    isForceOnce bit, DefaultForceValue int, DisplayOffset int, DisplayScale int, ValueOffset int, ValueScale int, NumGraduations int);
+CREATE TABLE EcuInstanceActivationItemInstance (
+    FK_Ecu_Id int NOT NULL REFERENCES Ecu(PK_ID),
+    FK_ActivationItemInstance_Id uniqueidentifier NOT NULL REFERENCES ActivationItemInstance(PK_ActivationItemInstanceID));
+CREATE TABLE ActivationItemMap (PK_ActivationItemMapID uniqueidentifier PRIMARY KEY, Mnemonic nvarchar(255));
+CREATE TABLE ActivationDisplayMap (
+    FK_ActivationItemMap_Id uniqueidentifier NOT NULL REFERENCES ActivationItemMap(PK_ActivationItemMapID),
+    FK_Text_Id uniqueidentifier, FK_Request_Id uniqueidentifier, DisplayOrder int, PayloadData nvarchar(255), OverrideTX nvarchar(255), OverrideRX nvarchar(255));
+
+INSERT INTO Request VALUES (102, 'c4b1f0a2-6d1e-4f5b-8a39-1f0c2d3e4a02', 'FORCE_COOLING_FAN', '2F 01 01 03 00', '6F 01 01 03');
+INSERT INTO ActivationItemAbstract VALUES ('5e7d1c92-3a4b-4c8d-9e6f-7a8b9c0d1e01', 'ACT_COOLING_FAN', 'UNIT_PERCENT');
+INSERT INTO ActivationItemInstance VALUES ('9b8a7c6d-5e4f-4a3b-8c2d-1e0f9a8b7c01', '5e7d1c92-3a4b-4c8d-9e6f-7a8b9c0d1e01', NULL, 'c4b1f0a2-6d1e-4f5b-8a39-1f0c2d3e4a02', NULL,
+    4, 1, 255, 0, 0, 0, 0, 0, 0, 0, 1, 0, 1, 100);
+INSERT INTO EcuInstanceActivationItemInstance VALUES (1, '9b8a7c6d-5e4f-4a3b-8c2d-1e0f9a8b7c01');

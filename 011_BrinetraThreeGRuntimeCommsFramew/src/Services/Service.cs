@@ -3,13 +3,17 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
 using Brinetra.ThreeG.DataTypes;
+using Brinetra.ThreeG.DataTypes.Actuators;
+using Brinetra.ThreeG.DataTypes.Autodetect;
 using Brinetra.ThreeG.DataTypes.EOBD;
 using Brinetra.ThreeG.DataTypes.Errors;
 using Brinetra.ThreeG.DataTypes.Feedback;
+using Brinetra.ThreeG.DataTypes.HealthCheck;
 using Brinetra.ThreeG.Runtime.CommsFramework.Configurations;
 using Brinetra.ThreeG.Runtime.CommsFramework.FaultCodes;
 using Brinetra.ThreeG.Runtime.CommsFramework.Hardware;
 using Brinetra.ThreeG.Runtime.CommsFramework.Hardware.J2534;
+using Brinetra.ThreeG.Runtime.CommsFramework.Services.Interfaces;
 using Brinetra.ThreeG.Utilities.Conversion;
 
 namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
@@ -20,7 +24,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
     /// services of a diagnostic standard (ISO 14229, SAE J2190, CCP, EOBD) derive from it and
     /// implement the rest, which the base reports as not supported.
     /// </summary>
-    public abstract class Service
+    public abstract class Service : IActuatorService
     {
         protected Channel _channel;
         protected FaultCodeDecoder _faultCodeDecoder;
@@ -30,6 +34,11 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
         /// Where an answer's data starts: after the service id.
         /// </summary>
         protected byte _dataOffset = 1;
+
+        /// <summary>
+        /// Where an answer's data starts (the actuator messages read their values from there).
+        /// </summary>
+        public byte DataPayloadOffset { get { return _dataOffset; } set { _dataOffset = value; } }
 
         /// <summary>
         /// How the standard's services read further answers; null reads one.
@@ -864,19 +873,86 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
             return NotSupported("SetupForceValues");
         }
 
+        /// <summary>
+        /// Takes the items as the running force outputs and sends each its value.
+        /// </summary>
         public virtual Error StartForceDataItems(List<ForceDataItem> dataItems, Dictionary<Guid, byte[]> updateValues)
         {
-            return NotSupported("StartForceDataItems");
+            _forceDataItems = new List<ForceDataItem>(dataItems);
+            return UpdateForceDataItems(dataItems, updateValues);
         }
 
+        /// <summary>
+        /// Gives each item its value from updateValues (keyed by the item's UID), activates it
+        /// through this service's transactions and reports the items, each with its own error.
+        /// </summary>
         public virtual Error UpdateForceDataItems(List<ForceDataItem> dataItems, Dictionary<Guid, byte[]> updateValues)
         {
-            return NotSupported("UpdateForceDataItems");
+            foreach (ForceDataItem item in dataItems)
+            {
+                byte[] value;
+                if (updateValues != null && updateValues.TryGetValue(item.UID, out value))
+                    item.UpdateValue(value);
+                item.ErrorContainer = item.Activate(ForceRequest);
+            }
+            FireForceUpdate(dataItems);
+            return null;
+        }
+
+        private Error ForceRequest(Message request, out byte[] response)
+        {
+            Transaction transaction = DoServiceTransaction(request, ai, _dataOffset);
+            response = transaction.ResponsePayload == null ? null : transaction.ResponsePayload.Data;
+            return transaction.Error;
         }
 
         public virtual Error ProcessForceDataRequest()
         {
             return NotSupported("ProcessForceDataRequest");
+        }
+
+        /// <summary>
+        /// Holds the running force outputs without stopping them.
+        /// </summary>
+        public virtual Error PauseForceDataItems()
+        {
+            return NotSupported("PauseForceDataItems");
+        }
+
+        /// <summary>
+        /// The items of dbItems (keyed by request value) that the ECU reports as supported for the
+        /// request mode (a service id such as 0x2F).
+        /// </summary>
+        public virtual Error ObtainSupportedForceItems(byte requestedMode, ref List<ForceDataItem> availableItems, Dictionary<int, ForceDataItem> dbItems)
+        {
+            return NotSupported("ObtainSupportedForceItems");
+        }
+
+        /// <summary>
+        /// The force items the ECU's service reports, from dbItems; the service may filter or
+        /// replace the list.
+        /// </summary>
+        public virtual Error ObtainServiceSupportedForceDataItems(ref List<ForceDataItem> availableItems, Dictionary<int, ForceDataItem> dbItems)
+        {
+            return NotSupported("ObtainServiceSupportedForceDataItems");
+        }
+
+        /// <summary>
+        /// The item numbers the ECU's service supports; a service with no such list leaves it as
+        /// it is.
+        /// </summary>
+        public virtual Error ObtainServiceSupportedItems(ref List<int> items)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// The actuators of the list that the ECU's service supports; a service with no such list
+        /// keeps them all.
+        /// </summary>
+        public virtual Error ObtainServiceSupportedItems(ref List<ActuatorItem> items)
+        {
+            return null;
         }
 
         public virtual Error StopForceDataItems()
@@ -925,6 +1001,25 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
         public virtual Error StartTest(TestItem testItem)
         {
             return NotSupported("StartTest");
+        }
+
+        /// <summary>
+        /// The health check options a gateway knows: the items selected for the scan, the physical
+        /// layers its units use and their numeric addresses. A service with no gateway list leaves
+        /// all three as they are.
+        /// </summary>
+        public virtual Error InitialiseDynamicHealthCheckOptions(ref List<HealthCheckItem> selectedItems, ref AutodetectPhysicalLayer physicalLayers, ref List<int> ecuAddresses)
+        {
+            return NotSupported("InitialiseDynamicHealthCheckOptions");
+        }
+
+        /// <summary>
+        /// The guided routines of the database list that the ECU supports; the service may filter
+        /// or replace the list.
+        /// </summary>
+        public virtual Error ObtainSupportedGuidedRoutines(ref List<GuidedRoutineDataItem> routines)
+        {
+            return NotSupported("ObtainSupportedGuidedRoutines");
         }
 
         /// <summary>

@@ -13,7 +13,7 @@
  * freeze frame, service 05 oxygen sensor and service 06 monitor results, VIN, calibration id,
  * CVN, ECU name and in-use performance counters (service 09 info type 08). Each PassThruOpen is a new ignition cycle: the faults are still there, so the
  * codes, freeze frame and monitor results a clear removed are set again. It also answers the ISO 14229 services 10, 11, 14, 19 (02), 22 (F190 VIN,
- * F188 calibration id, F40C engine speed), 3E, and a download into its program memory (23, 34, 36, 37). The VCI's Wi-Fi module keeps its settings here too
+ * F188 calibration id, F40C engine speed, 0101 cooling fan), 2F (output control of the cooling fan), 3E, and a download into its program memory (23, 34, 36, 37). The VCI's Wi-Fi module keeps its settings here too
  * (vendor ioctls GET/SET_WIPORT_CONFIG on the device). Integer types are 32-bit, as the Windows ABI's "unsigned long".
  */
 #include <stdint.h>
@@ -97,6 +97,7 @@ static uint16_t ignition_cycles;                 /* counted by the in-use perfor
 #define FLASH_SIZE 0x20000
 static unsigned char flash[FLASH_SIZE];
 static int flash_ready, session = 1, download_active;
+static unsigned char fan_state;                 /* cooling fan output (DID 0101): 0 off, else the forced duty */
 static uint32_t download_address, download_left;
 static unsigned char download_sequence;
 
@@ -118,7 +119,7 @@ static void ecu_reset_state(void)
     freeze_valid = 1; freeze_dtc = 0x0300; freeze_rpm = 2100 * 4; freeze_load = 0x80; freeze_coolant = 40 + 85; freeze_speed = 62;
     cleared_at = -1800.0;
     ignition_cycles++;
-    session = 1; download_active = 0;
+    session = 1; download_active = 0; fan_state = 0;
     if (!flash_ready) { memset(flash, 0xFF, sizeof flash); flash_ready = 1; }
     ecu_initialised = 1;
 }
@@ -289,7 +290,16 @@ static int ecu_answer(const unsigned char *req, int n, unsigned char *out, int c
         if (req[1] == 0xF1 && req[2] == 0x90) { memcpy(out + len, VIN, 17); return len + 17; }
         if (req[1] == 0xF1 && req[2] == 0x88) { memcpy(out + len, CALID, 16); return len + 16; }
         if (req[1] == 0xF4 && req[2] == 0x0C) { uint16_t r = rpm_now(); out[len++] = r >> 8; out[len++] = r & 0xFF; return len; }
+        if (req[1] == 0x01 && req[2] == 0x01) { out[len++] = fan_state; return len; }
         return negative(out, 0x22, 0x31);
+    case 0x2F:                                                                  /* output control: DID 0101 cooling fan */
+        if (n < 4) return negative(out, 0x2F, 0x13);
+        if (req[1] != 0x01 || req[2] != 0x01) return negative(out, 0x2F, 0x31);
+        if (req[3] == 0x00) fan_state = 0;                                      /* return control to the ECU */
+        else if (req[3] == 0x03 && n >= 5) fan_state = req[4];                  /* short-term adjustment */
+        else return negative(out, 0x2F, 0x31);
+        out[0] = 0x6F; out[1] = 0x01; out[2] = 0x01; out[3] = req[3]; out[4] = fan_state;
+        return 5;
     case 0x34: {                                                                /* request download: format 00, 4+4 address and size bytes */
         uint32_t address, size;
         if (n != 11 || req[2] != 0x44) return negative(out, 0x34, 0x13);

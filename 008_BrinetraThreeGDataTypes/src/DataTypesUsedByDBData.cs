@@ -1,8 +1,7 @@
 using System;
 using System.Collections.Generic;
 
-// Data types that DBData reads rows into and that DataTypes (008) does not hold yet; they belong
-// to Brinetra.ThreeG.DataTypes and move there once it has them.
+// Data types that the runtime's DBData reads rows into (ident tests, guided routine list).
 namespace Brinetra.ThreeG.DataTypes
 {
     /// <summary>

@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using Brinetra.ThreeG.DataTypes;
+using Brinetra.ThreeG.DataTypes.Actuators;
+using Brinetra.ThreeG.Runtime.AppLayer.Actuator;
+using Brinetra.ThreeG.Runtime.AppLayer.DataAccess;
+using Brinetra.ThreeG.Runtime.AppLayer.ForceOutput;
+using Brinetra.ThreeG.Runtime.AppLayer.SessionManagement;
+using Brinetra.ThreeG.Runtime.CommsFramework;
+using Brinetra.ThreeG.Runtime.CommsFramework.Factories;
+using Brinetra.ThreeG.Utilities.Hub;
+using Xunit;
+
+namespace Tests.RuntimeDiagnosis
+{
+    /// <summary>Holds the J2534 stand-in, as the other tests that open it do.</summary>
+    [Collection("J2534")]
+    public class ActuatorTests
+    {
+        public class Program : VehicleSelectionTests.Program
+        {
+            /// <summary>
+            /// Lists the EOBD system's actuators, starts the cooling fan and sets it to 60, and
+            /// returns the duty the ECU then reports for it.
+            /// </summary>
+            public string[] ForceTheCoolingFan(string passThruRegistry)
+            {
+                UseVci(Comms.J2534StandIn.Name, passThruRegistry);
+                ActuatorModel model = new ActuatorModel { ECUID = DBData.Instance.GetECUFromMnemonic("SYSTEM_EOBD").Id };
+                try
+                {
+                    Assert.Null(model.CreateActuatorLists());
+                    ActuatorItem fan = model.AvailableDataItems.Single();
+                    model.AddRequestItems(new List<ActuatorItem> { fan });
+                    Assert.Null(model.StartActuatorItems());
+                    Thread.Sleep(500); // the start runs on a pool thread
+                    model.UpdateActuatorItems(new List<ActuatorForceData> { new ActuatorForceData(fan, 60) });
+                    List<IEcuSystem> systems;
+                    SessionManager.Instance.ObtainLiveSystems(out systems);
+                    byte duty = 0;
+                    for (Stopwatch watch = Stopwatch.StartNew(); duty != 60 && watch.ElapsedMilliseconds < 5000; Thread.Sleep(100))
+                        duty = systems.Single().Services.DoServiceTransaction(new Message(new byte[] { 0x22, 0x01, 0x01 }), null, 0).ResponsePayload.Data.Last();
+                    return new[] { fan.ShortDescription, duty.ToString(), model.ModelState.ToString() };
+                }
+                finally
+                {
+                    SessionManager.Instance.CloseAllComms();
+                    DeviceFactory.Instance.ClearDownDevices();
+                }
+            }
+
+            /// <summary>
+            /// Selects the EOBD system through the hub, forces its cooling fan to 40 and then to 75,
+            /// and returns what the ECU reported back each time.
+            /// </summary>
+            public string[] ForceOutputOfTheCoolingFan(string passThruRegistry)
+            {
+                UseVci(Comms.J2534StandIn.Name, passThruRegistry);
+                ForceOutputModel model = new ForceOutputModel();
+                Hub.Instance.SetData(new Dictionary<HubAccessId, object> { { HubAccessId.EcuId, DBData.Instance.GetECUFromMnemonic("SYSTEM_EOBD").Id } });
+                try
+                {
+                    ForceDataItem fan = model.ReturnListofECUForceData().Single();
+                    List<ForceDataItem> items = new List<ForceDataItem> { fan }, reported = null;
+                    model.DataUpdated += (sender, e) => reported = e.DataItems;
+                    Assert.Null(model.StartForceDataSession(items, new Dictionary<Guid, byte[]> { { fan.UID, new byte[] { 40 } } }));
+                    double started = fan.CurrentEcuValue;
+                    Assert.Null(model.UpdateForceOutputValues(items, new Dictionary<Guid, byte[]> { { fan.UID, new byte[] { 75 } } }));
+                    Assert.Null(model.StopForceDataSession());
+                    return new[] { fan.ShortDescription, started.ToString(), fan.CurrentEcuValue.ToString(), (reported.Single() == fan).ToString() };
+                }
+                finally
+                {
+                    SessionManager.Instance.CloseAllComms();
+                    DeviceFactory.Instance.ClearDownDevices();
+                }
+            }
+        }
+
+        [Fact]
+        public void ForceOutputIsSetAndReportedByTheSimulatedEcu()
+        {
+            Comms.J2534StandIn.Register();
+            Assert.Equal(new[] { "Cooling fan", "40", "75", "True" },
+                VehicleSelectionTests.Run(p => ((Program)p).ForceOutputOfTheCoolingFan(Comms.J2534StandIn.RegistryName), typeof(Program)));
+        }
+
+        [Fact]
+        public void ActuatorIsForcedOnTheSimulatedEcu()
+        {
+            Comms.J2534StandIn.Register();
+            Assert.Equal(new[] { "Cooling fan", "60", "ActRunning" },
+                VehicleSelectionTests.Run(p => ((Program)p).ForceTheCoolingFan(Comms.J2534StandIn.RegistryName), typeof(Program)));
+        }
+    }
+}
