@@ -10,6 +10,7 @@ using Brinetra.ThreeG.DataTypes.Feedback;
 using Brinetra.ThreeG.Utilities.Hub;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer;
 using Brinetra.ThreeG.OmiScanRuntime.H8Handler;
+using Phrases = Brinetra.ThreeG.OmiScanRuntime.H8Handler.Phrases;
 using Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model;
 using Brinetra.ThreeG.OmiScanRuntime.OmiCommDotNet;
 
@@ -97,7 +98,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer
             {
                 switch (H8Model.Instance.ListType)
                 {
-                    case OmiScanListType.OffListMode:
+                    case OmiScanListType.Menu:
                         if (!H8Model.Instance.AtTopLevelMenu)
                         {
                             // This skips the first entry of the list, because only entries
@@ -108,10 +109,10 @@ namespace Brinetra.ThreeG.Runtime.AppLayer
                             HandleNewMenu(H8Model.Instance.OmiScanList.GetRange(1, H8Model.Instance.OmiScanList.Count - 1));
                         }
                         break;
-                    case OmiScanListType.SessionMode:
+                    case OmiScanListType.ECUList:
                         HandleNewList(H8Model.Instance.OmiScanList);
                         break;
-                    case OmiScanListType.ScrollMode:
+                    case OmiScanListType.List:
                         // Any open dialog is cancelled before the scrolled list replaces it.
                         CancelFeedback();
                         HandleNewList(H8Model.Instance.OmiScanList);
@@ -136,7 +137,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer
             // the feedback is raised.
             switch (H8Model.Instance.Dialog.Type)
             {
-                case DialogType.Complete:
+                case DialogType.Close:
                     CancelFeedback();
                     break;
                 case DialogType.Progress:
@@ -151,7 +152,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer
                     }
                     RaiseFeedback(new FeedbackEventDataProgress(true, H8Model.Instance.Dialog.Progress, H8Model.Instance.Dialog.Text));
                     break;
-                case DialogType.Message:
+                case DialogType.Standard:
                 {
                     lookupString = string.Empty;
                     if (_omiScanPhrases.TryGetValue(H8Model.Instance.Dialog.Text, out lookupString))
@@ -163,7 +164,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer
                     RaiseFeedback(new FeedbackEventDataFlexiMsg(FEEDBACKIDENT_H8GENERATED, feedbackResponseList, H8Model.Instance.Dialog.Text));
                 }
                     break;
-                case DialogType.Table:
+                case DialogType.DataTable:
                     // Column names are rewritten in place on the model's own table. If two source
                     // names translate to the same string, DataTable throws DuplicateNameException
                     // on the rename.
@@ -179,7 +180,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer
                     feedbackResponseList = GetFeedbackResponsesFromH8ButtonList(_currentH8Buttons);
                     RaiseFeedback(new FeedbackEventDataTable(FEEDBACKIDENT_H8GENERATED, feedbackResponseList, H8Model.Instance.Dialog.Table));
                     break;
-                case DialogType.Window4_20:
+                case DialogType.Screen:
                     // Subclasses can suppress the 4x20 screen. When they do, nothing is raised and
                     // the previous buttons stay current.
                     if (!Ignore4x20WindowRequest())
@@ -192,11 +193,11 @@ namespace Brinetra.ThreeG.Runtime.AppLayer
                         // caption. The caption of an added button is not checked.
                         foreach (OmiScanButton button in H8Model.Instance.Dialog.Options)
                         {
-                            if (button.Value == ScanToolKeys.Yes)
+                            if (button.Value == ScanToolKeys.ACCEPT)
                             {
                                 addSelect = false;
                             }                                          
-                            else if (button.Value == ScanToolKeys.Back)
+                            else if (button.Value == ScanToolKeys.GOBACK)
                             {
 
                                 addBack = false;
@@ -208,11 +209,11 @@ namespace Brinetra.ThreeG.Runtime.AppLayer
                             // The added buttons go into the model's own Options list.
                             // _currentH8Buttons below refers to that same list, so a pressed
                             // ACCEPT or GOBACK can be resolved back to a key.
-                            H8Model.Instance.Dialog.Options.Add(new OmiScanButton("ACCEPT", ScanToolKeys.Yes, true));
+                            H8Model.Instance.Dialog.Options.Add(new OmiScanButton("ACCEPT", ScanToolKeys.ACCEPT, true));
                         }
                         if (addBack)
                         {
-                            H8Model.Instance.Dialog.Options.Add(new OmiScanButton("GOBACK", ScanToolKeys.Back, true));
+                            H8Model.Instance.Dialog.Options.Add(new OmiScanButton("GOBACK", ScanToolKeys.GOBACK, true));
                         }
 
                         _currentH8Buttons = H8Model.Instance.Dialog.Options;
@@ -233,7 +234,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer
                         RaiseFeedback(new FeedbackEventDataH84x20(FEEDBACKIDENT_H8GENERATED, feedbackResponseList, screenChars));
                     }
                     break;
-                case DialogType.EditScreen:
+                case DialogType.EOBDSystemControl:
                     _currentH8Buttons = H8Model.Instance.Dialog.Options;
                     feedbackResponseList = GetFeedbackResponsesFromH8ButtonList(_currentH8Buttons);
                     RaiseFeedback(new FeedbackEventDataOutputValues(FEEDBACKIDENT_H8GENERATED, feedbackResponseList, H8Model.Instance.Dialog.SystemControlResults));                    
@@ -248,7 +249,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer
 
             // Only Menu mode shows the list view. Every other application mode falls back to the
             // 4x20 screen.
-            if (e.AppMode == OmiScanApplicationMode.Menu)
+            if (e.AppMode == OmiScanApplicationMode.DataSourceMode)
             {
                 screenMode = ApplicationScreenMode.H8DataSourceMode;
             }
@@ -545,7 +546,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer
             switch (response.ResponseType)
             {
                 case FeedbackEventResponseType.Generic:
-                    buttonType = ButtonType.Escape;
+                    buttonType = ButtonType.H8Defined;
                     break;
                 case FeedbackEventResponseType.Yes:
                     buttonType = ButtonType.Yes;
@@ -563,7 +564,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer
                     buttonType = ButtonType.Abort;
                     break;
                 case FeedbackEventResponseType.Next:
-                    buttonType = ButtonType.Next;
+                    buttonType = ButtonType.Down;
                     break;
                 case FeedbackEventResponseType.Back:
                     buttonType = ButtonType.Back;
@@ -592,7 +593,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer
             {
                 if (h8Button.Type == buttonType)
                 {
-                    if (h8Button.Type == ButtonType.Escape)
+                    if (h8Button.Type == ButtonType.H8Defined)
                     {
                         if (h8Button.Caption == response.Caption)
                         {
@@ -608,17 +609,17 @@ namespace Brinetra.ThreeG.Runtime.AppLayer
                 // Buttons whose type does not match are still matched by key value. This mirrors
                 // the Escape-to-response mapping in GetFeedbackResponsesFromH8ButtonList, so
                 // Escape buttons sent as Yes, Next, Page1 and so on resolve back.
-                if (h8Button.Value == ScanToolKeys.Yes && buttonType == ButtonType.Yes)
+                if (h8Button.Value == ScanToolKeys.ACCEPT && buttonType == ButtonType.Yes)
                     return h8Button;
-                else if (h8Button.Value == ScanToolKeys.Up && buttonType == ButtonType.Up)
+                else if (h8Button.Value == ScanToolKeys.UP && buttonType == ButtonType.Up)
                     return h8Button;
-                else if (h8Button.Value == ScanToolKeys.Down && buttonType == ButtonType.Next)
+                else if (h8Button.Value == ScanToolKeys.DOWN && buttonType == ButtonType.Down)
                     return h8Button;
-                else if (h8Button.Value == ScanToolKeys.Back && buttonType == ButtonType.Back)
+                else if (h8Button.Value == ScanToolKeys.GOBACK && buttonType == ButtonType.Back)
                     return h8Button;
                 else if (h8Button.Value == ScanToolKeys.No && buttonType == ButtonType.No)
                     return h8Button;
-                else if (h8Button.Value == ScanToolKeys.NextPage && buttonType == ButtonType.Page1)
+                else if (h8Button.Value == ScanToolKeys.LEFT_RIGHT && buttonType == ButtonType.Page1)
                     return h8Button;
                 else if (h8Button.Value == ScanToolKeys.PrevPage && buttonType == ButtonType.Page2)
                     return h8Button;
@@ -640,7 +641,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer
 
                 switch (button.Type)
                 {
-                    case ButtonType.Escape:
+                    case ButtonType.H8Defined:
                         // Only Escape buttons carry a caption, so that
                         // GetH8ButtonFromFeedbackResponse can tell apart several Generic buttons.
                         // Every other response has an empty caption.
@@ -650,19 +651,19 @@ namespace Brinetra.ThreeG.Runtime.AppLayer
                         // caption.
                         switch (button.Value)
                         {
-                            case ScanToolKeys.Yes:
+                            case ScanToolKeys.ACCEPT:
                                 feedbackButtonType = FeedbackEventResponseType.Yes;
                                 break;
-                            case ScanToolKeys.Up:
+                            case ScanToolKeys.UP:
                                 feedbackButtonType = FeedbackEventResponseType.Options3;
                                 break;
-                            case ScanToolKeys.Down:
+                            case ScanToolKeys.DOWN:
                                 feedbackButtonType = FeedbackEventResponseType.Next;
                                 break;
-                            case ScanToolKeys.Back:
+                            case ScanToolKeys.GOBACK:
                                 feedbackButtonType = FeedbackEventResponseType.Back;
                                 break;
-                            case ScanToolKeys.NextPage:
+                            case ScanToolKeys.LEFT_RIGHT:
                                 feedbackButtonType = FeedbackEventResponseType.Page1;
                                 break;
                             case ScanToolKeys.PrevPage:
@@ -677,6 +678,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer
                         }
 
                         break;
+                    case ButtonType.Accept: // key-only buttons (013 types them by key) answer as their key does above
                     case ButtonType.Yes:
                         feedbackButtonType = FeedbackEventResponseType.Yes;
                         break;
@@ -695,12 +697,13 @@ namespace Brinetra.ThreeG.Runtime.AppLayer
                     case ButtonType.Abort:
                         feedbackButtonType = FeedbackEventResponseType.Abort;
                         break;
-                    case ButtonType.Next:
+                    case ButtonType.Down:
                         feedbackButtonType = FeedbackEventResponseType.Next;
                         break;
                     case ButtonType.Back:
                         feedbackButtonType = FeedbackEventResponseType.Back;
                         break;
+                    case ButtonType.LeftRight:
                     case ButtonType.Page1:
                         feedbackButtonType = FeedbackEventResponseType.Page1;
                         break;

@@ -95,7 +95,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.FaultCodes
                         {
                             model=_h8FaultCodeModel;
                         }
-                        else if(current==AppModelLayer._3G)
+                        else if(current==AppModelLayer.ThreeG)
                         {
                             model=_threeGFaultCodeModel;
                         }
@@ -586,7 +586,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.FaultCodes
                  }
                  else
                  {
-                     result = CurrentModelType._3G;
+                     result = CurrentModelType.ThreeG;
                  }
                 }
                 return result;

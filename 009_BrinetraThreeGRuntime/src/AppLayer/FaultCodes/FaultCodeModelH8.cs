@@ -138,17 +138,17 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.FaultCodes
             string faultSourceText = string.Empty;
             switch (omifault.FaultInfo.DTCType)
             {
-                case OmiScanDTCType.Normal:
+                case OmiScanDTCType.DTC_FaultCode:
                     faultSource = DTCVariant.NORMAL;
                     faultSourceText = Utilities.Localisation.LanguageManager.Instance.GetString("GENERIC_CURRENT");
                     break;
 
-                case OmiScanDTCType.Freeze:
+                case OmiScanDTCType.DTC_FreezeFrame:
                     faultSource = DTCVariant.FREEZE;
                     faultSourceText = Utilities.Localisation.LanguageManager.Instance.GetString("GENERIC_FREEZE_FRAME");
                     break;
 
-                case OmiScanDTCType.Pending:
+                case OmiScanDTCType.DTC_Pending:
                     faultSource = DTCVariant.PENDING;
                     faultSourceText = Utilities.Localisation.LanguageManager.Instance.GetString("GENERIC_PENDING");
                     break;

@@ -522,9 +522,9 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.ForceOutput
             }
             else
             {
-                // CONTINUENOLOG level with VCI_UNKNOWN marks a missing model as non-fatal, and it
+                // CONTINUENOLOG level with Unknown marks a missing model as non-fatal, and it
                 // is not logged.
-                rtn = new Error(null, ErrorLevel.CONTINUENOLOG, (ErrorNumberType)EventCode.VCI_UNKNOWN, "Current Model is Null", string.Empty);
+                rtn = new Error(null, ErrorLevel.CONTINUENOLOG, ErrorNumberType.Unknown, "Current Model is Null", string.Empty);
             }
 
             return rtn;

@@ -6,7 +6,9 @@ using Brinetra.ThreeG.DataTypes.Errors;
 using Brinetra.ThreeG.Utilities.Hub;
 using Brinetra.ThreeG.Runtime.AppLayer;
 using Brinetra.ThreeG.OmiScanRuntime.H8Handler;
+using H8Model = Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model;
 using System.Resources;
+using Brinetra.ThreeG.Runtime.AppLayer.Actuator;
 
 namespace Brinetra.ThreeG.Runtime.AppLayer.ForceOutput
 {
@@ -128,6 +130,57 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.ForceOutput
             {
                 RaiseListReceived(mainMenu);
             }
+        }
+        #endregion
+
+        #region Force data sessions
+
+        // The scan tool runs its force outputs from its own menus (MenuDialogMode), so this model
+        // holds no force data list and the session calls of the list-driven model do nothing.
+
+        public bool ForceRunning { get; set; }
+
+        public ActuatorModelStateType ModelState { get; set; }
+
+        public bool CanStartActuators
+        {
+            get { return CanStartForceOutput; }
+        }
+
+        public List<ForceDataItem> ReturnListofECUForceData()
+        {
+            return new List<ForceDataItem>();
+        }
+
+        public Error StartForceDataSession(List<ForceDataItem> dataItems, Dictionary<Guid, byte[]> updateValues)
+        {
+            return null;
+        }
+
+        public Error UpdateForceOutputValues(List<ForceDataItem> dataItems, Dictionary<Guid, byte[]> updateValues)
+        {
+            return null;
+        }
+
+        public Error PauseForceDataSession()
+        {
+            return null;
+        }
+
+        public Error ResumeForceDataSession()
+        {
+            return null;
+        }
+
+        public Error RestartLiveDataSession()
+        {
+            return null;
+        }
+
+        public Error StopForceDataSession()
+        {
+            ForceRunning = false;
+            return null;
         }
         #endregion
 

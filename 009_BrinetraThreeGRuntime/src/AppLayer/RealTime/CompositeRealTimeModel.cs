@@ -94,7 +94,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.RealTime
                     {
                         newModel = _h8RealTimeModel;
                     }
-                    else if (updatedValue == AppModelLayer.threeG)
+                    else if (updatedValue == AppModelLayer.ThreeG)
                     {
                         newModel = _threeGRealTimeModel;
                     }

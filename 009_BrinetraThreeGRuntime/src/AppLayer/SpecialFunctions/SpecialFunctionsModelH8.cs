@@ -7,8 +7,10 @@ using Brinetra.ThreeG.DataTypes.Errors;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
 using Brinetra.ThreeG.OmiScanRuntime.H8Handler;
 using Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model;
+using Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types;
 using Brinetra.ThreeG.Runtime.AppLayer.AppLayerBase;
 using Brinetra.ThreeG.Utilities.Localisation;
+using Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework;
 
 namespace Brinetra.ThreeG.Runtime.AppLayer.SpecialFunctions
 {
@@ -35,6 +37,13 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.SpecialFunctions
         }
 
         #region ISpecialFunctionsModel Members
+
+        // Guided routines are 3G only (the composite model takes the 3G one); the scan tool has none.
+        public IGuidedRoutineController GuidedRoutineController
+        {
+            get { return null; }
+        }
+
 
         public bool CanStart
         {
@@ -208,7 +217,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.SpecialFunctions
         {
             // Only the readiness-test table is changed. Column 1 holds a status keyword, which is
             // replaced with its localised text. Any other value is left as it is.
-            if (H8Model.Instance.Dialog.Type == DialogType.Table &&
+            if (H8Model.Instance.Dialog.Type == DialogType.DataTable &&
                 H8Model.Instance.Dialog.Table.TableName == "SYSTEM_READINESS_TESTS")
             {
                 foreach (DataRow row in H8Model.Instance.Dialog.Table.Rows)

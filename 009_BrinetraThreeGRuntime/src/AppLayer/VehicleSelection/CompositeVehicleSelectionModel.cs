@@ -1215,9 +1215,9 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection
                 CurrentModelType retval = CurrentModelType.Null;
                 if (this._currentModel != null)
                 {
-                    // A current H8 model reports NonSpec. The 3G model and any other type report
-                    // Spec.
-                    retval = this._currentModel.GetType() == typeof(VehicleSelectionModelH8) ? CurrentModelType.NonSpec : CurrentModelType.Spec;
+                    // A current H8 model reports H8. The 3G model and any other type report
+                    // ThreeG.
+                    retval = this._currentModel.GetType() == typeof(VehicleSelectionModelH8) ? CurrentModelType.H8 : CurrentModelType.ThreeG;
                 }
                 return retval;
             }

@@ -9,6 +9,8 @@ using Brinetra.ThreeG.DataTypes;
 using Brinetra.ThreeG.DataTypes.Errors;
 using Brinetra.ThreeG.DataTypes.Feedback;
 using Brinetra.ThreeG.Utilities.Localisation;
+using Brinetra.ThreeG.OmiScanRuntime.H8Handler;
+using Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types;
 using Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model;
 using Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types;
 
@@ -574,6 +576,52 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection
             {
                 _autoSelectSingleMenuItems = value;
             }
+        }
+
+        public bool AutoSelectSingleManufacturer
+        {
+            get { return _autoSelectSingleManufacturer; }
+            set { _autoSelectSingleManufacturer = value; }
+        }
+
+        /// <summary>
+        /// Selects, level by level, the listed item whose mnemonic matches; each selection goes
+        /// through MenuItemSelected, so the scan tool follows the path.
+        /// </summary>
+        public Error AutoSelectMenu(List<string> selectionMnemonics)
+        {
+            Error error = null;
+            foreach (string mnemonic in selectionMnemonics)
+            {
+                MenuItem3G menuItem = this.MenuItems.Find(m => m.MenuItemMnemonic == mnemonic);
+                if (menuItem == null || (error = this.MenuItemSelected(menuItem)) != null)
+                {
+                    break;
+                }
+            }
+            return error;
+        }
+
+        public Error SetSelectedSystemDetails(Guid ecuId)
+        {
+            Error error = null;
+            try
+            {
+                IDictionary<Brinetra.ThreeG.Utilities.Hub.HubAccessId, object> data = new Dictionary<Brinetra.ThreeG.Utilities.Hub.HubAccessId, object>();
+                data.Add(Utilities.Hub.HubAccessId.SELECTED_ECU_NAME, H8MenuDataAccess.H8MenuDBData.Instance.GetECU(ecuId).NameText.Text);
+                _hub.SetData(data);
+            }
+            catch (Exception ex)
+            {
+                error = new Error(ex, ErrorLevel.Fatal, ErrorNumberType.VehicleSelection, "Exception in SetSelectedSystemDetails().", "");
+            }
+            return error;
+        }
+
+        // The health check runs on 3G ECUs only, as in the 3G model.
+        public void SetSelectionFromHealthCheck(Guid ecuId)
+        {
+            throw new NotSupportedException();
         }
 
         public bool AutoStopCommsOnECUDeselected
@@ -1147,6 +1195,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection
         #region Private Fields
 
         private bool _autoSelectSingleMenuItems = true;
+        private bool _autoSelectSingleManufacturer;
         private MenuType _currentMenuType = MenuType.Database;
         private List<MenuItem3G> _menuPath = new List<MenuItem3G>();
         private Dictionary<string, string> _cableMappings = new Dictionary<string, string>();

@@ -109,7 +109,10 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
         UP = 0x8,
         DOWN = 0x10,
         EXCLEMATION = 0x20,
-        KEY_MOMENT = 0x80
+        KEY_MOMENT = 0x80,
+        // No and PrevPage are answers of the runtime's own dialogs; the scan tool has no such key
+        No = 0x40,
+        PrevPage = 0x100
     };
 
     /// <summary>
@@ -152,7 +155,13 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
         Exclemation = 9,
         LeftRight = 10,
         Up = 11,
-        Down = 12
+        Down = 12,
+        ClearDTC = 13,
+        Abort = 14,
+        Page1 = 15,
+        Page2 = 16,
+        Fault = 17,
+        Quit = 18
     };
 
     /// <summary>
