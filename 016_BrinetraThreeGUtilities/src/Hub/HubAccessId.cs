@@ -142,11 +142,12 @@ namespace Brinetra.ThreeG.Utilities.Hub
         /// apAppModelLayer is 0x4001.
         /// </summary>
         apAppModelLayer,
-        APP_MODEL_LAYER,
-        AppModelLayer,
-        CurrentAppLayerModel,
-        CurrentApplicationLayer,
-        CurrentModelType,
+        // The model layer in use (3G or H8) under the names its readers and writer use.
+        APP_MODEL_LAYER = apAppModelLayer,
+        AppModelLayer = apAppModelLayer,
+        CurrentAppLayerModel = apAppModelLayer,
+        CurrentApplicationLayer = apAppModelLayer,
+        CurrentModelType = apAppModelLayer,
         CurrentPlugIn,
 
         //User Data

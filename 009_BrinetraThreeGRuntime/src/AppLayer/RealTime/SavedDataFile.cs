@@ -65,6 +65,14 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.RealTime
             get { return _name + "#" + _created.Ticks + (_vin.Length > 0 ? "#" + _vin : string.Empty) + "." + _fileType; }
         }
 
+        /// <summary>
+        /// The folder the file is in.
+        /// </summary>
+        public string Directory
+        {
+            get { return _directory; }
+        }
+
         public string FullName
         {
             get { return Path.Combine(_directory, Filename); }

@@ -6,11 +6,7 @@ using Brinetra.ThreeG.DataTypes.Feedback;
 using Brinetra.ThreeG.DataTypes;
 using Brinetra.ThreeG.Utilities.Hub;
 using Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection;
-using Brinetra.Utilities;
-using Brinetra.Common;
 using Brinetra.ThreeG.Runtime.CommsFramework;
-using Brinetra.ThreeG.DataTypes.UnitIdentificationData;
-using Brinetra.ThreeG.Runtime.AppLayer.DiagHomeMenu;
 
 
 namespace Brinetra.ThreeG.Runtime.AppLayer.SystemConfiguration

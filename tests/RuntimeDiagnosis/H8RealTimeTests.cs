@@ -1,0 +1,90 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using Brinetra.ThreeG.DataTypes;
+using Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model;
+using Brinetra.ThreeG.OmiScanRuntime.OmiCommDotNet;
+using Brinetra.ThreeG.Runtime.AppLayer;
+using Brinetra.ThreeG.Runtime.AppLayer.RealTime;
+using Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection;
+using Brinetra.ThreeG.Utilities.Hub;
+using Tests.ScanTool;
+using Xunit;
+
+namespace Tests.RuntimeDiagnosis
+{
+    public class H8RealTimeTests
+    {
+        /// <summary>Runs in a program with the shipped database, which the 3G engine reads.</summary>
+        public class Program : VehicleSelectionTests.Program
+        {
+            public bool RecordSaveAndReplay(string port)
+            {
+                H8Model h8 = H8Model.CreateInstance(ConnectionType.RS232);
+                CompositeRealTimeModel model = new CompositeRealTimeModel();
+                bool replayed = false;
+                model._savedDataReplayCompleteEvent += (s, e) => replayed = true;
+                try
+                {
+                    Hub.Instance.SetData(new Dictionary<HubAccessId, object> { { HubAccessId.AppModelLayer, AppModelLayer.H8 } });
+                    Assert.Equal(CurrentModelType.H8, model.ModelInUse);
+                    Assert.Null(h8.Start(status => { }, port));
+                    h8.VehicleSelectionInitialise();
+                    Assert.True(ScanToolSessionTests.WaitFor(() => h8.OmiScanList.Contains("Engine")), "no vehicle menu");
+                    h8.OmiScanListItemSelect("Engine");
+                    Assert.True(ScanToolSessionTests.WaitFor(() => h8.EcuSelected && h8.LiveDataMenuAvailable), "no ECU menu");
+
+                    model.TabSelected();
+                    Assert.True(ScanToolSessionTests.WaitFor(() => model.AvailableDataItems.Count == 3), "no live data items");
+                    Assert.NotNull(model.StartLiveDataSession());
+                    LiveDataItem battery = model.AvailableDataItems.Single(i => i.ShortDescription == "Battery voltage");
+                    model.AddRequestItems(new List<LiveDataItem> { battery });
+                    model.StoreData = true;
+                    Assert.Null(model.StartLiveDataSession());
+                    Assert.True(ScanToolSessionTests.WaitFor(() => model.StoredSampleCount > 0), "nothing recorded");
+                    Assert.Equal("V", battery.Units);
+                    Assert.InRange(battery.ScaledValue, 13.8, 14.0);
+
+                    model.PauseLiveDataSession();
+                    Assert.True(model.SaveLiveDataSession("Idle"));
+                    SavedDataFile file = model.SavedData.Single(f => f.Name == "Idle");
+                    Assert.True(model.OpenFile(file));
+                    Assert.Equal("Battery voltage", model.ReplayDataItems.Single().ShortDescription);
+                    model.StartReplay(ReplaySpeed.FF3);
+                    Assert.True(ScanToolSessionTests.WaitFor(() => replayed), "replay did not end");
+                    Assert.InRange(model.ReplayDataItems[0].ScaledValue, 13.8, 14.0);
+                    model.CloseFile();
+                    model.DeleteFile(file);
+                    Assert.DoesNotContain(model.SavedData, f => f.Name == "Idle");
+                }
+                finally
+                {
+                    model.TabDeselected();
+                    h8.Stop();
+                }
+                return replayed;
+            }
+        }
+
+        /// <summary>
+        /// In H8 mode the composite live-data model streams an item from the scan tool stand-in,
+        /// records it, saves it as a CSV file and replays it to the end.
+        /// </summary>
+        [Fact]
+        public void CompositeModelRecordsSavesAndReplaysScanToolLiveData()
+        {
+            string port = Path.Combine(Path.GetTempPath(), "scantool-" + Guid.NewGuid().ToString("N"));
+            Process tool = ScanToolSessionTests.StartTool(port);
+            try
+            {
+                Assert.True(VehicleSelectionTests.Run(p => ((Program)p).RecordSaveAndReplay(port), typeof(Program)));
+            }
+            finally
+            {
+                tool.Kill();
+            }
+        }
+    }
+}
