@@ -41,7 +41,7 @@ namespace ConfigurationUtility
             // generic list reads _ports.Count, and _portNames[i] is built to match _ports[i].
             this._ports = new List<string>(SerialPort.GetPortNames());
             // Mono lists serial devices by path (/dev/ttyS0); they are numbered as COM ports from 1.
-            if (Type.GetType("Mono.Runtime") != null) this._ports = this._ports.ConvertAll(p => "COM" + (this._ports.IndexOf(p) + 1));
+            if (Type.GetType("Mono.Runtime") != null) for (var i = 0; i < this._ports.Count; i++) this._ports[i] = "COM" + (i + 1);
             this._ports = this.TrimC0MPortList(this._ports);
             // Numeric order puts COM9 before COM10, whereas a string sort would put COM10 first.
             this._ports.Sort(this.CompareComportsByNumber);

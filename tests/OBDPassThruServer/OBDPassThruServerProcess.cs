@@ -68,10 +68,13 @@ namespace Tests.OBDPassThruServer
         public bool Exited(int milliseconds) => _process.WaitForExit(milliseconds);
 
         /// <summary>Sends the lines on one connection and reads the given number of reply lines.</summary>
-        public static List<string> Send(int replies, params string[] lines)
+        public static List<string> Send(int replies, params string[] lines) => SendTo(Port, replies, lines);
+
+        /// <summary>Sends the lines to a dataserver on the given port (TorveDor's too) and reads the reply lines.</summary>
+        public static List<string> SendTo(int port, int replies, params string[] lines)
         {
             var got = new List<string>();
-            using (var client = new TcpClient("127.0.0.1", Port))
+            using (var client = new TcpClient("127.0.0.1", port))
             {
                 client.ReceiveTimeout = 20000;
                 var stream = client.GetStream();

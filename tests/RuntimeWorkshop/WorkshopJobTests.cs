@@ -1,10 +1,7 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using Brinetra.ThreeG.DataTypes.JobSheet;
 using Brinetra.ThreeG.Runtime.AppLayer.JobSheets;
 using Brinetra.ThreeG.Runtime.AppLayer.SystemConfiguration;
@@ -129,26 +126,12 @@ namespace Tests.RuntimeWorkshop
         [Fact]
         public void ABugReportReachesTheSmtpServer()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            var mailbox = Path.GetTempFileName();
-            var server = Process.Start(new ProcessStartInfo("python3", "-W ignore -c \"import smtpd,asyncore\nclass S(smtpd.SMTPServer):\n" +
-                "    def process_message(self, peer, mailfrom, rcpttos, data, **kw):\n        open(r'" + mailbox + "','ab').write(data+b'\\n.\\n')\n" +
-                "S(('127.0.0.1'," + port + "),None)\nasyncore.loop(timeout=0.2)\"") { UseShellExecute = false });
-            try
+            using (var smtp = new Controls.LocalSmtp())
             {
-                System.Threading.Thread.Sleep(1000);
-                Assert.Equal(new[] { "initialised", "sendingComplete" }, Run(p => p.SendABugReport(), port));
-                var mail = File.ReadAllText(mailbox);
+                Assert.Equal(new[] { "initialised", "sendingComplete" }, Run(p => p.SendABugReport(), smtp.Port));
+                var mail = string.Join("\n", smtp.Mails);
                 Assert.Contains("Subject: MTS Bug Report", mail);
                 Assert.Contains("Live data freezes", mail);
-            }
-            finally
-            {
-                server.Kill();
-                File.Delete(mailbox);
             }
         }
 

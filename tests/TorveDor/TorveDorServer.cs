@@ -51,26 +51,8 @@ namespace Tests.TorveDor
         public bool Exited(int milliseconds) => _process.WaitForExit(milliseconds);
 
         /// <summary>Sends the lines on one connection and reads the given number of reply lines.</summary>
-        public static List<string> Send(int replies, params string[] lines)
-        {
-            var got = new List<string>();
-            using (var client = new TcpClient("127.0.0.1", Port))
-            {
-                client.ReceiveTimeout = 15000;
-                var stream = client.GetStream();
-                var writer = new StreamWriter(stream) { AutoFlush = true };
-                var reader = new StreamReader(stream);
-                foreach (var line in lines)
-                    writer.Write(line + "\r\n");
-                while (got.Count < replies)
-                {
-                    string reply = reader.ReadLine();
-                    if (reply == null) break;
-                    got.Add(reply);
-                }
-            }
-            return got;
-        }
+        public static List<string> Send(int replies, params string[] lines) =>
+            OBDPassThruServer.OBDPassThruServerProcess.SendTo(Port, replies, lines);
 
         /// <summary>The second reply line of a command that answers "NAME: OK" first.</summary>
         public static string Ask(string command) => Send(2, command)[1];

@@ -247,7 +247,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer
         {
             ApplicationScreenMode screenMode;
 
-            // Only Menu mode shows the list view. Every other application mode falls back to the
+            // Only DataSourceMode shows the list view. Every other application mode falls back to the
             // 4x20 screen.
             if (e.AppMode == OmiScanApplicationMode.DataSourceMode)
             {
@@ -587,7 +587,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer
             }
 
 
-            // The first match in list order wins. Escape buttons also need the same caption,
+            // The first match in list order wins. H8Defined buttons also need the same caption,
             // because several of them can share the Generic response type.
             foreach (OmiScanButton h8Button in _currentH8Buttons)
             {
@@ -607,8 +607,8 @@ namespace Brinetra.ThreeG.Runtime.AppLayer
                 }
 
                 // Buttons whose type does not match are still matched by key value. This mirrors
-                // the Escape-to-response mapping in GetFeedbackResponsesFromH8ButtonList, so
-                // Escape buttons sent as Yes, Next, Page1 and so on resolve back.
+                // the H8Defined-to-response mapping in GetFeedbackResponsesFromH8ButtonList, so
+                // H8Defined buttons sent as Yes, Next, Page1 and so on resolve back.
                 if (h8Button.Value == ScanToolKeys.ACCEPT && buttonType == ButtonType.Yes)
                     return h8Button;
                 else if (h8Button.Value == ScanToolKeys.UP && buttonType == ButtonType.Up)
@@ -642,11 +642,11 @@ namespace Brinetra.ThreeG.Runtime.AppLayer
                 switch (button.Type)
                 {
                     case ButtonType.H8Defined:
-                        // Only Escape buttons carry a caption, so that
+                        // Only H8Defined buttons carry a caption, so that
                         // GetH8ButtonFromFeedbackResponse can tell apart several Generic buttons.
                         // Every other response has an empty caption.
                         caption = button.Caption;
-                        // Escape buttons bound to standard keys show as the matching standard
+                        // H8Defined buttons bound to standard keys show as the matching standard
                         // response. Any other key shows as a Generic response labelled by its
                         // caption.
                         switch (button.Value)

@@ -6,6 +6,7 @@ using Brinetra.ThreeG.DataTypes.Errors;
 using Brinetra.ThreeG.Runtime.CommsFramework.Download;
 using Brinetra.ThreeG.Runtime.CommsFramework.Download.Binary;
 using Brinetra.ThreeG.Runtime.CommsFramework.Download.IntelHex;
+using Brinetra.ThreeG.Utilities.Endianness;
 using Brinetra.ThreeG.Runtime.CommsFramework.Download.SRecord;
 using Brinetra.ThreeG.Runtime.CommsFramework.Downloader.BlockExtractor;
 using Brinetra.ThreeG.Runtime.CommsFramework.Services;
@@ -96,7 +97,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Downloader
         private Error Write(DataBlock block)
         {
             byte[] data = block.Data;
-            Transaction transaction = Iso.RequestDownload(new byte[] { 0x00, 0x44 }.Concat(BigEndian(block.Address)).Concat(BigEndian((uint)data.Length)).ToArray());
+            Transaction transaction = Iso.RequestDownload(new byte[] { 0x00, 0x44 }.Concat(EndianBitConverter.Big.GetBytes(block.Address)).Concat(EndianBitConverter.Big.GetBytes((uint)data.Length)).ToArray());
             if (transaction.Error != null)
             {
                 return transaction.Error;
@@ -149,11 +150,6 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Downloader
             }
 
             return null;
-        }
-
-        private static byte[] BigEndian(uint value)
-        {
-            return new[] { (byte)(value >> 24), (byte)(value >> 16), (byte)(value >> 8), (byte)value };
         }
     }
 }

@@ -1,3 +1,5 @@
+using Brinetra.ThreeG.Utilities.Endianness;
+
 namespace Brinetra.ThreeG.Runtime.CommsFramework.Filters
 {
     /// <summary>
@@ -15,13 +17,8 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Filters
         /// frames go to the ECU's identifier (ecuAddress).
         /// </summary>
         public CanFilter(int testerAddress, int ecuAddress, bool can29bit)
-            : base(ToBytes(can29bit ? 0x1FFFFFFF : 0x7FF), ToBytes(testerAddress), ToBytes(ecuAddress), FilterType.Pass)
+            : base(EndianBitConverter.Big.GetBytes(can29bit ? 0x1FFFFFFF : 0x7FF), EndianBitConverter.Big.GetBytes(testerAddress), EndianBitConverter.Big.GetBytes(ecuAddress), FilterType.Pass)
         {
-        }
-
-        internal static byte[] ToBytes(int id)
-        {
-            return new byte[] { (byte)(id >> 24), (byte)(id >> 16), (byte)(id >> 8), (byte)id };
         }
     }
 }

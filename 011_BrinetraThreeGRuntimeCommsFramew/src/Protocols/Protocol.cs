@@ -1,9 +1,10 @@
 using System;
 using System.Collections.Generic;
-using System.Globalization;
 using System.Linq;
 using Brinetra.ThreeG.DataTypes;
 using Brinetra.ThreeG.DataTypes.Errors;
+using Brinetra.ThreeG.Utilities.Conversion;
+using Brinetra.ThreeG.Utilities.Endianness;
 using Brinetra.ThreeG.Runtime.CommsFramework.Configurations;
 using Brinetra.ThreeG.Runtime.CommsFramework.Enumerations;
 using Brinetra.ThreeG.Runtime.CommsFramework.Filters;
@@ -145,7 +146,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Protocols
             }
 
             int id = _addressing == Addressing.Functional ? _functionalCanId : _ecuCanId;
-            List<byte> bytes = new List<byte>(CanFilter.ToBytes(id));
+            List<byte> bytes = new List<byte>(EndianBitConverter.Big.GetBytes(id));
             bytes.AddRange(message.Data.Take(message.Length));
             return new Message(bytes.ToArray());
         }
@@ -169,18 +170,18 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Protocols
             if (_filters == null)
             {
                 _filters = new List<Filter>();
-                byte[] mask = CanFilter.ToBytes(_can29bit ? 0x1FFFFFFF : 0x7FF);
+                byte[] mask = EndianBitConverter.Big.GetBytes(_can29bit ? 0x1FFFFFFF : 0x7FF);
                 switch (_physicalLayer)
                 {
                     case PhysicalLayer.ISO15765:
                     case PhysicalLayer.SW_ISO15765:
                     case PhysicalLayer.FT_ISO15765:
-                        _filters.Add(new Filter(mask, CanFilter.ToBytes(_testerCanId), CanFilter.ToBytes(_ecuCanId), FilterType.FlowControl));
+                        _filters.Add(new Filter(mask, EndianBitConverter.Big.GetBytes(_testerCanId), EndianBitConverter.Big.GetBytes(_ecuCanId), FilterType.FlowControl));
                         break;
                     case PhysicalLayer.CAN:
                     case PhysicalLayer.SW_CAN:
                     case PhysicalLayer.FT_CAN:
-                        _filters.Add(new CanFilter(mask, CanFilter.ToBytes(_testerCanId), FilterType.Pass));
+                        _filters.Add(new CanFilter(mask, EndianBitConverter.Big.GetBytes(_testerCanId), FilterType.Pass));
                         break;
                     case PhysicalLayer.None:
                         break;
@@ -236,7 +237,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Protocols
 
         protected virtual int ExtractCanAddress(Message message)
         {
-            return (message.Data[0] << 24) | (message.Data[1] << 16) | (message.Data[2] << 8) | message.Data[3];
+            return EndianBitConverter.Big.ToInt32(message.Data, 0);
         }
 
         private void ReadAddresses()
@@ -248,34 +249,23 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Protocols
 
             if (_config.KeyExists("EcuAddress"))
             {
-                _ecuCanId = ParseNumber(_config["EcuAddress"]);
+                _ecuCanId = ConvertUtil.ToInt32(_config["EcuAddress"]);
                 _ecuAddress = (byte)_ecuCanId;
             }
 
             if (_config.KeyExists("TesterAddress"))
             {
-                _testerCanId = ParseNumber(_config["TesterAddress"]);
+                _testerCanId = ConvertUtil.ToInt32(_config["TesterAddress"]);
                 _testerAddress = (byte)_testerCanId;
             }
 
             if (_config.KeyExists("FunctionalAddress"))
             {
-                _functionalCanId = ParseNumber(_config["FunctionalAddress"]);
+                _functionalCanId = ConvertUtil.ToInt32(_config["FunctionalAddress"]);
                 _functionalAddress = (byte)_functionalCanId;
             }
 
             _can29bit = Math.Max(_ecuCanId, _testerCanId) > 0x7FF;
-        }
-
-        /// <summary>
-        /// A decimal number, or a hexadecimal one written with "0x".
-        /// </summary>
-        protected static int ParseNumber(string value)
-        {
-            value = value.Trim();
-            return value.StartsWith("0x", StringComparison.OrdinalIgnoreCase)
-                ? int.Parse(value.Substring(2), NumberStyles.HexNumber, CultureInfo.InvariantCulture)
-                : int.Parse(value, CultureInfo.InvariantCulture);
         }
     }
 }

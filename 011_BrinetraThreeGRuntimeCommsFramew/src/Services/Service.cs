@@ -465,7 +465,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
 
         protected static string Hex(Message message)
         {
-            return message == null ? string.Empty : BitConverter.ToString(message.Data, 0, message.Length).Replace("-", " ");
+            return message == null ? string.Empty : ConvertUtil.HexBytestoStr(message.Length, true, message.Data);
         }
 
         #endregion

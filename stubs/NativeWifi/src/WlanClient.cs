@@ -50,6 +50,7 @@ namespace NativeWifi
             public event WlanNotificationEventHandler WlanNotification;
 
             private string _connectedSsid;
+            private Wlan.WlanConnectionMode _connectionMode;
 
             internal WlanInterface(Guid id, string name, string description)
             {
@@ -73,7 +74,7 @@ namespace NativeWifi
                 get
                 {
                     if (_connectedSsid == null) throw new Win32Exception(0x139F); // ERROR_INVALID_STATE
-                    return new Wlan.WlanConnectionAttributes { isState = Wlan.WlanInterfaceState.Connected, wlanConnectionMode = Wlan.WlanConnectionMode.DiscoveryUnsecure, profileName = _connectedSsid };
+                    return new Wlan.WlanConnectionAttributes { isState = Wlan.WlanInterfaceState.Connected, wlanConnectionMode = _connectionMode, profileName = _connectedSsid };
                 }
             }
 
@@ -97,6 +98,7 @@ namespace NativeWifi
                 if (!Array.Exists(GetAvailableNetworkList(0), n => Encoding.ASCII.GetString(n.dot11Ssid.SSID, 0, (int)n.dot11Ssid.SSIDLength) == name))
                     throw new Win32Exception(0x4CF); // ERROR_NETWORK_UNREACHABLE
                 _connectedSsid = name;
+                _connectionMode = mode;
                 Notify(Wlan.WlanNotificationCodeAcm.ConnectionComplete);
             }
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Brinetra.ThreeG.DataTypes.WiPort;
+using Brinetra.ThreeG.Utilities.Conversion;
 
 namespace Brinetra.ThreeG.CommonControls.PassThruConfigWizard.Views
 {
@@ -112,7 +113,7 @@ namespace Brinetra.ThreeG.CommonControls.PassThruConfigWizard.Views
             optPassphrase.Checked = Controller.Data.KeyIsPassphrase;
             optHex.Checked = !Controller.Data.KeyIsPassphrase;
             txtKey.Text = Controller.Data.KeyIsPassphrase ? Controller.Data.PassPhrase
-                : Controller.Data.EncryptionKey == null ? string.Empty : BitConverter.ToString(Controller.Data.EncryptionKey).Replace("-", string.Empty);
+                : Controller.Data.EncryptionKey == null ? string.Empty : ConvertUtil.HexBytestoStr(Controller.Data.EncryptionKey.Length, false, Controller.Data.EncryptionKey);
             UpdateMoveNextState();
         }
 
@@ -127,9 +128,7 @@ namespace Brinetra.ThreeG.CommonControls.PassThruConfigWizard.Views
             }
             else
             {
-                var key = new byte[txtKey.Text.Length / 2];
-                for (int i = 0; i < key.Length; i++) key[i] = Convert.ToByte(txtKey.Text.Substring(2 * i, 2), 16);
-                Controller.Data.EncryptionKey = key;
+                Controller.Data.EncryptionKey = ConvertUtil.ToByteArray(txtKey.Text);
             }
         }
 

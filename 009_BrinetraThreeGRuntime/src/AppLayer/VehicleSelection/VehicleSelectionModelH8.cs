@@ -618,7 +618,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection
             return error;
         }
 
-        // The health check runs on 3G ECUs only, as in the 3G model.
+        // As in the 3G and Composite models, a selection from the health check is not supported.
         public void SetSelectionFromHealthCheck(Guid ecuId)
         {
             throw new NotSupportedException();

@@ -1,5 +1,5 @@
 using System;
-using System.Globalization;
+using Brinetra.ThreeG.Utilities.Conversion;
 
 namespace Brinetra.ThreeG.Runtime.CommsFramework.Download.SRecord
 {
@@ -42,18 +42,17 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Download.SRecord
         public static SRecord Create(string text)
         {
             SRecordType type = (SRecordType)(text[1] - '0');
-            int count = int.Parse(text.Substring(2, 2), NumberStyles.HexNumber, CultureInfo.InvariantCulture);
+            int count = ConvertUtil.ToByte(text.Substring(2, 2));
             if (text.Length < 4 + (count * 2))
             {
                 throw new FormatException("S-record shorter than its count: " + text);
             }
 
-            byte[] bytes = new byte[count];
+            byte[] bytes = ConvertUtil.ToByteArray(text.Substring(4, count * 2));
             int sum = count;
-            for (int i = 0; i < count; i++)
+            for (int i = 0; i < count - 1; i++)
             {
-                bytes[i] = byte.Parse(text.Substring(4 + (i * 2), 2), NumberStyles.HexNumber, CultureInfo.InvariantCulture);
-                sum += i < count - 1 ? bytes[i] : 0;
+                sum += bytes[i];
             }
 
             if ((byte)~sum != bytes[count - 1])

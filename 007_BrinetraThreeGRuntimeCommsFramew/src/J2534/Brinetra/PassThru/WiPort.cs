@@ -9,6 +9,7 @@ using Brinetra.ThreeG.DataTypes.Errors;
 using Brinetra.ThreeG.DataTypes.WiPort;
 using Brinetra.ThreeG.Runtime.CommsFramework.Hardware.J2534;
 using Brinetra.ThreeG.Utilities.Configuration;
+using Brinetra.ThreeG.Utilities.Conversion;
 
 namespace Brinetra.ThreeG.Runtime.CommsFramework.Extended.Hardware.J2534
 {
@@ -91,7 +92,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Extended.Hardware.J2534
 
                 object value = property.GetValue(config, null);
                 byte[] bytes = value as byte[];
-                text.Append(property.Name).Append('=').Append(bytes != null ? BitConverter.ToString(bytes).Replace("-", string.Empty) : Convert.ToString(value, CultureInfo.InvariantCulture).TrimEnd('\0')).Append('\n');
+                text.Append(property.Name).Append('=').Append(bytes != null ? ConvertUtil.HexBytestoStr(bytes.Length, false, bytes) : Convert.ToString(value, CultureInfo.InvariantCulture).TrimEnd('\0')).Append('\n');
             }
 
             Ioctl(SET_WIPORT_CONFIG, text.ToString());
@@ -106,13 +107,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Extended.Hardware.J2534
 
             if (type == typeof(byte[]))
             {
-                byte[] bytes = new byte[value.Length / 2];
-                for (int i = 0; i < bytes.Length; i++)
-                {
-                    bytes[i] = byte.Parse(value.Substring(i * 2, 2), NumberStyles.HexNumber, CultureInfo.InvariantCulture);
-                }
-
-                return bytes;
+                return ConvertUtil.ToByteArray(value);
             }
 
             return type.IsEnum ? Enum.Parse(type, value) : Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
