@@ -52,13 +52,20 @@ namespace Tests.TestHistoryManager
             var processManager = new ProcessManager();
             var closed = new ManualResetEventSlim();
             processManager.ProcessCompleted += (s, e) => closed.Set();
-            using (Process running = Process.Start(app, "30"))
+            Process running = Process.Start(app, "30");
+            try
             {
                 Assert.True(processManager.EmissionsApplicationsRunning);
                 processManager.PollEmissionAppRunningState();
                 Assert.False(closed.Wait(500));
                 running.Kill();
                 Assert.True(closed.Wait(5000));
+            }
+            finally
+            {
+                if (!running.HasExited)
+                    running.Kill(); // a failed run leaves no webapp80 behind to block the next
+                running.Dispose();
             }
             File.Delete(app);
         }
