@@ -55,7 +55,8 @@ namespace Tests.TestHistoryManager
             Process running = Process.Start(app, "30");
             try
             {
-                Assert.True(processManager.EmissionsApplicationsRunning);
+                // the started process carries its own name only once it has exec'd
+                Assert.True(SpinWait.SpinUntil(() => processManager.EmissionsApplicationsRunning, 5000));
                 processManager.PollEmissionAppRunningState();
                 Assert.False(closed.Wait(500));
                 running.Kill();
