@@ -139,7 +139,9 @@ namespace Tests.TorveDor
             using (var client = new System.Net.Sockets.TcpClient("127.0.0.1", TorveDorServer.Port))
             {
                 // Program listens before it enters its message loop; an EXIT in that first instant
-                // calls Application.Exit before Application.Run, which then never ends.
+                // calls Application.Exit before Application.Run, which then never ends. A command's
+                // answer waits for the work-order pool, which is built just before Application.Run.
+                TorveDorServer.Ask("STATE");
                 Thread.Sleep(500);
                 var stream = client.GetStream();
                 stream.Write(System.Text.Encoding.ASCII.GetBytes("EXIT\r\n"), 0, 6);
