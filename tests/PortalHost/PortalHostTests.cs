@@ -8,6 +8,9 @@ using System.Windows.Forms;
 using Brinetra.ThreeG.CommonControls;
 using Brinetra.ThreeG.DataTypes.Errors;
 using Brinetra.ThreeG.Runtime.AppLayer.ErrorHandling;
+using Brinetra.ThreeG.Runtime.AppLayer.SessionManagement;
+using Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection;
+using Brinetra.ThreeG.Runtime.CommsFramework.Factories;
 using Brinetra.ThreeG.Runtime.Portal;
 using Brinetra.ThreeG.Runtime.Portal.Common;
 using Brinetra.ThreeG.Runtime.Portal.Host;
@@ -38,7 +41,8 @@ namespace Tests.PortalHost
         /// <summary>The host program's configuration, as host/App.config holds it, with the given tabs.</summary>
         static string Config(string tabs) =>
             "<configuration><configSections><section name='TechcenterConfigData' type='Brinetra.ThreeG.Runtime.Portal.Host.XmlSerializerSectionHandler, Brinetra.ThreeG.Runtime'/></configSections>" +
-            "<TechcenterConfigData type='Brinetra.ThreeG.Runtime.Portal.Host.Configuration, Brinetra.ThreeG.Runtime'><Tabs>" + tabs + "</Tabs></TechcenterConfigData></configuration>";
+            "<TechcenterConfigData type='Brinetra.ThreeG.Runtime.Portal.Host.Configuration, Brinetra.ThreeG.Runtime'><Tabs>" + tabs + "</Tabs></TechcenterConfigData>" +
+            "<connectionStrings><add name='DataAccessConnectionString' connectionString='Data Source=|DataDirectory|ThreeGData.db;BinaryGUID=False;'/></connectionStrings></configuration>";
 
         /// <summary>Runs in a program whose configuration is Config, started the way host/src/Program.cs starts it.</summary>
         public class Program : MarshalByRefObject
@@ -122,6 +126,28 @@ namespace Tests.PortalHost
                 return new[] { _form.IsDisposed.ToString(), Convert.ToString(Hub.Instance.GetData(HubAccessId.ExecuteShutdown)) };
             }
 
+            /// <summary>Picks the EOBD system in the vehicle selection (the J2534 stand-in as the VCI) and returns the header's caption.</summary>
+            public string SelectTheEobdSystem()
+            {
+                Start();
+                RuntimeDiagnosis.VehicleSelectionTests.Program.UseVci(Comms.J2534StandIn.Name, Comms.J2534StandIn.RegistryName);
+                var model = new VehicleSelectionModel();
+                try
+                {
+                    model.Initialise();
+                    model.MenuItemSelected(model.MenuItems.Single());
+                    model.MenuItemSelected(model.MenuItems.Single(item => item.MenuItemName == "Demo model (EOBD)"));
+                    model.MenuItemSelected(model.MenuItems.Single());
+                    return ((IHeaderControl)_form.pnlHeaderContainer.Controls[0]).HeaderCaption;
+                }
+                finally
+                {
+                    SessionManager.Instance.CloseAllComms();
+                    DeviceFactory.Instance.ClearDownDevices();
+                    _form.Close();
+                }
+            }
+
             public string[] Dialogs() => _dialogs.ToArray();
         }
 
@@ -179,6 +205,13 @@ namespace Tests.PortalHost
             string[] dialogs = null;
             Assert.Equal(ErrorHandlingReturnStatus.Retry, Run(Sample, p => { var status = p.ShowError(); dialogs = p.Dialogs(); return status; }));
             Assert.Equal(nameof(ErrorHandlerForm), dialogs.Single().Split(':')[0]);
+        }
+
+        [Fact]
+        public void TheHeaderNamesTheSystemChosenInTheVehicleSelection()
+        {
+            Comms.J2534StandIn.Register();
+            Assert.Equal("TECHCENTRE_TITLE > EOBD", Run(Sample, p => p.SelectTheEobdSystem()));
         }
 
         [Fact]

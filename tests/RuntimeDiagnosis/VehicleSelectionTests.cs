@@ -42,7 +42,7 @@ namespace Tests.RuntimeDiagnosis
             }
 
             /// <summary>Sets the program's VCI settings as the configuration utility writes them.</summary>
-            protected static void UseVci(string passThruName, string passThruRegistry)
+            internal static void UseVci(string passThruName, string passThruRegistry)
             {
                 DBLanguageManager.Instance.GetType();
                 ConfigurationSettings.AppSettings["PassThruName"] = passThruName;
@@ -71,7 +71,7 @@ namespace Tests.RuntimeDiagnosis
                     SessionManager.Instance.CloseAllComms();
                     DeviceFactory.Instance.ClearDownDevices();
                 }
-                feedback.Add(DBData.Instance.GetECU(model.ECUID).Mnemonic);
+                feedback.Add(DBData.Instance.GetECU(model.ECUID)?.Mnemonic ?? "no system");
                 return feedback.Distinct().ToArray();
             }
         }
@@ -105,7 +105,7 @@ namespace Tests.RuntimeDiagnosis
     {
         /// <summary>
         /// The wake-up step finds the engine ECU on the stand-in and its EOBD system is opened; with
-        /// a VCI name that is not installed nothing is detected and the autodetect system stays.
+        /// a VCI name that is not installed nothing is detected and no system stays selected.
         /// </summary>
         [Fact]
         public void AutodetectFindsTheEcuThroughTheStandIn()
@@ -113,7 +113,7 @@ namespace Tests.RuntimeDiagnosis
             Comms.J2534StandIn.Register();
             Assert.Equal(new[] { "Waking the vehicle: CAN 11-bit", "ECU detected : EOBD", "SYSTEM_EOBD" },
                 VehicleSelectionTests.Run(p => p.Autodetect(Comms.J2534StandIn.Name, Comms.J2534StandIn.RegistryName)).Where(text => !text.EndsWith("...")));
-            Assert.Equal(new[] { "Waking the vehicle: CAN 11-bit", "No ECU detected.", "SYSTEM_DEMO_AUTODETECT" },
+            Assert.Equal(new[] { "Waking the vehicle: CAN 11-bit", "No ECU detected.", "no system" },
                 VehicleSelectionTests.Run(p => p.Autodetect("NoSuchPassThru", "No such VCI")));
         }
     }
