@@ -6,6 +6,7 @@ using Brinetra.ThreeG.Runtime.AppLayer;
 using Brinetra.ThreeG.Runtime.AppLayer.SystemConfiguration;
 using Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection;
 using Brinetra.ThreeG.Utilities.Hub;
+using Brinetra.ThreeG.Utilities.Localisation;
 using Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types;
 using Xunit;
 
@@ -13,6 +14,23 @@ namespace Tests.RuntimeDiagnosis
 {
     public class H8SystemConfigurationTests
     {
+        public class Program : VehicleSelectionTests.Program
+        {
+            public string SelectFrench()
+            {
+                LanguageManager.Instance.GetType();
+                new SystemConfigurationModel().SelectLanguage(2);
+                return LanguageManager.Instance.CurrentCulture.Name;
+            }
+        }
+
+        /// <summary>The language picked in the system configuration becomes the program's culture.</summary>
+        [Fact]
+        public void TheChosenLanguageBecomesTheProgramsCulture()
+        {
+            Assert.Equal("fr-FR", VehicleSelectionTests.Run(p => ((Program)p).SelectFrench(), typeof(Program)));
+        }
+
         /// <summary>
         /// In H8 mode the composite passes on the language the tool reports, and refuses a
         /// language the tool does not list.

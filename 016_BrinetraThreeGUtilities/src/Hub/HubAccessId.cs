@@ -18,7 +18,6 @@ namespace Brinetra.ThreeG.Utilities.Hub
         lbLanguageCultureId,
         lbLanguageName,
         lbLanguageCultureInfo,
-        Culture,
         CurrentLanguageCodeOfPortal,
         CurrentLanguageIndexOfPortal,
         CurrentLanguageOfPortal,
@@ -28,6 +27,8 @@ namespace Brinetra.ThreeG.Utilities.Hub
         Language,
         LanguageId,
         LocaleData,
+        // The selected culture under the name its writer uses (kept after the counted entries).
+        Culture = lbLanguageCultureInfo,
 
         //Vehicle Selection Data
         vsVehicleSelectionBase = 0x1000,
