@@ -78,6 +78,29 @@ namespace Tests.RuntimeDiagnosis
                     DeviceFactory.Instance.ClearDownDevices();
                 }
             }
+
+            /// <summary>Lists the EOBD system's actuators with a VCI that is not installed: the error and the model's state.</summary>
+            public string[] ListActuatorsWithoutTheVci()
+            {
+                UseVci("NoSuchPassThru", "No such VCI");
+                ActuatorModel model = new ActuatorModel { ECUID = DBData.Instance.GetECUFromMnemonic("SYSTEM_EOBD").Id };
+                try
+                {
+                    return new[] { model.CreateActuatorLists().ErrorNumber.ToString(), model.ModelState.ToString() };
+                }
+                finally
+                {
+                    SessionManager.Instance.CloseAllComms();
+                    DeviceFactory.Instance.ClearDownDevices();
+                }
+            }
+        }
+
+        [Fact]
+        public void WithoutTheVciTheActuatorsAreNotReadyToStart()
+        {
+            Assert.Equal(new[] { "DeviceError", "Idle" },
+                VehicleSelectionTests.Run(p => ((Program)p).ListActuatorsWithoutTheVci(), typeof(Program)));
         }
 
         [Fact]
