@@ -33,6 +33,8 @@ namespace Tests.Comms
             try
             {
                 Assert.Null(SystemFactory.Instance.CreateEcu(new Dictionary<string, Configuration> { { "SYSTEM_EOBD", config } }, services, true, out system));
+                byte[][] keyBytes;
+                Assert.Null(system.Services.StartComms(out keyBytes));
                 Assert.Equal(new[] { 0x7E8 }, system.Services.AvailableECUs);
                 job(system.Services);
                 Assert.Null(system.Close());

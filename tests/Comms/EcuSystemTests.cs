@@ -38,6 +38,10 @@ namespace Tests.Comms
             try
             {
                 Assert.Equal(AvailableDevices.J2534, SystemFactory.Instance.DeviceInUse);
+                // The factory opens the channel; communication is started by its callers.
+                Assert.False(system.IsCommsRunning);
+                byte[][] keyBytes;
+                Assert.Null(system.Services.StartComms(out keyBytes));
                 Assert.True(system.IsCommsRunning);
 
                 byte[] data;

@@ -50,8 +50,8 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Factories
 
         /// <summary>
         /// Builds the system of the default ECU instance (a system of several ECUs needs the
-        /// composite service, which this factory does not build) and opens it with communication
-        /// started when connect is set.
+        /// composite service, which this factory does not build) and opens its channel when connect
+        /// is set; the callers start communication themselves.
         /// </summary>
         public Error CreateEcu(Dictionary<string, Configuration> configurations, Dictionary<string, List<AssemblyClassData>> services, bool connect, string defaultEcuInstance, out IEcuSystem ecuSystem)
         {
@@ -65,7 +65,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Factories
             Error error = CreateEcuSystem(defaultEcuInstance, configurations[defaultEcuInstance], services.ContainsKey(defaultEcuInstance) ? services[defaultEcuInstance] : new List<AssemblyClassData>(), out system);
             if (error == null && connect)
             {
-                error = system.Open(true);
+                error = system.Open(false);
             }
 
             ecuSystem = system;
