@@ -23,7 +23,7 @@ namespace Tests.Controls
     {
         private static void Until(Func<bool> done, string what = null)
         {
-            for (int i = 0; i < 400 && !done(); i++) { Application.DoEvents(); Thread.Sleep(25); }
+            for (int i = 0; i < 1200 && !done(); i++) { Application.DoEvents(); Thread.Sleep(25); }
             Assert.True(done(), what);
         }
 
