@@ -42,7 +42,7 @@ namespace Tests.PortalHost
         static string Config(string tabs) =>
             "<configuration><configSections><section name='TechcenterConfigData' type='Brinetra.ThreeG.Runtime.Portal.Host.XmlSerializerSectionHandler, Brinetra.ThreeG.Runtime'/></configSections>" +
             "<TechcenterConfigData type='Brinetra.ThreeG.Runtime.Portal.Host.Configuration, Brinetra.ThreeG.Runtime'><Tabs>" + tabs + "</Tabs></TechcenterConfigData>" +
-            "<connectionStrings><add name='DataAccessConnectionString' connectionString='Data Source=|DataDirectory|ThreeGData.db;BinaryGUID=False;'/></connectionStrings></configuration>";
+            ProgramDomain.ShippedDatabase + "</configuration>";
 
         /// <summary>Runs in a program whose configuration is Config, started the way host/src/Program.cs starts it.</summary>
         public class Program : MarshalByRefObject
@@ -154,24 +154,19 @@ namespace Tests.PortalHost
         /// <summary>Runs a job in a fresh program (own configuration and singletons) started in bin/.</summary>
         static T Run<T>(string tabs, Func<Program, T> job)
         {
-            var config = Path.GetTempFileName();
-            File.WriteAllText(config, Config(tabs));
             // Host wants Splash.bmp in the folder of the program that runs it, here the test runner's.
             var splash = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Splash.bmp");
             if (!File.Exists(splash))
                 File.Copy(Path.Combine(Bin, "Splash.bmp"), splash);
             var directory = Environment.CurrentDirectory;
-            var domain = AppDomain.CreateDomain("host", null, new AppDomainSetup { ApplicationBase = Bin, ConfigurationFile = config });
             try
             {
                 Environment.CurrentDirectory = Bin;
-                return job((Program)domain.CreateInstanceAndUnwrap(typeof(Program).Assembly.FullName, typeof(Program).FullName));
+                return ProgramDomain.Run(Config(tabs), job);
             }
             finally
             {
                 Environment.CurrentDirectory = directory;
-                AppDomain.Unload(domain);
-                File.Delete(config);
             }
         }
 

@@ -16,12 +16,7 @@ namespace Tests.RuntimeDiagnosis
 {
     public class VehicleSelectionTests
     {
-        static readonly string Bin = Path.GetDirectoryName(typeof(VehicleSelectionTests).Assembly.Location);
-
-        const string Config = "<configuration><connectionStrings><add name=\"DataAccessConnectionString\" " +
-            "connectionString=\"Data Source=|DataDirectory|ThreeGData.db;BinaryGUID=False;\"/></connectionStrings></configuration>";
-
-        /// <summary>Runs in a program whose configuration file is Config, with fresh singletons.</summary>
+        /// <summary>Runs in a program using the shipped database, with fresh singletons.</summary>
         public class Program : MarshalByRefObject
         {
             public string[] ChooseMakeAndModel()
@@ -76,21 +71,8 @@ namespace Tests.RuntimeDiagnosis
             }
         }
 
-        internal static T Run<T>(Func<Program, T> job, Type program = null)
-        {
-            string config = Path.GetTempFileName();
-            File.WriteAllText(config, Config);
-            AppDomain domain = AppDomain.CreateDomain("program", null, new AppDomainSetup { ApplicationBase = Bin, ConfigurationFile = config });
-            try
-            {
-                return job((Program)domain.CreateInstanceAndUnwrap(typeof(Program).Assembly.FullName, (program ?? typeof(Program)).FullName));
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-                File.Delete(config);
-            }
-        }
+        internal static T Run<T>(Func<Program, T> job, Type program = null) =>
+            ProgramDomain.Run("<configuration>" + ProgramDomain.ShippedDatabase + "</configuration>", job, program);
 
         [Fact]
         public void MakeModelAndEcuComeFromTheMenus()

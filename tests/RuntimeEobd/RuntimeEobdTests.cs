@@ -13,13 +13,7 @@ namespace Tests.RuntimeEobd
 {
     public class RuntimeEobdTests
     {
-        static readonly string Bin = Path.GetDirectoryName(typeof(RuntimeEobdTests).Assembly.Location);
-
-        /// <summary>The config a program using the runtime ships: the database built into bin/.</summary>
-        const string Config = "<configuration><connectionStrings><add name=\"DataAccessConnectionString\" " +
-            "connectionString=\"Data Source=|DataDirectory|ThreeGData.db;BinaryGUID=False;\"/></connectionStrings></configuration>";
-
-        /// <summary>Runs in a program whose configuration file is Config, with fresh singletons.</summary>
+        /// <summary>Runs in a program using the shipped database, with fresh singletons.</summary>
         public class Program : MarshalByRefObject
         {
             public string[] ReadEobdSystem()
@@ -68,21 +62,8 @@ namespace Tests.RuntimeEobd
             }
         }
 
-        internal static T Run<T>(Func<Program, T> job)
-        {
-            var config = Path.GetTempFileName();
-            File.WriteAllText(config, Config);
-            var domain = AppDomain.CreateDomain("program", null, new AppDomainSetup { ApplicationBase = Bin, ConfigurationFile = config });
-            try
-            {
-                return job((Program)domain.CreateInstanceAndUnwrap(typeof(Program).Assembly.FullName, typeof(Program).FullName));
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-                File.Delete(config);
-            }
-        }
+        internal static T Run<T>(Func<Program, T> job) =>
+            ProgramDomain.Run("<configuration>" + ProgramDomain.ShippedDatabase + "</configuration>", job);
 
         [Fact]
         public void TheShippedDatabaseHoldsTheEobdSystem()

@@ -23,8 +23,6 @@ namespace Tests.RuntimeWorkshop
     [Collection("OBDPassThruServerProcess")]
     public class EcuWorkshopTests
     {
-        static readonly string Bin = Path.GetDirectoryName(typeof(EcuWorkshopTests).Assembly.Location);
-
         /// <summary>Runs in a program using the shipped database and the stand-in, with fresh singletons.</summary>
         public class Program : MarshalByRefObject
         {
@@ -90,19 +88,7 @@ namespace Tests.RuntimeWorkshop
         static T Run<T>(Func<Program, T> job)
         {
             Comms.J2534StandIn.Register();
-            var config = Path.GetTempFileName();
-            File.WriteAllText(config, "<configuration><connectionStrings><add name=\"DataAccessConnectionString\" " +
-                "connectionString=\"Data Source=|DataDirectory|ThreeGData.db;BinaryGUID=False;\"/></connectionStrings></configuration>");
-            var domain = AppDomain.CreateDomain("program", null, new AppDomainSetup { ApplicationBase = Bin, ConfigurationFile = config });
-            try
-            {
-                return job((Program)domain.CreateInstanceAndUnwrap(typeof(Program).Assembly.FullName, typeof(Program).FullName));
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-                File.Delete(config);
-            }
+            return ProgramDomain.Run("<configuration>" + ProgramDomain.ShippedDatabase + "</configuration>", job);
         }
 
         [Fact]

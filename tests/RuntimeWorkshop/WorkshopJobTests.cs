@@ -87,17 +87,12 @@ namespace Tests.RuntimeWorkshop
         {
             var userDb = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".db");
             File.Copy(Path.Combine(Bin, "ThreeGData.db"), userDb, true);
-            var config = Path.GetTempFileName();
-            File.WriteAllText(config, Config(userDb, smtpPort));
-            var domain = AppDomain.CreateDomain("program", null, new AppDomainSetup { ApplicationBase = Bin, ConfigurationFile = config });
             try
             {
-                return job((Program)domain.CreateInstanceAndUnwrap(typeof(Program).Assembly.FullName, typeof(Program).FullName));
+                return ProgramDomain.Run(Config(userDb, smtpPort), job);
             }
             finally
             {
-                AppDomain.Unload(domain);
-                File.Delete(config);
                 File.Delete(userDb);
             }
         }

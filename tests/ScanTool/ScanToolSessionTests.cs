@@ -51,18 +51,15 @@ namespace Tests.ScanTool
         public void SessionInitialisesAndReceivesTheToolMenu()
         {
             string port = Path.Combine(Path.GetTempPath(), "scantool-" + Guid.NewGuid().ToString("N"));
-            string config = port + ".config";
-            File.WriteAllText(config, "<configuration><appSettings><add key=\"ScanToolPort\" value=\"" + port + "\" /></appSettings></configuration>");
             Process tool = StartTool(port);
-            AppDomain domain = AppDomain.CreateDomain("h8", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config });
             try
             {
-                var session = (StartWithPortSetting)domain.CreateInstanceAndUnwrap(typeof(StartWithPortSetting).Assembly.FullName, typeof(StartWithPortSetting).FullName);
-                Assert.Equal(new[] { "EOBD", "Engine", "Transmission" }, session.Run());
+                Assert.Equal(new[] { "EOBD", "Engine", "Transmission" }, ProgramDomain.Run(
+                    "<configuration><appSettings><add key=\"ScanToolPort\" value=\"" + port + "\" /></appSettings></configuration>",
+                    (StartWithPortSetting session) => session.Run()));
             }
             finally
             {
-                AppDomain.Unload(domain);
                 tool.Kill();
             }
         }

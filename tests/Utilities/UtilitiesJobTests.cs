@@ -20,8 +20,9 @@ namespace Tests.Utilities
         /// <summary>Runs in a program whose configuration file is the one the test writes.</summary>
         public class Program : MarshalByRefObject
         {
-            public string[] Run(string configFile)
+            public string[] Run()
             {
+                var configFile = AppDomain.CurrentDomain.SetupInformation.ConfigurationFile;
                 var before = ConfigurationSettings.AppSettings["PassThruName"];
                 var connection = ConfigFileManager.GetConfigAddElement("connectionStrings", "name", "Db", "connectionString");
                 ConfigurationSettings.AppSettings["PassThruRegistry"] = "Set at run time";
@@ -34,20 +35,10 @@ namespace Tests.Utilities
         [Fact]
         public void SettingsAreReadFromTheProgramsConfigAndChangedAtRunTime()
         {
-            var config = Path.GetTempFileName();
-            File.WriteAllText(config, "<configuration><appSettings><add key=\"PassThruName\" value=\"Device A\"/></appSettings>" +
-                "<connectionStrings><add name=\"Db\" connectionString=\"Data Source=x.db\"/></connectionStrings></configuration>");
-            var domain = AppDomain.CreateDomain("program", null, new AppDomainSetup { ApplicationBase = Bin, ConfigurationFile = config });
-            try
-            {
-                var program = (Program)domain.CreateInstanceAndUnwrap(typeof(Program).Assembly.FullName, typeof(Program).FullName);
-                Assert.Equal(new[] { "Device A", "Data Source=x.db", "Device B", "Set at run time" }, program.Run(config));
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-                File.Delete(config);
-            }
+            Assert.Equal(new[] { "Device A", "Data Source=x.db", "Device B", "Set at run time" },
+                ProgramDomain.Run("<configuration><appSettings><add key=\"PassThruName\" value=\"Device A\"/></appSettings>" +
+                    "<connectionStrings><add name=\"Db\" connectionString=\"Data Source=x.db\"/></connectionStrings></configuration>",
+                    (Program program) => program.Run()));
         }
 
         [Fact]
