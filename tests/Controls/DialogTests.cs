@@ -24,6 +24,7 @@ namespace Tests.Controls
             using (var form = new ErrorHandlerForm(error, Path.GetTempPath()))
             {
                 Assert.Equal("VCI did not answer", form.Controls.Find("lblErrorDescription", true)[0].Text);
+                Assert.Equal("Retry", form.Controls.Find("btnRetry", true)[0].Text);
                 Assert.Equal(DialogResult.Retry, ShowAndPress(form, "btnRetry"));
             }
             using (var form = new ErrorHandlerForm(error, Path.GetTempPath()))
@@ -38,6 +39,7 @@ namespace Tests.Controls
             using (var form = new SupportForm { LogoPath = Path.Combine(dir, "no-logo.png") })
             {
                 form.Show();
+                Assert.Equal(new[] { "Print", "Cancel" }, new[] { "btnPrint", "btnCancel" }.Select(b => form.Controls.Find(b, true)[0].Text));
                 foreach (var combo in AllControls(form).OfType<ComboBox>())
                     combo.SelectedIndex = 0;
                 foreach (var box in AllControls(form).OfType<TextBoxBase>())

@@ -179,7 +179,7 @@ namespace Tests.PortalHost
         [Fact]
         public void TheHostOpensWithItsHeaderAndTheConfiguredTabs()
         {
-            Assert.Equal(new[] { "StandardHeaderControl", "TECHCENTRE_TITLE", "SAMPLE_TAB=Sample_Tab" },
+            Assert.Equal(new[] { "StandardHeaderControl", "Techcentre", "SAMPLE_TAB=Sample_Tab" },
                          Run(Sample, p => p.OpenWithTabs()));
         }
 
@@ -188,9 +188,9 @@ namespace Tests.PortalHost
         {
             const string missing = "<TabInfo Name='Missing' TypeName='NoSuchPlugIn,NoSuch.Tab' TabPhrase='MISSING_TAB' Visible='true' Enable='true'/>";
             const string unknownType = "<TabInfo Name='Unknown' TypeName='Tests,Tests.PortalHost.NoSuchTab' TabPhrase='UNKNOWN_TAB' Visible='true' Enable='true'/>";
-            Assert.Equal(new[] { "StandardHeaderControl", "TECHCENTRE_TITLE", "SAMPLE_TAB=Sample_Tab", "MessageBoxForm: Tab Could not be loaded" },
+            Assert.Equal(new[] { "StandardHeaderControl", "Techcentre", "SAMPLE_TAB=Sample_Tab", "MessageBoxForm: Tab Could not be loaded" },
                          Run(missing + Sample, p => p.OpenWithTabs()));
-            Assert.Equal(new[] { "StandardHeaderControl", "TECHCENTRE_TITLE", "MessageBoxForm: Cannot Find Configuration Section" },
+            Assert.Equal(new[] { "StandardHeaderControl", "Techcentre", "MessageBoxForm: Cannot Find Configuration Section" },
                          Run(unknownType + Sample, p => p.OpenWithTabs()));
         }
 
@@ -206,7 +206,7 @@ namespace Tests.PortalHost
         public void TheHeaderNamesTheSystemChosenInTheVehicleSelection()
         {
             Comms.J2534StandIn.Register();
-            Assert.Equal("TECHCENTRE_TITLE > EOBD", Run(Sample, p => p.SelectTheEobdSystem()));
+            Assert.Equal("Techcentre > EOBD", Run(Sample, p => p.SelectTheEobdSystem()));
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Threading;
 using System.Windows.Forms;
 using ComponentFactory.Krypton.Toolkit;
+using Brinetra.ThreeG.Utilities.Localisation;
 
 namespace Brinetra.ThreeG.CommonControls.SMTPMail
 {
@@ -196,6 +197,12 @@ namespace Brinetra.ThreeG.CommonControls.SMTPMail
 
         private void ObtainText()
         {
+            TXT_EMAIL_TITLE = LanguageManager.Instance.GetString("TXT_EMAIL_TITLE");
+            TXT_NAME = LanguageManager.Instance.GetString("TXT_NAME");
+            TXT_DEALER_NAME = LanguageManager.Instance.GetString("TXT_DEALER_NAME");
+            TXT_ADDRESS1 = LanguageManager.Instance.GetString("TXT_ADDRESS1");
+            TXT_ADDRESS2 = LanguageManager.Instance.GetString("TXT_ADDRESS2");
+            TXT_PHONE_NO = LanguageManager.Instance.GetString("TXT_PHONE_NO");
         }
 
         /// <summary>
