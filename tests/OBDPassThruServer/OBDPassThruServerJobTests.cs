@@ -116,8 +116,8 @@ namespace Tests.OBDPassThruServer
         public void TestResultsAreListedAndRead()
         {
             Steps.ToComm();
-            Assert.Equal("RESCONFIG: ResultItems: 2", Ask("RESCONFIG"));
-            Assert.Matches(@"^RESULTS: DATA: 0\.05\d* V TID: 1 CID: 1 MIN: 0\.02\d*  MAX: 0\.09\d*  ECU: 2024 MODE: 6 TEXT: Rich to lean sensor threshold voltage$", Ask("RESULTS?id=1"));
+            Assert.Equal("RESCONFIG: ResultItems: 3", Ask("RESCONFIG"));
+            Assert.StartsWith("RESULTS: DATA: 150 count TID: 80 CID: 21 MIN: 0  MAX: 100  ECU: 2024 MODE: 6 TEXT: ", Ask("RESULTS?id=3"));
         }
 
         [Fact]

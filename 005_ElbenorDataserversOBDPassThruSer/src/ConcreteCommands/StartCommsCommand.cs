@@ -37,6 +37,8 @@ namespace Elbenor.Dataservers.OBDPassThruServer.ConcreteCommands
             LastError = Services.StartComms(out response);
             if (LastError == null)
             {
+                // RESCONFIG's test catalogue follows the channel's layer (OBDMIDs on ISO15765).
+                Models.SystemTestModel.ObtainLocalEOBDSystemTestsByPhysicalLayer(Channel.PhysicalLayer);
                 Mode = HostMode.Comm;
             }
             else if ((long)LastError.ErrorNumber == 0x10041008 || (long)LastError.ErrorNumber == 0x1007000F)
