@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Brinetra.ThreeG.DataTypes;
-using Brinetra.ThreeG.DataTypes.Errors;
 using Brinetra.ThreeG.Runtime.CommsFramework;
 using Brinetra.ThreeG.Runtime.CommsFramework.Configurations;
 using Brinetra.ThreeG.Runtime.CommsFramework.Factories;
@@ -70,8 +69,8 @@ namespace Tests.Comms
                 Assert.Null(services.ClearFaults(out count));
                 Assert.Empty(Codes(services, 0x03));
                 Assert.Empty(Codes(services, 0x07));
-                Error noFrame = services.ObtainSupportedLiveDataItems(0x02, ref frozen, EOBDUIDContainer.GetEOBDDataItems(0x02), null);
-                Assert.Equal(ErrorNumbers.DATA.FREEZE_FRAME_DATA_NOT_EXISTING, noFrame.ErrorNumber);
+                Assert.Null(services.ObtainSupportedLiveDataItems(0x02, ref frozen, EOBDUIDContainer.GetEOBDDataItems(0x02), null));
+                Assert.Empty(frozen);
             });
         }
 

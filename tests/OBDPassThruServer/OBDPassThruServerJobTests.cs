@@ -156,6 +156,10 @@ namespace Tests.OBDPassThruServer
             Assert.Equal("READCODES: ACCEPTED", Ask("READCODES"));
             Steps.Until("CODESTATUS", "CODESTATUS: COMPLETE");
             Assert.Equal("CODECOUNT: DATA: 0", Ask("CODECOUNT"));
+            Assert.Equal("STARTLIVE: ACCEPTED", Ask("STARTLIVE"));
+            Assert.Equal("LIVECONFIG: LiveItems: 21 FreezeItems: 0 FreezeFrame: N ECUMode: M", Ask("LIVECONFIG"));
+            Assert.Equal("FREEZESNAP: DONE", Ask("FREEZESNAP?ecu=1"));
+            Assert.Equal("MONITORSTATUS: DATA: ECU: 01 RESP: 01 DTC: 0 MIL: 0 VALUE: 0x76500", Ask("MONITORSTATUS"));
         }
     }
 

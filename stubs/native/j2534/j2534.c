@@ -9,7 +9,8 @@
  * are delivered only through a matching pass or flow-control filter, as on a real interface.
  * State: supported PIDs, live values from a small engine model (idle speed, warming coolant, a
  * wide-range oxygen sensor before the catalyst and a narrow-band one after it, bank 1),
- * stored, pending and permanent trouble codes (service 04 clears them and the freeze frame),
+ * stored, pending and permanent trouble codes (service 04 clears them and the freeze frame; service
+ * 02 then reports PID 02 only, $0000: no freeze frame stored),
  * freeze frame, service 05 oxygen sensor and service 06 monitor results, VIN, calibration id,
  * CVN, ECU name and in-use performance counters (service 09 info type 08). Each PassThruOpen is a new ignition cycle: the faults are still there, so the
  * codes, freeze frame and monitor results a clear removed are set again. It also answers the ISO 14229 services 10, 11, 14, 19 (02), 22 (F190 VIN,
@@ -146,6 +147,11 @@ static int pid_value(unsigned char pid, unsigned char *v, int frozen)
 {
     uint16_t rpm = frozen ? freeze_rpm : rpm_now();
     int running = (int)(now_seconds() - cleared_at);
+    if (frozen && !freeze_valid) {                                  /* no freeze frame stored: PID 02 only, no DTC */
+        if (pid == 0x00) { v[0] = 0x40; v[1] = 0; v[2] = 0; v[3] = 0; return 4; }
+        if (pid == 0x02) { v[0] = 0; v[1] = 0; return 2; }
+        return -1;
+    }
     switch (pid) {
     case 0x00: v[0] = frozen ? 0x58 : 0x98; v[1] = 0x3B; v[2] = frozen ? 0x80 : 0xA8; v[3] = 0x13; return 4;   /* 01 (02 frozen) 04 05 0B 0C 0D 0F 10 11 (13 15) 1C 1F 20 */
     case 0x20: v[0] = frozen ? 0x80 : 0x90; v[1] = 0x02; v[2] = 0x00; v[3] = 0x01; return 4;   /* 21 (24) 2F 40 */
@@ -195,7 +201,6 @@ static int ecu_answer(const unsigned char *req, int n, unsigned char *out, int c
     case 0x02: {
         int step = req[0] == 0x02 ? 2 : 1;                                      /* service 02 names a frame per PID */
         if (n < 2) return negative(out, req[0], 0x13);
-        if (req[0] == 0x02 && !freeze_valid) return can ? 0 : negative(out, req[0], 0x12);
         out[len++] = req[0] + 0x40;
         for (i = 1; i < n; i += step) {
             int k = pid_value(req[i], v, req[0] == 0x02);
