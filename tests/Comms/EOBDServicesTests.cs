@@ -18,11 +18,12 @@ namespace Tests.Comms
     [Collection("J2534")]
     public class EOBDServicesTests
     {
-        private static void WithEobdSystem(Action<Service> job)
+        private static void WithEobdSystem(Action<Service> job) => WithEobdSystem(J2534ChannelTests.CanConfig("ISO15765"), 0x7E8, job);
+
+        private static void WithEobdSystem(Configuration config, int ecu, Action<Service> job)
         {
             J2534StandIn.Register();
             ConfigurationSettings.AppSettings["PassThruName"] = J2534StandIn.Name;
-            Configuration config = J2534ChannelTests.CanConfig("ISO15765");
             config["Device"] = "J2534";
             IEcuSystem system;
             var services = new Dictionary<string, List<AssemblyClassData>>
@@ -34,7 +35,7 @@ namespace Tests.Comms
                 Assert.Null(SystemFactory.Instance.CreateEcu(new Dictionary<string, Configuration> { { "SYSTEM_EOBD", config } }, services, true, out system));
                 byte[][] keyBytes;
                 Assert.Null(system.Services.StartComms(out keyBytes));
-                Assert.Equal(new[] { 0x7E8 }, system.Services.AvailableECUs);
+                Assert.Equal(new[] { ecu }, system.Services.AvailableECUs);
                 job(system.Services);
                 Assert.Null(system.Close());
             }
@@ -117,6 +118,28 @@ namespace Tests.Comms
                 bool complete = true;
                 Assert.Null(services.ObtainMonitoringStatus(ref complete));
                 Assert.False(complete);
+            });
+        }
+
+        [Fact]
+        public void OnKLineTheVinAndTheOxygenSensorTestsAreRead()
+        {
+            Configuration config = J2534ChannelTests.CanConfig("ISO9141");
+            config["DataRate"] = "10400";
+            config["WakeUpMode"] = "FiveBaudInit";
+            WithEobdSystem(config, 0, services =>
+            {
+                string vin;
+                Assert.Null(services.ReadVIN(out vin));
+                Assert.Equal("1BR1N3TRA0S101234", vin);
+
+                var sensors = new Dictionary<int, string>();
+                Assert.Null(services.ObtainSupportedO2Sensors(ref sensors));
+                var tests = new Dictionary<int, TestItem>();
+                var all = new List<TestItem> { new EOBDTestItem(1, 0x01, new Message(new byte[] { 0x05, 0x01 }), "", "RICH_TO_LEAN_SENSOR_THRESHOLD_VOLTAGE_CONSTANT", "", "", SystemTestStatus.NotExecuted) };
+                Assert.Null(services.ObtainSupportedO2SensorTestItems((byte)sensors.Keys.First(), all, ref tests));
+                Assert.Null(services.RequestO2SensorTestResults(0x01, tests[1]));
+                Assert.Equal(0x5A, ((EOBDTestItem)tests[1]).EOBDTestResults.Single().TestValue);
             });
         }
     }

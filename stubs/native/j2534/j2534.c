@@ -410,7 +410,7 @@ static void transmit(channel_t *ch, const PASSTHRU_MSG *msg)
         req += 4; n -= 4;
         if (ch->protocol == CAN && n > 0) { n = req[0] & 0x0F; req++; }         /* raw CAN: single frame PCI */
     }
-    len = ecu_answer(req, (int)n, answer + 4 + (ch->protocol == CAN), can);
+    len = ecu_answer(req, (int)n, answer + (can ? 4 + (ch->protocol == CAN) : 0), can);
     if (len <= 0) return;
     if (can) {
         answer[0] = 0; answer[1] = 0; answer[2] = 0x07; answer[3] = 0xE8;
