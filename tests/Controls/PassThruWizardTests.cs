@@ -129,5 +129,36 @@ namespace Tests.Controls
             using (var handler = new DeviceHandler())
                 handler.SetWiPortConfig(original); // the stand-in keeps its settings for the other tests
         }
+
+        [Fact]
+        public void WithNoVciTheWizardShowsItsErrorAndCloses()
+        {
+            ConfigurationSettings.AppSettings["PassThruName"] = "No such VCI";
+            int closed = 0;
+            string shown = null;
+            using (var form = new Form { Size = new Size(480, 400) })
+            using (var dismiss = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                var wizard = new Wizard { Dock = DockStyle.Fill };
+                wizard.TextRequired += phrases => { foreach (var key in phrases.Keys.ToList()) phrases[key] = key.ToString(); };
+                wizard.WizardClosing += (s, e) => closed++;
+                form.Controls.Add(wizard);
+                form.Show();
+                dismiss.Tick += (s, e) =>
+                {
+                    var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f != form);
+                    if (box != null) { shown = box.Text; box.DialogResult = DialogResult.OK; }
+                };
+                dismiss.Start();
+                var next = (Button)wizard.Controls.Find("btnNext", true)[0];
+                Action<string> click = page => { Until(() => wizard.CurrentPage.GetType().Name == page && next.Enabled, page); next.PerformClick(); };
+                Until(() => wizard.CurrentPage.GetType().Name == "MainMenu");
+                ((RadioButton)wizard.CurrentPage.Controls.Find("optLocalNetwork", true)[0]).Checked = true;
+                click("MainMenu");
+                click("ChangeIPAddressWelcome");
+                Until(() => closed == 1, "the wizard did not close");
+            }
+            Assert.Equal("Unknown Error", shown);
+        }
     }
 }

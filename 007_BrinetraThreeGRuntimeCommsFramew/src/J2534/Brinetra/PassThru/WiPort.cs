@@ -17,8 +17,9 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Extended.Hardware.J2534
     /// The VCI's Wi-Fi module, reached through the VCI's J2534 library (the device the
     /// "PassThruName" setting names): the device is opened for it, and its settings are read and
     /// written with the vendor ioctls GET/SET_WIPORT_CONFIG on the device, as "Name=value" lines
-    /// (the IWiPortConfig property names; addresses dotted, byte arrays in hex). A J2534 failure is
-    /// thrown as a J2534Exception named for the error.
+    /// (the IWiPortConfig property names; addresses dotted, byte arrays in hex). A device that
+    /// cannot be opened gives GetWiPortConfig an Error back; any other J2534 failure is thrown as a
+    /// J2534Exception named for the error.
     /// </summary>
     public class WiPort
     {
@@ -62,6 +63,13 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Extended.Hardware.J2534
         /// </summary>
         public Error GetWiPortConfig(IWiPortConfig config)
         {
+            // No VCI (or none that opens) is the wizard's error to show, not an exception.
+            J2534Error result = Open();
+            if (result != J2534Error.STATUS_NOERROR)
+            {
+                return new Error(new J2534Exception(result), ErrorLevel.Major, ErrorNumberType.DeviceError, "PassThruOpen failed: " + result, string.Empty);
+            }
+
             string text = Ioctl(GET_WIPORT_CONFIG, string.Empty);
             foreach (string line in text.Split(new[] { '\n' }, StringSplitOptions.RemoveEmptyEntries))
             {
