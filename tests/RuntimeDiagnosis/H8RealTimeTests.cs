@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
+using System.Xml.Linq;
 using Brinetra.ThreeG.DataTypes;
 using Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model;
 using Brinetra.ThreeG.OmiScanRuntime.OmiCommDotNet;
@@ -48,6 +49,7 @@ namespace Tests.RuntimeDiagnosis
                     Assert.InRange(battery.ScaledValue, 13.8, 14.0);
 
                     model.PauseLiveDataSession();
+                    XElement xml = model.SerializeLiveDataAsXml();
                     Assert.True(model.SaveLiveDataSession("Idle"));
                     SavedDataFile file = model.SavedData.Single(f => f.Name == "Idle");
                     Assert.True(model.OpenFile(file));
@@ -58,6 +60,15 @@ namespace Tests.RuntimeDiagnosis
                     model.CloseFile();
                     model.DeleteFile(file);
                     Assert.DoesNotContain(model.SavedData, f => f.Name == "Idle");
+
+                    // The session saved as XML opens back for replay.
+                    Assert.True(model.OpenXmlData(xml));
+                    Assert.Equal("Battery voltage", model.ReplayDataItems.Single().ShortDescription);
+                    replayed = false;
+                    model.StartReplay(ReplaySpeed.FF3);
+                    Assert.True(ScanToolSessionTests.WaitFor(() => replayed), "XML replay did not end");
+                    Assert.InRange(model.ReplayDataItems[0].ScaledValue, 13.8, 14.0);
+                    model.CloseFile();
                 }
                 finally
                 {

@@ -12,8 +12,8 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.RealTime
 {
     /// <summary>
     /// Live-data model for the handheld scan tool. Items come from the tool's live data menu
-    /// through the shared H8Model; readings are recorded, saved and replayed as CSV files by the
-    /// legacy saved-data model, under this model's data directory.
+    /// through the shared H8Model; readings are recorded, saved and replayed as CSV files (or an
+    /// XML stream) by the legacy saved-data model, under this model's data directory.
     /// </summary>
     public class RealTimeModelH8 : AppLayerModelBaseH8, IRealTimeModel
     {
@@ -449,28 +449,33 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.RealTime
         }
 
         /// <summary>
-        /// Scan tool sessions are saved as CSV only.
+        /// The recorded session as XML, in the 3G model's stream format; null with nothing to save.
         /// </summary>
         public XElement SerializeLiveDataAsXml()
         {
-            return null;
+            return CanSaveLiveData ? _savedDataModel.SerializeDataAsXml() : null;
         }
 
         public bool OpenXmlData(XElement element)
         {
-            return false;
+            return OpenReplay(() => _savedDataModel.DeserializeDataFromXml(element));
         }
         #endregion
 
         #region Saved data and replay
         public bool OpenFile(SavedDataFile file)
         {
+            return OpenReplay(() => _savedDataModel.OpenSavedDataFile(file));
+        }
+
+        private bool OpenReplay(Func<List<H8LiveDataItem>> open)
+        {
             bool rv = false;
             if (CanOpenFile)
             {
                 RemoveAllRequestItems();
                 _replayDataItems.Clear();
-                _replayH8Items = _savedDataModel.OpenSavedDataFile(file);
+                _replayH8Items = open();
                 foreach (H8LiveDataItem h8Item in _replayH8Items)
                 {
                     _replayDataItems.Add(CreateLiveDataItem(h8Item));

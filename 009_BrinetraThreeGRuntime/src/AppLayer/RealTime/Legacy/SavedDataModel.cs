@@ -6,6 +6,7 @@ using Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types;
 using System.Threading;
 using System.IO;
 using System.Reflection;
+using System.Xml.Linq;
 #endregion
 
 namespace Brinetra.ThreeG.Runtime.AppLayer.RealTime.Legacy
@@ -498,6 +499,67 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.RealTime.Legacy
             }
             return false;
 
+        }
+
+        /// <summary>
+        /// The recorded data as the 3G model's XML stream (XmlSerializer), every reading as the
+        /// text the tool sent; each item's mnemonic attribute holds its UniqueId.
+        /// </summary>
+        public XElement SerializeDataAsXml()
+        {
+            Dictionary<Guid, SavedDataDescriptions> data = new Dictionary<Guid, SavedDataDescriptions>();
+            foreach (H8LiveDataItem item in this._itemsStored)
+            {
+                SavedDataDescriptions description = new SavedDataDescriptions();
+                description.DescriptionValues = new[] { item.Title, item.Reading.Units, true.ToString() };
+                foreach (KeyValuePair<int, LiveDataReading> reading in this._buffers[item.UniqueId])
+                {
+                    description.StringSamples.Add(reading.Key, reading.Value.Value);
+                }
+                data.Add(Guid.NewGuid(), description);
+            }
+            XElement element = new XmlSerializer().Serialize(data, this._sampleCount);
+            int index = 0;
+            foreach (XElement child in element.Elements("Item"))
+            {
+                child.Add(new XAttribute("mnemonic", this._itemsStored[index++].UniqueId));
+            }
+            return element;
+        }
+
+        /// <summary>
+        /// Loads an XML stream written by SerializeDataAsXml for replay, as OpenSavedDataFile loads a file.
+        /// </summary>
+        public List<H8LiveDataItem> DeserializeDataFromXml(XElement element)
+        {
+            this.Reset();
+            try
+            {
+                int valueCount;
+                Dictionary<Guid, SavedDataDescriptions> data = new XmlSerializer().Deserialize(element, out valueCount);
+                foreach (XElement child in element.Elements("Item"))
+                {
+                    SavedDataDescriptions description = data[new Guid(child.Attribute("guid").Value)];
+                    H8LiveDataItem item = new H8LiveDataItem();
+                    item.UniqueId = Convert.ToInt32(child.Attribute("mnemonic").Value);
+                    item.Title = description.ItemText;
+                    item.Reading.Units = description.UnitText;
+                    Dictionary<int, LiveDataReading> buffer = new Dictionary<int, LiveDataReading>();
+                    foreach (KeyValuePair<int, string> sample in description.StringSamples)
+                    {
+                        buffer.Add(sample.Key, new LiveDataReading() { Value = sample.Value });
+                        this._sampleCount = Math.Max(this._sampleCount, sample.Key + 1);
+                    }
+                    this._buffers.Add(item.UniqueId, buffer);
+                    this._itemsStored.Add(item);
+                }
+                this._fileLoaded = this._buffers.Count > 0;
+            }
+            catch
+            {
+                this.Reset();
+            }
+            return this._itemsStored;
         }
 
         /// <summary>
