@@ -6,7 +6,7 @@ namespace Brinetra.ThreeG.Utilities.Reporting
 {
     /// <summary>
     /// Builds the job sheet report: the workshop's details followed by the whole job, as XML, or
-    /// as indented text with one "Name: value" line a value.
+    /// as indented text with one "Name: value" line a value (element or attribute).
     /// </summary>
     public static class ReportManager
     {
@@ -28,12 +28,16 @@ namespace Brinetra.ThreeG.Utilities.Reporting
         private static void AppendText(StringBuilder text, XElement element, int depth)
         {
             text.Append(' ', depth * 2).Append(element.Name.LocalName);
-            if (!element.HasElements)
+            if (!element.HasElements && (element.Value.Length > 0 || !element.HasAttributes))
             {
-                text.Append(": ").AppendLine(element.Value);
-                return;
+                text.Append(": ").Append(element.Value);
             }
             text.AppendLine();
+            // The job's parts keep most of their data in attributes (vehicle, mileage, activities).
+            foreach (XAttribute attribute in element.Attributes())
+            {
+                text.Append(' ', depth * 2 + 2).Append(attribute.Name.LocalName).Append(": ").AppendLine(attribute.Value);
+            }
             foreach (XElement child in element.Elements())
             {
                 AppendText(text, child, depth + 1);
