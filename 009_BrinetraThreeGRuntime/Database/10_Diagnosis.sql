@@ -23,7 +23,7 @@ CREATE TABLE MenuItem (
     FK_MenuSubList_Id int REFERENCES MenuList(PK_ID),
     FK_EcuGroup_Id int REFERENCES EcuGroup(PK_ID));
 CREATE TABLE MenuItemMetadata (
-    FK_MenuItem_Id int NOT NULL REFERENCES MenuItem(PK_ID),
+    FK_MenuItem_Id uniqueidentifier NOT NULL REFERENCES MenuItem(PK_MenuItemID),
     FK_MetadataKey_Id int NOT NULL REFERENCES MetadataKey(PK_ID),
     Value nvarchar(255));
 
@@ -38,6 +38,12 @@ INSERT INTO EcuGroupItem VALUES (101, 1, 0, NULL, NULL);
 
 INSERT INTO MenuItem VALUES (1, 'c7e3b62a-709b-55f2-aeb4-f4c38713207d', 'MAKE_DEMO', 1, 0, 0, 1, 2, NULL);
 INSERT INTO MenuItem VALUES (2, 'd0672406-25a0-55f3-83ac-4e833a1feb58', 'MODEL_DEMO_EOBD', 1, 0, 0, 2, NULL, 101);
+
+-- The demo make's names in the tech data (TechData/01_TechData.sql), read by TechDataLinkManager.UpdateMetadata.
+INSERT INTO MetadataKey VALUES (1, 'Autodata_Manufacturer');
+INSERT INTO MetadataKey VALUES (2, 'Vivid_Manufacturer');
+INSERT INTO MenuItemMetadata VALUES ('c7e3b62a-709b-55f2-aeb4-f4c38713207d', 1, 'Demo make');
+INSERT INTO MenuItemMetadata VALUES ('c7e3b62a-709b-55f2-aeb4-f4c38713207d', 2, 'Demo make');
 
 INSERT INTO TextId VALUES ('1983d091-38e9-59f3-b95d-b76cd2074ab4', 'MENU_VEHICLE_MAKES');
 INSERT INTO TextTranslation VALUES ('1983d091-38e9-59f3-b95d-b76cd2074ab4', 'Vehicle makes');

@@ -5,7 +5,9 @@ using System.Linq;
 using Brinetra.ThreeG.DataTypes.JobSheet;
 using Brinetra.ThreeG.Runtime.AppLayer.JobSheets;
 using Brinetra.ThreeG.Runtime.AppLayer.SystemConfiguration;
+using Brinetra.ThreeG.Runtime.AppLayer.TechDataLink;
 using Brinetra.ThreeG.Runtime.AppLayer.TechInfo;
+using Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection;
 using Xunit;
 
 namespace Tests.RuntimeWorkshop
@@ -21,6 +23,8 @@ namespace Tests.RuntimeWorkshop
                 "<add key=\"SmtpServer\" value=\"127.0.0.1\"/><add key=\"SMTPUserName\" value=\"workshop\"/><add key=\"SMTPPassword\" value=\"\"/>" +
                 "<add key=\"SupportEmailAddress\" value=\"support@workshop.test\"/></appSettings><connectionStrings>" +
                 "<add name=\"DataAccessConnectionString\" connectionString=\"Data Source=|DataDirectory|ThreeGData.db;BinaryGUID=False;\"/>" +
+                "<add name=\"H8MenuDataConnectionString\" connectionString=\"Data Source=|DataDirectory|ThreeGData.db;BinaryGUID=False;\"/>" +
+                "<add name=\"TechDataLinkConnectionString\" connectionString=\"Data Source=|DataDirectory|TechData.db;BinaryGUID=False;\"/>" +
                 "<add name=\"UserDataConnectionString\" connectionString=\"Data Source=" + userDb + ";\"/></connectionStrings>" +
                 "<system.net><mailSettings><smtp><network host=\"127.0.0.1\" port=\"" + smtpPort + "\"/></smtp></mailSettings></system.net></configuration>";
         }
@@ -37,6 +41,7 @@ namespace Tests.RuntimeWorkshop
                 job._Customer._Address._Postcode = "LS1 4AB";
                 job._VehicleSession._Vehicle._Manufacturer = "Skoda";
                 job._VehicleSession._Vehicle._RegistrationNumber = "YX11ABC";
+                job._VehicleSession._Vehicle._VIN = "TMBJJ7NE5F0123456";
                 job._VehicleSession._Mileage = 84000;
                 model.RecordActivity(new List<Activity> { new Activity { _ActivityID = JobSheetActivity.READFAULTCODES, _ECUDescription = "Engine", _ActivityResult = "P0301", _ActivityDate = new DateTime(2024, 5, 1) } });
                 model.AppendUnsavedData();
@@ -51,7 +56,22 @@ namespace Tests.RuntimeWorkshop
                 return new[] { saved == null ? "saved" : saved.ToString(), found.Count.ToString(), none == null ? "none" : "some",
                                model.TableJobSheetsSearch.Rows.Count.ToString(), reopened._Customer._Surname, reopened._Customer._Address._Postcode,
                                reopened._VehicleSession._Vehicle._RegistrationNumber, reopened._VehicleSession._Mileage.ToString(),
-                               reopened._VehicleSession._SessionActivity.Single()._ActivityResult, model.TableSessionActivity.Rows[0][3].ToString() };
+                               reopened._VehicleSession._SessionActivity.Single()._ActivityResult, model.TableSessionActivity.Rows[0][3].ToString(),
+                               model.CreateReport(reopened) };
+            }
+
+            /// <summary>The tech data for the demo make, as a tech-data tab reads it for the chosen menu path.</summary>
+            public string[] FindTechDataForTheDemoMake()
+            {
+                var vehicle = new VehicleSelectionModel();
+                vehicle.Initialise();
+                vehicle.MenuItemSelected(vehicle.MenuItems.Single());
+                vehicle.MenuItemSelected(vehicle.MenuItems.First());
+                var techData = TechDataLinkManager.Instance;
+                techData.UpdateMetadata(vehicle.MenuSelections);
+                Func<TechDataItem, string> fields = item => item.TechDataID + ": " + item.GetFirst().Value + ", " + item.GetNext().Value;
+                return techData.GetAutodataItems().Select(fields).Concat(techData.GetVividItems().Select(fields))
+                               .Concat(new[] { techData.AutodataInstalled().ToString(), techData.VividInstalled().ToString() }).ToArray();
             }
 
             public string[] ChangeAndSaveACompanySetting(string settingsFile)
@@ -100,8 +120,19 @@ namespace Tests.RuntimeWorkshop
         [Fact]
         public void AJobSheetIsSavedFoundAndReopened()
         {
-            Assert.Equal(new[] { "saved", "1", "none", "0", "Okafor", "LS1 4AB", "YX11ABC", "84000", "P0301", "P0301" },
-                         Run(p => p.SaveSearchAndReopenAJob()));
+            var job = Run(p => p.SaveSearchAndReopenAJob());
+            Assert.Equal(new[] { "saved", "1", "none", "0", "Okafor", "LS1 4AB", "YX11ABC", "84000", "P0301", "P0301" }, job.Take(10));
+            // The text report carries the values the parts keep in XML attributes.
+            Assert.Contains("vin: TMBJJ7NE5F0123456", job[10]);
+            Assert.Contains("mileage: 84000", job[10]);
+            Assert.Contains("result: P0301", job[10]);
+        }
+
+        [Fact]
+        public void TechDataIsFoundForTheDemoMakesMenuPath()
+        {
+            Assert.Equal(new[] { "DEMO0001: Demo model EOBD , DM16", "1001_A: Demo model 1.6 DM16, DM16", "False", "False" },
+                         Run(p => p.FindTechDataForTheDemoMake()));
         }
 
         [Fact]

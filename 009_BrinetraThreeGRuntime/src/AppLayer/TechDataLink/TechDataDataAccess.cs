@@ -17,6 +17,14 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.TechDataLink
 		
 		private DBAccess dbAccess;
 
+		// SQLite joins text with || and has no CONVERT, so on SQLite the two queries below (SQL
+		// Server's) run in this form, their lists as parameters: {0} the manufacturers, {1} the
+		// models and {2} the engine codes, each "AND column IN (...)" (see CreateSqliteCommand).
+		private const string AUTODATA_QUERY_SQLITE = "SELECT (C_Model || ' ' || COALESCE(C_Range, '') || ' ' || COALESCE(C_FreeText, '')) AS fullModel, C_Capacity, COALESCE(C_EngineCode, '') AS C_EngineCode, COALESCE(C_Power, '') AS C_Power, COALESCE(C_StartYear, 0) AS C_StartYear, COALESCE(C_EndYear, 0) AS C_EndYear, C_MID, C_Fuel FROM Autodata WHERE C_AUOnly = 'N' {0}{1}{2}ORDER BY fullModel, C_Capacity";
+		private static readonly string[] AUTODATA_COLUMNS_SQLITE = { "C_Manufacturer", "(C_Model || ' ' || COALESCE(C_Range, '') || ' ' || COALESCE(C_FreeText, ''))", "C_EngineCode" };
+		private const string VIVID_QUERY_SQLITE = "SELECT (CAST(type_number AS TEXT) || '_' || type_pub) AS formattedId, (vmo.description || ' ' || vt.description) as description, enginecode, capacity, vt.build_from as build_from, vt.build_to as build_to, output FROM VividMakes vma, VividModels vmo, VividTypes vt WHERE vma.make_id = vmo.make_id AND vt.model_id = vmo.model_id AND vt.type_used = 1 AND vma.make_used = 1 AND vmo.model_used = 1 AND vt.type_number IS NOT NULL AND vt.type_pub IS NOT NULL {0}{1}{2}ORDER BY description, vt.capacity";
+		private static readonly string[] VIVID_COLUMNS_SQLITE = { "vma.make_name", "(vmo.description || ' ' || COALESCE(vmo.additional_info, ''))", "vt.enginecode" };
+
 		#region Constructor
 
 		public TechDataDataAccess()
@@ -79,7 +87,9 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.TechDataLink
             query.Append("AND C_AUOnly = 'N' ORDER BY fullModel, C_Capacity");
 
 
-            IDbCommand command = dbAccess.CreateCommand(query.ToString());
+            IDbCommand command = dbAccess.ConnectionType == DBAccess.DbConnectionType.Sqlite
+                ? CreateSqliteCommand(AUTODATA_QUERY_SQLITE, AUTODATA_COLUMNS_SQLITE, manufacturers, models, engineCodes)
+                : dbAccess.CreateCommand(query.ToString());
             IDataReader reader = null;
 
             List<TechDataItem> techDataItems = new List<TechDataItem>();
@@ -100,9 +110,12 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.TechDataLink
                     item.AddItem(TechDataFieldType.Capacity, reader["C_Capacity"] as string);
 
                     // Zero stands for a missing year, since the SELECT turns NULL into 0, and
-                    // shows as blank; e.g. 1998 and 0 give "1998 - ".
-                    string buildField = ((((int)reader["C_StartYear"]) == 0) ? "" : ((int)reader["C_StartYear"]).ToString()) + " - "
-                        + ((((int)reader["C_EndYear"]) == 0) ? "" : ((int)reader["C_EndYear"]).ToString());
+                    // shows as blank; e.g. 1998 and 0 give "1998 - ". SQLite gives the years as
+                    // 64-bit integers.
+                    int startYear = Convert.ToInt32(reader["C_StartYear"]);
+                    int endYear = Convert.ToInt32(reader["C_EndYear"]);
+                    string buildField = ((startYear == 0) ? "" : startYear.ToString()) + " - "
+                        + ((endYear == 0) ? "" : endYear.ToString());
                     item.AddItem(TechDataFieldType.Build, buildField);
 
                     item.AddItem(TechDataFieldType.Power_Autodata, reader["C_Power"] as string);
@@ -164,7 +177,9 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.TechDataLink
             query.Append("AND vma.make_id = vmo.make_id AND vt.model_id = vmo.model_id AND vt.type_used = 1 AND vma.make_used = 1 AND vmo.model_used = 1 AND vt.type_number IS NOT NULL AND vt.type_pub IS NOT NULL ORDER BY description, vt.capacity");
 
 
-            IDbCommand command = dbAccess.CreateCommand(query.ToString());
+            IDbCommand command = dbAccess.ConnectionType == DBAccess.DbConnectionType.Sqlite
+                ? CreateSqliteCommand(VIVID_QUERY_SQLITE, VIVID_COLUMNS_SQLITE, manufacturers, models, engineCodes)
+                : dbAccess.CreateCommand(query.ToString());
             IDataReader reader = null;
 
             List<TechDataItem> techDataItems = new List<TechDataItem>();
@@ -235,6 +250,33 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.TechDataLink
             listPredicate.Append(")");
 
             return listPredicate.ToString();
+        }
+
+        /// <summary>
+        /// The SQLite form of a query: the manufacturers always filtered, the models and engine
+        /// codes when their lists are not empty, each entry a parameter.
+        /// </summary>
+        private IDbCommand CreateSqliteCommand(string query, string[] columns, params List<string>[] lists)
+        {
+            string[] predicates = new string[lists.Length];
+            List<string> values = new List<string>();
+            for (int i = 0; i < lists.Length; i++)
+            {
+                List<string> names = new List<string>();
+                foreach (string element in lists[i])
+                {
+                    names.Add("@Value" + values.Count);
+                    values.Add(element);
+                }
+                predicates[i] = (i == 0 || names.Count > 0) ? "AND " + columns[i] + " IN (" + string.Join(", ", names.ToArray()) + ") " : "";
+            }
+
+            IDbCommand command = dbAccess.CreateCommand(string.Format(query, predicates));
+            for (int i = 0; i < values.Count; i++)
+            {
+                dbAccess.AddParameter(command, "@Value" + i, DbType.String, values[i]);
+            }
+            return command;
         }
 
         #endregion
