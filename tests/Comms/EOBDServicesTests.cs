@@ -72,6 +72,7 @@ namespace Tests.Comms
                 Assert.Empty(Codes(services, 0x07));
                 Assert.Null(services.ObtainSupportedLiveDataItems(0x02, ref frozen, EOBDUIDContainer.GetEOBDDataItems(0x02), null));
                 Assert.Empty(frozen);
+                Assert.Null(services.ReadFreezeFrameDataItems(ref frozen));
             });
         }
 

@@ -371,7 +371,8 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
                 first = first ?? error;
             }
 
-            if (!anyRead)
+            // An ECU with no freeze frame stored lists no items (PID $02 only): nothing to read is no failure.
+            if (!anyRead && supportedData.Count > 0)
             {
                 return new Error(first == null ? null : new Exception(first.ErrorDescription), ErrorLevel.INFORMATIONAL, ErrorNumbers.DATA.FREEZE_FRAME_DATA_NOT_EXISTING, "No freeze frame item could be read", EcuMnemonic ?? string.Empty);
             }
