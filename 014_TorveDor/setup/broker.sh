@@ -1,8 +1,10 @@
 #!/usr/bin/env bash
 # Stand-in for the testing body's MQTT service, set up on this machine for TorveDor:
 # makes a CA, a broker certificate for 127.0.0.1 and a client certificate with openssl,
-# starts Debian's mosquitto with TLS and client certificates on 127.0.0.1:8883, starts a
-# plain HTTP server on 127.0.0.1:8088 for the internet check (TorveDor.exe.config), and
+# starts Debian's mosquitto with TLS and client certificates on 127.0.0.1:8883 (sessions and
+# their queued messages persist in the state folder, so a running TorveDor keeps its
+# subscription when this is run again), starts a plain HTTP server on 127.0.0.1:8088 for the
+# internet check (TorveDor.exe.config), and
 # writes the IXLAREN values under HKLM\Software\Elbenor\DataServers\Network\IXLAREN in
 # Mono's registry. Run as the user that runs TorveDor (root in CI). Safe to run again.
 # Needs: mosquitto, openssl, python3, mono (csharp). State: $TORVEDOR_BROKER_DIR.
@@ -35,7 +37,9 @@ fi
 cat > mosquitto.conf <<EOF
 user root
 pid_file $dir/mosquitto.pid
-persistence false
+persistence true
+persistence_location $dir/
+queue_qos0_messages true
 log_dest file $dir/mosquitto.log
 listener 8883 127.0.0.1
 cafile $dir/ca.pem
