@@ -53,7 +53,7 @@ asyncore.loop()";
                 "<add key=\"SmtpServer\" value=\"127.0.0.1\"/><add key=\"SMTPUserName\" value=\"workshop\"/><add key=\"SMTPPassword\" value=\"workshop\"/>" +
                 "<add key=\"SupportEmailAddress\" value=\"support@workshop.test\"/></appSettings>" +
                 "<system.net><mailSettings><smtp><network host=\"127.0.0.1\" port=\"" + Port + "\"/></smtp></mailSettings></system.net></configuration>");
-            var setup = new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = config };
+            var setup = new AppDomainSetup { ApplicationBase = ProgramDomain.Bin, ConfigurationFile = config };
             return AppDomain.CreateDomain(name, null, setup);
         }
 

@@ -17,7 +17,7 @@ namespace Tests.ScanTool
         /// <summary>Starts stubs/ScanTool/scantool.py with its port linked at the returned path.</summary>
         internal static Process StartTool(string port, string mode = "")
         {
-            string dir = AppDomain.CurrentDomain.BaseDirectory;
+            string dir = ProgramDomain.Bin;
             while (!File.Exists(Path.Combine(dir, "stubs", "ScanTool", "scantool.py")))
                 dir = Path.GetDirectoryName(dir);
             Process tool = Process.Start(new ProcessStartInfo("python3", Path.Combine(dir, "stubs", "ScanTool", "scantool.py") + " " + port + " " + mode) { UseShellExecute = false });
