@@ -5,9 +5,11 @@ using Xunit;
 
 namespace Tests.TorveDor
 {
-    public sealed class BrokerSetUp
+    public sealed class BrokerSetUp : IDisposable
     {
         public BrokerSetUp() => TorveDorServer.SetUpBroker();
+
+        public void Dispose() => TorveDorServer.StopBroker();
     }
 
     [CollectionDefinition("TorveDor")]

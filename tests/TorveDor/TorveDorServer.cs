@@ -12,7 +12,8 @@ namespace Tests.TorveDor
     /// <summary>
     /// Runs bin/TorveDor.exe as a user would and talks to it over TCP. The broker, its certificates,
     /// the internet-check HTTP server and the IXLAREN registry values come from
-    /// 014_TorveDor/setup/broker.sh, which this starts (needs mosquitto, mosquitto-clients, openssl).
+    /// 014_TorveDor/setup/broker.sh, which this starts and StopBroker ends (needs mosquitto,
+    /// mosquitto-clients, openssl).
     /// </summary>
     public sealed class TorveDorServer : IDisposable
     {
@@ -26,6 +27,18 @@ namespace Tests.TorveDor
         public static void SetUpBroker()
         {
             Run("bash", Path.Combine(Bin, "..", "014_TorveDor", "setup", "broker.sh"));
+        }
+
+        /// <summary>Stops the broker and the HTTP server broker.sh started (by its own pid files).</summary>
+        public static void StopBroker()
+        {
+            foreach (string file in new[] { "mosquitto.pid", "http.pid" })
+            {
+                string path = Path.Combine(BrokerDir, file);
+                try { Process.GetProcessById(int.Parse(File.ReadAllText(path))).Kill(); }
+                catch (ArgumentException) { } // already ended
+                File.Delete(path);
+            }
         }
 
         public TorveDorServer(bool noAutoShutdown)
