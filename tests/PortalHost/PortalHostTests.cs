@@ -156,7 +156,8 @@ namespace Tests.PortalHost
         {
             // Host wants Splash.bmp in the folder of the program that runs it, here the test runner's.
             var splash = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Splash.bmp");
-            if (!File.Exists(splash))
+            bool copied = !File.Exists(splash);
+            if (copied)
                 File.Copy(Path.Combine(Bin, "Splash.bmp"), splash);
             var directory = Environment.CurrentDirectory;
             try
@@ -167,6 +168,8 @@ namespace Tests.PortalHost
             finally
             {
                 Environment.CurrentDirectory = directory;
+                if (copied)
+                    File.Delete(splash);
             }
         }
 
