@@ -47,6 +47,10 @@ namespace Tests.TestHistoryManager
         [Fact]
         public void WaitsUntilTheEmissionsAppHasClosed()
         {
+            // The worker's completion runs on the pool: on xunit's context it could outlast the test and
+            // xunit would run the next tests on its thread, away from the thread of the first window, to
+            // which Mono's WinForms context posts (later window tests would wait on it for ever).
+            SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
             string app = Path.Combine(Path.GetTempPath(), "webapp80");
             File.Copy("/bin/sleep", app, true);
             var processManager = new ProcessManager();
