@@ -1,10 +1,13 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using System.Threading;
 using Microsoft.Win32;
 using TestHistoryManager.Model;
 using TestHistoryManager.Utilities;
+using TestHistoryManager.ViewModel;
 using Xunit;
 
 namespace Tests.TestHistoryManager
@@ -73,6 +76,18 @@ namespace Tests.TestHistoryManager
                 running.Dispose();
             }
             File.Delete(app);
+        }
+
+        [Fact]
+        public void WindowBindsPublicMembersOfTheViewModelAndItsOwnConverters()
+        {
+            // The window is not built here: a misspelled path would only show as an empty or enabled element.
+            string xaml = File.ReadAllText(Path.Combine(ProgramDomain.Bin, "..", "022_TestHistoryManager", "src", "View", "MainWindow.xaml"));
+            var paths = Regex.Matches(xaml, @"\{Binding (\w+)").Cast<Match>().Select(m => m.Groups[1].Value).ToList();
+            Assert.Contains("IsWaitingState", paths);
+            Assert.All(paths, path => Assert.NotNull(typeof(TestHistoryDatabaseManagerViewModel).GetProperty(path)));
+            foreach (Match resource in Regex.Matches(xaml, @"StaticResource (\w+)"))
+                Assert.Contains("x:Key=\"" + resource.Groups[1].Value + "\"", xaml);
         }
     }
 }

@@ -26,7 +26,9 @@ namespace TestHistoryManager.View
             // InitializeComponent must run before DataContext is set so that bindings attach to
             // the named elements already created from the XAML.
             InitializeComponent();
-            DataContext = new TestHistoryDatabaseManagerViewModel(testHistoryDatabaseManager);
+            var viewModel = new TestHistoryDatabaseManagerViewModel(testHistoryDatabaseManager);
+            DataContext = viewModel;
+            Closing += (sender, e) => viewModel.ExitRequestedCommand.Execute(null);
         }
     }
 }
