@@ -39,6 +39,7 @@ namespace BatteryMonitor
         public void Set(string cmdResponse)
         {
             timeStamp = DateTime.Now;
+            poorContact = false;
             string[] r = cmdResponse.Split(' ');
             // A field that fails to parse leaves its value at 0 and skips its conversion, so
             // voltage reads 0 rather than 16.9.
