@@ -136,8 +136,8 @@ namespace ConfigurationUtility
             m_MainForm.Cdss1BluetoothGroup.Enabled = false;
 
             // A Tacho path that matches the wired or generic server path also shows the device as
-            // wired, even when IsWiredServer is false.
-            if ((IsWiredServer() && IsWiredAvailable() && m_bActive)|| (TachoIsWiredServerPath() && m_bActive))
+            // wired, even when IsWiredServer is false, unless the emulator is selected.
+            if ((IsWiredServer() && IsWiredAvailable() && m_bActive)|| (TachoIsWiredServerPath() && !IsEmulator() && m_bActive))
             {
                 m_MainForm.Cdss1WiredRadio.Checked = true;
                 m_MainForm.Cdss1PortGroup.Enabled = true;
