@@ -666,12 +666,21 @@ namespace ConfigurationUtility
             this.MainformSave.Enabled = false;
             this.MainformExit.Enabled = false;
 
-            await this.SaveSettingsAsync();
-
-            this.lblSaving.Visible = false;
-            this.MainformSave.Enabled = true;
-            this.MainformExit.Enabled = true;
-            this.Cursor = Cursors.Default;
+            try
+            {
+                await this.SaveSettingsAsync();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message);
+            }
+            finally
+            {
+                this.lblSaving.Visible = false;
+                this.MainformSave.Enabled = true;
+                this.MainformExit.Enabled = true;
+                this.Cursor = Cursors.Default;
+            }
 
             // Set only by the "exit" argument after "autosave". Exit happens after the controls
             // are restored.
@@ -812,7 +821,7 @@ namespace ConfigurationUtility
                     // before it reaches its first await. So all settings are written before this
                     // loop moves on, and only the one-second delay and the button restore happen
                     // later.
-                    this.SaveSettings();
+                    _ = this.SaveSettings();
                 }
                 else if (arg.ToLower() == "exit")
                 {
@@ -870,7 +879,7 @@ namespace ConfigurationUtility
 
         private void MainformSave_Click(object sender, EventArgs e)
         {
-            this.SaveSettings();
+            _ = this.SaveSettings();
         }
 
         private void Cdss6ConnectionChanged(object sender, EventArgs e)
@@ -1223,7 +1232,7 @@ namespace ConfigurationUtility
             var vciDeviceDetails = new List<VCIDeviceDetail>();
             // Only a list of key/value pairs with at least one entry is used. Anything else,
             // including a failed or empty scan, reports not found.
-            if (e.Result is List<KeyValuePair<string, string>> results && results.Count > 0)
+            if (e.Error == null && e.Result is List<KeyValuePair<string, string>> results && results.Count > 0)
             {
                 for (var deviceId = 0; deviceId < results.Count; deviceId++)
                 {
