@@ -687,7 +687,7 @@ namespace ConfigurationUtility
 		public void LaunchConfigurationTool()
 		{
 
-			string procname = _selectedPassThruType.ConfigAppProcessName;
+			string procname = _selectedPassThruType != null ? _selectedPassThruType.ConfigAppProcessName : null;
 			if (!string.IsNullOrEmpty(procname))
 			{
 
