@@ -256,7 +256,7 @@ namespace ConfigurationUtility
 
         public bool HideDx211_13Tab(string vendor)
         {
-            return (hidedmmtabvendorlist.Contains(vendor));
+            return (hidedx21113tabvendorlist.Contains(vendor));
         }
 
         public bool HideSmartCardTab(string vendor)
@@ -271,12 +271,12 @@ namespace ConfigurationUtility
 
         public bool HideCDSS1Tab(string vendor)
         {
-            return (hidedmmtabvendorlist.Contains(vendor));
+            return (hidecdss1tabvendorlist.Contains(vendor));
         }
 
         public bool HideCDSS10Tab(string vendor)
         {
-            return (hidedmmtabvendorlist.Contains(vendor));
+            return (hidecdss10tabvendorlist.Contains(vendor));
         }
 
     } //End of Vendor Specific Class
