@@ -644,7 +644,7 @@ namespace Elbenor.Dataservers.DataserverFramework
         {
             StringBuilder str = new System.Text.StringBuilder();
             BeginDataResponse(ref str);
-            _dataserverClient.WriteLine(str.ToString());
+            _dataserverClient?.WriteLine(str.ToString());
         }
 
         /// <summary>
