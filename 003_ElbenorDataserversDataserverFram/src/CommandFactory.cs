@@ -86,8 +86,8 @@ namespace Elbenor.Dataservers.DataserverFramework
                     object comObject = assembly.CreateInstance(type.FullName, true, BindingFlags.CreateInstance, null, null, null, null);
                     if (comObject != null)
                     {
-                        Command command = (Command)comObject;
-                        if (!_commands.ContainsKey(command.CommandString))
+                        Command command = comObject as Command;
+                        if (command != null && !_commands.ContainsKey(command.CommandString))
                         {
                             _commands.Add(command.CommandString, new CommandLocation(type, assembly));
                         }
