@@ -228,7 +228,19 @@ namespace Elbenor.Dataservers.DataserverFramework
         {
             if (command != null)
             {
+                bool wasPending;
+                lock (_commands)
+                {
+                    wasPending = _commands.Contains(command);
+                }
+
                 RemoveCommand(command);
+
+                // A command that was not pending is not the one in flight, so the queue is left as is.
+                if (!wasPending)
+                {
+                    return;
+                }
             }
 
             // Stopping the timer and clearing the attempt count before dispatching keeps a stale
@@ -303,7 +315,13 @@ namespace Elbenor.Dataservers.DataserverFramework
                     {
                         bool commandMatched = false;
 
-                        foreach (Command command in _commands)
+                        Command[] pendingCommands;
+                        lock (_commands)
+                        {
+                            pendingCommands = _commands.ToArray();
+                        }
+
+                        foreach (Command command in pendingCommands)
                         {
                             if (command.QueryMatch(msg))
                             {
