@@ -72,13 +72,16 @@ namespace Elbenor.Dataservers.DataserverFramework
                     _listening = false;
                     _listenerThread = null;
 
-                    foreach (DataserverClient client in _clientConnections)
+                    lock (_clientConnections)
                     {
-                        client.Disconnected -= Client_Disconnected;
-                        client.Disconnect();
-                    }
+                        foreach (DataserverClient client in _clientConnections)
+                        {
+                            client.Disconnected -= Client_Disconnected;
+                            client.Disconnect();
+                        }
 
-                    _clientConnections.Clear();
+                        _clientConnections.Clear();
+                    }
 
                     _tcpListener.Stop();
                 }
