@@ -64,11 +64,11 @@ namespace Elbenor.Dataservers.DataserverFramework
             set
             {
                 _logFile = value;
-                if (LogDuration == "day")
+                if (_logFile.Length > 0 && LogDuration == "day")
                 {
                     sessionLogfile = CreateDailyLogName(_logFile);
                 }
-                else if (LogDuration == "session")
+                else if (_logFile.Length > 0 && LogDuration == "session")
                 {
                     sessionLogfile = CreateSessionLogName(_logFile);
                 }
@@ -122,10 +122,13 @@ namespace Elbenor.Dataservers.DataserverFramework
         {
             string timestamp = DateTime.Now.ToString("yyyy/MM/dd HH:mm:ss.FFF ");
             string output = timestamp + prefix + str.ToString();
-            if (_outputStream != null)
+            lock (_padlock)
             {
-                _outputStream.WriteLine(output);
-                _outputStream.Flush();
+                if (_outputStream != null)
+                {
+                    _outputStream.WriteLine(output);
+                    _outputStream.Flush();
+                }
             }
         }
 
