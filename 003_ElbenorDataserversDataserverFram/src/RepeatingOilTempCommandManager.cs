@@ -64,9 +64,14 @@ namespace Elbenor.Dataservers.DataserverFramework
 
             try
             {
-                // The list is shared with add and remove calls; a change during this loop throws
-                // InvalidOperationException, which ends delivery for this result only.
-                foreach (var command in _clientList)
+                // The list is shared with add and remove calls, so delivery runs over a copy taken
+                // under the lock.
+                List<Command> clients;
+                lock (_padlock)
+                {
+                    clients = new List<Command>(_clientList);
+                }
+                foreach (var command in clients)
                 {
 
                     // A write failure for one client is logged so that the remaining clients still
@@ -112,8 +117,11 @@ namespace Elbenor.Dataservers.DataserverFramework
         {
             if (cmd != null)
             {
-                _clientList.Add(cmd);
-                SetupWorkerCommand(cmd);
+                lock (_padlock)
+                {
+                    _clientList.Add(cmd);
+                    SetupWorkerCommand(cmd);
+                }
             }
         }
 
@@ -130,12 +138,15 @@ namespace Elbenor.Dataservers.DataserverFramework
                         _clientList.Remove(cmd);
                         cmd.InternalCommandStopRepeatTimer();
 
-                        // Only the removal of the last client stops and clears the worker, so the
-                        // next add starts a fresh poll.
-                        if (_clientList.Count == 0 && _workerCommand != null)
+                        // Removing the last client or the worker stops and clears the worker; a
+                        // remaining client then takes over, otherwise the next add starts a fresh poll.
+                        if (_workerCommand != null && (_clientList.Count == 0 || _workerCommand == cmd))
                         {
                             _workerCommand.InternalCommandStopRepeatTimer();
+                            _workerCommand.InternalRepeatCommandDone -= _workerCommand_InternalRepeatCommandDone;
                             _workerCommand = null;
+                            if (_clientList.Count > 0)
+                                SetupWorkerCommand(_clientList[0]);
                         }
 
                         return true;
