@@ -60,11 +60,17 @@ namespace Elbenor.Dataservers.DataserverFramework
             else
                 clientResponse = e.ClientResponse;
 
+            Command[] clients;
+            lock (_padlock)
+            {
+                clients = _clientList.ToArray();
+            }
+
             try
             {
-                // A change to the list during this loop throws InvalidOperationException, which
-                // ends delivery for this result only.
-                foreach (var command in _clientList)
+                // Delivery walks a copy of the list taken under the lock, so subscribes and
+                // removals during this loop do not end delivery for this result.
+                foreach (var command in clients)
                 {
 
                     // A write failure for one client is logged so that the remaining clients still
@@ -106,8 +112,11 @@ namespace Elbenor.Dataservers.DataserverFramework
         {
             if (cmd != null)
             {
-                _clientList.Add(cmd);
-                SetupWorkerCommand(cmd);
+                lock (_padlock)
+                {
+                    _clientList.Add(cmd);
+                    SetupWorkerCommand(cmd);
+                }
             }
         }
 
@@ -121,13 +130,15 @@ namespace Elbenor.Dataservers.DataserverFramework
                     if (_clientList.Contains(cmd))
                     {
                         _clientList.Remove(cmd);
-                        cmd.InternalCommandStopRepeatTimer();
-                        // The last removal stops the worker's timer but keeps the reference, so a
-                        // later add starts a new worker only if the stopped one's RepeatRate is
-                        // zero or less.
+                        if (cmd != _workerCommand)
+                            cmd.InternalCommandStopRepeatTimer();
+                        // The last removal stops the worker's timer and drops the reference, so a
+                        // later add starts a new worker.
                         if (_clientList.Count == 0 && _workerCommand != null)
                         {
                             _workerCommand.InternalCommandStopRepeatTimer();
+                            _workerCommand.InternalRepeatCommandDone -= _workerCommand_InternalRepeatCommandDone;
+                            _workerCommand = null;
                         }
                         return true;
                     }
