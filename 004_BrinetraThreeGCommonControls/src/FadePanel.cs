@@ -56,6 +56,7 @@ namespace Brinetra.ThreeG.CommonControls
             {
                 FadeValue = 1;
                 fadeTimer.Interval = fadeDelayTime;
+                fadeTimer.Tick -= new EventHandler(fadeTimer_Tick);
                 fadeTimer.Tick += new EventHandler(fadeTimer_Tick);
                 fadeTimer.Start();
                 fadingTimer.Start();
