@@ -57,8 +57,8 @@ namespace Brinetra.ThreeG.CommonControls.PassThruConfigWizard.Views
 
                 if (nicNames.Length < 1)
                 {
-                    // Thrown inside Invoke on the UI thread; the caller is the worker's DoWork, so
-                    // the ShowWaitCursor(false) after it is skipped.
+                    // Thrown inside Invoke on the UI thread; the caller is the worker's DoWork, which
+                    // restores the cursor and reports the error when the worker completes.
                     throw new PassThruConfigWizardException(ScreenPhrases.WIZARD_ERROR_NO_NIC);
                 }
                 cmbNic.Items.AddRange(nicNames);
@@ -120,8 +120,21 @@ namespace Brinetra.ThreeG.CommonControls.PassThruConfigWizard.Views
             worker.DoWork += (sender, doWorkEventArgs) =>
                                  {
                                      Controller.ShowWaitCursor(true);
-                                     SetupDropDown();
-                                     Controller.ShowWaitCursor(false);
+                                     try
+                                     {
+                                         SetupDropDown();
+                                     }
+                                     finally
+                                     {
+                                         Controller.ShowWaitCursor(false);
+                                     }
+                                 };
+            worker.RunWorkerCompleted += (sender, completedEventArgs) =>
+                                 {
+                                     if (completedEventArgs.Error != null)
+                                     {
+                                         MessageBox.Show(completedEventArgs.Error.Message);
+                                     }
                                  };
             worker.RunWorkerAsync();
         }
