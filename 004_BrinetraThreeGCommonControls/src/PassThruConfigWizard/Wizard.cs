@@ -131,7 +131,8 @@ namespace Brinetra.ThreeG.CommonControls.PassThruConfigWizard
                 {
                     // show button bar
                     pnlMain.RowCount = 2;
-                    pnlMain.RowStyles.RemoveAt(2);
+                    if (pnlMain.RowStyles.Count > 2)
+                        pnlMain.RowStyles.RemoveAt(2);
                     WireUpLocalMoveEvents(true);
                 }
                 else
