@@ -75,7 +75,7 @@ namespace Tests.Controls
                 // Change the VCI's IP address; a subnet mask with a gap in it holds Next back.
                 wizard.Restart();
                 on("MainMenu");
-                ((RadioButton)field("optLocalNetwork")).Checked = true;
+                ((RadioButton)field("optChangeIP")).Checked = true;
                 click("MainMenu");
                 click("ChangeIPAddressWelcome");
                 on("VciNetworkSettings");
@@ -98,7 +98,7 @@ namespace Tests.Controls
                 // Advanced: DHCP under a host name, a WPA2 network, its passphrase.
                 wizard.Restart();
                 on("MainMenu");
-                ((RadioButton)field("optChangeIP")).Checked = true;
+                ((RadioButton)field("optLocalNetwork")).Checked = true;
                 click("MainMenu");
                 click("AdvancedVciConfigWelcome");
                 on("VciNetworkSettings");
@@ -153,7 +153,7 @@ namespace Tests.Controls
                 var next = (Button)wizard.Controls.Find("btnNext", true)[0];
                 Action<string> click = page => { Until(() => wizard.CurrentPage.GetType().Name == page && next.Enabled, page); next.PerformClick(); };
                 Until(() => wizard.CurrentPage.GetType().Name == "MainMenu");
-                ((RadioButton)wizard.CurrentPage.Controls.Find("optLocalNetwork", true)[0]).Checked = true;
+                ((RadioButton)wizard.CurrentPage.Controls.Find("optChangeIP", true)[0]).Checked = true;
                 click("MainMenu");
                 click("ChangeIPAddressWelcome");
                 Until(() => closed == 1, "the wizard did not close");

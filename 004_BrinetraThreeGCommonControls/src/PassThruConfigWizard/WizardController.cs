@@ -211,7 +211,7 @@ namespace Brinetra.ThreeG.CommonControls.PassThruConfigWizard
             };
 
             // Runs when the main menu reports a choice, and only redirects Next. The LocalNetwork
-            // option goes to the IP change flow, and the ChangeIP option goes to the advanced
+            // option goes to the advanced flow, and the ChangeIP option goes to the IP change
             // flow.
             SenarioChosen = () =>
             {
@@ -224,11 +224,11 @@ namespace Brinetra.ThreeG.CommonControls.PassThruConfigWizard
                         break;
 
                     case MainMenu.Senarios.LocalNetwork:
-                        _wizard.SetMoveNext(StartChangeIPAddress);
+                        _wizard.SetMoveNext(StartAdvancedVciConfiguration);
                         break;
 
                     case MainMenu.Senarios.ChangeIP:
-                        _wizard.SetMoveNext(StartAdvancedVciConfiguration); 
+                        _wizard.SetMoveNext(StartChangeIPAddress); 
                         break;
                 }
             };
