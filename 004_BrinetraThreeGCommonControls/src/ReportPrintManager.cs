@@ -386,8 +386,9 @@ namespace Brinetra.ThreeG.CommonControls
                 String savingPath = String.Format(@"{0}\{1}", savePath, fileName);
                 pdfDoc.SaveToFile(savingPath);
             }
-            catch (Exception)
+            catch (Exception exc)
             {
+                retVal = new Error(exc, ErrorLevel.Minor, ErrorNumberType.ExceptionInPopulatingReportData, "Exception in saving report.", string.Empty);
             }
             finally
             {
