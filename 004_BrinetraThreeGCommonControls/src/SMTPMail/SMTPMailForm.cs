@@ -269,25 +269,27 @@ namespace Brinetra.ThreeG.CommonControls.SMTPMail
                     break;
                 case SendStatusType.InitialiseFailed:
                     SetupStatus(StatusImages.boxCross, StatusImages.boxClear, StatusImages.boxClear, ArrowImages.disabled, ArrowImages.disabled);
+                    btnSend.Enabled = true;
+                    btnCancel.Enabled = true;
                     break;
                 case SendStatusType.Initialised:
                     SetupStatus(StatusImages.boxTick, StatusImages.boxClear, StatusImages.boxClear, ArrowImages.disabled, ArrowImages.disabled);
                     break;
                 case SendStatusType.ConfigurationFailed:
                     // A configuration failure marks the second step crossed and the first arrow
-                    // red; ResetForm then clears all images, so this state is overwritten at once
-                    // and the buttons are enabled again.
-                    SetupStatus(StatusImages.boxTick,StatusImages.boxCross,StatusImages.boxClear, ArrowImages.red, ArrowImages.disabled);
+                    // red; ResetForm runs first so the buttons are enabled again and this state
+                    // stays visible.
                     ResetForm();
+                    SetupStatus(StatusImages.boxTick,StatusImages.boxCross,StatusImages.boxClear, ArrowImages.red, ArrowImages.disabled);
                     break;
                 case SendStatusType.Configured:
                     SetupStatus(StatusImages.boxTick, StatusImages.boxTick, StatusImages.boxClear, ArrowImages.green, ArrowImages.disabled);
                     break;
                 case SendStatusType.SendingFailed:
-                    SetupStatus(StatusImages.boxTick, StatusImages.boxTick, StatusImages.boxCross, ArrowImages.green, ArrowImages.red);
-                    // ResetForm clears the images just set, leaving only enabled buttons as the
-                    // visible result of a failed send.
+                    // ResetForm runs before the images are set, so the failure stays visible
+                    // alongside the enabled buttons.
                     ResetForm();
+                    SetupStatus(StatusImages.boxTick, StatusImages.boxTick, StatusImages.boxCross, ArrowImages.green, ArrowImages.red);
                     btnSend.Enabled = true;
                     btnCancel.Enabled = true;  
                     break;
