@@ -404,6 +404,7 @@ namespace Brinetra.ThreeG.CommonControls.ThreeGListControl
             Graphics gBuffer = Graphics.FromImage( DoubleBuffer );
 
             DrawControlText( gBuffer, mouseOver );
+            gBuffer.Dispose( );
 
             this.Invalidate( );
         }
@@ -662,7 +663,10 @@ namespace Brinetra.ThreeG.CommonControls.ThreeGListControl
                     try
                     {
                         fontSize -= 1.0f;
-                        textSize = g.MeasureString( displayText, new Font( font.Name, fontSize, font.Style ) );
+                        using ( Font testFont = new Font( font.Name, fontSize, font.Style ) )
+                        {
+                            textSize = g.MeasureString( displayText, testFont );
+                        }
                         // The check comes after measuring, so a size of 1pt is still measured once
                         // before the loop exits and the text is drawn at that size.
                         if ( fontSize <= 1.0f ) break;
@@ -702,15 +706,18 @@ namespace Brinetra.ThreeG.CommonControls.ThreeGListControl
                 }
 
                 // Draw the text
+                using ( Font drawFont = new Font( font.Name, fontSize, font.Style ) )
+                using ( SolidBrush brush = new SolidBrush( fontColour ) )
                 g.DrawString( displayText
-                    , new Font( font.Name, fontSize, font.Style )
-                    , new SolidBrush( fontColour )
+                    , drawFont
+                    , brush
                     , (RectangleF)new Rectangle( Convert.ToInt16( textArea.X )
                                           , Convert.ToInt16( textArea.Y + italicsOffset )
                                           , Convert.ToInt16( textArea.Width )
                                           , Convert.ToInt16( textSize.Height ) )
                     , sf
                  );
+                sf.Dispose( );
             }
         }
 
