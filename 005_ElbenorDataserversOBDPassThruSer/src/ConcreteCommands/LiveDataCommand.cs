@@ -38,7 +38,7 @@ namespace Elbenor.Dataservers.OBDPassThruServer.ConcreteCommands
             else if (this.SessionData.SupportedLiveDataItems != null)
 			{
                 // The range is checked only when the item list exists. If the list is null, the id
-                // is not stored, and the read later throws when it indexes a null list.
+                // is not stored and the parameters are treated as invalid.
                 if (liveItemId < 0 || liveItemId >= this.SessionData.SupportedLiveDataItems.Count)
                 {
                     _liveItemId = 0;
@@ -48,6 +48,10 @@ namespace Elbenor.Dataservers.OBDPassThruServer.ConcreteCommands
                 {
                     _liveItemId = liveItemId;
                 }
+			}
+			else
+			{
+				ParameterError = true;
 			}
 			_ecuId = ecu;
 		}
