@@ -35,7 +35,7 @@ namespace Elbenor.Dataservers.OBDPassThruServer.ConcreteCommands
 				return "FAILED";
 			}
 			
-            // This passes the list without a null check. A null list makes GetReturnValues throw.
+            // A null list is answered with DONE by GetReturnValues, like an empty one.
             return GetReturnValues(this.SessionData.SupportedLiveDataItems);
 		}
 
@@ -45,7 +45,7 @@ namespace Elbenor.Dataservers.OBDPassThruServer.ConcreteCommands
 
 		private string GetReturnValues(List<LiveDataItem> liveDataItems)
 		{
-			if (liveDataItems.Count <= 0)
+			if (liveDataItems == null || liveDataItems.Count <= 0)
 			{
 				return "DONE";
 			}
