@@ -43,7 +43,7 @@ namespace Elbenor.Dataservers.OBDPassThruServer.ConcreteCommands
 		/// These reuse some identifiers from the 13 set above, so the same live item can answer
 		/// under either layout.
 		/// </summary>
-		private readonly Guid O2S_B1S1_S_1D_14 = new Guid("b2add6ad-b73d-4399-8265-a59800fc6e5a");
+		private readonly Guid O2S_B1S1_S_1D_14 = new Guid("579cb456-2916-4cbb-ac57-a59800fc6e5a");
 		private readonly Guid O2S_B1S2_S_1D_15 = new Guid("930c54c2-e164-4181-8215-a59800fc6e5a");
 		private readonly Guid O2S_B2S1_S_1D_16 = new Guid("17837b77-0ac7-4c08-952f-a59800fc6e5a");
 		private readonly Guid O2S_B2S2_S_1D_17 = new Guid("85e1921e-0b6a-4473-88eb-a59800fc6e5a");
