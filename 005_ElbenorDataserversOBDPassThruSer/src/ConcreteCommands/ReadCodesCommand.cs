@@ -74,8 +74,16 @@ namespace Elbenor.Dataservers.OBDPassThruServer.ConcreteCommands
                 LastError = error3;
                 return;
             }
-            // If one of 03 and 07 fails, its list keeps the value from an earlier run, which is
-            // then merged in again.
+            // If one of 03 and 07 fails, its list is emptied so that no value from an earlier run
+            // is merged in again.
+            if (error3 != null)
+            {
+                SessionData.FaultListMode3 = new List<Fault>();
+            }
+            if (error7 != null)
+            {
+                SessionData.FaultListMode7 = new List<Fault>();
+            }
             LastError = null;
             ConcatenateFaultLists();
             // The count is set after the merge, so it matches the merged list, duplicates
