@@ -61,11 +61,10 @@ namespace Elbenor.Dataservers.OBDPassThruServer.ConcreteCommands
                 _allAvailableTests = Models.SystemTestModel.GetAllAvailableTestItems();
                 if (_allAvailableTests != null && _allAvailableTests.Count > 0)
                 {
-                    // Every result is tagged with the outer ECU key while the inner loop walks all
-                    // ECUs' test dictionaries, so each ECU id is paired with every ECU's items.
+                    // Every result is tagged with the ECU key whose own test dictionary is walked.
                     foreach (int ecuID in _allAvailableTests.Keys)
                     {
-                        foreach (Dictionary<int, TestItem> test in _allAvailableTests.Values)
+                        Dictionary<int, TestItem> test = _allAvailableTests[ecuID];
                         {
                             // Each item is cast to EOBDTestItem by the foreach, so a TestItem of
                             // another type would throw here.
