@@ -198,7 +198,7 @@ namespace Brinetra.Tools.NetworkInterfaceConfiguration.Win32Api
             var numEntries = Marshal.ReadInt32(buffer);
             // The table starts with a 4-byte entry count. The rows follow back to back, each
             // structSize bytes long.
-            var buffPointer = buffer.ToInt32() + 4;
+            var buffPointer = buffer.ToInt64() + 4;
             for (int i = 0; i < numEntries; i++)
             {
                 var pRow =
@@ -232,7 +232,7 @@ namespace Brinetra.Tools.NetworkInterfaceConfiguration.Win32Api
                 var entries = Marshal.ReadInt32(buffer);
                 // As in GetIpAddrTable, the 4-byte count comes first and the rows start right
                 // after it.
-                int buffPointer = buffer.ToInt32() + 4;
+                long buffPointer = buffer.ToInt64() + 4;
                 for (int i = 0; i < entries; i++)
                 {
                     var pRow =
