@@ -37,10 +37,10 @@ namespace Brinetra.Tools.NetworkInterfaceConfiguration.Win32Api
             if (noError(GetAdaptersInfo(ptr, ref buffersize), buffersize))
             {
                 ptr = Marshal.AllocHGlobal(buffersize);
-                // The status of the second call is not checked.
-                GetAdaptersInfo(ptr, ref buffersize);
+                // Only a successful second call leaves adapter records to walk.
+                var status = GetAdaptersInfo(ptr, ref buffersize);
 
-                var ptr2 = ptr;
+                var ptr2 = status == 0 ? ptr : IntPtr.Zero;
                 IpHlpApi_Structures.IP_ADAPTER_INFO info;
                 while (ptr2 != IntPtr.Zero)
                 {
