@@ -107,8 +107,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Extended.Hardware.IXXAT
                     return null;
                 }
             }
-            InitSocket(0, bitrate, channel);
-            return null;
+            return InitSocket(0, bitrate, channel);
         }
 
         protected override DataTypes.Errors.Error ConnectChannel(Channel channel)
@@ -117,14 +116,25 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Extended.Hardware.IXXAT
         }
 
         /// <summary>
-        /// The errors returned by Open and Connect are ignored; after a failed Connect, mCanCtl can
-        /// still be null and the multiplier line throws.
+        /// The first error returned by Open or Connect is returned before the line is started.
         /// </summary>
         public override DataTypes.Errors.Error StartComms(Channel channel, Message request, out Message response)
         {
             response = null;
-            this.Open(); //Select Device
-            this.Connect(channel); //Init Socket
+            if (rxThread != null && mMustQuit != 0)
+            {
+                rxThread.Join();
+            }
+            DataTypes.Errors.Error err = this.Open(); //Select Device
+            if (err != null)
+            {
+                return err;
+            }
+            err = this.Connect(channel); //Init Socket
+            if (err != null)
+            {
+                return err;
+            }
             mMustQuit = 0;
             response = null;
 
@@ -175,11 +185,15 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Extended.Hardware.IXXAT
         }
 
         /// <summary>
-        /// Disposes the shared VCI objects while the receive thread may still be running if
-        /// StopComms was not called first.
+        /// Stops and waits for the receive thread before disposing the shared VCI objects.
         /// </summary>
         public override DataTypes.Errors.Error Close()
         {
+            Interlocked.Exchange(ref mMustQuit, 1);
+            if (rxThread != null)
+            {
+                rxThread.Join();
+            }
             DisposeObjects();
             return null;
         }
@@ -566,9 +580,9 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Extended.Hardware.IXXAT
                 // The 100 ms timeout lets the loop check mMustQuit even when the bus is quiet.
                 if (mRxEvent.WaitOne(100, false)) //interval reduced to 100ms from 1000 due to screen not updating properly 
                 {
-                    // One frame is read per signal; with a threshold of 1 each frame raises its
-                    // own signal.
-                    if (mReader.ReadMessage(out rxMessage))
+                    // All frames waiting in the FIFO are read on each signal, since several
+                    // signals can merge into one.
+                    while (mReader.ReadMessage(out rxMessage))
                     {
                         // gets CAN message properties
 
