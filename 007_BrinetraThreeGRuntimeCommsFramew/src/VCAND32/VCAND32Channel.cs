@@ -36,10 +36,10 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Extended.Hardware.VCAND32
 		protected Queue<Message> _rxQueue = new Queue<Message>(255);
 		private object _rxQueueLock = new object();
 		/// <summary>
-		/// Static, so setting it from any channel's StopComms ends the receive loop of every
-		/// channel in the process, and each RXThread start clears it for all.
+		/// Per channel, so setting it from this channel's StopComms ends only this channel's
+		/// receive loop, and each RXThread start clears it for this channel only.
 		/// </summary>
-		static int _mustQuit;
+		private int _mustQuit;
 
 		/// <summary>
 		/// Initialise the device and link to required protocol
@@ -275,7 +275,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Extended.Hardware.VCAND32
 						// queue is then read until it reports empty or error, since one signal can
 						// cover several events.
 						xlStatus = (vxlapi_NET20.XLClass.XLstatus)0;
-						while ((xlStatus != vxlapi_NET20.XLClass.XLstatus.XL_ERR_QUEUE_IS_EMPTY) && (xlStatus != vxlapi_NET20.XLClass.XLstatus.XL_ERROR))
+						while ((xlStatus == vxlapi_NET20.XLClass.XLstatus.XL_SUCCESS) && (_mustQuit == 0))
 						{
 							System.Diagnostics.Debug.Print("xlStatus = {0}", (int)xlStatus);
 							xlStatus = ((VCAND32Device)Device).Driver.XL_Receive(Id.Value, ref receivedEvent);
