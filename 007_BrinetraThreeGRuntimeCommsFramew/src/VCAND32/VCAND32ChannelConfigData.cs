@@ -58,10 +58,9 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Extended.Hardware.VCAND32
 		/// current VCAND32ChannelConfigData; otherwise, false.</returns>
 		public override bool Equals(object obj)
 		{
-			// The channel number is not compared here, so two configs that differ only in channel
-			// number are equal yet can have different hash codes. Hash-based collections may then
-			// treat them as distinct.
-			return base.Equals(obj);
+			// The channel number is compared as well, matching the fields mixed into GetHashCode.
+			VCAND32ChannelConfigData other = obj as VCAND32ChannelConfigData;
+			return base.Equals(obj) && other != null && other._channelNumber == _channelNumber;
 		}
 
 
