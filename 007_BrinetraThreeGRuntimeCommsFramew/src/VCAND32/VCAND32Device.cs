@@ -260,9 +260,9 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Extended.Hardware.VCAND32
                     byte b1 = System.Convert.ToByte(channel.Config["BTR1"], 16);
 
 
-                    // The status of this call is not checked here. A failure shows up only in the
-                    // next CheckForError, after activation.
+                    // The status of this call is checked before activation.
                     _currentStatus = _driver.XL_CanSetChannelParamsC200(nPortHandle, _accessMask, b0, b1);
+                    error = CheckForError("ConnectChannel: CAN Set Channel Params");
 
                 }
                 else
