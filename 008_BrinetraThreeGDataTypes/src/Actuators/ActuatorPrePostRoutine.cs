@@ -174,6 +174,7 @@ namespace Brinetra.ThreeG.DataTypes.Actuators
                     if (value != null && (BytePosition + DataLength) > value.Length)
                     {
                         _scaledValue = double.NaN;
+                        return;
                     }
 
                     byte[] data;
@@ -238,11 +239,11 @@ namespace Brinetra.ThreeG.DataTypes.Actuators
 
         /// <summary>
         /// Mixes only the fields that Equals compares for each routine kind, so equal routines hash
-        /// alike. Description is included, so a null Description throws.
+        /// alike.
         /// </summary>
         public override int GetHashCode()
         {
-            int h = (this.RoutineType.GetHashCode() ^ Description.GetHashCode());
+            int h = this.RoutineType.GetHashCode();
             base.GetHashCode();
             switch (this.RoutineType)
             {
@@ -254,15 +255,12 @@ namespace Brinetra.ThreeG.DataTypes.Actuators
                          ^ DataLength
                          ^ BytePosition
                          ^ Mask.GetHashCode()
-                         ^ PayloadLength
                          ^ ExpectedValueMin.GetHashCode()
                          ^ ExpectedValueMax.GetHashCode());
                     break;
                 case PrePostRoutineType.LIVEITEM:
                     h = (h
-                         ^ ActuatorLiveItem.GetHashCode()
-                         ^ ExpectedValueMin.GetHashCode()
-                         ^ ExpectedValueMax.GetHashCode());
+                         ^ ActuatorLiveItem.GetHashCode());
                     break;
                 case PrePostRoutineType.DELEGATEFUNCTION:
                     h = (h
