@@ -123,7 +123,7 @@ namespace Tests.Controls
             Assert.Equal("BAY2", advanced.SSID);
             Assert.Equal(NetworkSecurtyTypes.Wpa2, advanced.SecurityType);
             Assert.Equal(EncryptionTypes.CCMP, advanced.EncryptionMethod);
-            Assert.Equal("workshop-key-2", advanced.PassPhrase.TrimEnd('\0')); // 008 pads it to 63 bytes
+            Assert.Equal("workshop-key-2", advanced.PassPhrase);
             Assert.Equal("BAY2", File.ReadAllText(ssidFile));
             File.Delete(ssidFile);
             using (var handler = new DeviceHandler())

@@ -288,8 +288,7 @@ namespace Brinetra.ThreeG.DataTypes.WiPort
 
         /// <summary>
         /// The passphrase is kept in a fixed 63-byte buffer, zero-padded after the text. The getter
-        /// decodes all 63 bytes, so the padding comes back as trailing NUL characters, and a key
-        /// shorter than 63 bytes set through EncryptionKey makes it throw.
+        /// decodes the whole key, whatever its length, and drops the trailing NUL padding.
         /// </summary>
         public string PassPhrase
         {
@@ -298,7 +297,7 @@ namespace Brinetra.ThreeG.DataTypes.WiPort
                 string str = null;
 
                 if (this._encryptionKey != null && this._encryptionKey.Length > 0)
-                    str = ASCIIEncoding.UTF8.GetString(this._encryptionKey, 0, 63);
+                    str = ASCIIEncoding.UTF8.GetString(this._encryptionKey, 0, this._encryptionKey.Length).TrimEnd('\0');
                 else
                     str = string.Empty;
 

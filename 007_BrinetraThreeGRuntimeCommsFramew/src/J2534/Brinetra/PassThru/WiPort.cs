@@ -94,7 +94,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Extended.Hardware.J2534
             {
                 if (property.Name == "PassPhrase" && !config.KeyIsPassphrase)
                 {
-                    // A raw (WEP) key has no passphrase text: its getter would throw.
+                    // A raw (WEP) key has no passphrase text.
                     continue;
                 }
 
