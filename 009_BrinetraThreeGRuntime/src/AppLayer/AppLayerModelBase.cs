@@ -648,9 +648,9 @@ namespace Brinetra.ThreeG.Runtime.AppLayer
             if (mnemonic != string.Empty)
             {
                 ECUData ecuData = _database.GetECUFromMnemonic(mnemonic);
-                // The check covers NameText, but the lookup below reads TypeText, so a missing
-                // TypeText throws instead of returning the error.
-                if (ecuData != null && ecuData.NameText != null && ecuData.NameText.Text != null)
+                // The check covers TypeText, which the lookup below reads, so a missing
+                // TypeText returns the error.
+                if (ecuData != null && ecuData.TypeText != null && ecuData.TypeText.Text != null)
                     type = LanguageManager.Instance.GetString(ecuData.TypeText.Mnemonic, ecuData.TypeText.Text, false);
                 else
                 {
