@@ -104,7 +104,8 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.DataAccess
                 var engine = Activator.CreateInstance(engineType, _dbConnectionString);
                 // Every failure, including a missing engine type or a failed upgrade, becomes
                 // false rather than an exception.
-                return (bool)engineType.InvokeMember("Upgrade", BindingFlags.InvokeMethod | BindingFlags.Instance | BindingFlags.Public, Type.DefaultBinder, engine, new object[] { });
+                engineType.InvokeMember("Upgrade", BindingFlags.InvokeMethod | BindingFlags.Instance | BindingFlags.Public, Type.DefaultBinder, engine, new object[] { });
+                return true;
             }
             catch (Exception)
             {
