@@ -237,7 +237,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.DataAccess
             {
                 // Only the first matching row is read.
                 reader = dbCommand.ExecuteReader(CommandBehavior.SingleRow);
-                if(reader.Read())
+                if(reader.Read() && !reader.IsDBNull(reader.GetOrdinal("ConnectionString")))
                 {
                     connectionString = (string)reader["ConnectionString"];
                     connectionString = InsertProductDBFolderIntoConnectionString(connectionString);
