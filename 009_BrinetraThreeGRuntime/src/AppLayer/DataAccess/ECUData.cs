@@ -60,7 +60,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.DataAccess
             this.TypeText = new TextData(Guid.Empty, typeMnemonic);
             this.NameText = new TextData(Guid.Empty, textMnemonic);
             this.Mnemonic = ecuMnemonic;
-            this.SupplierText = new TextData();
+            this.SupplierText = new TextData(Guid.Empty, supplierMnemonic);
             this.IsAutodetect = isAutodetect;
         }
 
@@ -75,7 +75,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.DataAccess
             this.TypeText = new TextData(Guid.Empty, typeMnemonic);
             this.NameText = new TextData(Guid.Empty, textMnemonic);
             this.Mnemonic = ecuMnemonic;
-            this.SupplierText = new TextData();            
+            this.SupplierText = new TextData(Guid.Empty, supplierMnemonic);
         }
         
         /// <summary>
@@ -88,7 +88,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.DataAccess
             this.TypeText = new TextData(Guid.Empty, typeMnemonic);
             this.NameText = new TextData(Guid.Empty, textMnemonic);
             this.Mnemonic = ecuMnemonic;
-            this.SupplierText = new TextData();            
+            this.SupplierText = new TextData(Guid.Empty, supplierMnemonic);
         }
         
         private void Initialise()
