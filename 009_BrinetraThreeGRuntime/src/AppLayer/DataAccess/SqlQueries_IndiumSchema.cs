@@ -316,7 +316,7 @@ WHERE MenuItem.PK_MenuItemId = @MenuItemId";
 
         private static readonly string GET_MENU_ITEMS_BY_METADATA =
             @"-- GetMenuItemsByMetadata --
-may require correction?
+-- may require correction?
 SELECT mi.PK_MenuItemID, mi.DisplayOrder,mi.PK_MenuItemID as FK_MenuSubList_ID, 
 mie.FK_MenuItem_ID as FK_EcuGroup_Id, mi.Mnemonic, mi.FK_Parent_Id AS FK_MenuList_Id
 FROM MenuItem mi
@@ -329,7 +329,7 @@ ORDER BY mi.DisplayOrder";
 
         private static readonly string GET_MENU_ITEM_PARENT_ITEM =
             @"-- GetMenuItemParentItem --
-may require correction?
+-- may require correction?
 SELECT mi.PK_MenuItemID, mi.DisplayOrder, cast(null as uniqueidentifier) as FK_ItemText_Id,
 cast(null as nvarchar) as Text, mi.Mnemonic AS TextMnemonic, cast(null as uniqueidentifier) as FK_ItemHelpText_Id,
 mi.PK_MenuItemId as FK_MenuSubList_ID,
@@ -1254,7 +1254,7 @@ WHERE tm.Mnemonic = @mnemonic AND l.CultureCode = @culture";
             int indexOfLastLevelInGroup = GetIndexOfLastMenuLevelInGroup(menuDisplayGroup, menuLevels);
 
             // join the metadata table
-            sqlBuilder.Append(string.Format(" INNER JOIN MenuItemMetadata mimd ON MenuLevel{0}.PK_MenuItemID = mimd.FK_MenuItem_Id INNER JOIN MetadataKey mdk ON mimd.FK_MetadataKey_Id = mdk.PK_MetadataKeyID WHERE mimd.Value = @MetadataValue  AND mdk.MetadataKeyName = @MetadataKey ORDER BY MenuLevel{0}.DisplayOrder, tt{0}.Text", indexOfLastLevelInGroup));
+            sqlBuilder.Append(string.Format(" INNER JOIN MenuItemMetadata mimd ON MenuLevel{0}.PK_MenuItemID = mimd.FK_MenuItem_Id INNER JOIN MetadataKey mdk ON mimd.FK_MetadataKey_Id = mdk.PK_ID WHERE mimd.Value = @MetadataValue  AND mdk.MetadataKeyName = @MetadataKey ORDER BY MenuLevel{0}.DisplayOrder, MenuLevel{0}.Mnemonic", indexOfLastLevelInGroup));
             // The metadata join and WHERE clause must come after the FROM/JOIN chain built by
             // GetGroupMenuItemsSql, because the clause refers to MenuLevel{n}, which that chain
             // declares.
@@ -1318,7 +1318,7 @@ WHERE tm.Mnemonic = @mnemonic AND l.CultureCode = @culture";
             int lastLevelIndex = GetIndexOfLastMenuLevelInGroup(menuDisplayGroup, menuLevels);
             // The menuSubId argument has no placeholder in the format string either, so only
             // lastLevelIndex is inserted.
-            selectStatement = string.Format("{0} needs fix WHERE MenuList.PK_ID=MenuLevel{1}.FK_MenuList_Id AND MenuList.PK_MenuListID=@menuSubId", selectStatement, lastLevelIndex, menuSubId);
+            selectStatement = string.Format("{0} WHERE MenuLevel{1}.FK_Parent_ID=@menuSubId", selectStatement, lastLevelIndex, menuSubId);
 
             return selectStatement;
         }
