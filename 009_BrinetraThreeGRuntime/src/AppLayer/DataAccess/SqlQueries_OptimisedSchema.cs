@@ -201,7 +201,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.DataAccess
                 "INNER JOIN MetadataKey mdk ON mimd.FK_MetadataKey_Id = mdk.PK_MetadataKeyID " +
                 "WHERE mimd.Value = @MetadataValue  " +
                 "AND mdk.MetadataKeyName = @MetadataKey " +
-                "ORDER BY MenuLevel{0}.DisplayOrder, tt{0}.Text", indexOfLastMenuLevelInGroup));
+                "ORDER BY MenuLevel{0}.DisplayOrder, MenuLevel{0}.Mnemonic", indexOfLastMenuLevelInGroup));
 
             // The SELECT/FROM part comes first and the join/filter tail second; reversing the
             // order yields invalid SQL.
@@ -297,7 +297,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.DataAccess
             int indexOfLastMenuLevelInGroup = GetIndexOfLastMenuLevelInGroup(menuDisplayGroup, menuLevels);
 
 
-            queryString = string.Format(@"{0} WHERE MenuList.PK_ID=MenuLevel{1}.FK_MenuList_Id AND MenuList.PK_MenuListID='{2}'",
+            queryString = string.Format(@"{0} WHERE MenuLevel{1}.FK_MenuList_Id IN (SELECT MenuList.PK_ID FROM MenuList WHERE MenuList.PK_MenuListID='{2}')",
                 queryString, indexOfLastMenuLevelInGroup, menuSubId);
             return queryString;
         }
@@ -923,7 +923,8 @@ SELECT e.PK_EcuID as PK_EcuID, et.Mnemonic as EcuTypeMnemonic, e.Mnemonic as Tex
 FROM Ecu e
 LEFT OUTER JOIN EcuType et ON e.FK_EcuType_Id = et.PK_ID 
 LEFT OUTER JOIN EcuGroupItem egi ON e.PK_ID = egi.FK_Ecu_Id
-LEFT OUTER JOIN EcuGroup eg ON egi.FK_EcuGroup_Id=eg.PK_ID AND eg.PK_EcuGroupId = @GroupId
+LEFT OUTER JOIN EcuGroup eg ON egi.FK_EcuGroup_Id=eg.PK_ID
+WHERE eg.PK_EcuGroupId = @GroupId
 AND e.Mnemonic Like 'ECU_H8_%'
 ORDER BY egi.Priority, e.Mnemonic";
 
@@ -1213,7 +1214,7 @@ FROM EcuGroupItem egi
 INNER JOIN Ecu e ON egi.FK_Ecu_Id = e.PK_ID
 LEFT OUTER JOIN EcuType et ON e.FK_EcuType_Id = et.PK_Id
 LEFT OUTER JOIN MenuItem mi ON mi.FK_EcuGroup_Id = egi.FK_EcuGroup_Id 
-AND mi.PK_MenuItemID = @MenuItemID 
+WHERE mi.PK_MenuItemID = @MenuItemID 
 ORDER BY egi.Priority";
 
         private static readonly string GET_MENU_ITEM_METADATA = @"/* GetMenuItemMetadata */
@@ -1381,12 +1382,12 @@ WHERE FK_Ecu_Id = @EcuId
         (
             @Len + 27 BETWEEN LEN(RTRIM(REPLACE(NAME, '?', ' ')))
                 AND LEN(NAME)
-            AND @Mnemonic LIKE REPLACE(RTRIM(REPLACE(REPLACE(NAME, 'ServiceSupportLiveItemsISO_', ''), '?', ' ')), ' ', '_') || '%'
+            AND @Mnemonic LIKE REPLACE(RTRIM(REPLACE(REPLACE(NAME, 'ServiceSupportLiveItemsISO_', ''), '?', ' ')), ' ', '_') + '%'
             )
         OR (
             @Len + 29 BETWEEN LEN(RTRIM(REPLACE(NAME, '?', ' ')))
                 AND LEN(NAME)
-            AND @Mnemonic LIKE REPLACE(RTRIM(REPLACE(REPLACE(REPLACE(NAME, 'ServiceSupportLiveItemsISO_', ''), '_1', ''), '?', ' ')), ' ', '_') || '%'
+            AND @Mnemonic LIKE REPLACE(RTRIM(REPLACE(REPLACE(REPLACE(NAME, 'ServiceSupportLiveItemsISO_', ''), '_1', ''), '?', ' ')), ' ', '_') + '%'
             )
         )
 ORDER BY Wildcards
