@@ -440,8 +440,8 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.DataSetAnalysis
                     else areMatching = false;
                     break;
 
-                // Empty DateFrom matches any date; empty DateTo means open-ended, but that branch
-                // needs a date strictly after DateFrom, while a closed range includes both ends. A
+                // Empty DateFrom matches any date; empty DateTo means open-ended from DateFrom
+                // inclusive, and a closed range includes both ends. A
                 // null DateFrom or DateTo converts to DateTime.MinValue.
                 case "Date":
                     DateTime searchDate = new DateTime();
@@ -473,7 +473,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.DataSetAnalysis
                         }
                         if (dataSetItem.DateTo != null && dataSetItem.DateTo.Length == 0)
                         {
-                            if (searchDate.CompareTo(dataSetDateFrom) >= 1) //searchDate > dateFrom..means date does not need to be in anyway set up in reverse
+                            if (searchDate.CompareTo(dataSetDateFrom) >= 0) //searchDate >= dateFrom..means date does not need to be in anyway set up in reverse
                             {
                                 return true;
                             }
