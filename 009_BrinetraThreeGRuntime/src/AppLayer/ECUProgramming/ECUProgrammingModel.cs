@@ -136,10 +136,9 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.ECUProgramming
                 error = _ecuSystem.Open(true);
                 if (error != null)
                 {
-                    // If opening fails, all comms are closed and the close result replaces the
-                    // open error, so a clean close returns null even though the open failed;
-                    // callers then go on with comms not running.
-                    error = _sessionMgr.CloseAllComms();
+                    // If opening fails, all comms are closed and the open error is kept, so
+                    // callers do not go on with comms not running.
+                    _sessionMgr.CloseAllComms();
                 }
                 else
                 {
@@ -261,13 +260,22 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.ECUProgramming
 
         public Error StopDownloadProcess()
         {
-            if (null != _ecuSystem)
+            if ((null != _ecuSystem)
+            && (null != _ecuSystem.Downloader))
             {
-                // This line assumes Downloader is not null whenever _ecuSystem is not null; unlike
-                // the other methods it does not check.
-                _ecuSystem.Downloader.PreDownload.UserCancelledDownload = true;
-                _ecuSystem.Downloader.Download.UserCancelledDownload = true;
-                _ecuSystem.Downloader.PostDownload.UserCancelledDownload = true;
+                // Each stage is optional, so only stages that exist are flagged as cancelled.
+                if (null != _ecuSystem.Downloader.PreDownload)
+                {
+                    _ecuSystem.Downloader.PreDownload.UserCancelledDownload = true;
+                }
+                if (null != _ecuSystem.Downloader.Download)
+                {
+                    _ecuSystem.Downloader.Download.UserCancelledDownload = true;
+                }
+                if (null != _ecuSystem.Downloader.PostDownload)
+                {
+                    _ecuSystem.Downloader.PostDownload.UserCancelledDownload = true;
+                }
             }
 
             UnRegisterProgrammingStatusUpdates();
