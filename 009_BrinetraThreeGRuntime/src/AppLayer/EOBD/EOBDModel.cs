@@ -335,8 +335,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EOBD
             allMode08TIDs = new Dictionary<int, List<EOBDItemID>>();
             Error error;
             // On any failure the comms state is checked and all sessions are closed if comms have
-            // dropped; the returned error is then the CheckCommsActive result, replacing the
-            // original one.
+            // dropped; the original error is returned.
             if ((error = ObtainECUSystem()) == null)
             {
                 if ((error = _ecuSystem.Services.ObtainSupportedOnBoardSystemTestsOrComponents(ref retmsg)) == null)
@@ -355,7 +354,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EOBD
                 }
                 else
                 {
-                    if ((error = _ecuSystem.Services.CheckCommsActive()) != null)
+                    if (_ecuSystem.Services.CheckCommsActive() != null)
                     {
                         _sessionMgr.CloseAllComms();
                     }
@@ -363,7 +362,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EOBD
             }
             else
             {
-                if ((error = _ecuSystem.Services.CheckCommsActive()) != null)
+                if (_ecuSystem != null && _ecuSystem.Services != null && _ecuSystem.Services.CheckCommsActive() != null)
                 {
                     _sessionMgr.CloseAllComms();
                 }
