@@ -6,7 +6,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.FaultCodes
 {
     /// <summary>
     /// Immutable identity of an ECU, made of manufacturer, ECU and variant GUIDs; it is compared
-    /// only through the typed Equals and the operators.
+    /// by value through Equals and the operators.
     /// </summary>
     public class EcuTriplet
     {
@@ -54,10 +54,9 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.FaultCodes
 
         public override bool Equals(object obj)
         {
-            // Calling this always throws, so the type cannot be compared through object equality,
-            // for example by default collection comparers.
-            throw new System.Exception(
-                "This method should not be in use as this will not allow for value comparison");
+            // Compares by value when obj is a triplet, so default collection comparers work.
+            EcuTriplet other = obj as EcuTriplet;
+            return (object)other != null && Equals(other);
         }
 
         public bool Equals(EcuTriplet other)
@@ -73,19 +72,16 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.FaultCodes
 
         public override int GetHashCode()
         {
-            // Calling this always throws, so the type cannot be used as a Dictionary key or
-            // HashSet element.
-            throw new System.Exception(
-                "This method should not be in use as this will not allow for value comparison");
+            // Combines the three GUIDs, consistent with Equals.
+            return unchecked(manId.GetHashCode() ^ (ecuId.GetHashCode() * 397) ^ (varId.GetHashCode() * 31));
         }
 
         public static bool operator ==(EcuTriplet a, EcuTriplet b)
         {
-            // Any null operand makes == false, even when both are null, so null checks must use a
-            // cast to object or ReferenceEquals.
+            // Two null references are equal; a single null operand makes == false.
             if (((object)a == null) || ((object)b == null))
             {
-                return false;
+                return (object)a == null && (object)b == null;
             }
 
             return a.Equals(b);
@@ -93,7 +89,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.FaultCodes
 
         public static bool operator !=(EcuTriplet a, EcuTriplet b)
         {
-            // Because == treats null specially, two null references compare as not equal.
+            // The negation of ==, so two null references are not unequal.
             return !(a == b);
         }
     }
