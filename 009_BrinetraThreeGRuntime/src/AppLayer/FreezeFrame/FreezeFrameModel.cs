@@ -95,7 +95,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.FreezeFrame
                                 // Freeze Frame reading failed
                                 _sessionMgr.CloseAllComms();
 
-                                if (ErrorHandlingModel.Instance.HandleError(error) != ErrorHandlingReturnStatus.RETRY)
+                                if (ErrorHandlingModel.Instance.HandleError(error) == ErrorHandlingReturnStatus.RETRY)
                                 {
                                     retry = true;
                                 }
@@ -106,7 +106,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.FreezeFrame
                             // Obtaining the supported data items for Freeze Frame failed
                             _sessionMgr.CloseAllComms();
 
-                            if (ErrorHandlingModel.Instance.HandleError(error) != ErrorHandlingReturnStatus.RETRY)
+                            if (ErrorHandlingModel.Instance.HandleError(error) == ErrorHandlingReturnStatus.RETRY)
                             {
                                 retry = true;
                             }
@@ -117,7 +117,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.FreezeFrame
                         // Starting communication failed
                         _sessionMgr.CloseAllComms();
 
-                        if (ErrorHandlingModel.Instance.HandleError(error) != ErrorHandlingReturnStatus.RETRY)
+                        if (ErrorHandlingModel.Instance.HandleError(error) == ErrorHandlingReturnStatus.RETRY)
                         {
                             retry = true;
                         }
@@ -183,7 +183,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.FreezeFrame
                             // Freeze Frame reading failed
                             _sessionMgr.CloseAllComms();
 
-                            if (ErrorHandlingModel.Instance.HandleError(error) != ErrorHandlingReturnStatus.RETRY)
+                            if (ErrorHandlingModel.Instance.HandleError(error) == ErrorHandlingReturnStatus.RETRY)
                             {
                                 retry = true;
                             }
@@ -198,7 +198,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.FreezeFrame
                     {
                         // Obtaining the supported dataitems for Freeze frame failed
                         _sessionMgr.CloseAllComms();
-                        if (ErrorHandlingModel.Instance.HandleError(error) != ErrorHandlingReturnStatus.RETRY)
+                        if (ErrorHandlingModel.Instance.HandleError(error) == ErrorHandlingReturnStatus.RETRY)
                         {
                             retry = true;
                         }
