@@ -374,7 +374,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework
             if (findNode is FormNode && nodeID != _currentlydisplayedNodeId)
             {
                 // if a node is already displayed, remove it
-                if (panelBody.Controls.Count > 0)
+                if (panelBody.Controls.Count > 0 && !(findNode is AssignmentNode))
                 {
                     foreach (Control ctrl in panelBody.Controls)
                     {
