@@ -38,9 +38,9 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.
         {
             FaultClearFormNode node = selectedNode as FaultClearFormNode;
             FaultClearFormNode newFormNode = newNode as FaultClearFormNode;
-            // SystemList is not copied here, so the clone keeps its own new SystemsString unless
-            // the base copies it.
+            // SystemList is copied after the base clone so the clone clears the same systems.
             newFormNode = base.CloneNode(node, newFormNode) as FaultClearFormNode;
+            newFormNode.SystemList = new SystemsString { Systems = node.SystemList.Systems };
 
             return newFormNode;
         }
