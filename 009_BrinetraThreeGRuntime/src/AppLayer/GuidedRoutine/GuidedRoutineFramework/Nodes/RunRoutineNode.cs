@@ -746,6 +746,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.
                 // Marked not connected before the attempt, so a failed obtain leaves the status
                 // accurate.
                 ErrorHandlingModel.Instance.DeviceStatus = DeviceStatus.NotConnected;
+                this._sessionManager = SessionManager.Instance;
                 ecuSystem = this._sessionManager.ObtainECUSystem(sysId, ecuId, startComms, out localError);
                 ErrorHandlingModel.Instance.DeviceInUse = this._sessionManager.SelectedDevice;
 
