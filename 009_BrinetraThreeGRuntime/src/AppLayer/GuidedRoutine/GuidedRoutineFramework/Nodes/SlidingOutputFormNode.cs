@@ -75,7 +75,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.
             Type serviceType = null;
             IDBData db = DBData.Instance;
             // Nothing is sent unless the ECU system exists and its comms are running. A failure
-            // here is dropped silently, without raising ErrorEvent.
+            // here raises ErrorEvent from CreateEcuSystem.
             if (CreateEcuSystem())
             {
                 // Get the service object
@@ -238,6 +238,11 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.
             else
             {
                 created = false;
+            }
+
+            if (error != null && this.ErrorEvent != null)
+            {
+                this.ErrorEvent(this, new ErrorEventArgs(new ErrorEventData(error)));
             }
 
             return created;
