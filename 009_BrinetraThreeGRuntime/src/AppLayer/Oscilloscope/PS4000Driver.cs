@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.InteropServices;
 using System.Text;
 
@@ -688,6 +689,16 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.Oscilloscope
         private bool _disposed = false;
 
         /// <summary>
+        /// Sample buffers held in place while the driver may write into them, one per channel.
+        /// </summary>
+        private readonly Dictionary<Channel, GCHandle> _pinnedBuffers = new Dictionary<Channel, GCHandle>();
+
+        /// <summary>
+        /// Unmanaged slot holding the block callback parameter until the driver invokes the callback.
+        /// </summary>
+        private IntPtr _blockParameter = IntPtr.Zero;
+
+        /// <summary>
         /// Used both as the StringBuilder capacity and as the length reported to the driver. An
         /// info string can therefore hold at most 255 characters.
         /// </summary>
@@ -741,6 +752,9 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.Oscilloscope
         /// </summary>
         [DllImport(_DRIVER_FILENAME, EntryPoint = "ps4000RunBlock")]
         private static extern ErrorCode ps4000RunBlock( Int16 handle, Int32 numPreTriggerSamples, Int32 numPostTriggerSamples, uint timebase, Int16 oversample, ref Int32 timeIndisposedMs, UInt16 segmentIndex, ps4000BlockReady BlockReadyFunction, ref IntPtr parameter );
+
+        [DllImport(_DRIVER_FILENAME, EntryPoint = "ps4000RunBlock")]
+        private static extern ErrorCode ps4000RunBlock( Int16 handle, Int32 numPreTriggerSamples, Int32 numPostTriggerSamples, uint timebase, Int16 oversample, ref Int32 timeIndisposedMs, UInt16 segmentIndex, ps4000BlockReady BlockReadyFunction, IntPtr parameter );
 
         [DllImport(_DRIVER_FILENAME, EntryPoint = "ps4000RunStreaming")]
         private static extern ErrorCode ps4000RunStreaming( Int16 handle, ref uint sampleInterval, TimeUnits sampleIntervalTimeUnits, uint maxPreTriggerSamples, uint maxPostTriggerSamples, Int16 autoStop, uint downSampleRatio, uint overviewBufferSize );
@@ -974,7 +988,10 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.Oscilloscope
         public bool RunBlock(Int32 numPreSamples, Int32 numPostSamples, UInt32 timebase, Int16 oversample, ref Int32 timeIndisposedMs, UInt16 segmentIndex, ps4000BlockReady blockReadyFunction, ref IntPtr parameter)
         {
             CheckOpened();
-            this.ScopeErrorCode = ps4000RunBlock(_handle, numPreSamples, numPostSamples, timebase, oversample, ref timeIndisposedMs, segmentIndex, blockReadyFunction, ref parameter);
+            if (_blockParameter == IntPtr.Zero)
+                _blockParameter = Marshal.AllocHGlobal(IntPtr.Size);
+            Marshal.WriteIntPtr(_blockParameter, parameter);
+            this.ScopeErrorCode = ps4000RunBlock(_handle, numPreSamples, numPostSamples, timebase, oversample, ref timeIndisposedMs, segmentIndex, blockReadyFunction, _blockParameter);
             return ScopeErrorCode == ErrorCode.Ok;
         }
         #endregion
@@ -1014,7 +1031,12 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.Oscilloscope
         {
             CheckOpened();
             // bufferLth is the sample count the driver is told the buffer holds.
+            GCHandle previous;
+            bool hadPrevious = _pinnedBuffers.TryGetValue(channel, out previous);
+            _pinnedBuffers[channel] = GCHandle.Alloc(buffer, GCHandleType.Pinned);
             this.ScopeErrorCode = ps4000SetDataBuffer(_handle, (PS4000Driver.Channel)channel, buffer, bufferLth);
+            if (hadPrevious)
+                previous.Free();
             return ScopeErrorCode == ErrorCode.Ok;
         }
         #endregion
@@ -1075,6 +1097,15 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.Oscilloscope
             if (!_disposed)
             {
                 Close();
+
+                foreach (GCHandle pinned in _pinnedBuffers.Values)
+                    pinned.Free();
+                _pinnedBuffers.Clear();
+                if (_blockParameter != IntPtr.Zero)
+                {
+                    Marshal.FreeHGlobal(_blockParameter);
+                    _blockParameter = IntPtr.Zero;
+                }
 
                 _disposed = true;
 
