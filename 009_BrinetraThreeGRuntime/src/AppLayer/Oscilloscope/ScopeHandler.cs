@@ -16,6 +16,8 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.Oscilloscope
     {
         public void Dispose()
         {
+            this.NotExit = false;
+            PS4000PicoScope.ReadingUpdated -= this.PS4000PicoScope_ReadingUpdated;
             if (_scope != null)
             {
                 // Closes the unit but keeps _scope, so a later Initialise reopens the same object.
@@ -144,7 +146,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.Oscilloscope
                 }
                 // The driver is reopened only when the handler asked to retry and the previous
                 // step did not succeed.
-                if (retry)
+                if (retry && !retValue)
                     retValue = this._scope.OpenScope();
             }
             return retValue;
@@ -162,7 +164,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.Oscilloscope
         #region StartScope
         /// <summary>
         /// Each call creates a fresh worker. The catch covers only this setup, because exceptions
-        /// inside DoWork are handled there.
+        /// inside DoWork reach RunWorkerCompleted through its Error property.
         /// </summary>
         public bool StartScope()
         {
@@ -270,6 +272,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.Oscilloscope
             }
             catch 
             {
+                throw;
             }
         }
 
@@ -303,7 +306,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.Oscilloscope
         {
         }
         /// <summary>
-        /// Runs after DoWork ends for any reason, including a swallowed exception, so the static
+        /// Runs after DoWork ends for any reason, including an exception, so the static
         /// event handler is always detached.
         /// </summary>
         private void _waitWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
