@@ -363,14 +363,15 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.RealTime
 
         public Brinetra.ThreeG.DataTypes.Manufacturer SelectedManufacturer
         {
-            // Reads the current engine with no null check, unlike the other members here.
-            get { return this._currentModel.SelectedManufacturer; }
+            // Reads the current engine, or returns the type's default when no engine is current.
+            get { return this._currentModel != null ? this._currentModel.SelectedManufacturer : default(Brinetra.ThreeG.DataTypes.Manufacturer); }
         }
 
         public void UpdateSelectedECUsLiveItems(int ecu)
         {
-            // Calls the current engine with no null check.
-            this._currentModel.UpdateSelectedECUsLiveItems(ecu);
+            // Calls the current engine, if one is current.
+            if (this._currentModel != null)
+                this._currentModel.UpdateSelectedECUsLiveItems(ecu);
         }
 
         public LiveItemSelectionType LiveItemSelectionMode
