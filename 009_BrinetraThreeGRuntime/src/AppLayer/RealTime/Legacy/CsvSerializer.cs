@@ -52,7 +52,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.RealTime.Legacy
                 {
                     // dump data heading info
                     // dataframe headers start with a ';'
-                    if (row[0] == ';')
+                    if (row.Length > 0 && row[0] == ';')
                     {
                         string[] items = row.Substring(1).Split(',');
 
