@@ -163,16 +163,19 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.RealTime.Legacy
         {
             // if this header reading is not previously recorded then record it!
             Dictionary<int, LiveDataReading> seriesBuff;
-            this._buffers.TryGetValue(item.UniqueId, out seriesBuff);
-
-            // The first time an item is seen it gets a buffer and is recorded, in arrival order,
-            // as a stored item.
-            if (seriesBuff == null)
+            lock (this._shortTermCache)
             {
-                // then it does not exist
-                seriesBuff = new Dictionary<int, LiveDataReading>();
-                this._buffers.Add(item.UniqueId, seriesBuff);
-                this._itemsStored.Add(item);
+                this._buffers.TryGetValue(item.UniqueId, out seriesBuff);
+
+                // The first time an item is seen it gets a buffer and is recorded, in arrival order,
+                // as a stored item.
+                if (seriesBuff == null)
+                {
+                    // then it does not exist
+                    seriesBuff = new Dictionary<int, LiveDataReading>();
+                    this._buffers.Add(item.UniqueId, seriesBuff);
+                    this._itemsStored.Add(item);
+                }
             }
 
             // transfer previous frames readings indiscriminately
@@ -200,6 +203,8 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.RealTime.Legacy
             // Transfer is only started while recording, and only if one is not already running.
             if (!this._fileLoaded && !this.StoreCachedData)
             {
+                // Reset marks the transfer as running before the worker thread starts.
+                this._stopCacheTransferEvent.Reset();
                 TransferCacheDelegate asyncDelegate = new TransferCacheDelegate(this.TransferCache);
                 asyncDelegate.BeginInvoke(null, null);
             }
@@ -211,6 +216,19 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.RealTime.Legacy
             if (this.StoreCachedData)
             {
                 this._stopCacheTransferEvent.Set();
+                // store whatever is still queued, including the frame in progress
+                lock (this._shortTermCache)
+                {
+                    if (this._frameBuffer.Count > 0)
+                    {
+                        this._shortTermCache.Enqueue(new List<LiveDataReading>(this._frameBuffer));
+                        this._frameBuffer.Clear();
+                    }
+                    while (this._shortTermCache.Count > 0)
+                    {
+                        this.AddSample(this._shortTermCache.Dequeue());
+                    }
+                }
             }
 
         }
@@ -220,21 +238,17 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.RealTime.Legacy
 
             try
             {
-                // Reset marks the transfer as running; it is done on the worker thread, so
-                // StoreCachedData may briefly read false right after being set true.
-                this._stopCacheTransferEvent.Reset();
                 while (!this._stopCacheTransferEvent.WaitOne(0, false))
                 {
                     // keep on transferring values into the buffers until the event is signalled indicating that transfer should
                     // stop.
                     while (this._shortTermCache.Count > 0)
                     {
-                        List<LiveDataReading> sample;
                         lock (this._shortTermCache)
                         {
-                            sample = this._shortTermCache.Dequeue();
+                            if (this._shortTermCache.Count > 0)
+                                this.AddSample(this._shortTermCache.Dequeue());
                         }
-                        this.AddSample(sample);
                     }
                     // we would have had our fill for this itteration, sleep for a second before continuing
                     Thread.Sleep(1000);
