@@ -98,6 +98,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.Scalings
             _unit = unit;
             _scaler = perBitScale;
             _offset = offset;
+            _signed = signed;
             _minValue = minValue;
             _maxValue = maxValue;        
         }
@@ -123,6 +124,12 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.Scalings
                 // 20 DegC.
                 eobdScaling.ScaledValue = testValue * eobdScaling.Scaler + eobdScaling.Offset;
             }
+            else
+            {
+                // Signed entries take the raw value as 16-bit two's complement.
+                double signedRaw = testValue > 32767 ? testValue - 65536 : testValue;
+                eobdScaling.ScaledValue = signedRaw * eobdScaling.Scaler + eobdScaling.Offset;
+            }
             return eobdScaling;
         }
         /// <summary>
@@ -142,6 +149,11 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.Scalings
             if (!eobdScaling.Signed)
             {
                 eobdScaling.ScaledValue = testValue * eobdScaling.Scaler + eobdScaling.Offset;
+            }
+            else
+            {
+                double signedRaw = testValue > 32767 ? testValue - 65536 : testValue;
+                eobdScaling.ScaledValue = signedRaw * eobdScaling.Scaler + eobdScaling.Offset;
             }
             return eobdScaling.ScaledValue;
         }
