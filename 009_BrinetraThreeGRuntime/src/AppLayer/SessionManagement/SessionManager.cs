@@ -404,9 +404,18 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.SessionManagement
                 SystemControl sysCtrl = null;
                 if (_systemInventory.Inventory.TryGetValue(ecuId.GetHashCode(), out sysCtrl))
                 {
-                    // This closes every autodetect system without checking IsCommsRunning, before
-                    // the loop below looks for a running one to take its channel from.
-                    error = CheckAndCloseAllOtherComms(ecuId);
+                    // Only other running ECU systems are closed here. Autodetect systems are left
+                    // running so the loop below can take over a matching channel.
+                    lock (this._systemInventoryLock)
+                    {
+                        foreach (SystemControl otherCtrl in _systemInventory.Inventory.Values)
+                        {
+                            if (otherCtrl.ECUID != ecuId && otherCtrl.System.IsCommsRunning)
+                            {
+                                error = CloseSystemComms(otherCtrl, true);
+                            }
+                        }
+                    }
                     ecuSystem = sysCtrl.System;
                 }
                 else
