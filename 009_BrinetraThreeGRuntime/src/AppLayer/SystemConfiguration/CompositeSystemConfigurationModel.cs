@@ -685,7 +685,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.SystemConfiguration
             // ResetVCI.
             if (_currentModel != null)
             {
-                error = _currentModel.ResetVCI();
+                error = _currentModel.StopVCI();
             }
             else
             {
