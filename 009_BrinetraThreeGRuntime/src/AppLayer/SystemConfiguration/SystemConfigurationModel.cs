@@ -319,7 +319,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.SystemConfiguration
             string subject = "MTS1 Bug Report";
             Process process = new Process();
             // Configure the process using the StartInfo properties.
-            process.StartInfo.FileName = String.Format(@"mailto:{0}?subject={1}&body={2}", supportEmailAddress, subject, emailBody);
+            process.StartInfo.FileName = String.Format(@"mailto:{0}?subject={1}&body={2}", supportEmailAddress, subject, Uri.EscapeDataString(emailBody ?? string.Empty));
             process.Start();
         }
 
