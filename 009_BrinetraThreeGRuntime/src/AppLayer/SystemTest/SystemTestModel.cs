@@ -394,9 +394,9 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.SystemTest
                                         ErrorNumberType.SystemTestException, "Try/Catch failure", string.Empty);
                         ErrorHandlingReturnStatus status = ErrorHandlingModel.Instance.HandleError(error);
 
-                        // In the catch branch the condition is reversed: it retries only when the
-                        // handler returns ReportMessage_Only.
-                        if (status == ErrorHandlingReturnStatus.ReportMessage_Only)
+                        // In the catch branch it retries when the handler returns anything other
+                        // than ReportMessage_Only.
+                        if (status != ErrorHandlingReturnStatus.ReportMessage_Only)
                             tryAgain = true;
                     }
 
@@ -471,9 +471,9 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.SystemTest
                                     ErrorNumberType.SystemTestException, "Try/Catch failure", string.Empty);
                     ErrorHandlingReturnStatus handlingStatus = ErrorHandlingModel.Instance.HandleError(error);
 
-                    // As in the other retry loops, an exception retries only on
-                    // ReportMessage_Only, the opposite of the normal error branches.
-                    if (handlingStatus == ErrorHandlingReturnStatus.ReportMessage_Only)
+                    // As in the normal error branches, an exception retries unless the handler
+                    // returns ReportMessage_Only.
+                    if (handlingStatus != ErrorHandlingReturnStatus.ReportMessage_Only)
                         tryAgain = true;
                 }
 
@@ -594,7 +594,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.SystemTest
                                     ErrorNumberType.SystemTestException, "Try/Catch failure", string.Empty);
                     ErrorHandlingReturnStatus handlingStatus = ErrorHandlingModel.Instance.HandleError(error);
 
-                    if (handlingStatus == ErrorHandlingReturnStatus.ReportMessage_Only)
+                    if (handlingStatus != ErrorHandlingReturnStatus.ReportMessage_Only)
                         tryAgain = true;
                 }
 
