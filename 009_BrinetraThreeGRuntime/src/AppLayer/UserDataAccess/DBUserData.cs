@@ -897,6 +897,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.UserDataAccess
             try
             {                                
                 bool newCustomerCreated = false;
+                bool newJobCreated = false;
                 // The address goes first because InsertCustomer and UpdateCustomer store
                 // _Address._ID in Person.AddressID.
                 if (objJob._Customer._Address._ID == 0)
@@ -978,6 +979,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.UserDataAccess
                 {
                     //Insert new job
                     objJob._ID = InsertJob(objJob);
+                    newJobCreated = true;
                 }
                 else
                 {
@@ -987,9 +989,9 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.UserDataAccess
                     }
                 }
 
-                // The JobCustomer row is written only when this call inserted the customer. It
-                // needs both the customer ID and the job ID, so it comes last.
-                if (newCustomerCreated)
+                // The JobCustomer row is written only when this call inserted the customer or the
+                // job. It needs both the customer ID and the job ID, so it comes last.
+                if (newCustomerCreated || newJobCreated)
                 {
                     InsertJobCustomer(objJob);
                 }
