@@ -371,11 +371,15 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.VehicleConfiguration
 
             if (myError == null)
             {
-                // Every block is written even if an earlier one failed; only the last write's
+                // Every block is written even if an earlier one failed; the first write's
                 // error is returned.
                 foreach(KeyValuePair<byte, byte[]> cp in configMessages)
                 {
-                    myError = _ecuSystem.Services.WriteData(cp.Key, cp.Value);
+                    Error writeError = _ecuSystem.Services.WriteData(cp.Key, cp.Value);
+                    if (myError == null)
+                    {
+                        myError = writeError;
+                    }
                 }
             }
             else
