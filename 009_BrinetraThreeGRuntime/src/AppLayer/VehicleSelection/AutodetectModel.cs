@@ -31,7 +31,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection
         private bool _isFailure;
         /// <summary>
         /// Created unsignalled. ProcessStep for a UserInputStep resets it and blocks on it, and
-        /// ResponseSelected sets it once the user has picked an item from the list.
+        /// ResponseSelected sets it once the user has answered the list, or AbortSignal sets it.
         /// </summary>
         private readonly ManualResetEvent _userInputWaitEvent = new ManualResetEvent(false);
         /// <summary>
@@ -72,9 +72,22 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection
             get; set;
         }
 
+        private volatile bool _abortSignal;
+
         public bool AbortSignal
         {
-            get; set;
+            get
+            {
+                return _abortSignal;
+            }
+            set
+            {
+                _abortSignal = value;
+                if (value)
+                {
+                    _userInputWaitEvent.Set();
+                }
+            }
         }
         #endregion
 
@@ -94,8 +107,8 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection
 
             string displayText = string.Empty;
 
-            // AbortSignal is only checked between steps, so a step that is blocked waiting for
-            // user input is not interrupted by it.
+            // AbortSignal is checked between steps, and setting it also releases a step that is
+            // blocked waiting for user input.
             while (!AbortSignal && !processingComplete && currentStep != null)
             {
                 error = ProcessStep(currentStep, out nextStep, out detectedEcu, out displayText, out processingComplete);
@@ -277,8 +290,12 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection
                 if (response.ResponseType == FeedbackEventResponseType.ListSelect)
                 {
                     _userInputResponse = response.Caption;
-                    // Releases the worker thread blocked in the user-input step. Response types
-                    // other than ListSelect leave it waiting.
+                    // Releases the worker thread blocked in the user-input step.
+                    _userInputWaitEvent.Set();
+                }
+                else if (response.ResponseType != FeedbackEventResponseType.Ok)
+                {
+                    // Any other answer to the list releases the wait with no choice made.
                     _userInputWaitEvent.Set();
                 }
 
@@ -529,9 +546,12 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection
             _userInputResponse = null;
             _userInputWaitEvent.Reset();
             SendFeedbackListSelectMsg(currentStep.DisplayText, reponseDisplayList);
-            // Blocks with no timeout until ResponseSelected is called. A choice that matches no
-            // entry leaves both results unset, which ends the loop.
-            _userInputWaitEvent.WaitOne();
+            // Blocks with no timeout until ResponseSelected is called or AbortSignal is set. A
+            // choice that matches no entry leaves both results unset, which ends the loop.
+            if (!AbortSignal)
+            {
+                _userInputWaitEvent.WaitOne();
+            }
 
             for (int i = 0; i < lookupTableData.Count; i++)
             {
