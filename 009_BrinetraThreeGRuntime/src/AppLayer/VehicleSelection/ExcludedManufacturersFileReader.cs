@@ -18,6 +18,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection
 
         private static List<string> _excludedManufacturers = new List<string>();
         private static bool _manufacturersLoaded = false;
+        private static string _loadedLocationCode = null;
 
         private static List<string> _excludedHealthCheckManufacturers = new List<string>();
         private static bool _healthCheckManufacturersLoaded = false;
@@ -25,10 +26,11 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection
 
         public static List<string> GetExcludedManufacturersList()
         {
-            if (!_manufacturersLoaded)
+            if (!_manufacturersLoaded || _loadedLocationCode != null)
             {
                 _excludedManufacturers =
                     GetExcludedList(_ExcludedManufacurersFileLocation);
+                _loadedLocationCode = null;
                 _manufacturersLoaded = true;
             }
             return _excludedManufacturers;
@@ -36,10 +38,11 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection
 
         public static List<string> GetExcludedManufacturersList(string locationCode)
         {
-            if (!_manufacturersLoaded)
+            if (!_manufacturersLoaded || _loadedLocationCode != locationCode)
             {
                 _excludedManufacturers =
                     GetExcludedList(_ExcludedManufacurersFileLocation, locationCode);
+                _loadedLocationCode = locationCode;
                 _manufacturersLoaded = true;
             }
             return _excludedManufacturers;
@@ -133,12 +136,14 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection
                     using (XmlReader xreader = XmlReader.Create(fileName, settings))
                     {
 
-                        xreader.ReadToFollowing("ExcludeByLocation");
-
-                        xreader.ReadToDescendant(locationCode);
-                        while ((xreader.ReadToFollowing("ManufacturerName")))
+                        if (xreader.ReadToFollowing("ExcludeByLocation") && xreader.ReadToDescendant(locationCode))
                         {
-                            returnedList.Add(xreader.GetAttribute("Name").ToLower().Trim());
+                            XmlReader subtree = xreader.ReadSubtree();
+                            while ((subtree.ReadToFollowing("ManufacturerName")))
+                            {
+                                returnedList.Add(subtree.GetAttribute("Name").ToLower().Trim());
+                            }
+                            subtree.Close();
                         }
                         xreader.Close(); 
 
