@@ -142,7 +142,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection
         /// <returns>Index of item in history list</returns>
         private int ItemExistsInHistoryList(List<MenuItem3G> selectedMenuItems)
         {
-            for (int i = 0; i < historyList.Count; i++)
+            for (int i = 1; i < historyList.Count; i++)
             {
                 bool match = true;
                 int j = 0;
