@@ -434,11 +434,11 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection
             {
                 if (_menuStack.Count > 0)
                 {
-                    // The type of the level being left is recorded before it is popped.
-                    _menuListType = _menuStack.Peek().TypeOfMenuItem;
+                    // The type of the level now displayed is recorded after the pop.
                     _menuStack.Pop();
 
                     MenuList currentMenuList = _menuStack.Peek();
+                    _menuListType = currentMenuList.TypeOfMenuItem;
                 }
 
                 // The last selection is dropped so the selection list stays one entry per level
@@ -594,12 +594,20 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection
                     // example an ECU list. Selections already made are kept.
                     if (currentList.TypeOfMenuItem == MenuListType.MANUFACTURER)
                     {
+                        bool bFound = false;
                         foreach (MenuItem3G menuSelectionItem in currentList.MenuItems)
                         {
                             if (menuSelectionItem.MenuItemMnemonic == oneMnemonic)
                             {
                                 this.MenuDownSelected(menuSelectionItem);
+                                bFound = true;
                             }
+                        }
+
+                        if (!bFound)
+                        {
+                            bRetVal = false;
+                            break;
                         }
                     }
                     else
