@@ -657,7 +657,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection
             try
             {
                 // When the mnemonics do not resolve to a full path, the menu goes back to the top
-                // rather than staying part way. The ECU check is skipped in that case.
+                // rather than staying part way. The ECU check still runs in that case.
                 if (_menuManager.AutoSelectMenu(selectionMnemonics))
                 {
                     CheckIfECUSelectionChanged();
@@ -667,6 +667,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection
                 else
                 {
                     _menuManager.ResetMenuSystem();
+                    CheckIfECUSelectionChanged();
                     UpdateHubVehicleSelectionPath();
                     MenuStateChanged();
                 }
