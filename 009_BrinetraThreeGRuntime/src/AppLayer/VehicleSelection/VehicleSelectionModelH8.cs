@@ -750,6 +750,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection
                 {
                     H8Model.Instance.CanUpdateModel = true;
                     H8Model.Instance.VehicleSelectionInitialise();
+                    _menuSelectionPending = false;
                     this.HandleMenuJump(_pendingApplicationID, _pendingManufacturerID);
                 }
             }
@@ -926,9 +927,11 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection
                     else if (H8Model.Instance.CanReturnToTopLevelMenu)
                     {
                         ret = true;
-                        // The pending ids are left as they were; when the scanner reports it has
+                        // The pending ids are stored; when the scanner reports it has
                         // unwound to the top level, Instance__unwoundToTopLevelMenu replays this
                         // same jump, which then takes the AtTopLevelMenu branch.
+                        _pendingManufacturerID = manufacturerId;
+                        _pendingApplicationID = menuJumpId;
                         _menuSelectionPending = true;
                         H8Model.Instance.ReturnToTopLevelMenu();
 
@@ -1155,6 +1158,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection
         {
             if (this._menuSelectionPending)
             {
+                this._menuSelectionPending = false;
                 HandleMenuJump(_pendingApplicationID, _pendingManufacturerID);
             }
             
