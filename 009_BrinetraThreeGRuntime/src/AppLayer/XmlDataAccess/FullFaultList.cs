@@ -165,7 +165,12 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.XmlDataAccess
                 // The reader is closed only after a successful deserialize. If the XML is
                 // malformed, the exception leaves it open.
                 StreamReader reader = new StreamReader(_newFaultsFile);
-                _qbFullList = (FullFaultList)deserializer.Deserialize(reader);
+                string faultsFile = _newFaultsFile;
+                try {
+                    _qbFullList = (FullFaultList)deserializer.Deserialize(reader);
+                } finally {
+                    _newFaultsFile = faultsFile;
+                }
                 reader.Close();
             }
         }
