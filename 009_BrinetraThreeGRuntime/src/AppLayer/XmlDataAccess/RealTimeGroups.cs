@@ -70,6 +70,9 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.XmlDataAccess
 
             // Deserialize xml file
             DeserializeRtdGrpXml();
+            if (_qbRtGroups == null) {
+                return returnList;
+            }
 
             // Cycle through the systems / groups and obtain items
             foreach (RealTimeSystemGroups rtGroup in _qbRtGroups.RealTimeGroup) {
