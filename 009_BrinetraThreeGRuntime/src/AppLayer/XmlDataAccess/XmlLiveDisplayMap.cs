@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 using System.Xml.Schema;
 using System.Xml.Serialization;
@@ -142,11 +143,10 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.XmlDataAccess
         {
             _mnemonic = reader.GetAttribute("Mnemonic");
             _fkId = Convert.ToInt32(reader.GetAttribute("FK_LiveItemMap"));
-            // Both parsing and the ToString calls in WriteXml use the current culture, so a value
-            // like 1.5 may be stored as "1,5". A file written under one culture may not read under
-            // another.
-            _minValue = Convert.ToDouble(reader.GetAttribute("MinValue"));
-            _maxValue = Convert.ToDouble(reader.GetAttribute("MaxValue"));
+            // WriteXml stores limits with the invariant culture. Values written earlier under the
+            // current culture, like "1,5", are still read through the current culture.
+            _minValue = ParseLimit(reader.GetAttribute("MinValue"));
+            _maxValue = ParseLimit(reader.GetAttribute("MaxValue"));
             _mapValue = Convert.ToInt32(reader.GetAttribute("MapValue"));
             _displayOrder = Convert.ToInt32(reader.GetAttribute("DisplayOrder"));
             _displayText = reader.GetAttribute("Text");
@@ -165,11 +165,24 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.XmlDataAccess
             // These names must stay equal to those in ReadXml for written files to load back.
             writer.WriteAttributeString("FK_LiveItemMap", FkId.ToString());
             writer.WriteAttributeString("Mnemonic", Mnemonic);
-            writer.WriteAttributeString("MinValue", MinValue.ToString());
-            writer.WriteAttributeString("MaxValue", MaxValue.ToString());
+            writer.WriteAttributeString("MinValue", MinValue.ToString(CultureInfo.InvariantCulture));
+            writer.WriteAttributeString("MaxValue", MaxValue.ToString(CultureInfo.InvariantCulture));
             writer.WriteAttributeString("MapValue", MapValue.ToString());
             writer.WriteAttributeString("DisplayOrder", DisplayOrder.ToString());
             writer.WriteAttributeString("Text", DisplayText);
+        }
+
+        /// <summary>
+        /// Parses a limit written with the invariant culture, or else with the current culture
+        /// </summary>
+        /// <param name="text"></param>
+        /// <returns></returns>
+        private static double ParseLimit(string text)
+        {
+            double value;
+            if (double.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value))
+                return value;
+            return Convert.ToDouble(text);
         }
         #endregion
     }
