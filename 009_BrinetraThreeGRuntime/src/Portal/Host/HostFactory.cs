@@ -18,6 +18,7 @@ namespace Brinetra.ThreeG.Runtime.Portal.Host
     {
         private delegate void UnhandledException(System.Exception e);
         private static Form _mainForm;
+        private static Mutex _instanceMutex;
 
         /// <summary>
         /// Sets the default language of the application.
@@ -71,6 +72,7 @@ namespace Brinetra.ThreeG.Runtime.Portal.Host
 
             // Ensure that only one instance can ever run
 	        Mutex m = new Mutex(true, Process.GetCurrentProcess().ProcessName);
+            _instanceMutex = m;
             // A zero timeout returns at once instead of waiting; when another instance holds the
             // mutex, a message is shown and null is returned, so the caller must handle a null
             // context.
