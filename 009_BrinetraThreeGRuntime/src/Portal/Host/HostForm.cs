@@ -542,6 +542,7 @@ namespace Brinetra.ThreeG.Runtime.Portal.Host
                     else
                     {
                         MessageBox.Show("Not an SELLATIX Plugin".Replace("<%=TABNAME%>", enTabCurrent.Name));
+                        continue;
                     }
 
                     //Add the created tab with controls to the tab list
@@ -861,8 +862,8 @@ namespace Brinetra.ThreeG.Runtime.Portal.Host
             }
 
             // This would throw if _tabControlList were null, because only the block above checks
-            // it. Every page's control is cast to PlugInBase, so a non-plugin tab would throw
-            // here.
+            // it. Every page's control is cast to PlugInBase; a non-plugin tab gets no page and no
+            // list entry.
             if (_tabControlList.Count != 0)
             {
                 for (int i = 0; i < kNav.Pages.Count; i++)
