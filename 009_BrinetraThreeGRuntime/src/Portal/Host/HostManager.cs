@@ -26,6 +26,7 @@ namespace Brinetra.ThreeG.Runtime.Portal.Host
         private Host _host = null;
         private Form newSplash = null;
         private Thread splashThread = null;
+        private ManualResetEvent splashReady = new ManualResetEvent(false);
         private bool isLicensed = false;
         private bool displaysReleaseNotes = false;
         private bool updatesFirmware = false;
@@ -258,10 +259,11 @@ namespace Brinetra.ThreeG.Runtime.Portal.Host
 
             if (values.Length == 1)
             {
-                // GetType returns null for an unknown name, and CreateInstance then throws rather
-                // than falling back, ending the splash thread.
-                newSplash = (Form)Activator.CreateInstance(
-                    Assembly.GetEntryAssembly().GetType(values[0]));
+                // GetType returns null for an unknown name, which leaves newSplash null so the
+                // built-in splash is used.
+                Type splashType = Assembly.GetEntryAssembly().GetType(values[0]);
+                if (splashType != null)
+                    newSplash = (Form)Activator.CreateInstance(splashType);
             }
             else if (values.Length == 2 && File.Exists(values[0] + ".dll"))
             {
@@ -274,6 +276,7 @@ namespace Brinetra.ThreeG.Runtime.Portal.Host
                 newSplash = new SplashScreen();
 
             // Allow the splash to show itself
+            newSplash.Shown += delegate { splashReady.Set(); };
             Application.Run(newSplash);
         }
 
@@ -282,6 +285,9 @@ namespace Brinetra.ThreeG.Runtime.Portal.Host
         {
             // The splash only exists once StartSplash has built it on the other thread; if that
             // thread has already ended, the form has no live message loop to Invoke into.
+            while (splashThread.IsAlive && !splashReady.WaitOne(100, false))
+            {
+            }
             if (newSplash != null && splashThread.IsAlive)
             {
                 // Close must run on the splash thread that owns the form, so it is marshalled with
