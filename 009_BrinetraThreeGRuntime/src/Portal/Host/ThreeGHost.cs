@@ -219,15 +219,15 @@ namespace Brinetra.ThreeG.Runtime.Portal.Host
                 switch (messageType)
                 {
                     case FeedbackEventDataMsgType.TimedDisplayMsg:
-                        ShowMessage(string.Format("{0}{1}",LanguageManager.Instance.GetString("GR_KEY_IN_OFF_POSITION"),
-                                                  " (then press OK)") , LanguageManager.Instance.GetString("GR_IGNITION_OFF"), MessageBoxButtons.OK, OmiMessageBoxIcon.Information);
+                        ShowMessage(LanguageManager.Instance.GetString("GR_IGNITION_OFF"), string.Format("{0}{1}",LanguageManager.Instance.GetString("GR_KEY_IN_OFF_POSITION"),
+                                                  " (then press OK)"), MessageBoxButtons.OK, OmiMessageBoxIcon.Information);
                         Application.DoEvents();
                         for (int i = 0; i < (messageData.Timeout) / 1000; i++)
                         {
                             System.Threading.Thread.Sleep(1000);
                         }
-                        ShowMessage(string.Format("{0}{1}", LanguageManager.Instance.GetString("GR_KEY_IN_ON_POSITION_ENGINE_OFF"),
-                                                  " (then press OK)"), LanguageManager.Instance.GetString("GR_IGNITION_ON"), MessageBoxButtons.OK, OmiMessageBoxIcon.Question);
+                        ShowMessage(LanguageManager.Instance.GetString("GR_IGNITION_ON"), string.Format("{0}{1}", LanguageManager.Instance.GetString("GR_KEY_IN_ON_POSITION_ENGINE_OFF"),
+                                                  " (then press OK)"), MessageBoxButtons.OK, OmiMessageBoxIcon.Question);
                         Application.DoEvents();
                         messageData.Fail = false;
                         break;
