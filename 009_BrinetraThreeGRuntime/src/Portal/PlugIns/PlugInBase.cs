@@ -538,7 +538,7 @@ namespace Brinetra.ThreeG.Runtime.Portal.PlugIns
         public void fillPanel(Panel p, PaintEventArgs e)
         {
             int[] hColor = getHeaderColour();
-            using (Graphics g = e.Graphics)
+            Graphics g = e.Graphics;
             {
                 Rectangle headerRect = new Rectangle(0, 0, p.Width, p.Height);
                 // Vertical gradient from white at the top to the configured colour at the bottom
