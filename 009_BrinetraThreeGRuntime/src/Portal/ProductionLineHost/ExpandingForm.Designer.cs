@@ -71,7 +71,7 @@ namespace Brinetra.ThreeG.Runtime.Portal.ProductionLineHost
             this.tableLayoutPanel1.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Absolute, 56F));
             this.tableLayoutPanel1.Controls.Add(this.btnRetry, 1, 0);
             this.tableLayoutPanel1.Controls.Add(this.lblErrorHandleTitle, 0, 0);
-            this.tableLayoutPanel1.Controls.Add(this.wbBrwsrDisplay, 2, 0);
+            this.tableLayoutPanel1.Controls.Add(this.wbBrwsrDisplay, 0, 1);
             this.tableLayoutPanel1.Controls.Add(this.btnStop, 2, 0);
             this.tableLayoutPanel1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tableLayoutPanel1.Location = new System.Drawing.Point(0, 0);
