@@ -33,6 +33,8 @@ namespace Brinetra.ThreeG.Runtime.Portal.ProductionLineHost
 
         static Form _mainForm = null;
 
+        static System.Threading.Mutex _instanceMutex = null;
+
         public static ApplicationContext StartHost()
         {
             ApplicationContext returnValue = null;
@@ -44,6 +46,7 @@ namespace Brinetra.ThreeG.Runtime.Portal.ProductionLineHost
             // The mutex is named after the process name, so a second copy started under the same
             // executable name fails the zero-timeout wait and gets the message.
             System.Threading.Mutex mutex = new System.Threading.Mutex(true, System.Diagnostics.Process.GetCurrentProcess().ProcessName);
+            _instanceMutex = mutex;
             if ((mutex != null) && (mutex.WaitOne(0, false)))
             {
                 SplashScreen _splash = SplashScreen.Instance;
