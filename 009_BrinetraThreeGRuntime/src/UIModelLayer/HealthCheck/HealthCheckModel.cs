@@ -98,11 +98,15 @@ namespace Brinetra.ThreeG.Runtime.UIModelLayer.HealthCheck
 
                 _healthCheckItemsSelectedForScan.Clear();
 
-                // A scan always has at least the EOBD entry to try, even when no list was built
-                // for the make.
+                // A scan has at least the EOBD entry to try, when the database holds one, even
+                // when no list was built for the make.
                 if (_healthCheckItems.Count == 0)
                 {
-                    _healthCheckItems.Add(CreateEobdHealthCheckItem());
+                    var eobdItem = CreateEobdHealthCheckItem();
+                    if (eobdItem != null)
+                    {
+                        _healthCheckItems.Add(eobdItem);
+                    }
                 }
 
                 _faultCodeModel.AllowErrorForm = false;
