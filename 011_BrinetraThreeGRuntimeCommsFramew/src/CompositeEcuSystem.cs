@@ -86,10 +86,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework
         {
             add
             {
-                if (_commsErrorEvent == null)
-                {
-                    _commsErrorEvent += value;
-                }
+                _commsErrorEvent += value;
             }
             remove { _commsErrorEvent -= value; }
         }
@@ -119,10 +116,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework
         {
             add
             {
-                if (_ecuSystemFeedbackEvent == null)
-                {
-                    _ecuSystemFeedbackEvent += value;
-                }
+                _ecuSystemFeedbackEvent += value;
             }
             remove { _ecuSystemFeedbackEvent -= value; }
         }
