@@ -155,6 +155,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Downloader.BlockExtractor
                                     e = segRecord.GetAddress(out addr);
                                     if (e == null)
                                     {
+                                        bExtendedData = true;
                                         block.Address = addr;
                                         bBlockStarted = true;
                                         break;
