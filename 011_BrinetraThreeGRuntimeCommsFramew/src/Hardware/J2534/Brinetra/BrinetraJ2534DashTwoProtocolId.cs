@@ -100,15 +100,15 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Hardware.J2534.Brinetra
         /// </summary>
         CAN_CH1 = 0x9000,
         J1850VPW_CH1 = 0x9080,
-        J1850PWM_CH1 = 0x9160,
-        ISO9141_CH1 = 0x9240,
-        ISO14230_CH1 = 0x9320,
-        ISO15765_CH1 = 0x9400,
+        J1850PWM_CH1 = 0x9100,
+        ISO9141_CH1 = 0x9180,
+        ISO14230_CH1 = 0x9200,
+        ISO15765_CH1 = 0x9280,
 
-        SW_CAN_CAN_CH1 = 0x9480,
-        SW_CAN_ISO15765_CH1 = 0x9560,
+        SW_CAN_CAN_CH1 = 0x9300,
+        SW_CAN_ISO15765_CH1 = 0x9380,
 
-        J2610_CH1 = 0x9640,
+        J2610_CH1 = 0x9400,
         /// <summary>
         /// TP2_0 without a channel suffix also lies in this explicit range.
         /// </summary>
