@@ -78,6 +78,10 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Protocols
             // length at index 3 and the payload from index 4. Any trailing checksum is dropped,
             // and it is not verified here.
             byte responseSize = message[3];
+            if (responseSize > message.Length - 4)
+            {
+                return null;
+            }
             var unwrappedMessage = new byte[responseSize];
             Array.Copy(message.Data, 4, unwrappedMessage, 0, responseSize);
 
