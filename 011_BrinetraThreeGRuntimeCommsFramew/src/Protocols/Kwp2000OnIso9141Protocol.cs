@@ -363,9 +363,9 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Protocols
         /// <returns>The message embedded in the K-Line packet</returns>
         protected Message DecodeKLinePacket(Message message, out bool ok)
         {
-            // Replies shorter than five bytes are rejected before any indexing; the shortest
-            // framing read below needs at least three header bytes plus payload.
-            if (message == null || message.Length < 5)
+            // Replies shorter than two bytes are rejected before any indexing; the shortest
+            // framing read below is a format byte followed by one payload byte.
+            if (message == null || message.Length < 2)
             {
                 ok = false;
                 return new Message();
