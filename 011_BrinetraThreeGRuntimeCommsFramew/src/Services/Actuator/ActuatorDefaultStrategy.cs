@@ -57,13 +57,13 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services.Actuator
         public void Add(ActuatorItem actuatorItem)
         {
             if ((_forceCount == 0 && actuatorItem.ForceCount > 0) ||
-                (_forceCount > actuatorItem.ForceCount))
+                (actuatorItem.ForceCount > 0 && _forceCount > actuatorItem.ForceCount))
             {
                 _forceCount = actuatorItem.ForceCount;
                 _forceCounter = actuatorItem.ForceCount;
             }
             else if ((_timeout == 0 && actuatorItem.Timeout > 0) ||
-                     (_timeout > 0 && _timeout > actuatorItem.Timeout))
+                     (actuatorItem.Timeout > 0 && _timeout > actuatorItem.Timeout))
             {
                 _timeout = actuatorItem.Timeout;
             }
