@@ -50,56 +50,59 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services.Actuator
                 }
             }
 
-            _actuatorMessages = new List<ActuatorMessage>();
-            _actuatorItems = items;
-
-            // Check if pre routines exist and set up for them.
-            InitialisePrePostRoutines(items);
-            // Pre-routines run before any message is built; a failure returns before anything is
-            // forced.
-            Error errorContainer = ExecutePreRoutines();
-            if (errorContainer != null)
+            lock (_processingLock)
             {
-                return errorContainer;
-            }
-            
+                _actuatorMessages = new List<ActuatorMessage>();
+                _actuatorItems = items;
 
-            // Initialise the message group
-            foreach (ActuatorItem actuatorItem in items)
-            {
-                try
+                // Check if pre routines exist and set up for them.
+                InitialisePrePostRoutines(items);
+                // Pre-routines run before any message is built; a failure returns before anything is
+                // forced.
+                Error errorContainer = ExecutePreRoutines();
+                if (errorContainer != null)
                 {
-                    CreateOrMergeAccuatorMessage(actuatorItem);
+                    return errorContainer;
                 }
-                catch (InconsistentDataException ie)
+
+
+                // Initialise the message group
+                foreach (ActuatorItem actuatorItem in items)
                 {
-                    return ie.AsError();
+                    try
+                    {
+                        CreateOrMergeAccuatorMessage(actuatorItem);
+                    }
+                    catch (InconsistentDataException ie)
+                    {
+                        return ie.AsError();
+                    }
                 }
+
+                foreach (ActuatorMessage message in _actuatorMessages)
+                {
+                    message.Strategy.ActuatorStrategyCompletedEvent += Strategy_ActuatorStrategyCompletedEvent;
+                    // The first send happens only for messages whose items ask for a default value
+                    // before forcing.
+                    message.Reset(message.RequiresPreDefaultForceValue);
+                }
+
+
+                // Errors may already be set on items from earlier processing, so they are checked
+                // before sending.
+                errorContainer = CheckAllForError(items);
+                if (errorContainer != null)
+                {
+                    return errorContainer;
+                }
+
+                // Send Messages
+                ProcessToCompletion();
+
+                var error = CheckAllForError(items);
+
+                return error;
             }
-
-            foreach (ActuatorMessage message in _actuatorMessages)
-            {
-                message.Strategy.ActuatorStrategyCompletedEvent += Strategy_ActuatorStrategyCompletedEvent;
-                // The first send happens only for messages whose items ask for a default value
-                // before forcing.
-                message.Reset(message.RequiresPreDefaultForceValue);
-            }
-            
-
-            // Errors may already be set on items from earlier processing, so they are checked
-            // before sending.
-            errorContainer = CheckAllForError(items);
-            if (errorContainer != null)
-            {
-                return errorContainer;
-            }
-
-            // Send Messages
-            ProcessToCompletion();
-            
-            var error = CheckAllForError(items);
-
-            return error;
         }
 
         private void Strategy_ActuatorStrategyCompletedEvent(object sender, EventArgs e)
@@ -214,6 +217,11 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services.Actuator
             
             lock (_processingLock)
             {
+                if (_actuatorMessages == null)
+                {
+                    return null;
+                }
+
                 // Defaults are forced to completion before post-routines run.
                 ForceDefaultActuatorValues(DefaultForceValue.PostActuator);
 
@@ -258,6 +266,8 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services.Actuator
         /// </summary>
         private void InitialisePrePostRoutines(List<ActuatorItem> actItems)
         {
+            _preRoutines.Clear();
+            _postRoutines.Clear();
             foreach (ActuatorItem actItem in actItems)
             {
                 foreach (ActuatorPrePostRoutine routine in actItem.ActuatorPreRoutines)
