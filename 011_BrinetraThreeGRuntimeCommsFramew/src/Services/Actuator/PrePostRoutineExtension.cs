@@ -44,6 +44,10 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services.Actuator
             routine.ErrorContainer = errorContainer;
             // Result is recalculated here, overriding the value set in the ExtendedFunction case.
             routine.CalculatePrePostRoutineResult();
+            if (errorContainer != null)
+            {
+                routine.Result = false;
+            }
             
             return errorContainer;
         }
