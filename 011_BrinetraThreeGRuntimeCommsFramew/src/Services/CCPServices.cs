@@ -495,14 +495,14 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
                 }
                 else
                 {
-                    // If ExchangeId fails and onFailDisconnect is false, null is returned even
-                    // though the exchange failed. If it is true, only the disconnect result is
-                    // returned.
+                    // If ExchangeId fails, its error is returned. If onFailDisconnect is true,
+                    // the station is also disconnected.
+                    error = t.Error;
                     if (onFailDisconnect)
                     {
                         // The disconnect uses the default mode of 0x01 from the single-argument
                         // overload.
-                        error = this.RequestDisconnect(stationAddress);
+                        this.RequestDisconnect(stationAddress);
                     }
                 }
             }
@@ -1235,8 +1235,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
                     // back as the number actually read.
                     result = J2534Dll.PassThruReadMsgs(this._channel.Id.Value, Receivemsgs, ref numMsgs, 100);
 
-                    // At most the first 10 responses are checked, whatever the batch size. A batch
-                    // of 25 responses checks indexes 0 to 9 only.
+                    // Every response read is checked, whatever the batch size.
                     if (numMsgs < 10)
                     {
                         for (int i = 0; i < numMsgs; i++)
@@ -1257,7 +1256,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
                     }
                     else
                     {
-                        for (int i = 0; i < 10; i++)
+                        for (int i = 0; i < numMsgs; i++)
                         {
                             if (Receivemsgs[i].Data[5] != 0)
                             {
