@@ -212,9 +212,12 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
 
         public override Error InitialiseStartReadDataItems(List<LiveDataItem> dataItems)
         {
-            // A new handler is attached on every call and never removed here. Calling this twice
-            // therefore raises each live update twice through this service. Changing
-            // DefaultEcuInstance later leaves the handler attached to the old unit.
+            // Any handler attached by an earlier call, on any unit, is removed first, so each live
+            // update is raised once through this service and only from the current default unit.
+            foreach (Service service in _services.Values)
+            {
+                service.LiveDataUpdateEvent -= new LiveDataUpdateEventHandler(CompositeService_LiveDataUpdateEvent);
+            }
             _services[DefaultEcuInstance].LiveDataUpdateEvent += new LiveDataUpdateEventHandler(CompositeService_LiveDataUpdateEvent);            
             // The handler is attached before the read starts, so updates raised as soon as reading
             // begins are not missed.
@@ -394,9 +397,10 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
 
         public override Error StartForceDataItems(List<Brinetra.ThreeG.DataTypes.ForceDataItem> dataItems, Dictionary<Guid,byte[]> updateValues)
         {
-            // As with live data, each call adds another handler that is never removed, so repeated
-            // starts repeat every force update. The subscription is made before the start so early
+            // Any handler attached by an earlier call is removed first, so repeated starts raise
+            // each force update once. The subscription is made before the start so early
             // updates are received.
+            _services[DefaultEcuInstance].ForceUpdateEvent -= new ForceUpdateEventHandler(CompositeService_ForceDataUpdateEvent);
             _services[DefaultEcuInstance].ForceUpdateEvent += new ForceUpdateEventHandler(CompositeService_ForceDataUpdateEvent);
             return _services[DefaultEcuInstance].StartForceDataItems(dataItems, updateValues);
         }
