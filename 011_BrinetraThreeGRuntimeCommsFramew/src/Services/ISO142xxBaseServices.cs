@@ -476,7 +476,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
         [ThreeGInfo(ThreeGInfoAttribute.ThreeGInfoTypeEnum.ServicesTransactions)]
         public virtual Transaction DynamicallyDefineDataId(DynamicallyDefineDataIdMode dynamicallyDefineDataIdMode)
         {
-            return DoServiceTransaction((byte)Brinetra.ThreeG.Runtime.CommsFramework.Services.ISO142xxBaseServices.ServiceID.ReadDataByLocalIdentifier, ai, (int)_dataOffset, new byte[]{0xF0});
+            return DoServiceTransaction((byte)Brinetra.ThreeG.Runtime.CommsFramework.Services.ISO142xxBaseServices.ServiceID.DynamicallyDefineLocalIdentifier, ai, (int)_dataOffset, new byte[]{(byte)dynamicallyDefineDataIdMode});
         }
 
         /// <summary>
@@ -641,9 +641,12 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
         public override Error ReadData(int id, int length, out byte[] data)
         {
             // The hex text gives one byte for each pair of digits. For example 0xF190 gives "F190"
-            // and the bytes { 0xF1, 0x90 }, so the identifier is sent big-endian with no fixed
-            // width.
-            byte[] didByte = ConvertUtil.ToByteArray(id.ToString("X2"));
+            // and the bytes { 0xF1, 0x90 }, so the identifier is sent big-endian in at least two
+            // bytes.
+            string didHex = id.ToString("X4");
+            if (didHex.Length % 2 != 0)
+                didHex = "0" + didHex;
+            byte[] didByte = ConvertUtil.ToByteArray(didHex);
             Transaction t = this.ReadDataByIdentifier(didByte);
             data = t.PayloadData;
             return t.Error;
