@@ -94,7 +94,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
             }
             // If the decode failed, transaction still refers to the earlier request, and its error
             // is checked below.
-            if (error == null)
+            if (error == null && transaction.Error == null)
             {
                 // We need to get the details of what faults were set last cycle
                 transaction = RequestEmissionRelatedDTCsLastTestOrCycle();
