@@ -818,7 +818,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Simulation
                     // Every matching response applies its condition update, even ones later
                     // skipped because their mnemonic differs. Updates are made in list order, so
                     // the last one wins.
-                    if (!string.IsNullOrEmpty(response.Response.ConditionName) && !string.IsNullOrEmpty(response.Response.ConditionName))
+                    if (!string.IsNullOrEmpty(response.Response.ConditionName) && !string.IsNullOrEmpty(response.Response.NewConditionValue))
                     {
                         _conditionValues[response.Response.ConditionName] = response.Response.NewConditionValue;
                     }
