@@ -26,8 +26,8 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
         static bool m_bThreadKeepGoing = true;
         static bool m_bEnabled = false;
         /// <summary>
-        /// The first true starts the writer thread exactly once. Setting false pauses writing but
-        /// does not stop the thread.
+        /// The first true starts the writer thread, and again after a Dispose has stopped it. Setting
+        /// false pauses writing but does not stop the thread.
         /// </summary>
         static public bool Enabled
         {
@@ -37,15 +37,22 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
             }
             set
             {
-                if (value && !m_bThreadCreated)
+                lock (logLock)
                 {
-                    Thread logThread = new Thread(LogLoop);
-                    logThread.IsBackground = true;
-                    logThread.Name = "Scan Log Thread";
-                    logThread.Start();
-                    m_bThreadCreated = true;
+                    if (value)
+                    {
+                        m_bThreadKeepGoing = true;
+                    }
+                    if (value && !m_bThreadCreated)
+                    {
+                        Thread logThread = new Thread(LogLoop);
+                        logThread.IsBackground = true;
+                        logThread.Name = "Scan Log Thread";
+                        logThread.Start();
+                        m_bThreadCreated = true;
+                    }
+                    m_bEnabled = value;
                 }
-                m_bEnabled = value;
             }
         }
 
@@ -65,7 +72,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
 
         static public void LogLoop()
         {
-            while (m_bThreadKeepGoing)
+            while (KeepRunning())
             {
                 while (Enabled)
                 {
@@ -73,6 +80,8 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
                     // stay queued until logging is enabled again.
                     if (logQueue.Count > 0)
                     {
+                        try
+                        {
                         sw = new StreamWriter(_sLogFile, true);
                         sw.AutoFlush = true;
                         do
@@ -86,11 +95,34 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
                             }
                             sw.WriteLine(logMsg);
                         } while (logQueue.Count > 0);
-                        sw.Close();
+                        }
+                        catch (IOException)
+                        {
+                        }
+                        finally
+                        {
+                            if (sw != null)
+                            {
+                                sw.Close();
+                                sw = null;
+                            }
+                        }
                     }
                     Thread.Sleep(1000);
                 }
                 Thread.Sleep(1000);
+            }
+        }
+
+        private static bool KeepRunning()
+        {
+            lock (logLock)
+            {
+                if (!m_bThreadKeepGoing)
+                {
+                    m_bThreadCreated = false;
+                }
+                return m_bThreadKeepGoing;
             }
         }
 
