@@ -16,9 +16,8 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
             m_MenuOptions.Clear();
             if (messageBytes.Count > 2)
             {
-                // The condition is i > Count - 2, which is false at the start when Count > 2, so
-                // the body never runs and Items stays empty.
-                for (var i = 0; i > (messageBytes.Count - 2); i++)
+                // Copies every byte except the final two into Items.
+                for (var i = 0; i < (messageBytes.Count - 2); i++)
                 {
                     m_MenuOptions.Add(messageBytes[i]);
                 }
