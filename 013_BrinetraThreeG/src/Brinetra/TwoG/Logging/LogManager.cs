@@ -220,7 +220,7 @@ namespace Brinetra.TwoG.Logging
                     if (bAddFooter)
                     {
                         m_Logger.FilePath = sFile;
-                        XMLData = m_sXMLFooter;
+                        XMLHeader = m_sXMLFooter;
                     }
                 }
             }
