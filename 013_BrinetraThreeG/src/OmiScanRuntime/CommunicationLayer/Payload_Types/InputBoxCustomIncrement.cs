@@ -1,6 +1,7 @@
 namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types
 {
     using System.Collections.Generic;
+    using System.Globalization;
 
     /// <summary>
     ///  The SELLATIX input box increment payload type.
@@ -21,9 +22,9 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types
             // The increment is the zero-terminated string following the max value.
             int iNewIdx = base.ParseMsg(messageBytes);
             decimal output;
-            // An unparsable increment gives zero, not an error. The parse uses the current
-            // culture, so a decimal separator different from the system's may fail.
-            decimal.TryParse(ScanMath.stringFromZeroTermBytes(messageBytes, iNewIdx, out iNewIdx, true), out output);
+            // An unparsable increment gives zero, not an error. The parse uses the invariant
+            // culture, so the device's dot decimal separator is read the same on every system.
+            decimal.TryParse(ScanMath.stringFromZeroTermBytes(messageBytes, iNewIdx, out iNewIdx, true), NumberStyles.Number, CultureInfo.InvariantCulture, out output);
             this.InputIncrement = output;
         }
         #endregion Constructor
