@@ -38,7 +38,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types
                         this.FormBaseType = SELLATIXInputBox.enuFormBaseTypes.Date;
 
                         //BYTE 4 to n : item1 - text
-                        TextMultiLang = this.ItemFromMsg(messageBytes, iCharPos, out iCharPos);
+                        TextMultiLang = this.ItemFromMsg(messageBytes, ++iCharPos, out iCharPos);
                     }
                     break;
                 case SELLATIXInputBox.enuPreDefinedTypes.Vin:
