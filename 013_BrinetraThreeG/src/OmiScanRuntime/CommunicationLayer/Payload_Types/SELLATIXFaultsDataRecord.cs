@@ -115,9 +115,9 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types
                     }
                 default:
                     {
-                        // The whole of byte 5 is cast here, status bits included, so these cases
-                        // match only when both status bits are 0.
-                        OmiScanDataFormat format = (OmiScanDataFormat)messageBytes[_faultFormatIdx];
+                        // The status bits are masked off before byte 5 is cast, so these cases
+                        // match whatever the status bits are.
+                        OmiScanDataFormat format = (OmiScanDataFormat)((byte)(messageBytes[_faultFormatIdx] & 0x3F));
                         switch (format)
                         {
                             case OmiScanDataFormat.FREEZE_FRAME_DTC:
@@ -142,7 +142,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types
         private void PopulateFaultList(List<byte> messageBytes, List<IFaultFormatParser> parserList)
         {
             int parserIdx = 0;
-            // The status bits are masked off before choosing a parser, unlike in DTCTypeFromList.
+            // The status bits are masked off before choosing a parser, as in DTCTypeFromList.
             OmiScanDataFormat format = (OmiScanDataFormat)((byte)(messageBytes[_faultFormatIdx] & 0x3F));
 
             while (parserIdx < parserList.Count)
