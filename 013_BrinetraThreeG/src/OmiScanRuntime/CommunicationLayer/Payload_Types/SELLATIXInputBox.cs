@@ -42,9 +42,13 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types
 
             // get the correct parser
             var factory = new SELLATIXInputBoxFactory(messageBytes);
-            // The factory sets no parser for a Debug type or an unknown byte, so reading its
-            // fields then throws.
+            // The factory sets no parser for a Debug type or an unknown byte.
             var parser = factory.InputBoxParser;
+            if (parser == null)
+            {
+                this.Errors.Add("No parser for input box type");
+                return true;
+            }
             this.InputBoxType = parser.InputBoxType;
             this.FormBaseType = parser.FormBaseType;
             this.StringFormat = parser.StringFormat;
@@ -260,9 +264,9 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types
                 LogHelper.AppendXML(strBldr, "StringFormat", StringFormat.ToString());
                 LogHelper.AppendXML(strBldr, "LanguageId", LanguageId.ToString(System.Globalization.CultureInfo.InvariantCulture));
                 LogHelper.AppendXML(strBldr, "Icon", Icon.ToString(System.Globalization.CultureInfo.InvariantCulture));
-                // Throws if TextMultiLang is null, as it is when no parser ran.
-                LogHelper.AppendXML(strBldr, "LookUpId", TextMultiLang.LookUpId.ToString(System.Globalization.CultureInfo.InvariantCulture));
-                LogHelper.AppendXML(strBldr, "Text", TextMultiLang.Text);
+                // TextMultiLang is null when no parser ran or for increment-type boxes.
+                LogHelper.AppendXML(strBldr, "LookUpId", TextMultiLang != null ? TextMultiLang.LookUpId.ToString(System.Globalization.CultureInfo.InvariantCulture) : null);
+                LogHelper.AppendXML(strBldr, "Text", TextMultiLang != null ? TextMultiLang.Text : null);
                 LogHelper.AppendXML(strBldr, "DefaultValue", DefaultValue);
                 LogHelper.AppendXML(strBldr, "UserInputType", UserInputType.ToString());
                 LogHelper.AppendXML(strBldr, "InputMin", InputMin);
