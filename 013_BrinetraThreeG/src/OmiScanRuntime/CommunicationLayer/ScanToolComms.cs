@@ -434,12 +434,20 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
 
         public bool Open(OpenH8DeviceDelegate h8StatusCallBack, uint usbLocation)
         {
+            if (_isOpen)
+            {
+                Close();
+            }
             _usbLocation = usbLocation;
             return Open(h8StatusCallBack);
         }
 
         public bool Open(OpenH8DeviceDelegate h8StatusCallBack, string passThruDescription)
         {
+            if (_isOpen)
+            {
+                Close();
+            }
             _passThruDescription = passThruDescription;
             return Open(h8StatusCallBack);
         }
@@ -595,7 +603,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer
         public void CloseThenOpen()
         {
             _omiscanPort.ClosePort();
-            _omiscanPort.OpenPort();
+            OpenOmiscanPort();
         }
 
         /// <summary>
