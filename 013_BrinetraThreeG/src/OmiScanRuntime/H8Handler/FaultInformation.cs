@@ -247,9 +247,8 @@ namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler
         private void ParseFreezeFrameDTC(OmiScanDtc dtc)
         {
             HasCMid = true;
-            // The two byte CMid covers bytes 0 and 1, and the frame number is read from byte 1,
-            // the same byte as part of the CMid.
-            CMid = ScanMath.IntFrom2ScanBytes(dtc.DTCBytes, 0);
+            // CMid is a single byte at byte 0, and the frame number is read from byte 1.
+            CMid = dtc.DTCBytes[0];
             FrameNumber = dtc.DTCBytes[1];
             TroubleCode = ScanMath.IntFrom2ScanBytes(dtc.DTCBytes, 2);
         }
