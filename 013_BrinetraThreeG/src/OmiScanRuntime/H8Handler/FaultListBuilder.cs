@@ -593,6 +593,11 @@ namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler
                             {
                                 ProcessFaultData();
                             }
+                            else
+                            {
+                                _bPlayBackPaused = false;
+                                _scanTool.PlayBackEnable(true);
+                            }
                         }
                     }
                 }
