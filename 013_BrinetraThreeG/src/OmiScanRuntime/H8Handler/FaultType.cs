@@ -174,9 +174,9 @@ namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler
                     data = FaultInfo.TroubleCode.ToString(CultureInfo.InvariantCulture);
                     break;
                 case FaultDisplayType.BCD:
-                    // The D4 format pads the decimal value with zeros to four digits, so 233
-                    // becomes 0233. It does not recode the value as BCD.
-                    data = FaultInfo.TroubleCode.ToString("D4");
+                    // Each nibble holds one decimal digit, so printing four hex digits shows the
+                    // BCD digits, so 0x0233 becomes 0233.
+                    data = FaultInfo.TroubleCode.ToString("X4");
                     break;
             }
 
