@@ -129,7 +129,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model
         /// <param name="p_iBaudRate"> The required baud rate to communication with the device. Use the following enumeration for values allowed: ReProgrammingDataRate</param>
         public void SetProgramingDataRate(int p_iBaudRate)
         {
-            this._h8StateManager.SetProgramingDataRate(38400);
+            this._h8StateManager.SetProgramingDataRate(p_iBaudRate);
         }
         /// <summary>
         /// returns a list of languages supported by the H8
