@@ -232,9 +232,9 @@ namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model
         }
         public bool IsEcuMenu(List<ScanToolMenuItem> menu)
         {
-            // Requires at least two items, since index 1 is read. A shorter list throws. Only the
+            // A list of fewer than two items is not an ECU menu. Only the
             // second item's level is tested against 254.
-            if (menu[1].MenuId.MenuLevel == 254)
+            if (menu.Count > 1 && menu[1].MenuId.MenuLevel == 254)
             {
                 //If the menu options are not live data related we are looking at a ECU menu
                 foreach (ScanToolMenuItem menuItem in menu)
@@ -590,14 +590,12 @@ namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model
         {
             // Copies references rather than cloning, so the new state and the previous one share
             // the same list and dictionary instances. A Clear or Add in either state is seen by
-            // both. The availability flags are read through the properties, so
-            // DTCReadMenuAvailable and ActuatorMenuAvailable arrive already combined with the lock
-            // flag. If the previous state was locked, both come across as false even after a later
-            // unlock.
+            // both. The read DTC and actuator availability flags are copied from the fields, so
+            // the lock flag is kept separate and a later unlock shows those menus again.
             _h8Position = state._h8Position;
-            _readDtcsAvailable = state.DTCReadMenuAvailable;
+            _readDtcsAvailable = state._readDtcsAvailable;
             _clearDtcsAvailable = state.DTCClearMenuAvailable;
-            _actuatorsAvailable = state.ActuatorMenuAvailable;
+            _actuatorsAvailable = state._actuatorsAvailable;
             _ecuMenuOptionsLocked = state.ECUMenuOptionsLocked;
             _listType = state._listType;
             _omiScanList = state.OmiScanList;
