@@ -876,6 +876,11 @@ namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model
 					ReturnToEcuMenu();
 					return;
 				}
+				else
+				{
+					// already back at the ECU menu inside EOBD, so the initialisation can be issued now
+					PerformOperation(H8Operations.EOBDInitialise);
+				}
 			}
 			else
 			{
