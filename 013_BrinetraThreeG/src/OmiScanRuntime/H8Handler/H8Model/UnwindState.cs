@@ -89,6 +89,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model
                 else
                 {
                     // The ECU menu is passed through on the way to the top level.
+                    H8CurrentPosition = H8Position.AtEcuMenu;
                     _omiScanSession.MenuUp();
                 }
             }
