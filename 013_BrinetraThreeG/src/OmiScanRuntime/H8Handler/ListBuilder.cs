@@ -190,7 +190,12 @@ namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler
                 throw new Exception("Attempted operation on null list object");
             }
             // The first item decides whether the whole list is shown as a result table or a
-            // selection list. An empty list throws here.
+            // selection list. An empty list is passed on as a selection list.
+            if (_itemList.Count == 0)
+            {
+                _listCompleteCallBack(OmiScanListType.List, _itemList);
+                return;
+            }
             ListItem CompleteListItem = _itemList[0].Value as ListItem;
             if (Enum.IsDefined(typeof(ResultListIds), CompleteListItem.ListId))
             {
