@@ -89,7 +89,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler
                 //Check if a list was already complete 
                 if (_liveDataListComplete == true)
                 {
-                    _liveDataList.Clear();
+                    _liveDataList = new List<H8LiveDataItem>();
                 }
                 // Add new item to the list
                 _liveDataList.Add(liveDataItem);
