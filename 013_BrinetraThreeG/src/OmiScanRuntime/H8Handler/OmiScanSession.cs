@@ -651,9 +651,8 @@ namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler
                         List<IScanToolCommand> processedRespones = new List<IScanToolCommand>();
                         foreach (IScanToolCommand cmd in _RecievedCommands)
                         {
-                            // Replies with no registered callback stay in the list. When a
-                            // callback for that command is registered later, it picks up that old
-                            // reply on the next pass.
+                            // Replies are only queued while a callback for that command is
+                            // registered, so a queued reply is matched on the next pass.
                             if (_MessageRecievedCallbackDictionary.ContainsKey(cmd.Command))
                             {
                                 processedRespones.Add(cmd);
@@ -1087,16 +1086,26 @@ namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler
                 // Subscribe to only EnhanceProgram messages.
                 if (e.Command.Command == ScanToolSubCommand.EraseBlock || e.Command.Command == ScanToolSubCommand.EnhanceProgramDataBlock)
                 {
-                    _RecievedCommands.Add(e.Command);
+                    lock (_MessageRecievedCallbackDictionary)
+                    {
+                        if (_MessageRecievedCallbackDictionary.ContainsKey(e.Command.Command))
+                        {
+                            _RecievedCommands.Add(e.Command);
+                        }
+                    }
                 }
 
                 // A reply whose command byte is 0 raises _StationIdRecieved asynchronously. The
                 // event is raised while the list lock is held, but it runs on another thread.
-                if ((byte)e.Command.Command == 0 && _StationIdRecieved != null)
+                EventHandler stationIdRecieved = _StationIdRecieved;
+                if ((byte)e.Command.Command == 0 && stationIdRecieved != null)
                 {
                     // BeginInvoke on a multicast delegate throws if more than one handler is
-                    // attached.
-                    _StationIdRecieved.BeginInvoke(this, EventArgs.Empty, null, null);
+                    // attached, so each handler is invoked on its own.
+                    foreach (EventHandler handler in stationIdRecieved.GetInvocationList())
+                    {
+                        handler.BeginInvoke(this, EventArgs.Empty, null, null);
+                    }
                 }
             }
         }
