@@ -127,10 +127,10 @@ namespace Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types
                                 {
                                     double testvalue;
 
-                                    // The value is parsed with the current culture but stored with
-                                    // the invariant one. For example, "12.50 kPa" gives the value
+                                    // The value is parsed and stored with the invariant culture.
+                                    // For example, "12.50 kPa" gives the value
                                     // "12.5" and the units "kPa".
-                                    if (double.TryParse(_value, out testvalue))
+                                    if (double.TryParse(_value, NumberStyles.Float, CultureInfo.InvariantCulture, out testvalue))
                                     {
                                         _value = testvalue.ToString(CultureInfo.InvariantCulture);
                                         _units = reading.Substring(ix).Trim();
