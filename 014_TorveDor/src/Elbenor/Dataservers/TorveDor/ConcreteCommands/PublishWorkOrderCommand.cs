@@ -67,12 +67,10 @@ namespace Elbenor.Dataservers.TorveDor.ConcreteCommands
 
             if (_workOrderManager.IsConnected())
             {
-                // The event is reset only when no result has arrived yet, so a result that came
-                // earlier is not lost.
-                if (!_responseReceived)
-                {
-                    _mre.Reset();
-                }
+                // The flag and the event are cleared before each publish, so only the result of
+                // this publish is reported.
+                _responseReceived = false;
+                _mre.Reset();
 
                 _workOrderManager.PublishWorkOrder(_workOrderTestNumberString);
 
