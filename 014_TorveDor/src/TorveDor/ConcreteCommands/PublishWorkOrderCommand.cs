@@ -50,8 +50,9 @@ namespace TorveDor.ConcreteCommands
 
             if (_workOrderManager.IsConnected())
             {
-                // The flag is never cleared, so after the first result the event is no longer
-                // reset or waited on, and later publishes report the earlier outcome.
+                // The flag is cleared before each publish, so the event is reset and waited on
+                // and each publish reports its own outcome.
+                _responseRecieved = false;
                 if (!_responseRecieved)
                 {
                     mre.Reset();
