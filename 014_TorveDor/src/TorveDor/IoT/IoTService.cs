@@ -264,9 +264,9 @@ namespace TorveDor.IoT
         {
             try
             {
-                // The payload is decoded with the system's default ANSI code page. A null payload
+                // The payload is decoded as UTF-8. A null payload
                 // throws and is logged. Exceptions from subscribers are logged here too.
-                var incomingMsg = new WorkOrderJsonDataRecievedEventArgs(Encoding.Default.GetString(obj.ApplicationMessage.Payload));
+                var incomingMsg = new WorkOrderJsonDataRecievedEventArgs(Encoding.UTF8.GetString(obj.ApplicationMessage.Payload));
 
                 WorkOrderJsonDataRecieved?.Invoke(this, incomingMsg);
             }
