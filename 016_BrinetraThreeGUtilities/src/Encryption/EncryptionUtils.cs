@@ -60,7 +60,12 @@ namespace Brinetra.ThreeG.Utilities.Encryption
             catch (Exception)
             {
                 // If the assembly loads but holds no matching type, this line is not reached and
-                // _encryptionUtils stays null, so later calls throw NullReferenceException.
+                // the check below applies the same fallback.
+                _encryptionUtils = new WinCEEncryptionUtils();
+            }
+
+            if (_encryptionUtils == null)
+            {
                 _encryptionUtils = new WinCEEncryptionUtils();
             }
         }
