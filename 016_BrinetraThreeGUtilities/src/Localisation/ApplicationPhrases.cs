@@ -655,7 +655,7 @@ namespace Brinetra.ThreeG.Utilities.Localisation
         {
             var split = info.Name.Split('-');
             Culture culture;
-            EnumUtil.TryParse(split[0] + split[1], out culture);
+            EnumUtil.TryParse(split[0] + (split.Length > 1 ? split[1] : string.Empty), out culture);
             // The culture must be stored before LanguageUpdated runs, because the rebuild filters
             // translations by _culture.
             _culture = culture;
