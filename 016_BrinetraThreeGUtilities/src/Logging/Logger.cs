@@ -179,6 +179,16 @@ namespace Brinetra.ThreeG.Utilities.Logging
           BasicConfigurator.Configure(osAppender);
         }
 
+        //FOR : ConsoleAppender
+        if ((_config.Appenders & AppenderType.Console) == AppenderType.Console)
+        {
+          ConsoleAppender cAppender = new ConsoleAppender();
+          cAppender.Layout = new PatternLayout("%date %level [%logger] - %message%newline");
+          cAppender.Threshold = GetLoggingLevel(_config.LoggingLevel);
+          cAppender.ActivateOptions();
+          BasicConfigurator.Configure(cAppender);
+        }
+
         //Turn off what is in the config
         if (_config.DisabledClasses!=null)
           SetLoggingLevels(Level.Off.Name);
