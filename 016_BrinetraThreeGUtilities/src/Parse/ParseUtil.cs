@@ -264,10 +264,9 @@ namespace Brinetra.ThreeG.Utilities.Parse
       {
         try
         {
-          // Parsing goes through decimal and then narrows, so the accepted range is decimal's, not
-          // float's: "1e30" fails even though a float could hold it. The cast may also lose
-          // precision, e.g. "0.1" becomes the nearest float to 0.1.
-          result = (float)Convert.ToDecimal(s);
+          // Single accepts exponent notation such as "1e30"; the value may lose precision, e.g.
+          // "0.1" becomes the nearest float to 0.1.
+          result = Convert.ToSingle(s);
           success = true;
         }
         catch
