@@ -106,9 +106,9 @@ namespace TestHistoryManager.Model
         /// </returns>
         public bool CheckUserDatabaseExists()
         {
-            // This polls a new ProcessManager rather than the injected one, so its completion
-            // event reaches no subscriber here and ExitRequested cannot cancel its worker.
-            new ProcessManager().PollEmissionAppRunningState();
+            // This polls the injected ProcessManager, so its completion event is forwarded
+            // and ExitRequested can cancel its worker.
+            _processManager.PollEmissionAppRunningState();
             // ErrorState is cleared only here. Later operations set it on failure but never reset
             // it on success, so a stale state can remain until the next check.
             ResetErrorState();
