@@ -62,10 +62,16 @@ namespace TestHistoryManager.Utilities
                 }
 
                 // Once the server process is first seen gone, this inner loop never runs again on
-                // later outer passes, even if the server restarts. Cancellation is not checked
-                // while it waits.
+                // later outer passes, even if the server restarts. Cancellation is checked on
+                // each pass while it waits.
                 while (serverRunning)
                 {
+                    if (_worker.CancellationPending)
+                    {
+                        e.Cancel = true;
+                        return;
+                    }
+
                     if (WebServerRunning())
                         Thread.Sleep(200);
                     else
@@ -106,7 +112,7 @@ namespace TestHistoryManager.Utilities
             try
             {
                 // The catch covers CancelAsync throwing InvalidOperationException. Cancellation is
-                // only a request, and the loop sees it on its next outer pass.
+                // only a request, and the loop sees it on its next pass.
                 if (_worker != null && _worker.IsBusy) _worker.CancelAsync();
             }
             catch (InvalidOperationException)
