@@ -198,7 +198,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.DataAccess
             // be appended after it.
             groupByMetadataQueryString.Append(string.Format(" INNER JOIN " +
                 "MenuItemMetadata mimd ON MenuLevel{0}.PK_MenuItemID = mimd.FK_MenuItem_Id " +
-                "INNER JOIN MetadataKey mdk ON mimd.FK_MetadataKey_Id = mdk.PK_MetadataKeyID " +
+                "INNER JOIN MetadataKey mdk ON mimd.FK_MetadataKey_Id = mdk.PK_ID " +
                 "WHERE mimd.Value = @MetadataValue  " +
                 "AND mdk.MetadataKeyName = @MetadataKey " +
                 "ORDER BY MenuLevel{0}.DisplayOrder, MenuLevel{0}.Mnemonic", indexOfLastMenuLevelInGroup));
