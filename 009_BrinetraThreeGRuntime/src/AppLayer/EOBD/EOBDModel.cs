@@ -384,7 +384,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EOBD
                 }
                 else
                 {
-                    if (_ecuSystem.Services.CheckCommsActive() != null)
+                    if (_ecuSystem != null && _ecuSystem.Services != null && _ecuSystem.Services.CheckCommsActive() != null)
                     {
                         _sessionMgr.CloseAllComms();
                     }
