@@ -40,9 +40,9 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.
         {
             FaultReadFormNode node = selectedNode as FaultReadFormNode;
             FaultReadFormNode newFormNode = newNode as FaultReadFormNode;
-            // SystemList is not copied here, so the clone starts with its own empty SystemsString
-            // unless the base copies it.
+            // SystemList is copied after the base clone so the clone reads the same systems.
             newFormNode = base.CloneNode(node, newFormNode) as FaultReadFormNode;
+            newFormNode.SystemList = new SystemsString { Systems = node.SystemList.Systems };
 
             return newFormNode;
         }
