@@ -40,6 +40,15 @@ namespace Tests.RuntimeWorkshop
         }
 
         [Fact]
+        public void AnOpenEndedDataSetIsPickedOnItsFirstDay()
+        {
+            var analyser = Load("<DataSets><DataSetItem ECUType=\"EMS\" Order=\"1\" FileName=\"tune_c.hex\" DateFrom=\"2020-03-01\" DateTo=\"\"/></DataSets>");
+            Dictionary<int, string> files;
+            analyser.GetDataItem(new Dictionary<DataSetAnalyser.DataSetListProperties, string> { { DataSetAnalyser.DataSetListProperties.Date, "2020-03-01" } }, out files);
+            Assert.Equal(new Dictionary<int, string> { { 1, "tune_c.hex" } }, files);
+        }
+
+        [Fact]
         public void AMissingDataSetFileIsReported()
         {
             var analyser = new DataSetAnalyser();
