@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.ExpressionEvaluation;
 using Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework;
@@ -73,6 +74,58 @@ namespace Tests.RuntimeDiagnosis
             Assert.Equal("3", routine.Variables["@Count"].Value);
             Assert.Throws<FileNotFoundException>(() => GuidedRoutine.LoadFromFile(file));
         }
+
+        /// <summary>A start form that waits for the user to go on.</summary>
+        public class WaitingStepControl : UserControl, IFormControl
+        {
+            private FormNode _node;
+
+            event EventHandler IFormControl.Close { add { } remove { } }
+
+            public void InitialiseControl(FormNode node, string title)
+            {
+                _node = node;
+            }
+
+            void IFormControl.Refresh()
+            {
+            }
+
+            public void GoOn()
+            {
+                _node.ExitNode();
+            }
+        }
+
+        [Fact]
+        public void AFormShownAgainAfterAnAssignmentStaysOnScreen()
+        {
+            ConfigurationSettings.AppSettings["FormControlAssembly"] = typeof(StepControl).Assembly.Location;
+            ConfigurationSettings.AppSettings["StartNodeControl"] = typeof(WaitingStepControl).FullName;
+            ConfigurationSettings.AppSettings["StopNodeControl"] = typeof(StepControl).FullName;
+            // Start, then an assignment that goes back to the start while @Count < 2.
+            string file = Path.GetTempFileName();
+            File.WriteAllText(file, CountingRoutine.Replace("<Branch NextNodeId=\"1\"><Condition TheExpression=\"@Count &lt; 3\"",
+                                                            "<Branch NextNodeId=\"0\"><Condition TheExpression=\"@Count &lt; 2\""));
+            GuidedRoutine routine = GuidedRoutine.LoadFromFile(file);
+            File.Delete(file);
+
+            bool closed = false;
+            GuidedRoutineControl control = new GuidedRoutineControl();
+            control.Close += (sender, e) => closed = true;
+            control.LaunchWizard(routine);
+            ShownStart(control).GoOn();
+
+            WaitingStepControl start = ShownStart(control);
+            Assert.Equal("1", routine.Variables["@Count"].Value);
+            Assert.NotNull(start);
+            Assert.False(start.IsDisposed);
+            start.GoOn();
+            Assert.True(closed);
+        }
+
+        static WaitingStepControl ShownStart(Control control) =>
+            control as WaitingStepControl ?? control.Controls.Cast<Control>().Select(ShownStart).FirstOrDefault(step => step != null);
 
         [Fact]
         public void ExpressionsFollowPrecedenceAndRejectWhatTheyCannotEvaluate()
