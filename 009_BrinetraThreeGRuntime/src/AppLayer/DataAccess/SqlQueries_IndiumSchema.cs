@@ -1258,7 +1258,7 @@ WHERE tm.Mnemonic = @mnemonic AND l.CultureCode = @culture";
             // The metadata join and WHERE clause must come after the FROM/JOIN chain built by
             // GetGroupMenuItemsSql, because the clause refers to MenuLevel{n}, which that chain
             // declares.
-            return (selectStatement + sqlBuilder.ToString()).ToString();
+            return selectStatement + sqlBuilder.ToString();
         }
 
 
@@ -1296,7 +1296,7 @@ WHERE tm.Mnemonic = @mnemonic AND l.CultureCode = @culture";
             // get the first level
             selectStatement.Append(topLevel.ToString());
 
-            return (selectStatement.ToString()).ToString();
+            return selectStatement.ToString();
         }
 
         public string GetGroupMenuItemsSqlByMenuId(Guid menuId, int menuDisplayGroup, List<TecDocMenuConfigData> menuLevels)

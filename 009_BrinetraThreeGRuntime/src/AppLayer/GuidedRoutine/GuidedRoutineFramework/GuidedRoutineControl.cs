@@ -368,7 +368,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework
             _currentNode = findNode;
 
             // Log node move.
-            LoggerSingleton.Instance.InfoFormat("Moving to {0} node {1} {2}", findNode.GetType().Name.ToString(), nodeID, findNode.NodeName);
+            LoggerSingleton.Instance.InfoFormat("Moving to {0} node {1} {2}", findNode.GetType().Name, nodeID, findNode.NodeName);
 
             // if this node needs to be rendered as a form,
             if (findNode is FormNode && nodeID != _currentlydisplayedNodeId)
