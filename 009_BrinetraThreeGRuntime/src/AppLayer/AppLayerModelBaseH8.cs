@@ -224,8 +224,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer
                         {
                             // Each character keeps its own column and row position, so the order
                             // in the list does not matter.
-                            FeedbackEventH8Char char411 = new FeedbackEventH8Char(screenChar.Value, screenChar.X, screenChar.Y);
-                            screenChars.Add(char411);
+                            screenChars.Add(new FeedbackEventH8Char(screenChar.Value, screenChar.X, screenChar.Y));
                         }
 
                         // The screen mode is switched before the characters are sent, so the 4x20
