@@ -36,6 +36,15 @@ namespace Tests.RuntimeDiagnosis
                     model.MenuItems.Single().MenuItemName, model.CanGoUp.ToString() };
             }
 
+            public string AutoSelectAPathThatDoesNotResolve()
+            {
+                DBLanguageManager.Instance.GetType();
+                VehicleSelectionModel model = new VehicleSelectionModel();
+                Assert.Null(model.Initialise());
+                Assert.Null(model.AutoSelectMenu(new List<string> { "MAKE_DEMO", "MODEL_NONE" }));
+                return string.Join(",", model.MenuItems.Select(item => item.MenuItemName));
+            }
+
             /// <summary>Sets the program's VCI settings as the configuration utility writes them.</summary>
             internal static void UseVci(string passThruName, string passThruRegistry)
             {
@@ -78,6 +87,13 @@ namespace Tests.RuntimeDiagnosis
         public void MakeModelAndEcuComeFromTheMenus()
         {
             Assert.Equal(new[] { "Demo make", "Demo model (EOBD),Demo model (autodetect)", "SYSTEM_EOBD", "True", "True", "Demo make", "False" }, Run(p => p.ChooseMakeAndModel()));
+        }
+
+        /// <summary>A path whose model is not in the database takes the menu back to the makes.</summary>
+        [Fact]
+        public void AutoSelectionThatDoesNotResolveGoesBackToTheMakes()
+        {
+            Assert.Equal("Demo make", Run(p => p.AutoSelectAPathThatDoesNotResolve()));
         }
     }
 
