@@ -21,6 +21,13 @@ namespace Tests.RuntimeDiagnosis
         /// <summary>Runs in a program with the shipped database, which the 3G engine reads.</summary>
         public class Program : VehicleSelectionTests.Program
         {
+            public Manufacturer ManufacturerBeforeALayerIsReported()
+            {
+                CompositeRealTimeModel model = new CompositeRealTimeModel();
+                model.UpdateSelectedECUsLiveItems(1);
+                return model.SelectedManufacturer;
+            }
+
             public bool RecordSaveAndReplay(string port)
             {
                 H8Model h8 = H8Model.CreateInstance(ConnectionType.RS232);
@@ -96,6 +103,13 @@ namespace Tests.RuntimeDiagnosis
             {
                 tool.Kill();
             }
+        }
+
+        /// <summary>Before the hub reports a model layer the composite gives the neutral default.</summary>
+        [Fact]
+        public void CompositeModelAnswersBeforeALayerIsReported()
+        {
+            Assert.Equal(default(Manufacturer), VehicleSelectionTests.Run(p => ((Program)p).ManufacturerBeforeALayerIsReported(), typeof(Program)));
         }
     }
 }
