@@ -527,7 +527,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.SessionManagement
                                 error = ecuSystem.Services.Channel.Configure(configureChannel);
                                 if (error == null)
                                 {
-                                    // #10312: This should always mean that the device is in KeepAwake mode
+                                    // This should always mean that the device is in KeepAwake mode
                                     // But calling it resets the inactivity period and makes the device 
                                     // keep communications going - This call is designed to keep devices awake 
                                     // like Ford and SPX Scanhawk.
@@ -787,8 +787,8 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.SessionManagement
                     break;
                 case ErrorNumberType.VCDLayer_COMM_VCM_KEY_INVALID:
                 case ErrorNumberType.RuntimeLayer_COMM_RESPONSE_NEGATIVE:
-                    // #10285: Cycle Communications regardless of the physical layer
-                    // When communications is stopped event to resolve #10222 Cancel Security Lockout
+                    // Cycle Communications regardless of the physical layer
+                    // When communications is stopped, Cancel Security Lockout
                     // still sends the original request
                     sysCtrl.System.Services.StopComms(out responsePayload);
                     break;
