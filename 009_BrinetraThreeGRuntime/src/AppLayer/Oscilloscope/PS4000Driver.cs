@@ -924,7 +924,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.Oscilloscope
         public bool SetChannel( Channel channel, Enabled enabled, Coupling dc, Range range )
         {
             CheckOpened();
-            this.ScopeErrorCode = ps4000SetChannel(_handle, (PS4000Driver.Channel)channel, enabled, dc, range);
+            this.ScopeErrorCode = ps4000SetChannel(_handle, channel, enabled, dc, range);
              
             return ScopeErrorCode == ErrorCode.Ok;
         }
@@ -1034,7 +1034,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.Oscilloscope
             GCHandle previous;
             bool hadPrevious = _pinnedBuffers.TryGetValue(channel, out previous);
             _pinnedBuffers[channel] = GCHandle.Alloc(buffer, GCHandleType.Pinned);
-            this.ScopeErrorCode = ps4000SetDataBuffer(_handle, (PS4000Driver.Channel)channel, buffer, bufferLth);
+            this.ScopeErrorCode = ps4000SetDataBuffer(_handle, channel, buffer, bufferLth);
             if (hadPrevious)
                 previous.Free();
             return ScopeErrorCode == ErrorCode.Ok;
