@@ -175,8 +175,8 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.Oscilloscope
 
                 // setup background worker for software-poll events
                 this._scopeWorker = new BackgroundWorker();
-                this._scopeWorker.DoWork += this._waitWorker_DoWork;
-                this._scopeWorker.RunWorkerCompleted += this._waitWorker_RunWorkerCompleted;
+                this._scopeWorker.DoWork += this._scopeWorker_DoWork;
+                this._scopeWorker.RunWorkerCompleted += this._scopeWorker_RunWorkerCompleted;
                 this._scopeWorker.WorkerSupportsCancellation = true;
                 this._scopeWorker.WorkerReportsProgress = true;
                 this._scopeWorker.RunWorkerAsync();
@@ -187,7 +187,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.Oscilloscope
             }
             return retValue;
         }
-        private void _waitWorker_DoWork(object sender, DoWorkEventArgs e)
+        private void _scopeWorker_DoWork(object sender, DoWorkEventArgs e)
         {
 
             try
@@ -309,7 +309,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.Oscilloscope
         /// Runs after DoWork ends for any reason, including an exception, so the static
         /// event handler is always detached.
         /// </summary>
-        private void _waitWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
+        private void _scopeWorker_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             try
             {
