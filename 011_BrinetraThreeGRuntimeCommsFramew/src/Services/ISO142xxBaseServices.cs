@@ -662,7 +662,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
         [ThreeGInfo(ThreeGInfoAttribute.ThreeGInfoTypeEnum.ServicesGR)]
         public override Error ReadData(ushort id, int length, out byte[] data)
         {
-            byte[] didByte = ConvertUtil.ToByteArray(id.ToString("X2"));
+            byte[] didByte = ConvertUtil.ToByteArray(id.ToString("X4"));
             Transaction t = this.ReadDataByIdentifier(didByte);
             data = t.PayloadData;
             return t.Error;
@@ -720,7 +720,10 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
         [ThreeGInfo(ThreeGInfoAttribute.ThreeGInfoTypeEnum.ServicesGR)]
         public override Error WriteData(int id, byte[] data)
         {
-            return WriteDataByIdentifier(ConvertUtil.ToByteArray(id.ToString("X2")), data).Error;
+            string didHex = id.ToString("X4");
+            if (didHex.Length % 2 != 0)
+                didHex = "0" + didHex;
+            return WriteDataByIdentifier(ConvertUtil.ToByteArray(didHex), data).Error;
         }
 
         [ThreeGInfo(ThreeGInfoAttribute.ThreeGInfoTypeEnum.ServicesGR)]
