@@ -9,6 +9,7 @@ using Brinetra.ThreeG.Utilities.Endianness;
 using Brinetra.ThreeG.Utilities.Hub;
 using Brinetra.ThreeG.Utilities.Localisation;
 using Brinetra.ThreeG.Utilities.Logging;
+using Brinetra.ThreeG.Utilities.Parse;
 using Xunit;
 
 namespace Tests.Utilities
@@ -75,6 +76,13 @@ namespace Tests.Utilities
             Assert.Equal("Help", ApplicationPhrases.Text(ApplicationPhrases.Mnemonic.HELP_PAGE_TITLE));
             Assert.Equal("Default", LanguageManager.Instance.GetString("NO_SUCH_PHRASE", "Default", true));
             Assert.Equal("12", LanguageManager.Instance.GetString("MENU_12"));
+        }
+
+        [Fact]
+        public void ALanguageWithoutARegionKeepsThePhrases()
+        {
+            ApplicationPhrases.SetLanguage(new CultureInfo("en"));
+            Assert.Equal("Help", ApplicationPhrases.Text(ApplicationPhrases.Mnemonic.HELP_PAGE_TITLE));
         }
 
         [Fact]
@@ -163,6 +171,14 @@ namespace Tests.Utilities
             Assert.Equal(0x7E0, ConvertUtil.ToInt32("0x7E0"));
             Assert.Equal(300, ConvertUtil.ToInt16("300"));
             Assert.Throws<OverflowException>(() => ConvertUtil.ToInt16("40000"));
+        }
+
+        [Fact]
+        public void AFloatInExponentNotationIsParsed()
+        {
+            float value;
+            Assert.True(ParseUtil.TryParse("1E+30", out value));
+            Assert.Equal(1E+30f, value);
         }
     }
 }
