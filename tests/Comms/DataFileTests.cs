@@ -28,6 +28,14 @@ namespace Tests.Comms
         }
 
         [Fact]
+        public void AnIntelHexSegmentAddressIsAddedToTheFirstDataOffset()
+        {
+            DataFile file = new IntelHexFile(Text(":020000021000EC", ":10020000000102030405060708090A0B0C0D0E0F76", ":00000001FF"), new HexRecordDataExtractor());
+            Assert.Null(file.ReadBlocks());
+            Assert.Equal(0x00010200u, file.Blocks[0].Address);
+        }
+
+        [Fact]
         public void AnSRecordFileGivesOneBlockUpToItsTermination()
         {
             DataFile file = new SRecordFile(Text("S00600004844521B", "S10B10000001020304050607C8", "S10510080102DF", "S9030000FC"), new SRecordDataExtractor());
