@@ -476,7 +476,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
         [ThreeGInfo(ThreeGInfoAttribute.ThreeGInfoTypeEnum.ServicesTransactions)]
         public virtual Transaction DynamicallyDefineDataId(DynamicallyDefineDataIdMode dynamicallyDefineDataIdMode)
         {
-            return DoServiceTransaction((byte)Brinetra.ThreeG.Runtime.CommsFramework.Services.ISO142xxBaseServices.ServiceID.DynamicallyDefineLocalIdentifier, ai, (int)_dataOffset, new byte[]{(byte)dynamicallyDefineDataIdMode});
+            return DoServiceTransaction((byte)Brinetra.ThreeG.Runtime.CommsFramework.Services.ISO142xxBaseServices.ServiceID.DynamicallyDefineLocalIdentifier, ai, _dataOffset, new byte[]{(byte)dynamicallyDefineDataIdMode});
         }
 
         /// <summary>
@@ -751,7 +751,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
                 dataToSend.AddRange(additionalModes);
             }
 
-            Transaction ret = this.DoServiceTransaction((byte)ISO142xxBaseServices.ServiceID.StartDiagnosticSession, ai, (int)_dataOffset, dataToSend.ToArray());
+            Transaction ret = this.DoServiceTransaction((byte)ISO142xxBaseServices.ServiceID.StartDiagnosticSession, ai, _dataOffset, dataToSend.ToArray());
             if (ret.Error == null)
             {
                 if (ret.Status != Transaction.TransactionStatus.Complete)
@@ -782,11 +782,11 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
             // with a zero byte.
             if (resetMode != ResetMode.None)
             {
-                ret = this.DoServiceTransaction((byte)ISO142xxBaseServices.ServiceID.ECUReset, ai, (int)_dataOffset, new byte[] { (byte)resetMode });
+                ret = this.DoServiceTransaction((byte)ISO142xxBaseServices.ServiceID.ECUReset, ai, _dataOffset, new byte[] { (byte)resetMode });
             }
             else
             {
-                ret = this.DoServiceTransaction((byte)ISO142xxBaseServices.ServiceID.ECUReset, ai, (int)_dataOffset, new byte[] { });
+                ret = this.DoServiceTransaction((byte)ISO142xxBaseServices.ServiceID.ECUReset, ai, _dataOffset, new byte[] { });
             }
             return ret;
         }
@@ -812,7 +812,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
         [ThreeGInfo(ThreeGInfoAttribute.ThreeGInfoTypeEnum.ServicesTransactions)]
         public virtual Transaction ReadDataByIdentifier(byte[] recordCommonIdentifier)
         {
-            return this.DoServiceTransaction((byte)ISO142xxBaseServices.ServiceID.ReadDataByIdentifier, ai, (int)_dataOffset, recordCommonIdentifier);
+            return this.DoServiceTransaction((byte)ISO142xxBaseServices.ServiceID.ReadDataByIdentifier, ai, _dataOffset, recordCommonIdentifier);
         }
 
         /// <summary>
@@ -827,7 +827,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
             MemoryStream ms = new MemoryStream(didByte);
             EndianBinaryWriter wr = new EndianBinaryWriter(EndianBitConverter.Big, ms);
             wr.Write(recordCommonIdentifier);
-            return this.DoServiceTransaction((byte)ISO142xxBaseServices.ServiceID.ReadDataByIdentifier, ai, (int)_dataOffset, didByte);
+            return this.DoServiceTransaction((byte)ISO142xxBaseServices.ServiceID.ReadDataByIdentifier, ai, _dataOffset, didByte);
         }
 
         /// <summary>
@@ -846,7 +846,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
             wr.Write24BitWord(memoryAddress);
             wr.Write(memorySize);
 
-            return this.DoServiceTransaction((byte)ISO142xxBaseServices.ServiceID.ReadMemoryByAddress, ai, (int)_dataOffset, request);
+            return this.DoServiceTransaction((byte)ISO142xxBaseServices.ServiceID.ReadMemoryByAddress, ai, _dataOffset, request);
         }
 
         /// <summary>
@@ -859,7 +859,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
         {
             byte[] request = new byte[1];
             request[0] = (byte)accessMode;
-            return this.DoServiceTransaction((byte)ISO142xxBaseServices.ServiceID.SecurityAccess, ai, (int)_dataOffset, request);
+            return this.DoServiceTransaction((byte)ISO142xxBaseServices.ServiceID.SecurityAccess, ai, _dataOffset, request);
         }
 
         /// <summary>
@@ -879,7 +879,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
             wr.Write((byte)accessMode);
             wr.Write(key);
 
-            return this.DoServiceTransaction((byte)ISO142xxBaseServices.ServiceID.SecurityAccess, ai, (int)_dataOffset, request);
+            return this.DoServiceTransaction((byte)ISO142xxBaseServices.ServiceID.SecurityAccess, ai, _dataOffset, request);
         }
 
         /// <summary>
@@ -899,7 +899,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
                 request.AddRange(recordValue);
             }
 
-            return this.DoServiceTransaction((byte)ISO142xxBaseServices.ServiceID.WriteDataByIdentifier, ai, (int)_dataOffset, request.ToArray());
+            return this.DoServiceTransaction((byte)ISO142xxBaseServices.ServiceID.WriteDataByIdentifier, ai, _dataOffset, request.ToArray());
         }
 
         /// <summary>
@@ -919,7 +919,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
             wr.Write(inputOutputCommonIdentifier);
             wr.Write(controlOption);
 
-            return this.DoServiceTransaction((byte)ISO142xxBaseServices.ServiceID.InputOutputControlByCommonIdentifier, ai, (int)_dataOffset, request);
+            return this.DoServiceTransaction((byte)ISO142xxBaseServices.ServiceID.InputOutputControlByCommonIdentifier, ai, _dataOffset, request);
         }
 
         public virtual Transaction InputOutputControlByCommonIdentifier(byte inputOutputCommonIdentifier, params byte[] controlOption)
@@ -930,7 +930,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
             wr.Write(inputOutputCommonIdentifier);
             wr.Write(controlOption);
 
-            return this.DoServiceTransaction((byte)ISO142xxBaseServices.ServiceID.InputOutputControlByCommonIdentifier, ai, (int)_dataOffset, request);
+            return this.DoServiceTransaction((byte)ISO142xxBaseServices.ServiceID.InputOutputControlByCommonIdentifier, ai, _dataOffset, request);
         }
 
         /// <summary>
@@ -994,7 +994,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
             wr.Write(memorySize);
             wr.Write(data);
 
-            return this.DoServiceTransaction((byte)ISO142xxBaseServices.ServiceID.WriteMemoryByAddress, ai, (int)_dataOffset, request);
+            return this.DoServiceTransaction((byte)ISO142xxBaseServices.ServiceID.WriteMemoryByAddress, ai, _dataOffset, request);
         }
 
         /// <summary>
@@ -1039,7 +1039,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
             }
 
             Message msg = new Message(data.ToArray());
-            Transaction ret = this.DoServiceTransaction(msg, ai, (int)_dataOffset);            
+            Transaction ret = this.DoServiceTransaction(msg, ai, _dataOffset);            
             if (ret.Error == null)
             {
                 // A transaction that ends without error but is not complete is still reported as a
