@@ -476,7 +476,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
         [ThreeGInfo(ThreeGInfoAttribute.ThreeGInfoTypeEnum.ServicesTransactions)]
         public virtual Transaction DynamicallyDefineDataId(DynamicallyDefineDataIdMode dynamicallyDefineDataIdMode)
         {
-            return DoServiceTransaction((byte)Brinetra.ThreeG.Runtime.CommsFramework.Services.ISO142xxBaseServices.ServiceID.DynamicallyDefineLocalIdentifier, ai, _dataOffset, new byte[]{(byte)dynamicallyDefineDataIdMode});
+            return DoServiceTransaction((byte)ISO142xxBaseServices.ServiceID.DynamicallyDefineLocalIdentifier, ai, _dataOffset, new byte[]{(byte)dynamicallyDefineDataIdMode});
         }
 
         /// <summary>
