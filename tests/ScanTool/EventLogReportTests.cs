@@ -35,5 +35,23 @@ namespace Tests.ScanTool
             Assert.True(File.Exists(Path.ChangeExtension(xml, ".log")));
             log.Enabled = false;
         }
+
+        [Fact]
+        public void ClosingAnUnfinishedLogAddsItsFooter()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "h8log-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            string xml = Path.Combine(dir, "unfinished.xml");
+            File.WriteAllText(xml, "<?xml version=\"1.0\" encoding=\"utf-8\"?><Event_Log>\n<Event Name=\"VIN\">WVW123</Event>\n");
+            LogManager log = LogManager.Instance;
+            log.Type = LogManager.enuLogOutputType.eLOT_File;
+            log.Enabled = true;
+            log.CloseLog(xml);
+            log.Enabled = false;
+
+            var doc = new System.Xml.XmlDocument();
+            doc.Load(xml);
+            Assert.Equal("WVW123", doc.DocumentElement.InnerText);
+        }
     }
 }
