@@ -130,5 +130,36 @@ namespace Tests.ScanTool
                 tool.Kill();
             }
         }
+
+        [Fact]
+        public void LiveDataValueKeepsItsDecimalPointUnderACommaCulture()
+        {
+            var culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                var bytes = new List<byte> { 0, 0, 1, 0, 5, 0 };
+                bytes.AddRange(System.Text.Encoding.ASCII.GetBytes("12.50 kPa"));
+                var reading = new LiveDataReading(bytes);
+                Assert.Equal("12.5", reading.Value);
+                Assert.Equal("kPa", reading.Units);
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
+        public void FreezeFrameFaultShowsItsModuleAndBcdCode()
+        {
+            var dtc = new Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types.OmiScanDtc(
+                Brinetra.ThreeG.OmiScanRuntime.CommunicationLayer.Payload_Types.OmiScanDataFormat.FREEZE_FRAME_DTC,
+                new List<byte> { 0x12, 0x03, 0x33, 0x02 });
+            FaultInformation fault = FaultInformation.Parse(dtc);
+            Assert.Equal(0x12, fault.CMid);
+            Assert.Equal(3, fault.FrameNumber);
+            Assert.Equal("0233", new FaultType(fault, FaultDisplayType.BCD).FaultCodes[0]);
+        }
     }
 }
