@@ -1110,7 +1110,7 @@ namespace Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model
         public void SetProgramingDataRate()
         {
             // Without an argument, the programming data rate is 38400 baud.
-            _omiScanSession.SupportedBaudRate((int)38400);
+            _omiScanSession.SupportedBaudRate(38400);
         }
 
         public void SetProgramingDataRate(int p_iBaudRate)
