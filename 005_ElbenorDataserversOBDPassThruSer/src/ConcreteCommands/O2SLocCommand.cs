@@ -28,7 +28,7 @@ namespace Elbenor.Dataservers.OBDPassThruServer.ConcreteCommands
 		private readonly Guid O2S_B2S3_S_13_1A = new Guid("3d71fc0c-ee6b-4cc0-9ef4-a59800fc6e5a");
 		private readonly Guid O2S_B2S4_S_13_1B = new Guid("c2491b7b-bfd7-4965-b167-a59800fc6e5a");
 
-		private readonly Guid O2S_B1S1_S_1D_14 = new Guid("b2add6ad-b73d-4399-8265-a59800fc6e5a");
+		private readonly Guid O2S_B1S1_S_1D_14 = new Guid("579cb456-2916-4cbb-ac57-a59800fc6e5a");
 		private readonly Guid O2S_B1S2_S_1D_15 = new Guid("930c54c2-e164-4181-8215-a59800fc6e5a");
 		private readonly Guid O2S_B2S1_S_1D_16 = new Guid("17837b77-0ac7-4c08-952f-a59800fc6e5a");
 		private readonly Guid O2S_B2S2_S_1D_17 = new Guid("85e1921e-0b6a-4473-88eb-a59800fc6e5a");
