@@ -25,6 +25,19 @@ namespace Tests.PortalHost
     {
     }
 
+    /// <summary>A plug-in tab that counts the print requests it gets.</summary>
+    public class PrintTab : PlugInBase
+    {
+        public static int Printed;
+
+        public override void OnPrintScreen() => Printed++;
+    }
+
+    /// <summary>A control that is not a plug-in.</summary>
+    public class PlainTab : UserControl
+    {
+    }
+
     /// <summary>Runs alone: the host runs with bin/ as the current directory, where it finds its plug-ins.</summary>
     [CollectionDefinition(nameof(PortalHostTests), DisableParallelization = true)]
     public class PortalHostCollection
@@ -148,6 +161,15 @@ namespace Tests.PortalHost
                 }
             }
 
+            public string[] PrintFromTheHeader()
+            {
+                Start();
+                var header = (Control)_form.pnlHeaderContainer.Controls[0];
+                ((Button)header.Controls.Cast<Control>().Single(c => c.Text == "Print")).PerformClick();
+                _form.Close();
+                return new[] { PrintTab.Printed.ToString() }.Concat(_dialogs).ToArray();
+            }
+
             public string[] Dialogs() => _dialogs.ToArray();
         }
 
@@ -195,6 +217,14 @@ namespace Tests.PortalHost
                          Run(missing + Sample, p => p.OpenWithTabs()));
             Assert.Equal(new[] { "StandardHeaderControl", "Techcentre", "MessageBoxForm: Cannot Find Configuration Section" },
                          Run(unknownType + Sample, p => p.OpenWithTabs()));
+        }
+
+        [Fact]
+        public void ATabThatIsNoPlugInIsReportedAndPrintGoesToThePlugInTab()
+        {
+            const string plain = "<TabInfo Name='Plain' TypeName='Tests,Tests.PortalHost.PlainTab' TabPhrase='PLAIN_TAB' Visible='true' Enable='true'/>";
+            const string print = "<TabInfo Name='Print Tab' TypeName='Tests,Tests.PortalHost.PrintTab' TabPhrase='PRINT_TAB' Visible='true' Enable='true'/>";
+            Assert.Equal(new[] { "1", "MessageBoxForm: Not an SELLATIX Plugin" }, Run(plain + print, p => p.PrintFromTheHeader()));
         }
 
         [Fact]
