@@ -599,8 +599,7 @@ namespace Elbenor.Dataservers.DataserverFramework
 
         protected virtual void ReportTimeout()
         {
-            // Needs a client. A command with a null client would throw here.
-            _dataserverClient.WriteLine(CommandString + ": TIMEOUT");
+            _dataserverClient?.WriteLine(CommandString + ": TIMEOUT");
             KillCommand();
         }
 
