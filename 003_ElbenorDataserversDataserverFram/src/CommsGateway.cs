@@ -341,7 +341,13 @@ namespace Elbenor.Dataservers.DataserverFramework
                         // no pending command claims the frame.
                         if (!commandMatched)
                         {
-                            foreach (Command command in _streamingCommands)
+                            Command[] streamingCommands;
+                            lock (_streamingCommands)
+                            {
+                                streamingCommands = _streamingCommands.ToArray();
+                            }
+
+                            foreach (Command command in streamingCommands)
                             {
                                 if (command.QueryMatch(msg))
                                 {
@@ -551,16 +557,20 @@ namespace Elbenor.Dataservers.DataserverFramework
         /// </summary>
         private bool IsValidDeviceId(byte id)
         {
-            foreach (Command cmd in _commands)
+            lock (_commands)
+            lock (_streamingCommands)
             {
-                if (id == cmd.DeviceID)
-                    return true;
-            }
+                foreach (Command cmd in _commands)
+                {
+                    if (id == cmd.DeviceID)
+                        return true;
+                }
 
-            foreach (Command cmd in _streamingCommands)
-            {
-                if (id == cmd.DeviceID)
-                    return true;
+                foreach (Command cmd in _streamingCommands)
+                {
+                    if (id == cmd.DeviceID)
+                        return true;
+                }
             }
 
             return false;
