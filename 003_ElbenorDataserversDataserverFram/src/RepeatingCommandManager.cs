@@ -47,11 +47,17 @@ namespace Elbenor.Dataservers.DataserverFramework
             }
             else
                 response = e.ClientResponse;
+            ICommand[] clients;
+            lock (_padlock)
+            {
+                clients = _clientList.ToArray();
+            }
             try
             {
                 // A client that throws while writing is logged and skipped so the other
-                // subscribers still receive the response.
-                foreach (ICommand c in _clientList)
+                // subscribers still receive the response. The copy taken under the lock lets
+                // subscribes and removals run during delivery.
+                foreach (ICommand c in clients)
                 {
                     try
                     {
