@@ -1,3 +1,4 @@
+using Elbenor.Dataservers.DataserverFramework;
 using Elbenor.Dataservers.DataserverFramework.Configuration;
 using Microsoft.Win32;
 using Xunit;
@@ -29,6 +30,30 @@ namespace Tests.Dataserver
                     key.SetValue("TCPPort", "1701");
                 Assert.Equal(1701, new TestConfiguration().TcpIpPort);
                 Assert.Equal(57600, new TestConfiguration().BaudRate);
+            }
+            finally
+            {
+                Registry.LocalMachine.DeleteSubKeyTree(Key, false);
+            }
+        }
+        [Fact]
+        public void EmptyLogFileInTheRegistryLeavesLoggingOff()
+        {
+            Registry.LocalMachine.DeleteSubKeyTree(Key, false);
+            try
+            {
+                using (var key = Registry.LocalMachine.CreateSubKey(Key))
+                {
+                    key.SetValue("LogEnable", 1, RegistryValueKind.DWord);
+                    key.SetValue("LogFile", "");
+                }
+                var config = new TestConfiguration();
+                Assert.True(config.LogEnable);
+                // Logging is set up as Dataserver.Start does it.
+                DataLogger.Instance.LogDuration = config.LogDuration;
+                DataLogger.Instance.LogFile = config.LogFile;
+                DataLogger.Instance.Log("", "Logging Started");
+                Assert.Equal("", DataLogger.Instance.LogFile);
             }
             finally
             {
