@@ -9,6 +9,7 @@ using Brinetra.ThreeG.DataTypes.Actuators;
 using Brinetra.ThreeG.DataTypes.EOBD;
 using Brinetra.ThreeG.DataTypes.Errors;
 using Brinetra.ThreeG.DataTypes.JobSheet;
+using Brinetra.ThreeG.Runtime.CommsFramework.Services.Actuator;
 using Xunit;
 using ErrorEventArgs = Brinetra.ThreeG.DataTypes.Errors.ErrorEventArgs;
 
@@ -121,6 +122,17 @@ namespace Tests.DataTypes
             rpm.ProcessandScaleLiveData();
             Assert.True(rpm.DataValid);
             Assert.Equal(1726, rpm.ScaledValue);
+        }
+        [Fact]
+        public void RawRequestCheckFailsOnAReplyTooShortForItsValue()
+        {
+            // The checked value is two bytes at position 3, so a four-byte reply does not hold it.
+            ActuatorPrePostRoutine routine = new ActuatorPrePostRoutine { Request = new Message("22 F4 0D"), BytePosition = 3, DataLength = 2,
+                Scale = 1, ExpectedValueMin = 0, ExpectedValueMax = float.MaxValue };
+            routine.ResponsePayload = new byte[] { 0x62, 0xF4, 0x0D, 0x50 };
+            routine.CalculatePrePostRoutineResult();
+            Assert.True(double.IsNaN(routine.ScaledValue));
+            Assert.False(routine.Result);
         }
     }
 }
