@@ -160,6 +160,26 @@ namespace Tests.ConfigurationUtility
         }
 
         [Fact]
+        public void Dx211_14SavedAsWiredCanBeSwitchedToTheEmulator()
+        {
+            using (var form = Open())
+            {
+                form.Cdss1WiredRadio.Checked = true;
+                Save(form);
+            }
+
+            using (var form = Open())
+            {
+                Assert.True(form.Cdss1WiredRadio.Checked);
+                form.Cdss1EmulatorRadio.Checked = true;
+                Assert.True(form.Cdss1EmulatorRadio.Checked);
+                Save(form);
+            }
+
+            Assert.Equal((Installation.Folder + @"\dataserv\cdss4emulator.exe DX211_14").ToLower(), Value(@"DataServers\Tacho", "Path"));
+        }
+
+        [Fact]
         public void LanguageChoiceTranslatesTheFormAndIsSaved()
         {
             using (var form = Open())

@@ -25,9 +25,11 @@ namespace Tests.ConfigurationUtility
             Registry.CurrentUser.DeleteSubKeyTree(Elbenor, false);
             // Lower-case names: the utility tests its server files under lower-cased paths.
             foreach (var file in new[] { "serial.dll", "toshibabt.dll", "ToshibaBT.dll", "portsocket.dll", "d680server.exe", "dx260server.exe",
-                                         "dx211_11server.exe", "cdss4server.exe", "eobd/obdpassthruserver.exe", "ixlaren/torvedor.exe", "j2534/cutest.so" })
+                                         "dx211_11server.exe", "dx211_14server.exe", "cdss4server.exe", "eobd/obdpassthruserver.exe", "ixlaren/torvedor.exe", "j2534/cutest.so" })
                 Touch(Path.Combine(Generic, file));
             Touch(Path.Combine(Folder, "dataserv", "dx211_11emulator.exe"));
+            // The DX211-14 emulator is looked up with its argument as part of the name.
+            Touch(Path.Combine(Folder, "dataserv", "cdss4emulator.exe dx211_14"));
             Touch(Path.Combine(Folder, "remote control monitor", "generic", "remotecontrolmonitor.exe"));
             Touch(Path.Combine(Folder, "remote control monitor", "generic", "serial.dll"));
             Registry.LocalMachine.CreateSubKey(Toshiba).Close();
