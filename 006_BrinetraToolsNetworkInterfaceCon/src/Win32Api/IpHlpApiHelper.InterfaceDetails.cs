@@ -119,7 +119,7 @@ namespace Brinetra.Tools.NetworkInterfaceConfiguration.Win32Api
             }
             if (ret == 0)
             {
-                var pEntry = (IntPtr) pArray;
+                var pEntry = pArray;
                 // Adapters form a linked list through Next, and all of them live inside pArray.
                 // pArray is freed once, after the walk, and no entry is read after that.
                 do
@@ -163,11 +163,11 @@ namespace Brinetra.Tools.NetworkInterfaceConfiguration.Win32Api
                         expiresDateTime.ToLocalTime();
                     }
                     addressType = string.Empty;
-                    for (int i = 0; i < (Int64) (entry.AddressLength - 1); i++)
+                    for (int i = 0; i < entry.AddressLength - 1; i++)
                     {
                         addressType += string.Format("{0:X2}-", entry.Address[i]);
                     }
-                    if (entry.Next == (IntPtr) 0)
+                    if (entry.Next == IntPtr.Zero)
                     {
                         break;
                     }
@@ -273,7 +273,7 @@ namespace Brinetra.Tools.NetworkInterfaceConfiguration.Win32Api
             }
             if (ret == 0)
             {
-                var pEntry = (IntPtr) pArray;
+                var pEntry = pArray;
                 do
                 {
                     var entry = (IpHlpApi_Structures.IP_ADAPTER_INFO)
@@ -310,7 +310,7 @@ namespace Brinetra.Tools.NetworkInterfaceConfiguration.Win32Api
                     InterfaceIndexes.Add(interfaceId, entry.Index);
                     // A zero Next marks the last adapter. The loop also stops if the list is empty
                     // after the first entry.
-                    if (entry.Next == (IntPtr) 0)
+                    if (entry.Next == IntPtr.Zero)
                     {
                         break;
                     }
