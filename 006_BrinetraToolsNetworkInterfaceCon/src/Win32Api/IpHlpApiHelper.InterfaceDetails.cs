@@ -72,12 +72,12 @@ namespace Brinetra.Tools.NetworkInterfaceConfiguration.Win32Api
             // The first call passes no buffer only to learn the required size in outBufLen. The
             // second call fills a buffer of exactly that size.
             ipHlpApi_dll.GetInterfaceInfo(null, ref outBufLen);
-            var besize = new byte[outBufLen];
-            if (ipHlpApi_dll.GetInterfaceInfo(besize, ref outBufLen) !=  0)
+            var buffer = new byte[outBufLen];
+            if (ipHlpApi_dll.GetInterfaceInfo(buffer, ref outBufLen) !=  0)
             {
                 throw new Exception("GetInterfaceInfo returned an error.");
             }
-            return IpHlpApi_Structures.IP_INTERFACE_INFO.FromByteArray(besize);
+            return IpHlpApi_Structures.IP_INTERFACE_INFO.FromByteArray(buffer);
         }
 
         private static bool IpReleaseAddress(IpHlpApi_Structures.IP_ADAPTER_INDEX_MAP adapter)
