@@ -236,7 +236,7 @@ namespace Elbenor.Dataservers.DataserverFramework
         {
             int ReturnIndex = Array.IndexOf<byte>(newmessage, 0x0D);
             int NewLineIndex = Array.IndexOf<byte>(newmessage, 0x0A);
-            int MaxValueExpectedFromIndexOfCallAbove = -1;
+            int notFound = -1;
 
             if (ReturnIndex > -1 && NewLineIndex > -1)
             {
@@ -256,7 +256,7 @@ namespace Elbenor.Dataservers.DataserverFramework
                     if (NewLineIndex > -1)
                         return (NewLineIndex); //found '\n'
                     else
-                        return (MaxValueExpectedFromIndexOfCallAbove); //not found
+                        return (notFound); //not found
                 }
 
             }
