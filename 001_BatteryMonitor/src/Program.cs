@@ -56,18 +56,18 @@ namespace BatteryMonitor
             }
          }
 
-         bool plusThreadIsMyOnlyInstance = false;
+         bool isOnlyInstance = false;
 
          // The mutex name is shared by every process on the session, so a second launch gets
-         // plusThreadIsMyOnlyInstance false and exits. The using block holds the mutex until
+         // isOnlyInstance false and exits. The using block holds the mutex until
          // Application.Run returns, keeping later copies out for the monitor's whole lifetime.
          using (var Mutex = new System.Threading.Mutex(false, 
                        @"ElbenorBatteryMonitorMutex",
-                       out plusThreadIsMyOnlyInstance))
+                       out isOnlyInstance))
          {
             // Checked the Mutex to make sure we're the only instance
             //   running and not displaying help or error messages.
-            if (plusThreadIsMyOnlyInstance && !showHelp)
+            if (isOnlyInstance && !showHelp)
             {
                // Must run before any window is created, so it precedes Application.Run.
                Application.SetCompatibleTextRenderingDefault(false);
