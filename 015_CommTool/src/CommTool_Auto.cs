@@ -61,11 +61,9 @@ namespace CommTool
                     // Sets and then clears the Visual Basic Err state, so the caught exception is
                     // not left behind in Err after the method returns.
                     ProjectData.SetProjectError(exception1);
-                    Exception exception = exception1;
-                    // Failure code shared by every wrapper when the call throws.
-                    int result = -16;
                     ProjectData.ClearProjectError();
-                    return result;
+                    // Failure code shared by every wrapper when the call throws.
+                    return -16;
                 }
                 return 0;
             }
@@ -83,10 +81,8 @@ namespace CommTool
                 catch (Exception exception1)
                 {
                     ProjectData.SetProjectError(exception1);
-                    Exception exception = exception1;
-                    int result = -16;
                     ProjectData.ClearProjectError();
-                    return result;
+                    return -16;
                 }
             }
 
@@ -102,10 +98,8 @@ namespace CommTool
                 catch (Exception exception1)
                 {
                     ProjectData.SetProjectError(exception1);
-                    Exception exception = exception1;
-                    int result = -16;
                     ProjectData.ClearProjectError();
-                    return result;
+                    return -16;
                 }
             }
 
@@ -122,10 +116,8 @@ namespace CommTool
                 catch (Exception exception1)
                 {
                     ProjectData.SetProjectError(exception1);
-                    Exception exception = exception1;
-                    int result = -16;
                     ProjectData.ClearProjectError();
-                    return result;
+                    return -16;
                 }
             }
 
@@ -138,10 +130,8 @@ namespace CommTool
                 catch (Exception exception1)
                 {
                     ProjectData.SetProjectError(exception1);
-                    Exception exception = exception1;
-                    int result = -16;
                     ProjectData.ClearProjectError();
-                    return result;
+                    return -16;
                 }
             }
 
@@ -158,10 +148,8 @@ namespace CommTool
                 catch (Exception exception1)
                 {
                     ProjectData.SetProjectError(exception1);
-                    Exception exception = exception1;
-                    int result = -16;
                     ProjectData.ClearProjectError();
-                    return result;
+                    return -16;
                 }
             }
 
@@ -177,10 +165,8 @@ namespace CommTool
                 catch (Exception exception1)
                 {
                     ProjectData.SetProjectError(exception1);
-                    Exception exception = exception1;
-                    int result = -16;
                     ProjectData.ClearProjectError();
-                    return result;
+                    return -16;
                 }
             }
 
@@ -198,10 +184,8 @@ namespace CommTool
                 catch (Exception exception1)
                 {
                     ProjectData.SetProjectError(exception1);
-                    Exception exception = exception1;
-                    int result = -16;
                     ProjectData.ClearProjectError();
-                    return result;
+                    return -16;
                 }
             }
 
@@ -218,10 +202,8 @@ namespace CommTool
                 catch (Exception exception1)
                 {
                     ProjectData.SetProjectError(exception1);
-                    Exception exception = exception1;
-                    int result = -16;
                     ProjectData.ClearProjectError();
-                    return result;
+                    return -16;
                 }
             }
         }
