@@ -56,11 +56,11 @@ namespace CommTool
                 {
                     canlib32.canInitializeLibrary();
                 }
-                catch (Exception exception1)
+                catch (Exception exception)
                 {
                     // Sets and then clears the Visual Basic Err state, so the caught exception is
                     // not left behind in Err after the method returns.
-                    ProjectData.SetProjectError(exception1);
+                    ProjectData.SetProjectError(exception);
                     ProjectData.ClearProjectError();
                     // Failure code shared by every wrapper when the call throws.
                     return -16;
@@ -78,9 +78,9 @@ namespace CommTool
                 {
                     return canlib32.canOpenChannel(channel, flags);
                 }
-                catch (Exception exception1)
+                catch (Exception exception)
                 {
-                    ProjectData.SetProjectError(exception1);
+                    ProjectData.SetProjectError(exception);
                     ProjectData.ClearProjectError();
                     return -16;
                 }
@@ -95,9 +95,9 @@ namespace CommTool
                 {
                     return canlib32.canSetBusParams(hnd, freq);
                 }
-                catch (Exception exception1)
+                catch (Exception exception)
                 {
-                    ProjectData.SetProjectError(exception1);
+                    ProjectData.SetProjectError(exception);
                     ProjectData.ClearProjectError();
                     return -16;
                 }
@@ -113,9 +113,9 @@ namespace CommTool
                 {
                     return canlib32.canBusOn(hnd);
                 }
-                catch (Exception exception1)
+                catch (Exception exception)
                 {
-                    ProjectData.SetProjectError(exception1);
+                    ProjectData.SetProjectError(exception);
                     ProjectData.ClearProjectError();
                     return -16;
                 }
@@ -127,9 +127,9 @@ namespace CommTool
                 {
                     return canlib32.canBusOff(hnd);
                 }
-                catch (Exception exception1)
+                catch (Exception exception)
                 {
-                    ProjectData.SetProjectError(exception1);
+                    ProjectData.SetProjectError(exception);
                     ProjectData.ClearProjectError();
                     return -16;
                 }
@@ -145,9 +145,9 @@ namespace CommTool
                 {
                     return canlib32.canSetAcceptanceFilter(hnd, code, mask, is_extended);
                 }
-                catch (Exception exception1)
+                catch (Exception exception)
                 {
-                    ProjectData.SetProjectError(exception1);
+                    ProjectData.SetProjectError(exception);
                     ProjectData.ClearProjectError();
                     return -16;
                 }
@@ -162,9 +162,9 @@ namespace CommTool
                 {
                     return canlib32.canWrite(hnd, id, msg, dlc, flag);
                 }
-                catch (Exception exception1)
+                catch (Exception exception)
                 {
-                    ProjectData.SetProjectError(exception1);
+                    ProjectData.SetProjectError(exception);
                     ProjectData.ClearProjectError();
                     return -16;
                 }
@@ -181,9 +181,9 @@ namespace CommTool
                 {
                     return canlib32.canRead(hnd, ref id, msg, ref dlc, ref flag, ref time);
                 }
-                catch (Exception exception1)
+                catch (Exception exception)
                 {
-                    ProjectData.SetProjectError(exception1);
+                    ProjectData.SetProjectError(exception);
                     ProjectData.ClearProjectError();
                     return -16;
                 }
@@ -199,9 +199,9 @@ namespace CommTool
                 {
                     return canlib32.canClose(hnd);
                 }
-                catch (Exception exception1)
+                catch (Exception exception)
                 {
-                    ProjectData.SetProjectError(exception1);
+                    ProjectData.SetProjectError(exception);
                     ProjectData.ClearProjectError();
                     return -16;
                 }
