@@ -12,7 +12,7 @@ namespace Tests.OBDPassThruServer
 {
     /// <summary>
     /// Runs alone: it writes the registry values the server reads (as
-    /// 005_ElbenorDataserversOBDPassThruSer/setup/register-eobd.sh does) for the J2534 stand-in.
+    /// Elbenor.Dataservers.OBDPassThruServer/setup/register-eobd.sh does) for the J2534 stand-in.
     /// </summary>
     [CollectionDefinition(nameof(OBDPassThruServerProcess), DisableParallelization = true)]
     public class OBDPassThruServerCollection { }

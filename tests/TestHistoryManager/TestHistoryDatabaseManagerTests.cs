@@ -82,7 +82,7 @@ namespace Tests.TestHistoryManager
         public void WindowBindsPublicMembersOfTheViewModelAndItsOwnConverters()
         {
             // The window is not built here: a misspelled path would only show as an empty or enabled element.
-            string xaml = File.ReadAllText(Path.Combine(ProgramDomain.Bin, "..", "022_TestHistoryManager", "src", "View", "MainWindow.xaml"));
+            string xaml = File.ReadAllText(Path.Combine(ProgramDomain.Bin, "..", "TestHistoryManager", "src", "View", "MainWindow.xaml"));
             var paths = Regex.Matches(xaml, @"\{Binding (\w+)").Cast<Match>().Select(m => m.Groups[1].Value).ToList();
             Assert.Contains("IsWaitingState", paths);
             Assert.All(paths, path => Assert.NotNull(typeof(TestHistoryDatabaseManagerViewModel).GetProperty(path)));

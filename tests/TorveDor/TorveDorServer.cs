@@ -12,7 +12,7 @@ namespace Tests.TorveDor
     /// <summary>
     /// Runs bin/TorveDor.exe as a user would and talks to it over TCP. The broker, its certificates,
     /// the internet-check HTTP server and the IXLAREN registry values come from
-    /// 014_TorveDor/setup/broker.sh, which this starts and StopBroker ends (needs mosquitto,
+    /// TorveDor/setup/broker.sh, which this starts and StopBroker ends (needs mosquitto,
     /// mosquitto-clients, openssl).
     /// </summary>
     public sealed class TorveDorServer : IDisposable
@@ -26,7 +26,7 @@ namespace Tests.TorveDor
 
         public static void SetUpBroker()
         {
-            Run("bash", Path.Combine(Bin, "..", "014_TorveDor", "setup", "broker.sh"));
+            Run("bash", Path.Combine(Bin, "..", "TorveDor", "setup", "broker.sh"));
         }
 
         /// <summary>Stops the broker and the HTTP server broker.sh started (by its own pid files).</summary>

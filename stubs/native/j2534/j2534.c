@@ -2,7 +2,7 @@
  * Stand-in for a J2534 04.04 vehicle interface (the vendor's pass-thru library) with a car
  * behind it: one simulated engine ECU that answers OBD (SAE J1979) requests from its own state.
  * Built to bin/libj2534.so and registered under HKLM\SOFTWARE\PassThruSupport.04.04\<name>
- * (011_BrinetraThreeGRuntimeCommsFramew/setup/register-j2534.sh).
+ * (Brinetra.ThreeG.Runtime.CommsFramework/setup/register-j2534.sh).
  *
  * The ECU answers on CAN/ISO15765 (requests to 0x7DF or 0x7E0, answers from 0x7E8, both as the
  * 4-byte identifier in front of the data) and on K-line protocols (bare service bytes). Answers
