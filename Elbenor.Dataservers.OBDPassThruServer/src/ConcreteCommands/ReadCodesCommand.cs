@@ -66,7 +66,7 @@ namespace Elbenor.Dataservers.OBDPassThruServer.ConcreteCommands
             // the next starts. The result of mode 0A never affects LastError.
             Error error3 = CheckMode3();
             Error error7 = CheckMode7();
-            CheckMode10();
+            Error error10 = CheckMode10();
             // The non-short-circuit & still evaluates both operands. The read counts as failed
             // only when modes 03 and 07 both fail, and then the mode 03 error is reported.
             if (error3 != null & error7 != null)
@@ -74,7 +74,7 @@ namespace Elbenor.Dataservers.OBDPassThruServer.ConcreteCommands
                 LastError = error3;
                 return;
             }
-            // If one of 03 and 07 fails, its list is emptied so that no value from an earlier run
+            // A mode that fails has its list emptied, so that no value from an earlier run
             // is merged in again.
             if (error3 != null)
             {
@@ -83,6 +83,10 @@ namespace Elbenor.Dataservers.OBDPassThruServer.ConcreteCommands
             if (error7 != null)
             {
                 SessionData.FaultListMode7 = new List<Fault>();
+            }
+            if (error10 != null)
+            {
+                SessionData.FaultListMode10 = new List<Fault>();
             }
             LastError = null;
             ConcatenateFaultLists();
