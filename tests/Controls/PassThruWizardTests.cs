@@ -113,6 +113,8 @@ namespace Tests.Controls
                 ((RadioButton)field("optPassphrase")).Checked = true;
                 field("txtKey").Text = "workshop-key-2";
                 click("VciSecuritySettings");
+                on("AdvancedVciConfigFinished");
+                Assert.Equal("WIZARD_ADVANCED_VCI_CONFIG_FINISH_BODY", field("lblCaption").Text);
                 click("AdvancedVciConfigFinished");
                 Assert.Equal(3, closed);
             }

@@ -4,6 +4,8 @@ namespace Brinetra.ThreeG.CommonControls.PassThruConfigWizard.Views
 {
     internal partial class AdvancedVciConfigFinished : PageView
     {
+        private string BODY;
+
         public AdvancedVciConfigFinished(WizardController controller)
             : base(controller)
         {
@@ -14,8 +16,8 @@ namespace Brinetra.ThreeG.CommonControls.PassThruConfigWizard.Views
         {
             base.PrepairPhrasesDictionary();
 
-            // Only a title phrase is registered. This page has no body phrase.
             _phrases.Add(ScreenPhrases.WIZARD_ADVANCED_VCI_CONFIG_FINISH_TITLE, string.Empty);
+            _phrases.Add(ScreenPhrases.WIZARD_ADVANCED_VCI_CONFIG_FINISH_BODY, string.Empty);
         }
 
 
@@ -24,14 +26,14 @@ namespace Brinetra.ThreeG.CommonControls.PassThruConfigWizard.Views
             base.ObtainText();
 
             this.TITLE = _phrases[ScreenPhrases.WIZARD_ADVANCED_VCI_CONFIG_FINISH_TITLE];
+            BODY = _phrases[ScreenPhrases.WIZARD_ADVANCED_VCI_CONFIG_FINISH_BODY];
         }
 
 
         protected override void UpdateUIText()
         {
             base.UpdateUIText();
-            // The caption is always cleared, so the finish page shows only its title.
-            lblCaption.Text = "";
+            lblCaption.Text = BODY;
         }
 
         /// <summary> 
