@@ -64,6 +64,11 @@ namespace Tests.Controls
                 click("SelectNetworkInterface");
                 click("NetworkInterfaceDetails");
                 Assert.Equal("192.168.0.100", field("txtIPAddress").Text);
+                on("NewNetworkInterfaceDetails");
+                Until(() => next.Enabled);
+                field("txtIPAddress").Text = "192.168.0.300"; // an edit that spoils a valid address holds Next back
+                Assert.False(next.Enabled);
+                field("txtIPAddress").Text = "192.168.0.100";
                 click("NewNetworkInterfaceDetails");
                 click("PeerToPeerFinished");
                 Assert.Equal(1, closed);
@@ -103,6 +108,10 @@ namespace Tests.Controls
                 click("AdvancedVciConfigWelcome");
                 on("VciNetworkSettings");
                 ((CheckBox)field("chkDhcp")).Checked = true;
+                field("txtDhcpHost").Text = "VCI-BAY-2";
+                Until(() => next.Enabled);
+                field("txtDhcpHost").Text = "";
+                Assert.False(next.Enabled);
                 field("txtDhcpHost").Text = "VCI-BAY-2";
                 click("VciNetworkSettings");
                 on("VciWirelessSettings");

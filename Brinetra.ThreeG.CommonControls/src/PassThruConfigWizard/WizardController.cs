@@ -263,7 +263,8 @@ namespace Brinetra.ThreeG.CommonControls.PassThruConfigWizard
 
             ShowNewNetworkInterfaceDetails = () =>
                 {
-                    ShowPage(PageNames.NewNetworkInterfaceDetails, ShowFinishedPeerToPeer, ShowNetworkInterfaceDetails, null, false, false);
+                    ShowPage(PageNames.NewNetworkInterfaceDetails, ShowFinishedPeerToPeer, ShowNetworkInterfaceDetails,
+                        () => { _wizard.SetMoveNext(ShowFinishedPeerToPeer); }, false, false);
                 };
 
             ShowFinishedPeerToPeer = () =>

@@ -127,12 +127,8 @@ namespace Brinetra.ThreeG.CommonControls.PassThruConfigWizard.Views
 
         protected virtual void OnDetailsChanged(object sender, EventArgs e)
         {
-            // This only rechecks while Next is disabled, so edits through this path never turn
-            // Next off.
-            if (!Controller.CanMoveNext)
-            {
-                UpdateMoveNextState();
-            }
+            // Rechecks on every edit, so an edit that makes the details invalid turns Next off.
+            UpdateMoveNextState();
         }
 
         protected virtual bool CanMoveNext()

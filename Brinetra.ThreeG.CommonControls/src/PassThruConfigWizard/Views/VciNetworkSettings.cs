@@ -304,7 +304,7 @@ namespace Brinetra.ThreeG.CommonControls.PassThruConfigWizard.Views
         #endregion
 
         /// <summary>
-        /// Unlike OnDetailsChanged, this recheck runs even while Next is already enabled.
+        /// Like OnDetailsChanged, this recheck runs even while Next is already enabled.
         /// </summary>
         private void OnFieldChangedEvent(object sender, FieldChangedEventArgs e)
         {
