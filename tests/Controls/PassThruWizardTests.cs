@@ -87,6 +87,8 @@ namespace Tests.Controls
                 ((CheckBox)field("chkDhcp")).Checked = false;
                 field("txtIPAddress").Text = "192.168.0.50";
                 field("txtGatway").Text = "0.0.0.0";
+                field("txtSubnet").Text = "255"; // typed so far
+                Assert.False(next.Enabled);
                 field("txtSubnet").Text = "255.0.255.0";
                 Assert.False(next.Enabled);
                 Assert.Equal(Color.Red, field("txtSubnet").ForeColor);

@@ -20,8 +20,9 @@ namespace Brinetra.ThreeG.CommonControls.IPAddressControlLib
     }
 
     /// <summary>
-    /// An IPv4 address box: digits and dots only, Text as typed, Value the parsed address (null
-    /// while the text is no valid address). FieldChangedEvent tells which field was edited.
+    /// An IPv4 address box: digits and dots only, Text as typed, Value the address
+    /// IPAddress.TryParse reads from Text (null while it reads none), as the pages' checks of Text
+    /// expect. FieldChangedEvent tells which field was edited.
     /// </summary>
     public class IPAddressControl : TextBox
     {
@@ -37,7 +38,7 @@ namespace Brinetra.ThreeG.CommonControls.IPAddressControlLib
             get
             {
                 IPAddress address;
-                return IPAddress.TryParse(Text, out address) && Text.Split('.').Length == 4 ? address : null;
+                return IPAddress.TryParse(Text, out address) ? address : null;
             }
             set { Text = value == null ? string.Empty : value.ToString(); }
         }
