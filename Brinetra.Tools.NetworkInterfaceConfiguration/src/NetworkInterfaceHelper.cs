@@ -95,12 +95,9 @@ namespace Brinetra.Tools.NetworkInterfaceConfiguration
         /// <returns>A <see cref="InterfaceDetails"/> instance or null if the network interface cannot be found.</returns>
         public static InterfaceDetails GetCurrentConfiguration(string interfaceName)
         {
-            // The cache is filled only on first use, so adapters added later are seen only after
-            // GetNetworkInterfaceNames is called again.
-            if (InterfaceNames == null)
-            {
-                GetNetworkInterfaceNames();
-            }
+            // The caches are refilled on every call, so the details are the adapter's current
+            // ones, not those of an earlier enumeration.
+            GetNetworkInterfaceNames();
 
             InterfaceDetails details = null;
 

@@ -72,7 +72,6 @@ namespace Tests.Controls
                 click("NewNetworkInterfaceDetails");
                 click("PeerToPeerFinished");
                 Assert.Equal(1, closed);
-                NetworkInterfaceHelper.GetNetworkInterfaceNames();
                 var nic = NetworkInterfaceHelper.GetCurrentConfiguration("Local Area Connection 4");
                 Assert.False(nic.Dhcp);
                 Assert.Equal(IPAddress.Parse("192.168.0.100"), nic.IPAddress);

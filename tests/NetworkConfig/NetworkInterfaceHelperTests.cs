@@ -15,14 +15,12 @@ namespace Tests.NetworkConfig
             Assert.Contains("Local Area Connection 6", NetworkInterfaceHelper.GetNetworkInterfaceNames());
 
             Assert.True(NetworkInterfaceHelper.SetInterface(new InterfaceDetails { Name = "Local Area Connection 6", IPAddress = IPAddress.Parse("192.168.0.100"), Subnet = IPAddress.Parse("255.255.255.0"), Gateway = IPAddress.Parse("192.168.0.1") }));
-            NetworkInterfaceHelper.GetNetworkInterfaceNames();
             var details = NetworkInterfaceHelper.GetCurrentConfiguration("Local Area Connection 6");
             Assert.False(details.Dhcp);
             Assert.Equal(IPAddress.Parse("192.168.0.100"), details.IPAddress);
             Assert.Equal(IPAddress.Parse("192.168.0.1"), details.Gateway);
 
             Assert.True(NetworkInterfaceHelper.SetDhcp("Local Area Connection 6"));
-            NetworkInterfaceHelper.GetNetworkInterfaceNames();
             Assert.True(NetworkInterfaceHelper.GetCurrentConfiguration("Local Area Connection 6").Dhcp);
         }
 
