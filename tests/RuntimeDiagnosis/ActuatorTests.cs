@@ -79,6 +79,24 @@ namespace Tests.RuntimeDiagnosis
                 }
             }
 
+            /// <summary>Selects a group of two actuators, then drops one, then unselects the group: its state after each.</summary>
+            public string[] SelectAGroup()
+            {
+                ActuatorModel model = new ActuatorModel();
+                ActuatorItem fan = new ActuatorItem { UID = Guid.NewGuid() }, pump = new ActuatorItem { UID = Guid.NewGuid() };
+                model.AvailableDataItems.AddRange(new[] { fan, pump });
+                ActuatorItemGroup group = new ActuatorItemGroup(Guid.NewGuid(), "GROUP", "Group");
+                group.AddActuatorItem(fan.UID);
+                group.AddActuatorItem(pump.UID);
+                model.Groups = new List<ActuatorItemGroup> { group };
+                model.SelectGroup(group);
+                string all = group.State.ToString();
+                model.RemoveRequestItems(new List<ActuatorItem> { pump });
+                string part = group.State.ToString();
+                model.UnselectGroup(group);
+                return new[] { all, part, group.State.ToString() };
+            }
+
             /// <summary>Lists the EOBD system's actuators with a VCI that is not installed: the error and the model's state.</summary>
             public string[] ListActuatorsWithoutTheVci()
             {
@@ -94,6 +112,13 @@ namespace Tests.RuntimeDiagnosis
                     DeviceFactory.Instance.ClearDownDevices();
                 }
             }
+        }
+
+        [Fact]
+        public void AGroupShowsWhetherAllSomeOrNoneOfItsItemsAreSelected()
+        {
+            Assert.Equal(new[] { "AllSelected", "PartiallySelected", "Unselected" },
+                VehicleSelectionTests.Run(p => ((Program)p).SelectAGroup(), typeof(Program)));
         }
 
         [Fact]

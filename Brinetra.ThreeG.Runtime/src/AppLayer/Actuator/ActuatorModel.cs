@@ -558,16 +558,15 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.Actuator
                         }
                     }
 
-                    // As written, a group whose items are all requested also meets this sum and
-                    // becomes Unselected. AllSelected is reached only when the sum falls short and
-                    // none are selected.
+                    // Items in neither list count as satisfied, so a group whose selectable items
+                    // are all requested is AllSelected, and one with none requested is Unselected.
                     if ((allSelectedCount + allUnselectedCount) == group.ActuatorItems.Count)
                     {
-                        group.State = GroupState.Unselected;
+                        group.State = GroupState.AllSelected;
                     }
                     else if (allSelectedCount == 0)
                     {
-                        group.State = GroupState.AllSelected;
+                        group.State = GroupState.Unselected;
                     }
                     else
                     {
