@@ -3460,7 +3460,8 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.DataAccess
 
         public List<LiveDataItem> GetEOBD_LiveItems(Guid ecuId)
         {
-            var ecuLiveItems = GetLiveItems(ecuId);
+            // A copy, since GetLiveItems returns the list held in the live item cache for this ECU.
+            var ecuLiveItems = new List<LiveDataItem>(GetLiveItems(ecuId));
 
             string sSupports = GetECUConfigValue(ecuId, "CurrentDefault", "EOBDSupport");
             if (Convert.ToBoolean(sSupports) && _currentEobdEcuId != Guid.Empty)
@@ -3485,8 +3486,6 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.DataAccess
                     }
                 }
 
-                // AddRange mutates the list held in the live item cache for this ECU, so the
-                // merged EOBD items also appear in later plain GetLiveItems calls.
                 ecuLiveItems.AddRange(eobdLiveItems);
             }
 
