@@ -3466,7 +3466,8 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.DataAccess
             string sSupports = GetECUConfigValue(ecuId, "CurrentDefault", "EOBDSupport");
             if (Convert.ToBoolean(sSupports) && _currentEobdEcuId != Guid.Empty)
             {
-                var eobdLiveItems = GetLiveItems(_currentEobdEcuId);
+                // A copy, so the removals below leave the EOBD ECU's cached list whole.
+                var eobdLiveItems = new List<LiveDataItem>(GetLiveItems(_currentEobdEcuId));
 
                 // Remove any duplicates that may be found in the ECU dataset
                 foreach (var item in ecuLiveItems)
@@ -3474,8 +3475,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.DataAccess
                     var mnemonic = item.Mnemonic;
 
                     // Only the first EOBD item with the same mnemonic is removed, so ECU-specific
-                    // items replace generic ones. The list is not cached, because GetLiveItems
-                    // builds it fresh from the query results.
+                    // items replace generic ones.
                     for (int i = 0; i < eobdLiveItems.Count; i++)
                     {
                         if (mnemonic == eobdLiveItems[i].Mnemonic)
