@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using Brinetra.ThreeG.Runtime.AppLayer.DataAccess;
+using Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification;
 using Brinetra.ThreeG.Runtime.AppLayer.FreezeFrame;
 using Brinetra.ThreeG.Runtime.AppLayer.SessionManagement;
 using Brinetra.ThreeG.Runtime.CommsFramework.Enumerations;
@@ -52,6 +54,40 @@ namespace Tests.RuntimeEobd
                 return items.Select(i => i.ShortDescription + " " + i.ScaledValue).ToArray();
             }
 
+            /// <summary>
+            /// Reads the EOBD system's identification with a listener that throws, then again; then
+            /// reads all identification of a list naming the EOBD system twice. Each failure, whether
+            /// a read is allowed after it, and the second read's VIN.
+            /// </summary>
+            public string[] ReadIdentificationAfterAFailure(string passThruRegistry)
+            {
+                DBLanguageManager.Instance.GetType();
+                ConfigurationSettings.AppSettings["PassThruName"] = Comms.J2534StandIn.Name;
+                ConfigurationSettings.AppSettings["PassThruVersion"] = "DashOne";
+                ConfigurationSettings.AppSettings["PassThruRegistry"] = passThruRegistry;
+                DeviceFactory.Instance.DeviceInUse = AvailableDevices.J2534;
+                var model = new EcuIdentificationModel { ECUID = DBData.Instance.GetECUFromMnemonic("SYSTEM_EOBD").Id };
+                Func<Action, string> failure = read => { try { read(); return "none"; } catch (Exception e) { return e.GetType().Name; } };
+                EcuIdentificationModel.EcuIdentReadEventHandler listener = (sender, e) => throw new InvalidOperationException("listener");
+                try
+                {
+                    bool listed;
+                    model.ObtainEcuIdentList(out listed);
+                    model.ecuIdentReadEvent += listener;
+                    var results = new List<string> { failure(() => model.ReadEcuIdentInfo()), model.CanReadEcuIdent.ToString() };
+                    model.ecuIdentReadEvent -= listener;
+                    results.Add(model.ReadEcuIdentInfo()?.ErrorDescription ?? model.IdentDisplayDict["Vehicle identification number"]);
+                    results.Add(failure(() => model.ReadAllEcuInfo(new[] { "SYSTEM_EOBD", "SYSTEM_EOBD" })));
+                    results.Add(model.CanReadEcuIdent.ToString());
+                    return results.ToArray();
+                }
+                finally
+                {
+                    SessionManager.Instance.CloseAllComms();
+                    DeviceFactory.Instance.ClearDownDevices();
+                }
+            }
+
             public object[] ReadMissingRows()
             {
                 var db = DBData.Instance;
@@ -90,6 +126,19 @@ namespace Tests.RuntimeEobd
             var frame = RuntimeEobdTests.Run(p => p.ReadFreezeFrame(Comms.J2534StandIn.RegistryName));
             Assert.Contains("Engine speed 2100", frame);
             Assert.Contains("Vehicle speed 62", frame);
+        }
+    }
+
+    /// <summary>Runs with the pass-thru servers' tests: one process holds the J2534 stand-in at a time.</summary>
+    [Collection("OBDPassThruServerProcess")]
+    public class RuntimeEobdIdentificationTests
+    {
+        [Fact]
+        public void AFailedIdentificationReadAllowsTheNextRead()
+        {
+            Comms.J2534StandIn.Register();
+            Assert.Equal(new[] { "InvalidOperationException", "True", "1BR1N3TRA0S101234", "ArgumentException", "True" },
+                RuntimeEobdTests.Run(p => p.ReadIdentificationAfterAFailure(Comms.J2534StandIn.RegistryName)));
         }
     }
 }

@@ -134,25 +134,30 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
 					// Change state
 					ChangeModelState(EcuIdentModelState.ReadingEcuIdent);
 
-                    // Live identity values are read only after the raw identity read succeeds,
-                    // because DecodeIdentInfo creates the dictionary that DecodeLiveDataItem adds
-                    // to.
-                    err = ReadEcuIdentItems();
-		            if (err == null)
-		            {
-		                err = ReadEcuIdentLiveItems();
-		                if (err == null)
-		                {
-		                    var eventArgs = new EcuIdentListEventArgs {DataItems = _identDisplayDict };
-                            if (ecuIdentReadEvent != null)
-                            {
-                                ecuIdentReadEvent(this, eventArgs);
-                            }
-		                }
-		            }
-
-		            // Change state
-					ChangeModelState(EcuIdentModelState.Idle);
+					try
+					{
+	                    // Live identity values are read only after the raw identity read succeeds,
+	                    // because DecodeIdentInfo creates the dictionary that DecodeLiveDataItem adds
+	                    // to.
+	                    err = ReadEcuIdentItems();
+			            if (err == null)
+			            {
+			                err = ReadEcuIdentLiveItems();
+			                if (err == null)
+			                {
+			                    var eventArgs = new EcuIdentListEventArgs {DataItems = _identDisplayDict };
+	                            if (ecuIdentReadEvent != null)
+	                            {
+	                                ecuIdentReadEvent(this, eventArgs);
+	                            }
+			                }
+			            }
+					}
+					finally
+					{
+			            // Change state, also when the read or a listener throws
+						ChangeModelState(EcuIdentModelState.Idle);
+					}
                 }
 			}
 			else
@@ -177,15 +182,20 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
                 {
                     // Change state
                     ChangeModelState(EcuIdentModelState.ReadingEcuIdent);
-                    if ((err = ReadAllEcuIdentItems(ecuMnemonics)) == null)
+                    try
                     {
-                        // The handler is removed only on success; after a failure it stays
-                        // attached to the last unit system.
-                        _ecuSystem.Services.EcuIdentUpdateEvent -= Services_EcuIdentUpdateEvent;
+                        if ((err = ReadAllEcuIdentItems(ecuMnemonics)) == null)
+                        {
+                            // The handler is removed only on success; after a failure it stays
+                            // attached to the last unit system.
+                            _ecuSystem.Services.EcuIdentUpdateEvent -= Services_EcuIdentUpdateEvent;
+                        }
                     }
-
-                    // Change state
-                    ChangeModelState(EcuIdentModelState.Idle);
+                    finally
+                    {
+                        // Change state, also when the read throws
+                        ChangeModelState(EcuIdentModelState.Idle);
+                    }
                 }
             }
             else
