@@ -299,8 +299,9 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
         }
 
         /// <summary>
-        /// Appends "value units" for one live item. Add throws if the short description is already
-        /// a key, for example a raw identity item with the same text.
+        /// Appends "value units" for one live item. A short description that is already a key, for
+        /// example a raw identity item with the same text, keeps its first value, as in
+        /// DecodeIdentInfo.
         /// </summary>
         private void DecodeLiveDataItem(LiveDataItem liveDataItem)
         {
@@ -368,7 +369,10 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
 
             // Units are appended even when empty, so the text keeps a trailing space, for example
             // "12 " with no units.
-            _identDisplayDict.Add(liveDataItem.ShortDescription, string.Format("{0} {1}", valString, unitsString));
+            if (!_identDisplayDict.ContainsKey(liveDataItem.ShortDescription))
+            {
+                _identDisplayDict.Add(liveDataItem.ShortDescription, string.Format("{0} {1}", valString, unitsString));
+            }
         }
 
         private Error ReadAllEcuIdentItems(string[] ecuMnemonics)
