@@ -134,25 +134,30 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
 					// Change state
 					ChangeModelState(EcuIdentModelState.ReadingEcuIdent);
 
-                    // Live identity values are read only after the raw identity read succeeds,
-                    // because DecodeIdentInfo creates the dictionary that DecodeLiveDataItem adds
-                    // to.
-                    err = ReadEcuIdentItems();
-		            if (err == null)
-		            {
-		                err = ReadEcuIdentLiveItems();
-		                if (err == null)
-		                {
-		                    var eventArgs = new EcuIdentListEventArgs {DataItems = _identDisplayDict };
-                            if (ecuIdentReadEvent != null)
-                            {
-                                ecuIdentReadEvent(this, eventArgs);
-                            }
-		                }
-		            }
-
-		            // Change state
-					ChangeModelState(EcuIdentModelState.Idle);
+					try
+					{
+	                    // Live identity values are read only after the raw identity read succeeds,
+	                    // because DecodeIdentInfo creates the dictionary that DecodeLiveDataItem adds
+	                    // to.
+	                    err = ReadEcuIdentItems();
+			            if (err == null)
+			            {
+			                err = ReadEcuIdentLiveItems();
+			                if (err == null)
+			                {
+			                    var eventArgs = new EcuIdentListEventArgs {DataItems = _identDisplayDict };
+	                            if (ecuIdentReadEvent != null)
+	                            {
+	                                ecuIdentReadEvent(this, eventArgs);
+	                            }
+			                }
+			            }
+					}
+					finally
+					{
+			            // Change state, also when the read or a listener throws
+						ChangeModelState(EcuIdentModelState.Idle);
+					}
                 }
 			}
 			else
@@ -177,15 +182,20 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
                 {
                     // Change state
                     ChangeModelState(EcuIdentModelState.ReadingEcuIdent);
-                    if ((err = ReadAllEcuIdentItems(ecuMnemonics)) == null)
+                    try
                     {
-                        // The handler is removed only on success; after a failure it stays
-                        // attached to the last unit system.
-                        _ecuSystem.Services.EcuIdentUpdateEvent -= Services_EcuIdentUpdateEvent;
+                        if ((err = ReadAllEcuIdentItems(ecuMnemonics)) == null)
+                        {
+                            // The handler is removed only on success; after a failure it stays
+                            // attached to the last unit system.
+                            _ecuSystem.Services.EcuIdentUpdateEvent -= Services_EcuIdentUpdateEvent;
+                        }
                     }
-
-                    // Change state
-                    ChangeModelState(EcuIdentModelState.Idle);
+                    finally
+                    {
+                        // Change state, also when the read throws
+                        ChangeModelState(EcuIdentModelState.Idle);
+                    }
                 }
             }
             else
@@ -289,8 +299,9 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
         }
 
         /// <summary>
-        /// Appends "value units" for one live item. Add throws if the short description is already
-        /// a key, for example a raw identity item with the same text.
+        /// Appends "value units" for one live item. A short description that is already a key, for
+        /// example a raw identity item with the same text, keeps its first value, as in
+        /// DecodeIdentInfo.
         /// </summary>
         private void DecodeLiveDataItem(LiveDataItem liveDataItem)
         {
@@ -358,7 +369,10 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
 
             // Units are appended even when empty, so the text keeps a trailing space, for example
             // "12 " with no units.
-            _identDisplayDict.Add(liveDataItem.ShortDescription, string.Format("{0} {1}", valString, unitsString));
+            if (!_identDisplayDict.ContainsKey(liveDataItem.ShortDescription))
+            {
+                _identDisplayDict.Add(liveDataItem.ShortDescription, string.Format("{0} {1}", valString, unitsString));
+            }
         }
 
         private Error ReadAllEcuIdentItems(string[] ecuMnemonics)
