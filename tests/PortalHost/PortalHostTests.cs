@@ -15,6 +15,8 @@ using Brinetra.ThreeG.Runtime.Portal;
 using Brinetra.ThreeG.Runtime.Portal.Common;
 using Brinetra.ThreeG.Runtime.Portal.Host;
 using Brinetra.ThreeG.Runtime.Portal.PlugIns;
+using Brinetra.ThreeG.Runtime.Portal.ProductionLineHost;
+using Brinetra.ThreeG.Runtime.Portal.ProductionLinePlugIns;
 using Brinetra.ThreeG.Utilities.Hub;
 using Xunit;
 
@@ -27,6 +29,14 @@ namespace Tests.PortalHost
 
     /// <summary>A plug-in tab that counts the print requests it gets.</summary>
     public class PrintTab : PlugInBase
+    {
+        public static int Printed;
+
+        public override void OnPrintScreen() => Printed++;
+    }
+
+    /// <summary>A production-line plug-in tab that counts the print requests it gets.</summary>
+    public class ProductionLinePrintTab : ProductionLinePlugInBase
     {
         public static int Printed;
 
@@ -51,10 +61,10 @@ namespace Tests.PortalHost
 
         const string Sample = "<TabInfo Name='Sample Tab' TypeName='Tests,Tests.PortalHost.SampleTab' TabPhrase='SAMPLE_TAB' Visible='true' Enable='true'/>";
 
-        /// <summary>The host program's configuration, as host/App.config holds it, with the given tabs.</summary>
-        static string Config(string tabs) =>
+        /// <summary>The host program's configuration, as host/App.config holds it, with the given tabs (for the host in namespace host).</summary>
+        static string Config(string tabs, string host = "Host") =>
             "<configuration><configSections><section name='TechcenterConfigData' type='Brinetra.ThreeG.Runtime.Portal.Host.XmlSerializerSectionHandler, Brinetra.ThreeG.Runtime'/></configSections>" +
-            "<TechcenterConfigData type='Brinetra.ThreeG.Runtime.Portal.Host.Configuration, Brinetra.ThreeG.Runtime'><Tabs>" + tabs + "</Tabs></TechcenterConfigData>" +
+            "<TechcenterConfigData type='Brinetra.ThreeG.Runtime.Portal." + host + ".Configuration, Brinetra.ThreeG.Runtime'><Tabs>" + tabs + "</Tabs></TechcenterConfigData>" +
             ProgramDomain.ShippedDatabase + "</configuration>";
 
         /// <summary>Runs in a program whose configuration is Config, started the way host/src/Program.cs starts it.</summary>
@@ -76,7 +86,7 @@ namespace Tests.PortalHost
                 {
                     foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
                     {
-                        if (f == _form || f is Brinetra.ThreeG.Runtime.Portal.SplashScreen || !f.Visible)
+                        if (f == _form || f is ProductionLineHostForm || f is Brinetra.ThreeG.Runtime.Portal.SplashScreen || !f.Visible)
                             continue;
                         var text = f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
                         _dialogs.Add(f.GetType().Name + ": " + (text != null ? text.GetValue(f) : f.Text));
@@ -170,11 +180,23 @@ namespace Tests.PortalHost
                 return new[] { PrintTab.Printed.ToString() }.Concat(_dialogs).ToArray();
             }
 
+            /// <summary>Opens the production-line host and presses Print in its header.</summary>
+            public string[] PrintFromTheProductionLineHeader()
+            {
+                Answer(DialogResult.OK);
+                var form = new ProductionLineHostForm();
+                form.Show();
+                var header = (Control)form.pnlHeaderContainer.Controls[0];
+                ((Button)header.Controls.Cast<Control>().Single(c => c.Text == "Print")).PerformClick();
+                form.Close();
+                return new[] { ProductionLinePrintTab.Printed.ToString() }.Concat(_dialogs).ToArray();
+            }
+
             public string[] Dialogs() => _dialogs.ToArray();
         }
 
         /// <summary>Runs a job in a fresh program (own configuration and singletons) started in bin/.</summary>
-        static T Run<T>(string tabs, Func<Program, T> job)
+        static T Run<T>(string tabs, Func<Program, T> job, string host = "Host")
         {
             // Host wants Splash.bmp in the folder of the program that runs it, here the test runner's.
             var splash = Path.Combine(Path.GetDirectoryName(Application.ExecutablePath), "Splash.bmp");
@@ -185,7 +207,7 @@ namespace Tests.PortalHost
             try
             {
                 Environment.CurrentDirectory = Bin;
-                return ProgramDomain.Run(Config(tabs), job);
+                return ProgramDomain.Run(Config(tabs, host), job);
             }
             finally
             {
@@ -225,6 +247,15 @@ namespace Tests.PortalHost
             const string plain = "<TabInfo Name='Plain' TypeName='Tests,Tests.PortalHost.PlainTab' TabPhrase='PLAIN_TAB' Visible='true' Enable='true'/>";
             const string print = "<TabInfo Name='Print Tab' TypeName='Tests,Tests.PortalHost.PrintTab' TabPhrase='PRINT_TAB' Visible='true' Enable='true'/>";
             Assert.Equal(new[] { "1", "MessageBoxForm: Not an SELLATIX Plugin" }, Run(plain + print, p => p.PrintFromTheHeader()));
+        }
+
+        /// <summary>The production-line host skips a tab that is no plug-in as the host does, so Print reaches the plug-in tab.</summary>
+        [Fact]
+        public void TheProductionLineHostSkipsATabThatIsNoPlugIn()
+        {
+            const string plain = "<TabInfo Name='Plain' TypeName='Tests,Tests.PortalHost.PlainTab' TabPhrase='PLAIN_TAB' Visible='true' Enable='true'/>";
+            const string print = "<TabInfo Name='Print Tab' TypeName='Tests,Tests.PortalHost.ProductionLinePrintTab' TabPhrase='PRINT_TAB' Visible='true' Enable='true'/>";
+            Assert.Equal(new[] { "1", "MessageBoxForm: Not an SELLATIX Plugin" }, Run(plain + print, p => p.PrintFromTheProductionLineHeader(), "ProductionLineHost"));
         }
 
         [Fact]

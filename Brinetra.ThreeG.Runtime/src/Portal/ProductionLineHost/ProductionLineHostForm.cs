@@ -501,11 +501,12 @@ namespace Brinetra.ThreeG.Runtime.Portal.ProductionLineHost
                     else
                     {
                         MessageBox.Show("Not an SELLATIX Plugin".Replace("<%=TABNAME%>", tabInfo.Name));
+                        continue;
                     }
 
                     // The tab number recorded is the index of the most recently added navigator
-                    // page. It lines up with this entry's page only when CreateTab ran earlier in
-                    // this same pass, which happens only for plug-in controls.
+                    // page, the one CreateTab just added for this plug-in. A tab that is no plug-in
+                    // gets neither a page nor an entry, so entries and pages stay in line.
                     _tabControlList.Add(_control, kNav.Pages.Count - 1, tabInfo.Name);
                 }
 
