@@ -1,8 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using Brinetra.ThreeG.DataTypes;
 using Brinetra.ThreeG.Runtime.AppLayer.RealTime;
+using Brinetra.ThreeG.ZaldaRiaRuntime.CommunicationLayer.Payload_Types;
 using Xunit;
 
 namespace Tests.RuntimeDiagnosis
@@ -41,6 +43,29 @@ namespace Tests.RuntimeDiagnosis
                 values.Add(replayed.ScaledValue);
             Assert.Equal(new[] { 800, 1250.5 }, values);
             Assert.True(model.AtEnd);
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>
+        /// The scan tool's recording, saved as CSV and reopened, keeps each item and its column
+        /// when a title, units or a reading hold a comma.
+        /// </summary>
+        [Fact]
+        public void ScanToolCsvKeepsItemsWithACommaInTheirText()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "rtd-" + Guid.NewGuid());
+            var model = new Brinetra.ThreeG.Runtime.AppLayer.RealTime.Legacy.SavedDataModel();
+            model.StoreCachedData = true;
+            model.AddItemToCache(new H8LiveDataItem { UniqueId = 1, Title = "Speed, front", Reading = new LiveDataReading { UniqueId = 1, Value = "50", Units = "km,h" } });
+            model.AddItemToCache(new H8LiveDataItem { UniqueId = 2, Title = "Battery", Reading = new LiveDataReading { UniqueId = 2, Value = "1,5", Units = "V" } });
+            model.AddItemToCache(new H8LiveDataItem { UniqueId = 3, Title = "Engine speed", Reading = new LiveDataReading { UniqueId = 3, Value = "800", Units = "rpm" } });
+            model.StoreCachedData = false;
+            Assert.True(model.SaveDataFile(FileType.CSV, "Road", folder, "VF1ABC"));
+
+            List<H8LiveDataItem> items = model.OpenSavedDataFile(Assert.Single(model.GetAvailableDataFiles(folder)));
+            Assert.True(model.GetFirstSample(items));
+            Assert.Equal(new[] { "1 Speed  front km h 50", "2 Battery V 1 5", "3 Engine speed rpm 800" },
+                items.Select(item => item.UniqueId + " " + item.Title + " " + item.Reading.Units + " " + item.Reading.Value));
             Directory.Delete(folder, true);
         }
 

@@ -155,7 +155,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.RealTime.Legacy
                 foreach (H8LiveDataItem item in items)
                 {
 
-                    col = ";" + item.LCDLineIdx.ToString() + "," + item.UniqueId.ToString() + "," + item.Title + "," + item.Reading.Units;
+                    col = ";" + item.LCDLineIdx.ToString() + "," + item.UniqueId.ToString() + "," + CsvText(item.Title) + "," + CsvText(item.Reading.Units);
                     info.Add(col);
 
                 }
@@ -172,7 +172,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.RealTime.Legacy
                         // PrepareData returns an empty list.
                         if (data[item.UniqueId].TryGetValue(i, out reading))
                         {
-                            rc.Append(reading.Value);
+                            rc.Append(CsvText(reading.Value));
                         }
 
                         // Missing readings still emit their comma so the column positions stay
@@ -195,6 +195,15 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.RealTime.Legacy
 
             return info;
 
+        }
+
+        /// <summary>
+        /// Deserialize splits every line on commas and reads no quoting, so a comma inside a field
+        /// is written as a space to keep the header's four fields and the data columns in place.
+        /// </summary>
+        private static string CsvText(string text)
+        {
+            return (text ?? string.Empty).Replace(",", " ");
         }
 
         #endregion
