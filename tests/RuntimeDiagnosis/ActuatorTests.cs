@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using Brinetra.ThreeG.DataTypes;
 using Brinetra.ThreeG.DataTypes.Actuators;
@@ -79,6 +80,16 @@ namespace Tests.RuntimeDiagnosis
                 }
             }
 
+            /// <summary>How many of the hub's message handlers still belong to a force output model after it is disposed.</summary>
+            public int HubHandlersOfADisposedForceOutputModel()
+            {
+                DBLanguageManager.Instance.GetType();
+                ForceOutputModel model = new ForceOutputModel();
+                model.Dispose();
+                Delegate handlers = (Delegate)typeof(Hub).GetField("_messagesUpdated", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Hub.Instance);
+                return handlers == null ? 0 : handlers.GetInvocationList().Count(handler => handler.Target == model);
+            }
+
             /// <summary>Lists the EOBD system's actuators with a VCI that is not installed: the error and the model's state.</summary>
             public string[] ListActuatorsWithoutTheVci()
             {
@@ -94,6 +105,12 @@ namespace Tests.RuntimeDiagnosis
                     DeviceFactory.Instance.ClearDownDevices();
                 }
             }
+        }
+
+        [Fact]
+        public void ADisposedForceOutputModelLeavesTheHub()
+        {
+            Assert.Equal(0, VehicleSelectionTests.Run(p => ((Program)p).HubHandlersOfADisposedForceOutputModel(), typeof(Program)));
         }
 
         [Fact]

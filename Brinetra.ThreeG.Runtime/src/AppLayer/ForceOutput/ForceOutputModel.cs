@@ -107,6 +107,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.ForceOutput
 
             _ehmInstance.ErrorEvent -= new EventHandler<ErrorEventArgs>(_ehmInstance_ErrorEvent);
             _ehmInstance.ErrorNotificationEvent -= new EventHandler<ErrorEventArgs>(_ehmInstance_ErrorNotificationEvent);
+            _hubAccess._messagesUpdated -= new MessagesUpdatedEventHandler(_hubAccess__messagesUpdated);
 
             ap._languageUpdated -= new LanguageUpdatedEventHandler(_hub__languageUpdated);
             ap._vehicleSelectionUpdated -= new VehicleSelectionUpdatedEventHandler(_hub__vehicleSelectionUpdated);
