@@ -10,6 +10,7 @@ using Brinetra.ThreeG.Runtime.AppLayer.Actuator;
 using Brinetra.ThreeG.Runtime.AppLayer.DataAccess;
 using Brinetra.ThreeG.Runtime.AppLayer.ForceOutput;
 using Brinetra.ThreeG.Runtime.AppLayer.SessionManagement;
+using Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection;
 using Brinetra.ThreeG.Runtime.CommsFramework;
 using Brinetra.ThreeG.Runtime.CommsFramework.Factories;
 using Brinetra.ThreeG.Utilities.Hub;
@@ -90,6 +91,18 @@ namespace Tests.RuntimeDiagnosis
                 return handlers == null ? 0 : handlers.GetInvocationList().Count(handler => handler.Target == model);
             }
 
+            /// <summary>How many model resets a disposed composite force output model still raises on a layer change.</summary>
+            public int ResetsOfADisposedCompositeForceOutputModel()
+            {
+                DBLanguageManager.Instance.GetType();
+                CompositeForceOutputModel model = new CompositeForceOutputModel();
+                int resets = 0;
+                model.ModelReset += (sender, e) => resets++;
+                model.Dispose();
+                Hub.Instance.SetData(new Dictionary<HubAccessId, object> { { HubAccessId.AppModelLayer, AppModelLayer.ThreeG } });
+                return resets;
+            }
+
             /// <summary>Lists the EOBD system's actuators with a VCI that is not installed: the error and the model's state.</summary>
             public string[] ListActuatorsWithoutTheVci()
             {
@@ -111,6 +124,7 @@ namespace Tests.RuntimeDiagnosis
         public void ADisposedForceOutputModelLeavesTheHub()
         {
             Assert.Equal(0, VehicleSelectionTests.Run(p => ((Program)p).HubHandlersOfADisposedForceOutputModel(), typeof(Program)));
+            Assert.Equal(0, VehicleSelectionTests.Run(p => ((Program)p).ResetsOfADisposedCompositeForceOutputModel(), typeof(Program)));
         }
 
         [Fact]

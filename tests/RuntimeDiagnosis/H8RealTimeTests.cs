@@ -28,6 +28,17 @@ namespace Tests.RuntimeDiagnosis
                 return model.SelectedManufacturer;
             }
 
+            /// <summary>How many model resets a disposed composite raises when the hub then reports a layer.</summary>
+            public int ResetsAfterDispose()
+            {
+                CompositeRealTimeModel model = new CompositeRealTimeModel();
+                int resets = 0;
+                model.ModelReset += (s, e) => resets++;
+                model.Dispose();
+                Hub.Instance.SetData(new Dictionary<HubAccessId, object> { { HubAccessId.AppModelLayer, AppModelLayer.ThreeG } });
+                return resets;
+            }
+
             public bool RecordSaveAndReplay(string port)
             {
                 H8Model h8 = H8Model.CreateInstance(ConnectionType.RS232);
@@ -110,6 +121,13 @@ namespace Tests.RuntimeDiagnosis
         public void CompositeModelAnswersBeforeALayerIsReported()
         {
             Assert.Equal(default(Manufacturer), VehicleSelectionTests.Run(p => ((Program)p).ManufacturerBeforeALayerIsReported(), typeof(Program)));
+        }
+
+        /// <summary>A disposed composite leaves the hub, so a later layer change no longer reaches it.</summary>
+        [Fact]
+        public void ADisposedCompositeModelNoLongerFollowsTheLayer()
+        {
+            Assert.Equal(0, VehicleSelectionTests.Run(p => ((Program)p).ResetsAfterDispose(), typeof(Program)));
         }
     }
 }

@@ -56,7 +56,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.ForceOutput
             this._h8ForceOutputModel.ShowMainMenu += new EventHandler<AppLayerBase.ListReceivedEventArgs>(_h8ForceOutputModel_ShowMainMenu);
 
             // The hub subscription is made last, so a layer change can only select a model whose
-            // events are already wired. This handler is not removed in Dispose.
+            // events are already wired. Dispose removes this handler.
             this._hub._appModelLayerUpdated += this._hub__appModelLayerUpdated;
         }
 
@@ -716,10 +716,11 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.ForceOutput
 
 
         /// <summary>
-        /// Disposes all three children regardless of which one is current.
+        /// Leaves the hub and disposes all three children regardless of which one is current.
         /// </summary>
         public void Dispose()
         {
+            this._hub._appModelLayerUpdated -= this._hub__appModelLayerUpdated;
             this._threeGActuatorModel.Dispose();
             this._threeGForceOutputModel.Dispose();
             this._h8ForceOutputModel.Dispose();

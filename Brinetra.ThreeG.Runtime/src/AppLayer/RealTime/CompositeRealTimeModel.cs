@@ -77,7 +77,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.RealTime
 
         /// <summary>
         /// Switches the active engine when the hub publishes a new app model layer. The hub is a
-        /// shared instance, so this object stays subscribed to it for as long as the hub lives.
+        /// shared instance, so this object stays subscribed to it until Dispose.
         /// </summary>
         void _hub__appModelLayerUpdated(object obj, HubUpdateEventArgs e)
         {
@@ -971,11 +971,12 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.RealTime
 
 
         /// <summary>
-        /// Disposes both engines, whichever one is current. The hub subscription made in the
-        /// constructor is left in place.
+        /// Disposes both engines, whichever one is current, and removes the hub subscription made
+        /// in the constructor.
         /// </summary>
         public void Dispose()
         {
+            _hub._appModelLayerUpdated -= new AppModelLayerUpdatedEventHandler(_hub__appModelLayerUpdated);
             _threeGRealTimeModel.Dispose();
             _h8RealTimeModel.Dispose();
         }
