@@ -127,6 +127,28 @@ namespace Tests.RuntimeDiagnosis
             Assert.Equal(0, VehicleSelectionTests.Run(p => ((Program)p).ResetsOfADisposedCompositeForceOutputModel(), typeof(Program)));
         }
 
+        /// <summary>A toggle activation with a 5 s delay sends its request, then waits the delay before it reports.</summary>
+        [Fact]
+        public void ADelayedActivationWaitsItsDelayAfterTheSend()
+        {
+            var item = (ComplexForceDataItem)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(ComplexForceDataItem));
+            item.Mnemonic = "ACT_PUMP";
+            item.ReqData = new ReqData { Raw = "2,71,01,3,31,01,05" };
+            var activation = new Renault_actcomp_cmd_single_req_delay5(item);
+            activation.UpdateValue(new byte[] { 1 });
+            List<string> sent = new List<string>();
+            Stopwatch watch = Stopwatch.StartNew();
+            Assert.Null(activation.Activate((Message request, out byte[] response) =>
+            {
+                sent.Add(BitConverter.ToString(request.Data) + " at " + watch.ElapsedMilliseconds / 1000 + " s");
+                response = new byte[] { 0x71, 0x01 };
+                return null;
+            }));
+            Assert.Equal(new[] { "31-01-05 at 0 s" }, sent);
+            Assert.InRange(watch.ElapsedMilliseconds, 5000, 6000);
+            Assert.Equal(1.0, item.CurrentEcuValue);
+        }
+
         [Fact]
         public void WithoutTheVciTheActuatorsAreNotReadyToStart()
         {

@@ -110,6 +110,8 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.ForceOutput
             // A non-null error from the callback is returned, but the value is still set from the
             // comparison below.
             Error rtn = serviceCallback(this.forceDataItem.Request, out actualResponse);
+            // The delay variants wait delayTime milliseconds after each send (0 here).
+            System.Threading.Thread.Sleep(delayTime);
 
             // compare the expected response with the received response
             if (this.compare(this.expResponse, actualResponse))
@@ -127,7 +129,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.ForceOutput
     }
 
     /// <summary>
-    /// Sets delayTime to 5000 ms. This class itself does not read delayTime.
+    /// Sets delayTime to 5000 ms, which Activate waits after each send.
     /// </summary>
     class Renault_actcomp_cmd_single_req_delay5 : Renault_actcomp_cmd_single_req
     {
