@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Linq;
+using System.Reflection;
 using System.Threading;
 using Brinetra.ThreeG.DataTypes;
 using Brinetra.ThreeG.DataTypes.Actuators;
@@ -9,6 +10,7 @@ using Brinetra.ThreeG.Runtime.AppLayer.Actuator;
 using Brinetra.ThreeG.Runtime.AppLayer.DataAccess;
 using Brinetra.ThreeG.Runtime.AppLayer.ForceOutput;
 using Brinetra.ThreeG.Runtime.AppLayer.SessionManagement;
+using Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection;
 using Brinetra.ThreeG.Runtime.CommsFramework;
 using Brinetra.ThreeG.Runtime.CommsFramework.Factories;
 using Brinetra.ThreeG.Utilities.Hub;
@@ -97,6 +99,28 @@ namespace Tests.RuntimeDiagnosis
                 return new[] { all, part, group.State.ToString() };
             }
 
+            /// <summary>How many of the hub's message handlers still belong to a force output model after it is disposed.</summary>
+            public int HubHandlersOfADisposedForceOutputModel()
+            {
+                DBLanguageManager.Instance.GetType();
+                ForceOutputModel model = new ForceOutputModel();
+                model.Dispose();
+                Delegate handlers = (Delegate)typeof(Hub).GetField("_messagesUpdated", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Hub.Instance);
+                return handlers == null ? 0 : handlers.GetInvocationList().Count(handler => handler.Target == model);
+            }
+
+            /// <summary>How many model resets a disposed composite force output model still raises on a layer change.</summary>
+            public int ResetsOfADisposedCompositeForceOutputModel()
+            {
+                DBLanguageManager.Instance.GetType();
+                CompositeForceOutputModel model = new CompositeForceOutputModel();
+                int resets = 0;
+                model.ModelReset += (sender, e) => resets++;
+                model.Dispose();
+                Hub.Instance.SetData(new Dictionary<HubAccessId, object> { { HubAccessId.AppModelLayer, AppModelLayer.ThreeG } });
+                return resets;
+            }
+
             /// <summary>Lists the EOBD system's actuators with a VCI that is not installed: the error and the model's state.</summary>
             public string[] ListActuatorsWithoutTheVci()
             {
@@ -119,6 +143,35 @@ namespace Tests.RuntimeDiagnosis
         {
             Assert.Equal(new[] { "AllSelected", "PartiallySelected", "Unselected" },
                 VehicleSelectionTests.Run(p => ((Program)p).SelectAGroup(), typeof(Program)));
+        }
+
+        [Fact]
+        public void ADisposedForceOutputModelLeavesTheHub()
+        {
+            Assert.Equal(0, VehicleSelectionTests.Run(p => ((Program)p).HubHandlersOfADisposedForceOutputModel(), typeof(Program)));
+            Assert.Equal(0, VehicleSelectionTests.Run(p => ((Program)p).ResetsOfADisposedCompositeForceOutputModel(), typeof(Program)));
+        }
+
+        /// <summary>A toggle activation with a 5 s delay sends its request, then waits the delay before it reports.</summary>
+        [Fact]
+        public void ADelayedActivationWaitsItsDelayAfterTheSend()
+        {
+            var item = (ComplexForceDataItem)System.Runtime.Serialization.FormatterServices.GetUninitializedObject(typeof(ComplexForceDataItem));
+            item.Mnemonic = "ACT_PUMP";
+            item.ReqData = new ReqData { Raw = "2,71,01,3,31,01,05" };
+            var activation = new Renault_actcomp_cmd_single_req_delay5(item);
+            activation.UpdateValue(new byte[] { 1 });
+            List<string> sent = new List<string>();
+            Stopwatch watch = Stopwatch.StartNew();
+            Assert.Null(activation.Activate((Message request, out byte[] response) =>
+            {
+                sent.Add(BitConverter.ToString(request.Data) + " at " + watch.ElapsedMilliseconds / 1000 + " s");
+                response = new byte[] { 0x71, 0x01 };
+                return null;
+            }));
+            Assert.Equal(new[] { "31-01-05 at 0 s" }, sent);
+            Assert.InRange(watch.ElapsedMilliseconds, 5000, 6000);
+            Assert.Equal(1.0, item.CurrentEcuValue);
         }
 
         [Fact]
