@@ -127,6 +127,30 @@ namespace Tests.RuntimeDiagnosis
         static WaitingStepControl ShownStart(Control control) =>
             control as WaitingStepControl ?? control.Controls.Cast<Control>().Select(ShownStart).FirstOrDefault(step => step != null);
 
+        static DataEntryElement EntryWithVariables(params Variable[] variables)
+        {
+            DataEntryElements elements = new DataEntryElements { Variables = new Variables(variables) };
+            DataEntryElement element = new DataEntryElement();
+            elements.Add(element);
+            return element;
+        }
+
+        [Fact]
+        public void AnEntryPatternNamedByAVariableFollowsTheVariablesCurrentValue()
+        {
+            Variable pattern = new Variable("@Pattern", Variable.VariableType.String, "[0-9]+");
+            DataEntryElement element = EntryWithVariables(pattern);
+            element.ValidationRegularExpression = "@Pattern";
+            element.Tag = new TextBox { Text = "123" };
+            Assert.True(element.IsValid());
+
+            pattern.Value = "[A-Z]+";
+            Assert.False(element.IsValid());
+            ((TextBox)element.Tag).Text = "ABC";
+            Assert.True(element.IsValid());
+            Assert.Equal("@Pattern", element.ValidationRegularExpression);
+        }
+
         [Fact]
         public void ExpressionsFollowPrecedenceAndRejectWhatTheyCannotEvaluate()
         {

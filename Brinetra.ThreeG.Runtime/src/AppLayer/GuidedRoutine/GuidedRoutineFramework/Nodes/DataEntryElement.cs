@@ -226,13 +226,12 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.
 
             if (ValidationRegularExpression != null && ValidationRegularExpression.Length > 0)
             {
-                // If the pattern text names a variable, that variable's value replaces the
-                // pattern. This substitution is written back into ValidationRegularExpression and
-                // persists for later calls.
-                PopulateExpressionFromVariable();
+                // If the pattern text names a variable, that variable's current value is the
+                // pattern; ValidationRegularExpression keeps the name for later calls.
+                string pattern = PopulateExpressionFromVariable();
                 try
                 {
-                    Regex rx = new Regex(ValidationRegularExpression);
+                    Regex rx = new Regex(pattern);
                     valid = rx.IsMatch(value);
                     if (valid)
                     {
@@ -250,7 +249,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.
                 {
                     // A pattern that fails to compile is logged and treated as invalid input
                     // rather than propagated.
-                    LoggerSingleton.Instance.InfoFormat("DataEntryElement.IsValid() - Invalid Expression \"{0}\"", ValidationRegularExpression);
+                    LoggerSingleton.Instance.InfoFormat("DataEntryElement.IsValid() - Invalid Expression \"{0}\"", pattern);
                     valid = false;
                 }
             }
@@ -258,7 +257,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.
             return valid && validLength;
         }
 
-        private void PopulateExpressionFromVariable()
+        private string PopulateExpressionFromVariable()
         {
             // Only the first variable whose name equals the pattern text is used.
             if (Variables != null)
@@ -267,11 +266,11 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.
                 {
                     if (ValidationRegularExpression == variable.Name)
                     {
-                        ValidationRegularExpression = variable.Value;
-                        return;
+                        return variable.Value;
                     }
                 }
             }
+            return ValidationRegularExpression;
         }
 
         /// <summary>
