@@ -152,6 +152,19 @@ namespace Tests.RuntimeDiagnosis
         }
 
         [Fact]
+        public void ADynamicLengthAsciiMaskHasOneCharacterPerLength()
+        {
+            DataEntryElement element = EntryWithVariables(new Variable("@Length", Variable.VariableType.Int, "4"));
+            element.MaskedTextBoxDynamicLengthVariable = "@Length";
+            element.MaskedTextBoxDynamicLengthTypeValue = "ASCII";
+            element.MaskedTextBoxMask = ">AAAAAAAAAAAAAAAA";
+            Assert.Equal("AAAA", element.MaskedTextBoxMask);
+
+            element.MaskedTextBoxMask = "";
+            Assert.Equal(4, element.MaskedTextBoxMask.Length);
+        }
+
+        [Fact]
         public void ExpressionsFollowPrecedenceAndRejectWhatTheyCannotEvaluate()
         {
             Assert.Equal(14L, ExpressionEval.Evaluate("2 + 3 * 4"));

@@ -74,10 +74,10 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.
         }
 
         /// <summary>
-        /// Builds the mask from MaskedTextBoxDynamicLength times a per-type width. Hex uses 2 and
-        /// HexSpaced uses 3, so a length of 4 HexSpaced gives 12. With the stored mask longer than
-        /// 12, this returns its 12 characters after the first; otherwise it returns "&gt;" plus 11
-        /// 'A's.
+        /// Builds the mask from MaskedTextBoxDynamicLength times a per-type width. Hex uses 2,
+        /// HexSpaced 3 and ASCII 1, so a length of 4 HexSpaced gives 12. With the stored mask
+        /// longer than 12, this returns its 12 characters after the first; otherwise it returns
+        /// "&gt;" plus 11 'A's.
         /// </summary>
         private string SetupMaskedTextBoxMask()
         {
@@ -96,10 +96,9 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.
                         typeLength = 3;
                         break;
 
-                    // For ASCII the width is 0, so the derived length is 0. The Substring branch
-                    // then yields an empty mask whenever the stored mask is non-empty.
+                    // ASCII takes one mask character per character.
                     default:
-                        typeLength = 0;
+                        typeLength = 1;
                         break;
                 }
                 string mask;
