@@ -165,6 +165,19 @@ namespace Tests.RuntimeDiagnosis
         }
 
         [Fact]
+        public void ARunRoutineStepReadsTheResultsItsRoutineFileLists()
+        {
+            GuidedRoutine routine;
+            GuidedRoutine.LoadFromString(@"<GuidedRoutine><Nodes><RunRoutineNode Id=""1"" Service=""ReadDataItem"">
+  <RoutineDetails RoutineId=""R1""><RoutineResult><RoutineResult ResultId=""1"" ResultDescription=""Pressure"" /></RoutineResult></RoutineDetails>
+</RunRoutineNode></Nodes></GuidedRoutine>", out routine);
+
+            RoutineResult result = Assert.Single(((RunRoutineNode)routine.FindNode(1)).RoutineDetails.RoutineResults);
+            Assert.Equal("1", result.ResultId);
+            Assert.Equal("Pressure", result.ResultDescription);
+        }
+
+        [Fact]
         public void ExpressionsFollowPrecedenceAndRejectWhatTheyCannotEvaluate()
         {
             Assert.Equal(14L, ExpressionEval.Evaluate("2 + 3 * 4"));

@@ -25,10 +25,6 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.
         /// only assigns attributes that are present.
         /// </summary>
         private bool _stopSentOnCancel = true;
-        [XmlArray("RoutineResult")]
-        [ReadOnly(true)]
-        [Category("BaseInformation")]
-        [Browsable(false)]
         private RoutineResult[] _routineResults;
 
         /// <summary>
@@ -97,9 +93,13 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.
             set { _stopSentOnCancel = value; }
         }
         /// <summary>
-        /// This public property is what XmlSerializer writes, as a child element named
-        /// RoutineResults. It stays null when the XML has no such element.
+        /// Written as a child element named RoutineResult holding one RoutineResult element per
+        /// result. It stays null when the XML has no such element.
         /// </summary>
+        [XmlArray("RoutineResult")]
+        [ReadOnly(true)]
+        [Category("BaseInformation")]
+        [Browsable(false)]
         public RoutineResult[] RoutineResults
         {
             get { return _routineResults; }
