@@ -165,6 +165,23 @@ namespace Tests.RuntimeDiagnosis
         }
 
         [Fact]
+        public void EditingACopiedDataEntryStepLeavesTheOriginalAsItWas()
+        {
+            GuidedRoutine routine = new GuidedRoutine();
+            DataEntryFormNode step = new DataEntryFormNode { Parent = routine };
+            step.DataEntryElements.Add(new DataEntryElement { VariableName = "@Vin" });
+            step.DataEntryElements[0].DataEntryElementPhrase.PhraseMnemonic = "ENTER_VIN";
+
+            DataEntryFormNode copy = (DataEntryFormNode)step.Clone();
+            copy.DataEntryElements[0].VariableName = "@Mileage";
+            copy.DataEntryElements[0].DataEntryElementPhrase.PhraseMnemonic = "ENTER_MILEAGE";
+
+            Assert.Equal("@Vin", step.DataEntryElements[0].VariableName);
+            Assert.Equal("ENTER_VIN", step.DataEntryElements[0].DataEntryElementPhrase.PhraseMnemonic);
+            Assert.Same(routine.Variables, copy.DataEntryElements[0].Variables);
+        }
+
+        [Fact]
         public void ARunRoutineStepReadsTheResultsItsRoutineFileLists()
         {
             GuidedRoutine routine;

@@ -273,6 +273,18 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.
         }
 
         /// <summary>
+        /// Copies the field with its own phrases.
+        /// </summary>
+        public object Clone()
+        {
+            DataEntryElement element = (DataEntryElement)MemberwiseClone();
+            element._dataEntryElementPhrase = _dataEntryElementPhrase.Clone() as Phrase;
+            element._dataEntryInitialValue = _dataEntryInitialValue.Clone() as Phrase;
+            element._invalidEntryPhrase = _invalidEntryPhrase.Clone() as Phrase;
+            return element;
+        }
+
+        /// <summary>
         /// Returns an empty string when Tag is not one of the three supported text controls,
         /// including when Tag is null.
         /// </summary>

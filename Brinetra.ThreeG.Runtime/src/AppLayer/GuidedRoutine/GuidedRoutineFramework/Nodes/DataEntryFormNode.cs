@@ -40,9 +40,12 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.
 
             newDataEntryNode = base.CloneNode(node, newDataEntryNode) as DataEntryFormNode;
 
-            // Clone is shallow, so the copy's collection holds the same DataEntryElement objects
-            // as the source. Its Variables is also unset until the new node's Parent is assigned.
-            newDataEntryNode.DataEntryElements = node.DataEntryElements.Clone() as DataEntryElements;
+            // Each field is copied into the copy's own collection, which already holds the
+            // parent's Variables, so editing the copy leaves the source step unchanged.
+            foreach (DataEntryElement element in node.DataEntryElements)
+            {
+                newDataEntryNode.DataEntryElements.Add(element.Clone() as DataEntryElement);
+            }
 
             return newDataEntryNode;
         }
