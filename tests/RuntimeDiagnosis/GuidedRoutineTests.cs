@@ -1,10 +1,18 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Windows.Forms;
+using Brinetra.ThreeG.DataTypes;
+using Brinetra.ThreeG.DataTypes.Errors;
+using Brinetra.ThreeG.DataTypes.Feedback;
 using Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.ExpressionEvaluation;
 using Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework;
 using Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.Nodes;
+using Brinetra.ThreeG.Runtime.CommsFramework;
+using Brinetra.ThreeG.Runtime.CommsFramework.Configurations;
+using Brinetra.ThreeG.Runtime.CommsFramework.Downloader;
+using Brinetra.ThreeG.Runtime.CommsFramework.Services;
 using Brinetra.ThreeG.Utilities.Configuration;
 using Xunit;
 
@@ -192,6 +200,48 @@ namespace Tests.RuntimeDiagnosis
             RoutineResult result = Assert.Single(((RunRoutineNode)routine.FindNode(1)).RoutineDetails.RoutineResults);
             Assert.Equal("1", result.ResultId);
             Assert.Equal("Pressure", result.ResultDescription);
+        }
+
+        /// <summary>A control unit whose service reads 3.14159.</summary>
+        public class ReadingSystem : IEcuSystem
+        {
+            class ReadingService : Service
+            {
+                public ReadingService() : base(null, null, null) { }
+
+                public override Error ReadDataItem(LiveDataItem dataItem, out double readValue)
+                {
+                    readValue = 3.14159;
+                    return null;
+                }
+            }
+
+            public Service Services { get; } = new ReadingService();
+            public event EventHandler<Brinetra.ThreeG.DataTypes.Errors.ErrorEventArgs> CommsErrorEvent { add { } remove { } }
+            public event EventHandler<FeedbackEventArgs> EcuSystemFeedbackEvent { add { } remove { } }
+            public Configuration Config => null;
+            public DownloaderContainer Downloader => null;
+            public bool IsCommsRunning => true;
+            public Error Close() => null;
+            public Error Close(bool sendStopComms) => null;
+            public Error Open(bool startComms) => null;
+            public Error Reset() => null;
+            public void Dispose() { }
+        }
+
+        [Fact]
+        public void ARunRoutineStepWritesAReadValueWithItsDecimalPlaces()
+        {
+            GuidedRoutine routine;
+            GuidedRoutine.LoadFromString(@"<GuidedRoutine><Nodes><RunRoutineNode Id=""1"" Service=""ReadDataItem"" DecimalPlaces=""2"">
+  <CommsParametersNames><string>@Item</string><string>@Reading</string></CommsParametersNames>
+</RunRoutineNode></Nodes>
+<Variables><Variable Name=""@Item"" Type=""String"" Value="""" /><Variable Name=""@Reading"" Type=""Double"" Value=""0"" /></Variables></GuidedRoutine>", out routine);
+
+            ReadingSystem system = new ReadingSystem();
+            typeof(RunRoutineNode).GetMethod("ProcessingComms", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(routine.FindNode(1),
+                new object[] { system, typeof(Service).GetMethod("ReadDataItem"), new object[2], system.Services.GetType() });
+            Assert.Equal("3.14", routine.Variables["@Reading"].Value);
         }
 
         [Fact]

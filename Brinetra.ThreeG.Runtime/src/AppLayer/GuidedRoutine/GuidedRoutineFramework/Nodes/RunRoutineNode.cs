@@ -91,6 +91,15 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.
         [XmlAttribute]
         [Category("FormInfo (b) Comms")]
         [ReadOnly(false)]
+        public int DecimalPlaces
+        {
+            get { return _decimalPlaces; }
+            set { _decimalPlaces = value; }
+        }
+
+        [XmlAttribute]
+        [Category("FormInfo (b) Comms")]
+        [ReadOnly(false)]
         public string ServiceSetup
         {
             get { return _serviceSetup; }
@@ -455,9 +464,8 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.
                             // list throws here and is turned into the DoComms error by the catch.
                             if (Parent.Variables[this._commsParametersNames[int.Parse(info.Position.ToString())].ToString()].Type == Variable.VariableType.Float || Parent.Variables[this._commsParametersNames[int.Parse(info.Position.ToString())].ToString()].Type == Variable.VariableType.Double)
                             {
-                                // _decimalPlaces is never assigned in this class, so it stays 0
-                                // and "{0:F0}" rounds floats to whole numbers, e.g. 3.7 becomes
-                                // "4".
+                                // Float and double outputs are formatted with DecimalPlaces, e.g.
+                                // DecimalPlaces 2 builds "{0:F2}" and 3.14159 is stored as "3.14".
                                 string format = "{0:F" + this._decimalPlaces.ToString() + "}";
                                 Parent.Variables[this._commsParametersNames[int.Parse(info.Position.ToString())].ToString()].Value = string.Format(format, newArray[info.Position]);
                             }
