@@ -244,6 +244,38 @@ namespace Tests.RuntimeDiagnosis
             Assert.Equal("3.14", routine.Variables["@Reading"].Value);
         }
 
+        [Theory]
+        [InlineData("RunRoutineNode")]
+        [InlineData("CommsNode")]
+        public void ACommsStepKeepsDecimalsInTheRoutinesInvariantFormUnderACommaCulture(string nodeType)
+        {
+            GuidedRoutine routine;
+            GuidedRoutine.LoadFromString(@"<GuidedRoutine><Nodes><" + nodeType + @" Id=""1"" Service=""ReadDataItem"" DecimalPlaces=""2"">
+  <CommsParametersNames><string>@Item</string><string>@Reading</string></CommsParametersNames>
+</" + nodeType + @"></Nodes>
+<Variables><Variable Name=""@Item"" Type=""String"" Value="""" /><Variable Name=""@Reading"" Type=""Double"" Value=""1.5"" /></Variables></GuidedRoutine>", out routine);
+            Node step = routine.FindNode(1);
+            ReadingSystem system = new ReadingSystem();
+            MethodInfo read = typeof(Service).GetMethod("ReadDataItem");
+            object[] setup = { Guid.Empty, system, read, new object[2] };
+
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                Assert.True((bool)step.GetType().GetMethod("DoCommsSetup").Invoke(step, setup));
+                Assert.Equal(1.5, ((object[])setup[3])[1]);
+                step.GetType().GetMethod("ProcessingComms", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(step,
+                    new object[] { system, read, new object[2], system.Services.GetType() });
+                Assert.Equal("3.14", routine.Variables["@Reading"].Value);
+                Assert.True(ExpressionEval.EvaluateBool(routine.Variables.Substitute("@Reading > 3")));
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
         [Fact]
         public void ExpressionsFollowPrecedenceAndRejectWhatTheyCannotEvaluate()
         {

@@ -506,9 +506,10 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.
                                 Parent.Variables[this._commsParametersNames[int.Parse(info.Position.ToString(CultureInfo.InvariantCulture))].ToString()].Type == Variable.VariableType.Double)
                             {
                                 // Float and double outputs are formatted with DecimalPlaces, e.g.
-                                // DecimalPlaces 2 builds "{0:F2}" and 3.14159 is stored as "3.14".
+                                // DecimalPlaces 2 builds "{0:F2}" and 3.14159 is stored as "3.14",
+                                // in the invariant form variables hold whatever the machine locale.
                                 string valueText = "{0:F" + this._decimalPlaces.ToString(CultureInfo.InvariantCulture) + "}";
-                                Parent.Variables[this._commsParametersNames[int.Parse(info.Position.ToString(CultureInfo.InvariantCulture))].ToString()].Value = string.Format(valueText, newArray[info.Position]);
+                                Parent.Variables[this._commsParametersNames[int.Parse(info.Position.ToString(CultureInfo.InvariantCulture))].ToString()].Value = string.Format(CultureInfo.InvariantCulture, valueText, newArray[info.Position]);
                             }
                             else
                             {
@@ -636,10 +637,10 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.
                                         newArray[i] = int.Parse(Parent.Variables[this._commsParametersNames[i].ToString()].Value);
                                         break;
                                     case Variable.VariableType.Float:
-                                        newArray[i] = float.Parse(Parent.Variables[this._commsParametersNames[i].ToString()].Value);
+                                        newArray[i] = float.Parse(Parent.Variables[this._commsParametersNames[i].ToString()].Value, CultureInfo.InvariantCulture);
                                         break;
                                     case Variable.VariableType.Double:
-                                        newArray[i] = double.Parse(Parent.Variables[this._commsParametersNames[i].ToString()].Value);
+                                        newArray[i] = double.Parse(Parent.Variables[this._commsParametersNames[i].ToString()].Value, CultureInfo.InvariantCulture);
                                         break;
                                     case Variable.VariableType.String:
                                     default:

@@ -8,6 +8,7 @@ using Brinetra.ThreeG.Runtime.AppLayer.SessionManagement;
 using System.ComponentModel;
 using System.Diagnostics;
 using System.Diagnostics.CodeAnalysis;
+using System.Globalization;
 using System.Management;
 using System.Reflection;
 using System.Windows.Forms;
@@ -465,9 +466,10 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.
                             if (Parent.Variables[this._commsParametersNames[int.Parse(info.Position.ToString())].ToString()].Type == Variable.VariableType.Float || Parent.Variables[this._commsParametersNames[int.Parse(info.Position.ToString())].ToString()].Type == Variable.VariableType.Double)
                             {
                                 // Float and double outputs are formatted with DecimalPlaces, e.g.
-                                // DecimalPlaces 2 builds "{0:F2}" and 3.14159 is stored as "3.14".
+                                // DecimalPlaces 2 builds "{0:F2}" and 3.14159 is stored as "3.14",
+                                // in the invariant form variables hold whatever the machine locale.
                                 string format = "{0:F" + this._decimalPlaces.ToString() + "}";
-                                Parent.Variables[this._commsParametersNames[int.Parse(info.Position.ToString())].ToString()].Value = string.Format(format, newArray[info.Position]);
+                                Parent.Variables[this._commsParametersNames[int.Parse(info.Position.ToString())].ToString()].Value = string.Format(CultureInfo.InvariantCulture, format, newArray[info.Position]);
                             }
                             else
                             {
@@ -610,10 +612,10 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.
                                         newArray[index] = int.Parse(this.Parent.Variables[_commsParametersNames[index].ToString()].Value);
                                         break;
                                     case Variable.VariableType.Float:
-                                        newArray[index] = float.Parse(this.Parent.Variables[_commsParametersNames[index].ToString()].Value);
+                                        newArray[index] = float.Parse(this.Parent.Variables[_commsParametersNames[index].ToString()].Value, CultureInfo.InvariantCulture);
                                         break;
                                     case Variable.VariableType.Double:
-                                        newArray[index] = double.Parse(this.Parent.Variables[_commsParametersNames[index].ToString()].Value);
+                                        newArray[index] = double.Parse(this.Parent.Variables[_commsParametersNames[index].ToString()].Value, CultureInfo.InvariantCulture);
                                         break;
                                     default:
                                         newArray[index] = this.Parent.Variables[_commsParametersNames[index].ToString()].Value;
