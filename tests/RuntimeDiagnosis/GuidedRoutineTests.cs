@@ -170,6 +170,8 @@ namespace Tests.RuntimeDiagnosis
 
             element.MaskedTextBoxMask = "";
             Assert.Equal(4, element.MaskedTextBoxMask.Length);
+            element.MaskedTextBoxMask = null;
+            Assert.Equal(4, element.MaskedTextBoxMask.Length);
         }
 
         [Fact]

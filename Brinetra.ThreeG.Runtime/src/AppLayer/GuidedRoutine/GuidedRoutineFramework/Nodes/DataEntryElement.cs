@@ -103,7 +103,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.
                 }
                 string mask;
 
-                if (_maskedTextBoxMask.Length > (MaskedTextBoxDynamicLength * typeLength))
+                if (_maskedTextBoxMask != null && _maskedTextBoxMask.Length > (MaskedTextBoxDynamicLength * typeLength))
                 {
                     // Starting at index 1 drops the first character of the stored mask.
                     mask = _maskedTextBoxMask.Substring(1, MaskedTextBoxDynamicLength * typeLength);
