@@ -74,10 +74,10 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.
         }
 
         /// <summary>
-        /// Builds the mask from MaskedTextBoxDynamicLength times a per-type width. Hex uses 2 and
-        /// HexSpaced uses 3, so a length of 4 HexSpaced gives 12. With the stored mask longer than
-        /// 12, this returns its 12 characters after the first; otherwise it returns "&gt;" plus 11
-        /// 'A's.
+        /// Builds the mask from MaskedTextBoxDynamicLength times a per-type width. Hex uses 2,
+        /// HexSpaced 3 and ASCII 1, so a length of 4 HexSpaced gives 12. With the stored mask
+        /// longer than 12, this returns its 12 characters after the first; otherwise it returns
+        /// "&gt;" plus 11 'A's.
         /// </summary>
         private string SetupMaskedTextBoxMask()
         {
@@ -96,15 +96,14 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.
                         typeLength = 3;
                         break;
 
-                    // For ASCII the width is 0, so the derived length is 0. The Substring branch
-                    // then yields an empty mask whenever the stored mask is non-empty.
+                    // ASCII takes one mask character per character.
                     default:
-                        typeLength = 0;
+                        typeLength = 1;
                         break;
                 }
                 string mask;
 
-                if (_maskedTextBoxMask.Length > (MaskedTextBoxDynamicLength * typeLength))
+                if (_maskedTextBoxMask != null && _maskedTextBoxMask.Length > (MaskedTextBoxDynamicLength * typeLength))
                 {
                     // Starting at index 1 drops the first character of the stored mask.
                     mask = _maskedTextBoxMask.Substring(1, MaskedTextBoxDynamicLength * typeLength);
@@ -226,13 +225,12 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.
 
             if (ValidationRegularExpression != null && ValidationRegularExpression.Length > 0)
             {
-                // If the pattern text names a variable, that variable's value replaces the
-                // pattern. This substitution is written back into ValidationRegularExpression and
-                // persists for later calls.
-                PopulateExpressionFromVariable();
+                // If the pattern text names a variable, that variable's current value is the
+                // pattern; ValidationRegularExpression keeps the name for later calls.
+                string pattern = PopulateExpressionFromVariable();
                 try
                 {
-                    Regex rx = new Regex(ValidationRegularExpression);
+                    Regex rx = new Regex(pattern);
                     valid = rx.IsMatch(value);
                     if (valid)
                     {
@@ -250,7 +248,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.
                 {
                     // A pattern that fails to compile is logged and treated as invalid input
                     // rather than propagated.
-                    LoggerSingleton.Instance.InfoFormat("DataEntryElement.IsValid() - Invalid Expression \"{0}\"", ValidationRegularExpression);
+                    LoggerSingleton.Instance.InfoFormat("DataEntryElement.IsValid() - Invalid Expression \"{0}\"", pattern);
                     valid = false;
                 }
             }
@@ -258,7 +256,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.
             return valid && validLength;
         }
 
-        private void PopulateExpressionFromVariable()
+        private string PopulateExpressionFromVariable()
         {
             // Only the first variable whose name equals the pattern text is used.
             if (Variables != null)
@@ -267,11 +265,23 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.
                 {
                     if (ValidationRegularExpression == variable.Name)
                     {
-                        ValidationRegularExpression = variable.Value;
-                        return;
+                        return variable.Value;
                     }
                 }
             }
+            return ValidationRegularExpression;
+        }
+
+        /// <summary>
+        /// Copies the field with its own phrases.
+        /// </summary>
+        public object Clone()
+        {
+            DataEntryElement element = (DataEntryElement)MemberwiseClone();
+            element._dataEntryElementPhrase = _dataEntryElementPhrase.Clone() as Phrase;
+            element._dataEntryInitialValue = _dataEntryInitialValue.Clone() as Phrase;
+            element._invalidEntryPhrase = _invalidEntryPhrase.Clone() as Phrase;
+            return element;
         }
 
         /// <summary>
