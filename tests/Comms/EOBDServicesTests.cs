@@ -5,6 +5,8 @@ using Brinetra.ThreeG.DataTypes;
 using Brinetra.ThreeG.Runtime.CommsFramework;
 using Brinetra.ThreeG.Runtime.CommsFramework.Configurations;
 using Brinetra.ThreeG.Runtime.CommsFramework.Factories;
+using Brinetra.ThreeG.Runtime.CommsFramework.FaultCodes;
+using Brinetra.ThreeG.Runtime.CommsFramework.Hardware;
 using Brinetra.ThreeG.Runtime.CommsFramework.Services;
 using Brinetra.ThreeG.Utilities.Configuration;
 using Xunit;
@@ -20,7 +22,9 @@ namespace Tests.Comms
     {
         private static void WithEobdSystem(Action<Service> job) => WithEobdSystem(J2534ChannelTests.CanConfig("ISO15765"), 0x7E8, job);
 
-        private static void WithEobdSystem(Configuration config, int ecu, Action<Service> job)
+        private static void WithEobdSystem(Configuration config, int ecu, Action<Service> job) => WithEobdSystem(config, ecu, new AssemblyClassData("Brinetra.ThreeG.Runtime.CommsFramework.dll", "Brinetra.ThreeG.Runtime.CommsFramework.Services", "EOBDServices"), job);
+
+        private static void WithEobdSystem(Configuration config, int ecu, AssemblyClassData serviceClass, Action<Service> job)
         {
             J2534StandIn.Register();
             ConfigurationSettings.AppSettings["PassThruName"] = J2534StandIn.Name;
@@ -28,7 +32,7 @@ namespace Tests.Comms
             IEcuSystem system;
             var services = new Dictionary<string, List<AssemblyClassData>>
             {
-                { "SYSTEM_EOBD", new List<AssemblyClassData> { new AssemblyClassData("Brinetra.ThreeG.Runtime.CommsFramework.dll", "Brinetra.ThreeG.Runtime.CommsFramework.Services", "EOBDServices") } }
+                { "SYSTEM_EOBD", new List<AssemblyClassData> { serviceClass } }
             };
             try
             {
@@ -43,6 +47,14 @@ namespace Tests.Comms
             {
                 DeviceFactory.Instance.ClearDownDevices();
             }
+        }
+
+        private static Configuration KLineConfig()
+        {
+            Configuration config = J2534ChannelTests.CanConfig("ISO9141");
+            config["DataRate"] = "10400";
+            config["WakeUpMode"] = "FiveBaudInit";
+            return config;
         }
 
         private static string[] Codes(Service services, byte mode)
@@ -125,10 +137,7 @@ namespace Tests.Comms
         [Fact]
         public void OnKLineTheVinAndTheOxygenSensorTestsAreRead()
         {
-            Configuration config = J2534ChannelTests.CanConfig("ISO9141");
-            config["DataRate"] = "10400";
-            config["WakeUpMode"] = "FiveBaudInit";
-            WithEobdSystem(config, 0, services =>
+            WithEobdSystem(KLineConfig(), 0, services =>
             {
                 string vin;
                 Assert.Null(services.ReadVIN(out vin));
@@ -141,6 +150,41 @@ namespace Tests.Comms
                 Assert.Null(services.ObtainSupportedO2SensorTestItems((byte)sensors.Keys.First(), all, ref tests));
                 Assert.Null(services.RequestO2SensorTestResults(0x01, tests[1]));
                 Assert.Equal(0x5A, ((EOBDTestItem)tests[1]).EOBDTestResults.Single().TestValue);
+            });
+        }
+
+        /// <summary>
+        /// SAE2190Services that keeps each request it sends and shows the ECUs it found.
+        /// </summary>
+        public class SAE2190Probe : SAE2190Services
+        {
+            public readonly List<string> Requests = new List<string>();
+
+            public SAE2190Probe(Channel channel, FaultCodeDecoder faults, Configuration configuration)
+                : base(channel, faults, configuration)
+            {
+            }
+
+            public override Transaction DoServiceTransaction(Message requestMsg, Transaction.MoreToReadDelegate moreToRead, int dataStartPosition)
+            {
+                Requests.Add(BitConverter.ToString(requestMsg.Data));
+                return base.DoServiceTransaction(requestMsg, moreToRead, dataStartPosition);
+            }
+
+            public EOBDEcu Ecu(int address) => _eobdEcus[address];
+        }
+
+        private static void WithSAE2190System(Action<SAE2190Probe> job)
+        {
+            WithEobdSystem(KLineConfig(), 0, new AssemblyClassData("Tests.dll", "Tests.Comms", "EOBDServicesTests+SAE2190Probe"), services => job((SAE2190Probe)services));
+        }
+
+        [Fact]
+        public void SAE2190DiscoveryFindsTheEcu()
+        {
+            WithSAE2190System(services =>
+            {
+                Assert.NotNull(services.Ecu(0).SupportedPowertrainDiagnosticData);
             });
         }
     }

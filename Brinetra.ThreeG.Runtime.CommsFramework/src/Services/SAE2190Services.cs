@@ -370,9 +370,11 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
         {
             Error error = null;
 
-            // The table is rebuilt on each discovery. The Obtain* methods read it and throw a
+            // The table is rebuilt on each discovery, with the base class's, which StartComms
+            // counts and AvailableECUs lists. The Obtain* methods read it and throw a
             // NullReferenceException, reported as their error, if discovery has not run.
             SAE2190Ecus = new Dictionary<int, SAE2190Ecu>();
+            _eobdEcus = new Dictionary<int, EOBDEcu>();
 
             ServiceID nextServiceID = ServiceID.RequestCurrentPowertrainDiagnosticData_0x01;
             Dictionary<int, List<ParameterID>> tempDiagData_0x01 = new Dictionary<int, List<ParameterID>>();
@@ -457,6 +459,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
                                           (ioControlsSupported_0x2F.ContainsKey(id)) ? ioControlsSupported_0x2F[id].ToArray() : null);
                 
                 SAE2190Ecus.Add(id, ecu);
+                _eobdEcus.Add(id, ecu);
             }
             OnProgress(new FeedbackEventDataProgress(false, 100, 2000, STORING_REQUESTED_PID_DATA));
 
