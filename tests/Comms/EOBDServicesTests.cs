@@ -180,11 +180,13 @@ namespace Tests.Comms
         }
 
         [Fact]
-        public void SAE2190DiscoveryFindsTheEcu()
+        public void SAE2190DiscoveryFindsTheEcuAndItsOxygenSensorTests()
         {
             WithSAE2190System(services =>
             {
                 Assert.NotNull(services.Ecu(0).SupportedPowertrainDiagnosticData);
+                Assert.Contains("05-00-01", services.Requests);
+                Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, services.Ecu(0).SupportedO2SensorMonitoringTests.Select(t => (int)t));
             });
         }
     }

@@ -404,7 +404,9 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
                         break;
                     case ServiceID.RequestOxygenSensorMonitoringTestResults_0x05:
                         OnProgress(new FeedbackEventDataProgress(true, 36, (REQUESTING_SUPPORTED_O2_SENSOR_MONITORING_TESTS)));
-                        GetSupportedPIDS(oxygenMonitoringTests_0x05, RequestOnBoardMonitoringTestResults);
+                        // Mode 05 names a sensor in its request; the support bitmaps are asked
+                        // for bank 1 sensor 1.
+                        GetSupportedPIDS(oxygenMonitoringTests_0x05, group => RequestOxygenSensorMonitoringTestResults((byte)group, 0x01));
                         nextServiceID = ServiceID.RequestOnBoardMonitoringTestResults_0x06;
                         break;
                     case ServiceID.RequestOnBoardMonitoringTestResults_0x06:
