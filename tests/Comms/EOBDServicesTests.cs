@@ -189,5 +189,15 @@ namespace Tests.Comms
                 Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, services.Ecu(0).SupportedO2SensorMonitoringTests.Select(t => (int)t));
             });
         }
+
+        [Fact]
+        public void SAE2190MemoryWriteSendsTheAddressAndTheData()
+        {
+            WithSAE2190System(services =>
+            {
+                services.WriteMemory(0x012345, new byte[] { 0xAA, 0xBB });
+                Assert.Equal("3D-01-23-45-02-AA-BB", services.Requests.Last());
+            });
+        }
     }
 }

@@ -680,12 +680,19 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
 
         public override Error WriteMemory(int address, byte[] data)
         {
-            // Only the low 24 bits of the address are sent. Bits 24 to 31 are dropped.
+            // Write memory by address ($3D): the address, a size byte and the data. Only the low
+            // 24 bits of the address and the low 8 bits of the length are sent.
             byte addHi = (byte)((address & 0x00FF0000) >> 16);
             byte addrMid = (byte)((address & 0xFF00) >> 8);
             byte addrLo = (byte)(address & 0xFF);
 
-            Transaction t = SAE2190RequestDiagnosticData_Mode23(addHi, addrMid, addrLo);
+            byte[] parameters = new byte[4 + data.Length];
+            parameters[0] = addHi;
+            parameters[1] = addrMid;
+            parameters[2] = addrLo;
+            parameters[3] = (byte)data.Length;
+            Array.Copy(data, 0, parameters, 4, data.Length);
+            Transaction t = DoServiceTransaction((byte)0x3D, Transaction.ReadUntilTimeout, 1, parameters);
             // Reassigning data only replaces the local parameter, so the caller does not receive
             // the response payload.
             data = t.PayloadData;
