@@ -28,6 +28,17 @@ namespace Tests.Comms
         }
 
         [Fact]
+        public void AnIntelHexAddressGapStartsANewBlockAtTheRecordsAddress()
+        {
+            DataFile file = new IntelHexFile(Text(":020000040001F9", ":10020000000102030405060708090A0B0C0D0E0F76", ":02030000AABB96", ":00000001FF"), new HexRecordDataExtractor());
+            Assert.Null(file.ReadBlocks());
+            Assert.Equal(2, file.Blocks.Count);
+            Assert.Equal(16, file.Blocks[0].Length);
+            Assert.Equal(0x00010300u, file.Blocks[1].Address);
+            Assert.Equal(new byte[] { 0xAA, 0xBB }, file.Blocks[1].Data);
+        }
+
+        [Fact]
         public void AnIntelHexSegmentAddressIsAddedToTheFirstDataOffset()
         {
             DataFile file = new IntelHexFile(Text(":020000021000EC", ":10020000000102030405060708090A0B0C0D0E0F76", ":00000001FF"), new HexRecordDataExtractor());

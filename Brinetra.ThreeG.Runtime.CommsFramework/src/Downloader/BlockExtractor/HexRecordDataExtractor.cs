@@ -16,6 +16,10 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Downloader.BlockExtractor
         /// </summary>
         protected HexRecord _record;
         /// <summary>
+        /// The address of the last extended address record, to which data record offsets are added
+        /// </summary>
+        protected uint _baseAddress;
+        /// <summary>
         /// RECORD_REGEX
         /// </summary>
         private readonly Regex RECORD_REGEX = new Regex(":[a-fA-F0-9]+");
@@ -37,9 +41,10 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Downloader.BlockExtractor
         public override Error NextDataBlock(out DataBlock dataBlock)
         {
             // Returns the next contiguous block. A block is started by an address record or by a
-            // first data record. It ends at an end-of-file record, or when a second extended
-            // address record arrives. Returns a fatal error if no block could be built, even when
-            // the file simply has no more records.
+            // first data record. It ends at an end-of-file record, when a second extended address
+            // record arrives, or at a data record whose address does not follow on from the
+            // block's data. Returns a fatal error if no block could be built, even when the file
+            // simply has no more records.
             Error e = null;
             // bExtendedData and bDataLoad mark that the block's address came from an extended
             // address record and still lacks the first data record's offset. Only bExtendedData is
@@ -74,9 +79,6 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Downloader.BlockExtractor
                                     e = ((DataRecord)_record).GetAddress(out offset);
                                     if (e == null)
                                     {
-                                        // Any later data records are appended without checking
-                                        // their addresses. Gaps inside a block are therefore not
-                                        // detected.
                                         block.Address += offset;
                                     }
                                 }
@@ -89,8 +91,21 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Downloader.BlockExtractor
                                     if (e == null)
                                     {
                                         bExtendedData = bDataLoad = false;
-                                        block.Address = address;
+                                        block.Address = _baseAddress + address;
                                         bBlockStarted = true;
+                                    }
+                                }
+                                else
+                                {
+                                    // A later data record must follow on from the block's data. One
+                                    // that does not is not consumed; it remains in _record and the
+                                    // next call starts the next block at its address.
+                                    uint address;
+                                    e = ((DataRecord)_record).GetAddress(out address);
+                                    if (e == null && _baseAddress + address != block.Address + (uint)block.Length)
+                                    {
+                                        bEndFileRecard = true;
+                                        break;
                                     }
                                 }
                                 // The record's data is still appended when GetAddress failed. The
@@ -128,7 +143,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Downloader.BlockExtractor
                                     {
                                         // this extended address becomes the address until the next extended address.
                                         bExtendedData = true;
-                                        block.Address = addr;
+                                        block.Address = _baseAddress = addr;
                                         //set the block started so you know to keep going
                                         bBlockStarted = true;
                                         break;
@@ -156,7 +171,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Downloader.BlockExtractor
                                     if (e == null)
                                     {
                                         bExtendedData = true;
-                                        block.Address = addr;
+                                        block.Address = _baseAddress = addr;
                                         bBlockStarted = true;
                                         break;
                                     }
