@@ -199,5 +199,20 @@ namespace Tests.Comms
                 Assert.Equal("3D-01-23-45-02-AA-BB", services.Requests.Last());
             });
         }
+
+        [Fact]
+        public void SAE2190FaultsReadAfterAClearAreNone()
+        {
+            WithSAE2190System(services =>
+            {
+                Fault[] faults;
+                Assert.Null(services.ReadFaults(out faults));
+                Assert.Contains(faults, f => f.Code == "P0300");
+                int count;
+                Assert.Null(services.ClearFaults(out count));
+                Assert.Null(services.ReadFaults(out faults));
+                Assert.Empty(faults);
+            });
+        }
     }
 }

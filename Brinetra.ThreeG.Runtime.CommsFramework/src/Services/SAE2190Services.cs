@@ -80,6 +80,11 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
                             error = _faultCodeDecoder.DecodeFaultTransaction(transaction);
                         }
                     }
+                    else
+                    {
+                        // No stored codes: none of an earlier read are kept.
+                        _faultCodeDecoder.Clear();
+                    }
                 }
                         
             }
