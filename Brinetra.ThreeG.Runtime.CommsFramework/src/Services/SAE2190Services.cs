@@ -80,6 +80,11 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
                             error = _faultCodeDecoder.DecodeFaultTransaction(transaction);
                         }
                     }
+                    else
+                    {
+                        // No stored codes: none of an earlier read are kept.
+                        _faultCodeDecoder.Clear();
+                    }
                 }
                         
             }
@@ -370,9 +375,11 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
         {
             Error error = null;
 
-            // The table is rebuilt on each discovery. The Obtain* methods read it and throw a
+            // The table is rebuilt on each discovery, with the base class's, which StartComms
+            // counts and AvailableECUs lists. The Obtain* methods read it and throw a
             // NullReferenceException, reported as their error, if discovery has not run.
             SAE2190Ecus = new Dictionary<int, SAE2190Ecu>();
+            _eobdEcus = new Dictionary<int, EOBDEcu>();
 
             ServiceID nextServiceID = ServiceID.RequestCurrentPowertrainDiagnosticData_0x01;
             Dictionary<int, List<ParameterID>> tempDiagData_0x01 = new Dictionary<int, List<ParameterID>>();
@@ -402,7 +409,9 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
                         break;
                     case ServiceID.RequestOxygenSensorMonitoringTestResults_0x05:
                         OnProgress(new FeedbackEventDataProgress(true, 36, (REQUESTING_SUPPORTED_O2_SENSOR_MONITORING_TESTS)));
-                        GetSupportedPIDS(oxygenMonitoringTests_0x05, RequestOnBoardMonitoringTestResults);
+                        // Mode 05 names a sensor in its request; the support bitmaps are asked
+                        // for bank 1 sensor 1.
+                        GetSupportedPIDS(oxygenMonitoringTests_0x05, group => RequestOxygenSensorMonitoringTestResults((byte)group, 0x01));
                         nextServiceID = ServiceID.RequestOnBoardMonitoringTestResults_0x06;
                         break;
                     case ServiceID.RequestOnBoardMonitoringTestResults_0x06:
@@ -457,6 +466,7 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
                                           (ioControlsSupported_0x2F.ContainsKey(id)) ? ioControlsSupported_0x2F[id].ToArray() : null);
                 
                 SAE2190Ecus.Add(id, ecu);
+                _eobdEcus.Add(id, ecu);
             }
             OnProgress(new FeedbackEventDataProgress(false, 100, 2000, STORING_REQUESTED_PID_DATA));
 
@@ -675,12 +685,19 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services
 
         public override Error WriteMemory(int address, byte[] data)
         {
-            // Only the low 24 bits of the address are sent. Bits 24 to 31 are dropped.
+            // Write memory by address ($3D): the address, a size byte and the data. Only the low
+            // 24 bits of the address and the low 8 bits of the length are sent.
             byte addHi = (byte)((address & 0x00FF0000) >> 16);
             byte addrMid = (byte)((address & 0xFF00) >> 8);
             byte addrLo = (byte)(address & 0xFF);
 
-            Transaction t = SAE2190RequestDiagnosticData_Mode23(addHi, addrMid, addrLo);
+            byte[] parameters = new byte[4 + data.Length];
+            parameters[0] = addHi;
+            parameters[1] = addrMid;
+            parameters[2] = addrLo;
+            parameters[3] = (byte)data.Length;
+            Array.Copy(data, 0, parameters, 4, data.Length);
+            Transaction t = DoServiceTransaction((byte)0x3D, Transaction.ReadUntilTimeout, 1, parameters);
             // Reassigning data only replaces the local parameter, so the caller does not receive
             // the response payload.
             data = t.PayloadData;
