@@ -99,14 +99,15 @@ namespace Tests.RuntimeDiagnosis
                 return new[] { all, part, group.State.ToString() };
             }
 
-            /// <summary>How many of the hub's message handlers still belong to a force output model after it is disposed.</summary>
+            /// <summary>How many of the hub's message handlers still belong to a force output, actuator or H8 force output model after it is disposed.</summary>
             public int HubHandlersOfADisposedForceOutputModel()
             {
                 DBLanguageManager.Instance.GetType();
-                ForceOutputModel model = new ForceOutputModel();
-                model.Dispose();
+                IDisposable[] models = { new ForceOutputModel(), new ActuatorModel(), new ForceOutputModelH8() };
+                foreach (IDisposable model in models)
+                    model.Dispose();
                 Delegate handlers = (Delegate)typeof(Hub).GetField("_messagesUpdated", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Hub.Instance);
-                return handlers == null ? 0 : handlers.GetInvocationList().Count(handler => handler.Target == model);
+                return handlers == null ? 0 : handlers.GetInvocationList().Count(handler => models.Contains(handler.Target));
             }
 
             /// <summary>How many model resets a disposed composite force output model still raises on a layer change.</summary>

@@ -363,8 +363,8 @@ namespace Brinetra.ThreeG.Runtime.AppLayer
         /// </summary>
         public AppLayerModelBase()
         {
-            // Subscribing to the shared hub in the constructor keeps a reference to this model for
-            // as long as the hub lives. The virtual hooks it calls can also run on a subclass
+            // Subscribing to the shared hub in the constructor keeps a reference to this model
+            // until Dispose. The virtual hooks it calls can also run on a subclass
             // before its own constructor body has finished.
             ap._languageUpdated += new LanguageUpdatedEventHandler(_hub__languageUpdated);
             ap._vehicleSelectionUpdated += new VehicleSelectionUpdatedEventHandler(_hub__vehicleSelectionUpdated);
@@ -1264,6 +1264,10 @@ namespace Brinetra.ThreeG.Runtime.AppLayer
         /// </summary>
         public virtual void Dispose()
         {
+            ap._languageUpdated -= new LanguageUpdatedEventHandler(_hub__languageUpdated);
+            ap._vehicleSelectionUpdated -= new VehicleSelectionUpdatedEventHandler(_hub__vehicleSelectionUpdated);
+            ap._vehicleDetailsUpdated -= new VehicleDetailsUpdatedEventHandler(_hub__vehicleDetailsUpdated);
+            ap._messagesUpdated -= new MessagesUpdatedEventHandler(_hub__messagesUpdated);
         }
 
         #endregion

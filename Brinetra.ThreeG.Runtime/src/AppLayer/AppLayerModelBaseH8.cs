@@ -40,8 +40,8 @@ namespace Brinetra.ThreeG.Runtime.AppLayer
                 H8Model.CreateInstance(ConnectionType.RS232);
             }
 
-            // These three handlers are attached to the shared singleton for the life of this
-            // object, whether or not its tab is selected. The list, dialog and mode handlers are
+            // These three handlers are attached to the shared singletons until Dispose, whether or
+            // not its tab is selected. The list, dialog and mode handlers are
             // attached only while the tab is selected (see SubscribeToModelEvents).
             H8Model.Instance._CommunicationsLost += new EventHandler<EventArgs>(Instance__CommunicationsLost);
             H8Model.Instance._modelStateChanged += new EventHandler<EventArgs>(Instance__modelStateChanged);
@@ -901,7 +901,9 @@ namespace Brinetra.ThreeG.Runtime.AppLayer
 
         public virtual void Dispose()
         {
-            
+            H8Model.Instance._CommunicationsLost -= new EventHandler<EventArgs>(Instance__CommunicationsLost);
+            H8Model.Instance._modelStateChanged -= new EventHandler<EventArgs>(Instance__modelStateChanged);
+            _hub._messagesUpdated -= new MessagesUpdatedEventHandler(_hub__messagesUpdated);
         }
 
         public virtual CurrentModelType ModelInUse

@@ -1075,8 +1075,9 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.FaultCodes
         /// </summary>
         public void Dispose()
         {
-            // Both engines are disposed, but the hub subscription made in the constructor is not
-            // removed here.
+            // Both engines are disposed, and the hub subscription made in the constructor is
+            // removed.
+            _hub._appModelLayerUpdated -= new AppModelLayerUpdatedEventHandler(_hub__appModelLayerUpdated);
             _threeGFaultCodeModel.Dispose();
             _h8FaultCodeModel.Dispose();
         }

@@ -447,6 +447,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.SpecialFunctions
         /// </summary>
         public void Dispose()
         {
+            _hub._appModelLayerUpdated -= new AppModelLayerUpdatedEventHandler(_hub__appModelLayerUpdated);
             _threeGSpecialFunctionsModel.Dispose();
             _h8SpecialFunctionsModel.Dispose();
         }

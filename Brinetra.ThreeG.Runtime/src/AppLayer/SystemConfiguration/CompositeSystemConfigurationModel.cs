@@ -842,6 +842,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.SystemConfiguration
         public void Dispose()
         {
             // Both children are disposed whichever one is current.
+            _hub._appModelLayerUpdated -= new AppModelLayerUpdatedEventHandler(_hub__appModelLayerUpdated);
             _threeGSystemConfigurationModel.Dispose();
             _h8SystemConfigurationModel.Dispose();
         }
