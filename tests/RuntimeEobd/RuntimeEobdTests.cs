@@ -61,11 +61,7 @@ namespace Tests.RuntimeEobd
             /// </summary>
             public string[] ReadIdentificationAfterAFailure(string passThruRegistry)
             {
-                DBLanguageManager.Instance.GetType();
-                ConfigurationSettings.AppSettings["PassThruName"] = Comms.J2534StandIn.Name;
-                ConfigurationSettings.AppSettings["PassThruVersion"] = "DashOne";
-                ConfigurationSettings.AppSettings["PassThruRegistry"] = passThruRegistry;
-                DeviceFactory.Instance.DeviceInUse = AvailableDevices.J2534;
+                RuntimeDiagnosis.VehicleSelectionTests.Program.UseVci(Comms.J2534StandIn.Name, passThruRegistry);
                 var model = new EcuIdentificationModel { ECUID = DBData.Instance.GetECUFromMnemonic("SYSTEM_EOBD").Id };
                 Func<Action, string> failure = read => { try { read(); return "none"; } catch (Exception e) { return e.GetType().Name; } };
                 EcuIdentificationModel.EcuIdentReadEventHandler listener = (sender, e) => throw new InvalidOperationException("listener");
