@@ -55,6 +55,36 @@ namespace Tests.RuntimeDiagnosis
             }
 
             /// <summary>
+            /// Starts the EOBD system's cooling fan with a pre-routine whose check fails, or with a
+            /// post-routine the service cannot run, then stops it: the model's state after the stop.
+            /// </summary>
+            public string StartAndStopTheCoolingFan(string passThruRegistry, bool failingPreRoutine)
+            {
+                UseVci(Comms.J2534StandIn.Name, passThruRegistry);
+                ActuatorModel model = new ActuatorModel { ECUID = DBData.Instance.GetECUFromMnemonic("SYSTEM_EOBD").Id };
+                try
+                {
+                    Assert.Null(model.CreateActuatorLists());
+                    ActuatorItem fan = model.AvailableDataItems.Single();
+                    List<ActuatorPrePostRoutine> routines = new List<ActuatorPrePostRoutine> { failingPreRoutine
+                        ? new ActuatorPrePostRoutine { Request = new Message(new byte[] { 0x22, 0x01, 0x01 }), Scale = 1 }
+                        : new ActuatorPrePostRoutine { DLLName = "X", NamespaceName = "X", ClassName = "X", FunctionName = "NoSuchCheck" } };
+                    if (failingPreRoutine) fan.ActuatorPreRoutines = routines; else fan.ActuatorPostRoutines = routines;
+                    model.AddRequestItems(new List<ActuatorItem> { fan });
+                    Assert.Null(model.StartActuatorItems());
+                    Thread.Sleep(500); // the start and the stop run on pool threads
+                    model.StopActuatorItems();
+                    Thread.Sleep(1000);
+                    return model.ModelState.ToString();
+                }
+                finally
+                {
+                    SessionManager.Instance.CloseAllComms();
+                    DeviceFactory.Instance.ClearDownDevices();
+                }
+            }
+
+            /// <summary>
             /// Selects the EOBD system through the hub, forces its cooling fan to 40 and then to 75,
             /// and returns what the ECU reported back each time.
             /// </summary>
@@ -188,6 +218,15 @@ namespace Tests.RuntimeDiagnosis
             Comms.J2534StandIn.Register();
             Assert.Equal(new[] { "Cooling fan", "40", "75", "True" },
                 VehicleSelectionTests.Run(p => ((Program)p).ForceOutputOfTheCoolingFan(Comms.J2534StandIn.RegistryName), typeof(Program)));
+        }
+
+        /// <summary>A failed pre-routine check stops the start, and a post-routine that fails to run fails the stop.</summary>
+        [Fact]
+        public void AFailedPreOrPostRoutineLeavesTheActuatorsInError()
+        {
+            Comms.J2534StandIn.Register();
+            Assert.Equal(new[] { "InError" }, new[] { true }.Select(pre =>
+                VehicleSelectionTests.Run(p => ((Program)p).StartAndStopTheCoolingFan(Comms.J2534StandIn.RegistryName, pre), typeof(Program))));
         }
 
         [Fact]

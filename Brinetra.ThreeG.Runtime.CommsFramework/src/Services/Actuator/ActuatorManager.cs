@@ -338,7 +338,10 @@ namespace Brinetra.ThreeG.Runtime.CommsFramework.Services.Actuator
                 }
             }
 
-            return failedRoutines.Count == 0 ? null : failedRoutines[0].ErrorContainer;
+            // A routine that ran but gave a false result has no error container of its own, and
+            // still stops the start.
+            return failedRoutines.Count == 0 ? null : failedRoutines[0].ErrorContainer
+                ?? new Error(null, ErrorLevel.Warning, ErrorNumberType.ActuatorStartError, "Pre-routine failed", failedRoutines[0].Description ?? string.Empty);
         }
 
         private List<ActuatorPrePostRoutine> HandlePrePostRoutines(List<ActuatorPrePostRoutine> routines)
