@@ -225,7 +225,7 @@ namespace Tests.RuntimeDiagnosis
         public void AFailedPreOrPostRoutineLeavesTheActuatorsInError()
         {
             Comms.J2534StandIn.Register();
-            Assert.Equal(new[] { "InError" }, new[] { true }.Select(pre =>
+            Assert.Equal(new[] { "InError", "InError" }, new[] { true, false }.Select(pre =>
                 VehicleSelectionTests.Run(p => ((Program)p).StartAndStopTheCoolingFan(Comms.J2534StandIn.RegistryName, pre), typeof(Program))));
         }
 

@@ -1137,8 +1137,8 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.Actuator
                 ChangeModelState(ActuatorModelStateType.ActStopping);
 
                 // The stop runs on a pool thread. The state is ActStopping until
-                // HandleStopActuators returns, then ActStopped on success. On error it stays
-                // ActStopping and only HandleError is called.
+                // HandleStopActuators returns, then ActStopped on success, or InError after
+                // HandleError on failure.
                 ThreadPool.QueueUserWorkItem(o =>
                 {
                     Error error;
@@ -1158,6 +1158,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.Actuator
                     else
                     {
                         HandleError(error);
+                        ChangeModelState(ActuatorModelStateType.InError);
                     }
 
                     if (_actuatorManager != null)
