@@ -1007,9 +1007,9 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.Actuator
                         }
                         catch (Exception exception)
                         {
-                            Error error2 = new Error(exception, ErrorLevel.Warning, ErrorNumberType.ActuatorStartError, "Exception in StartActuatorItems()", string.Empty);
+                            error = new Error(exception, ErrorLevel.Warning, ErrorNumberType.ActuatorStartError, "Exception in StartActuatorItems()", string.Empty);
                             
-                            anotherAttempt = TryHandleError(error2);                            
+                            anotherAttempt = TryHandleError(error);                            
                         }
                     }
                     while (anotherAttempt);                    
