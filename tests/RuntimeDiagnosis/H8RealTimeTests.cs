@@ -8,8 +8,11 @@ using Brinetra.ThreeG.DataTypes;
 using Brinetra.ThreeG.OmiScanRuntime.H8Handler.H8Model;
 using Brinetra.ThreeG.OmiScanRuntime.OmiCommDotNet;
 using Brinetra.ThreeG.Runtime.AppLayer;
+using Brinetra.ThreeG.Runtime.AppLayer.DataAccess;
 using Brinetra.ThreeG.Runtime.AppLayer.RealTime;
+using Brinetra.ThreeG.Runtime.AppLayer.SessionManagement;
 using Brinetra.ThreeG.Runtime.AppLayer.VehicleSelection;
+using Brinetra.ThreeG.Runtime.CommsFramework.Factories;
 using Brinetra.ThreeG.Utilities.Hub;
 using Tests.ScanTool;
 using Xunit;
@@ -37,6 +40,25 @@ namespace Tests.RuntimeDiagnosis
                 model.Dispose();
                 Hub.Instance.SetData(new Dictionary<HubAccessId, object> { { HubAccessId.AppModelLayer, AppModelLayer.ThreeG } });
                 return resets;
+            }
+
+            /// <summary>Builds the EOBD system's live list without a VCI, then looks an item up by its mnemonic: the list's size before and after.</summary>
+            public int[] LookUpAnItemAfterTheListIsBuilt()
+            {
+                UseVci("NoSuchPassThru", "No such VCI");
+                RealTimeModel model = new RealTimeModel { ECUID = DBData.Instance.GetECUFromMnemonic("SYSTEM_EOBD").Id };
+                try
+                {
+                    model.CreateLiveDataList();
+                    int built = model.AvailableDataItems.Count;
+                    Assert.Single(model.GetItemsFromMnemonics(new List<string> { "EOBD_MIL_STATUS" }, model.ECUID));
+                    return new[] { built, model.AvailableDataItems.Count };
+                }
+                finally
+                {
+                    SessionManager.Instance.CloseAllComms();
+                    DeviceFactory.Instance.ClearDownDevices();
+                }
             }
 
             public bool RecordSaveAndReplay(string port)
@@ -114,6 +136,15 @@ namespace Tests.RuntimeDiagnosis
             {
                 tool.Kill();
             }
+        }
+
+        /// <summary>Looking items up by mnemonic once the live list is built leaves the list as it was.</summary>
+        [Fact]
+        public void LookingUpItemsKeepsTheLiveList()
+        {
+            int[] counts = VehicleSelectionTests.Run(p => ((Program)p).LookUpAnItemAfterTheListIsBuilt(), typeof(Program));
+            Assert.True(counts[0] > 0);
+            Assert.Equal(counts[0], counts[1]);
         }
 
         /// <summary>Before the hub reports a model layer the composite gives the neutral default.</summary>

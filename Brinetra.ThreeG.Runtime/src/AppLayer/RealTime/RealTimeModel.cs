@@ -1500,7 +1500,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.RealTime
                 {
                     // Without EOBD support, every database item becomes available; this runs after
                     // ObtainLiveDataList, so it depends on _allDataItems already being filled.
-                    _availableDataItems.AddRange(_allDataItems.Values);
+                    _availableDataItems = new List<LiveDataItem>(_allDataItems.Values);
                 }
 
                 if (Convert.ToBoolean(_database.GetECUConfigValue(_ecuId, "CurrentDefault", "ServiceSupportLiveItems")))
@@ -1650,7 +1650,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.RealTime
                 }
                 else
                 {
-                    _availableDataItems.AddRange(_allDataItems.Values);
+                    _availableDataItems = new List<LiveDataItem>(_allDataItems.Values);
                 }
             }
             catch (Exception excp)
