@@ -986,7 +986,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.RealTime
                 }
                 catch (Exception e)
                 {
-                    cancelled = TryHandleError(new Error(e, ErrorLevel.FlowLevel, ErrorNumberType.AppLayerCommsFnc, "Unable to read data items"));
+                    cancelled = TryHandleError(rv = new Error(e, ErrorLevel.FlowLevel, ErrorNumberType.AppLayerCommsFnc, "Unable to read data items"));
                 }
             }
             while (cancelled);
