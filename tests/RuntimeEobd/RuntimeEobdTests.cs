@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.IO;
 using System.Linq;
 using Brinetra.ThreeG.Runtime.AppLayer.DataAccess;
@@ -92,6 +93,20 @@ namespace Tests.RuntimeEobd
                                       db.GetEcuDtcList(ecu.Id, new System.Collections.Generic.List<string> { "FFFF" }).Count,
                                       DBLanguageManager.Instance.GetString("DTC_NO_TEXT") };
             }
+
+            /// <summary>Runs query on the program's database with parameters in name, value pairs: column of each row.</summary>
+            public string[] Query(string column, string query, params string[] parameters)
+            {
+                DBAccess db = DBData.Instance.DbAccess;
+                IDbCommand command = db.CreateCommand(query);
+                for (int i = 0; i < parameters.Length; i += 2)
+                    db.AddParameter(command, parameters[i], DbType.String, parameters[i + 1]);
+                var rows = new List<string>();
+                using (IDataReader reader = command.ExecuteReader())
+                    while (reader.Read())
+                        rows.Add(reader[column].ToString());
+                return rows.ToArray();
+            }
         }
 
         internal static T Run<T>(Func<Program, T> job) =>
@@ -108,6 +123,14 @@ namespace Tests.RuntimeEobd
         public void MissingRowsGiveNothingAndAMissingTextItsMnemonic()
         {
             Assert.Equal(new object[] { null, null, 0, "DTC_NO_TEXT" }, Run(p => p.ReadMissingRows()));
+        }
+
+        [Fact]
+        public void TheQueriesOfTheDefaultSchemaRunOnTheShippedDatabase()
+        {
+            var queries = SqlQueries_OptimisedSchema.Instance;
+            Assert.Equal(new[] { "EOBD_ENGINE_RPM", "EOBD_VEHICLE_SPEED" }, Run(p => p.Query("Mnemonic",
+                queries.GetEcuServiceSupportLiveItems.Replace("$LIDS$", "13,12"), "@EcuId", "a3d1c6f2-5e0b-4b1e-9c3a-0e0b0d000001")));
         }
     }
 

@@ -1398,10 +1398,10 @@ ORDER BY Wildcards
         /// replace $LIDS$ with a comma-separated list of LidArrayPosition values before running it;
         /// the text as stored is not valid SQL.
         /// </summary>
-        string GET_ECU_SERVICE_SUPPORT_LIVE_ITEMS = @"SELECT li.PK_LiveItemID AS LiveItemId, 
-       li.Mnemonic, 
-       li.HelpTextMnemonic, 
-       li.UnitTextMnemonic, 
+        string GET_ECU_SERVICE_SUPPORT_LIVE_ITEMS = @"SELECT li.PK_LiveItemInstanceID AS LiveItemId, 
+       la.Mnemonic, 
+       la.HelpTextMnemonic, 
+       la.UnitTextMnemonic, 
        PK_RequestId, 
        OverrideTX, 
        OverrideRX, 
@@ -1425,19 +1425,23 @@ ORDER BY Wildcards
        MaxValue, 
        Decimalplaces, 
        r.Address, 
-       rc.DLLName AS ScalingDLL, 
-       rc.Namespace AS ScalingNameSpace, 
-       rc.Class AS ScalingClass, 
+       d.Name AS ScalingDLL, 
+       n.Name AS ScalingNameSpace, 
+       c.Name AS ScalingClass, 
        li.FK_liveItemMap_Id AS LiveItemMapId, 
        li.OBDDongleLiveItemType as OBDDongleLiveItemType 
     FROM Ecu e 
        INNER JOIN LiveSetItem lsi ON lsi.LiveSetId = e.LiveSetId 
-       INNER JOIN LiveItem li  ON li.PK_ID = lsi.LiveItemId 
-       INNER JOIN Request r ON li.FK_Request_Id = r.PK_RequestID 
-       LEFT JOIN ReflectedClass rc ON li.FK_Scaling_Id = rc.PK_ReflectedClassID 
+       INNER JOIN LiveItemInstance li  ON li.PK_ID = lsi.LiveItemInstanceId 
+       INNER JOIN LiveItemAbstract la ON la.PK_ID = li.FK_LiveItemAbstract_Id 
+       INNER JOIN Request r ON li.FK_Request_Id = r.PK_ID 
+       LEFT JOIN Scaling s ON li.FK_Scaling_Id = s.PK_ID 
+       LEFT JOIN ClassName c ON s.FK_ClassName_Id = c.PK_ClassNameID 
+       LEFT JOIN NameSpace n ON c.FK_NameSpace_Id = n.PK_NameSpaceID 
+       LEFT JOIN DLLName d ON n.FK_DLLName_Id = d.PK_DLLNameID 
     WHERE e.PK_EcuId = @EcuId
        AND LidArrayPosition IN ($LIDS$) 
-    ORDER BY li.Mnemonic";
+    ORDER BY la.Mnemonic";
 
         /// <summary>
         /// Returns a count only. Zero means the ECU has no rows in EcuSupportedLiveItem.
