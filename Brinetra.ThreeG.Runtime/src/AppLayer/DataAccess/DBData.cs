@@ -2936,9 +2936,9 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.DataAccess
             // With several rows the last one wins.
             while (results.Read())
             {
-                assClass = new AssemblyClassData((string)results["DLL"],
-                                                 (string)results["NameSpace"],
-                                                 (string)results["Class"]);
+                assClass = new AssemblyClassData(GetStringByOrdinalHelper(results, "DLL", null),
+                                                 GetStringByOrdinalHelper(results, "NameSpace", null),
+                                                 GetStringByOrdinalHelper(results, "Class", null));
                     
             }
 
@@ -3567,9 +3567,9 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.DataAccess
         AssemblyClassData UnPackAssemblyClassData(IDataReader rdr)
         {
             return new AssemblyClassData(
-                (string)rdr["DLL"],
-                (string)rdr["NameSpace"],
-                (string)rdr["Class"]);
+                GetStringByOrdinalHelper(rdr, "DLL", null),
+                GetStringByOrdinalHelper(rdr, "NameSpace", null),
+                GetStringByOrdinalHelper(rdr, "Class", null));
         }
 
         public MenuData GetTopLevelList()
