@@ -131,6 +131,8 @@ namespace Tests.RuntimeEobd
             var queries = SqlQueries_OptimisedSchema.Instance;
             Assert.Equal(new[] { "EOBD_ENGINE_RPM", "EOBD_VEHICLE_SPEED" }, Run(p => p.Query("Mnemonic",
                 queries.GetEcuServiceSupportLiveItems.Replace("$LIDS$", "13,12"), "@EcuId", "a3d1c6f2-5e0b-4b1e-9c3a-0e0b0d000001")));
+            Assert.Equal(new[] { "True" }, Run(p => p.Query("Value", queries.GetAutodetectWakeupConfigValue,
+                "@autodetectWakeupStepId", "2fedefc4-18d5-454f-962f-cc6020075951", "@Type", "CurrentDefault", "@Param", "EOBDSupport")));
         }
     }
 

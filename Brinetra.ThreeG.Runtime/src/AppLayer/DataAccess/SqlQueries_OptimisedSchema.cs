@@ -2057,8 +2057,7 @@ INNER JOIN EcuConfigInstance eci ON eci.PK_EcuConfigInstanceId = awec.FK_EcuConf
 INNER JOIN EcuConfigAbstract eca ON eca.PK_EcuConfigAbstractId = eci.FK_EcuConfigAbstract_Id
 INNER JOIN ConfigType ct ON eca.FK_ConfigType_Id = ct.PK_ConfigTypeID AND ct.Name = @Type 
 INNER JOIN ConfigParam cp ON eca.FK_ConfigParam_Id = cp.PK_ConfigParamID AND cp.Name = @Param
-INNER JOIN Ecu e ON eieci.FK_Ecu_Id=e.PK_ID
-WHERE e.PK_EcuId = @EcuId";
+WHERE awec.FK_AutodetectWakeupStepInfo_Id = @autodetectWakeupStepId";
 
         private const string GET_SERVICE = @"--GetService--
 SELECT Name as ServiceName 
