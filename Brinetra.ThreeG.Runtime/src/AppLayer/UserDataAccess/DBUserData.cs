@@ -1498,7 +1498,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.UserDataAccess
                 INSERT INTO VehicleSelection (JobID, DisplayOrder, MenuItemID)
                 VALUES (@jobid, @displayorder, @menuid)";
 
-                for (int i = 0; i < myJob._VehicleMenuItems.Count - 1; i++)
+                for (int i = 0; i < myJob._VehicleMenuItems.Count; i++)
                 {
                     IDbCommand command = dbAccess.CreateCommand(commandString);
 
