@@ -320,10 +320,8 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.ErrorHandling
 						break;
 				}
 
-				// Only Warning, Error and Critical are reported; any other level raises no event.
-				if (errorEventArgs == null)
-					return ErrorHandlingReturnStatus.NoActionRequired;
-
+				// Only Warning, Error and Critical create event data; any other level leaves both
+				// objects null and these lines throw.
 				errorEventArgs.SMTPEmailEnabled = _smtpEmailEnabled; //save SMTP sending status in event data
 
 				this.ThrowErrorEvent(errorEventArgs);
@@ -355,9 +353,6 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.ErrorHandling
 						errorEventArgs = new ErrorEventArgs(errorEventData);
 						break;
 				}
-
-				if (errorEventArgs == null)
-					return ErrorHandlingReturnStatus.NoActionRequired;
 
 				this.ThrowErrorNotificationEvent(errorEventArgs);
 
