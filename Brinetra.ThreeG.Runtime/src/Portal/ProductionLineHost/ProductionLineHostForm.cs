@@ -845,8 +845,8 @@ namespace Brinetra.ThreeG.Runtime.Portal.ProductionLineHost
             var tempPath = new System.Text.StringBuilder();
 
             string dataPath = Assembly.GetExecutingAssembly().Location;
-            // Removes the executable's file name, leaving its folder without a trailing backslash.
-            dataPath = dataPath.Remove(dataPath.LastIndexOf('\\'));
+            // This assembly's folder, without a trailing separator.
+            dataPath = Path.GetDirectoryName(dataPath);
 
             tempPath.Append(dataPath);
             tempPath.Append(@"\Data\ErrorFiles\");
