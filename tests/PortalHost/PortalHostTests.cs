@@ -43,6 +43,13 @@ namespace Tests.PortalHost
         public override void OnPrintScreen() => Printed++;
     }
 
+    /// <summary>A production-line plug-in tab that reports an error while the host loads it.</summary>
+    public class ProductionLineFailingTab : ProductionLinePlugInBase
+    {
+        public ProductionLineFailingTab() =>
+            ErrorHandlingModel.Instance.HandleError(new Error(null, ErrorLevel.Error, ErrorNumberType.AppLayerCommsFnc, "Lost the vehicle"));
+    }
+
     /// <summary>A control that is not a plug-in.</summary>
     public class PlainTab : UserControl
     {
@@ -256,6 +263,15 @@ namespace Tests.PortalHost
             const string plain = "<TabInfo Name='Plain' TypeName='Tests,Tests.PortalHost.PlainTab' TabPhrase='PLAIN_TAB' Visible='true' Enable='true'/>";
             const string print = "<TabInfo Name='Print Tab' TypeName='Tests,Tests.PortalHost.ProductionLinePrintTab' TabPhrase='PRINT_TAB' Visible='true' Enable='true'/>";
             Assert.Equal(new[] { "1", "MessageBoxForm: Not an SELLATIX Plugin" }, Run(plain + print, p => p.PrintFromTheProductionLineHeader(), "ProductionLineHost"));
+        }
+
+        /// <summary>An error raised while the production-line host loads its tabs, before it is shown, is shown in its error form.</summary>
+        [Fact]
+        public void TheProductionLineHostShowsAnErrorRaisedWhileItsTabsLoad()
+        {
+            const string failing = "<TabInfo Name='Failing' TypeName='Tests,Tests.PortalHost.ProductionLineFailingTab' TabPhrase='FAILING_TAB' Visible='true' Enable='true'/>";
+            const string print = "<TabInfo Name='Print Tab' TypeName='Tests,Tests.PortalHost.ProductionLinePrintTab' TabPhrase='PRINT_TAB' Visible='true' Enable='true'/>";
+            Assert.Equal(new[] { "1", "ExpandingForm: Communication and Device Errors" }, Run(print + failing, p => p.PrintFromTheProductionLineHeader(), "ProductionLineHost"));
         }
 
         [Fact]

@@ -794,8 +794,10 @@ namespace Brinetra.ThreeG.Runtime.Portal.ProductionLineHost
 
             var url = ChangeState(_eventData);
 
-            // _expandingErrorForm is created in the Shown handler, so these handlers depend on the
-            // form having been shown.
+            // _expandingErrorForm is created in the Shown handler; an error raised before then,
+            // such as while the tabs load, creates it here.
+            if (_expandingErrorForm == null)
+                _expandingErrorForm = new ExpandingForm(this);
             _expandingErrorForm.InitialiseErrorForm(url, e.ErrorEventData);
             // The error form is placed just below the header panel and fills the rest of the
             // host's height.
@@ -814,6 +816,9 @@ namespace Brinetra.ThreeG.Runtime.Portal.ProductionLineHost
                 Invoke(new EventHandler<ErrorEventArgs>(_ehmInstance_ErrorNotificationEvent), new object[] { sender, e });
                 return;
             }
+
+            if (_expandingErrorForm == null)
+                _expandingErrorForm = new ExpandingForm(this);
 
             // Only one notification is shown at a time. The state is set before ShowDialog, so
             // notifications arriving while the dialog is displayed are dropped.
