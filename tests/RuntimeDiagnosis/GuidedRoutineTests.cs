@@ -160,6 +160,17 @@ namespace Tests.RuntimeDiagnosis
         }
 
         [Fact]
+        public void AnEntryMatchingALaterAlternativeOfItsPatternIsValid()
+        {
+            DataEntryElement element = EntryWithVariables();
+            element.ValidationRegularExpression = "A|ABC";
+            element.Tag = new TextBox { Text = "ABC" };
+            Assert.True(element.IsValid());
+            ((TextBox)element.Tag).Text = "AB";
+            Assert.False(element.IsValid());
+        }
+
+        [Fact]
         public void ADynamicLengthAsciiMaskHasOneCharacterPerLength()
         {
             DataEntryElement element = EntryWithVariables(new Variable("@Length", Variable.VariableType.Int, "4"));

@@ -234,14 +234,10 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.GuidedRoutine.GuidedRoutineFramework.
                     valid = rx.IsMatch(value);
                     if (valid)
                     {
-                        // IsMatch alone accepts a partial match, so the first match must span the
-                        // entire value. The first match must also start at 0, because its length
-                        // equals the value's length.
-                        foreach (Match m in rx.Matches(value))
-                        {
-                            valid = m.Length == value.Length;
-                            break;  // only need to check one entry.
-                        }
+                        // IsMatch alone accepts a partial match, so the whole value must also
+                        // match the pattern anchored at both ends (the first match can be a shorter
+                        // alternative, as "A" of "A|ABC" in "ABC").
+                        valid = Regex.IsMatch(value, @"\A(?:" + pattern + @")\z");
                     }
                 }
                 catch
