@@ -84,6 +84,38 @@ namespace Tests.RuntimeEobd
                 }
             }
 
+            /// <summary>Runs read with the J2534 stand-in as the VCI, then closes the comms.</summary>
+            static T WithVci<T>(string passThruRegistry, Func<T> read)
+            {
+                RuntimeDiagnosis.VehicleSelectionTests.Program.UseVci(Comms.J2534StandIn.Name, passThruRegistry);
+                try
+                {
+                    return read();
+                }
+                finally
+                {
+                    SessionManager.Instance.CloseAllComms();
+                    DeviceFactory.Instance.ClearDownDevices();
+                }
+            }
+
+            static EcuIdentificationModel IdentificationOf(string mnemonic)
+            {
+                bool listed;
+                var model = new EcuIdentificationModel { ECUID = DBData.Instance.GetECUFromMnemonic(mnemonic).Id };
+                model.ObtainEcuIdentList(out listed);
+                return model;
+            }
+
+            /// <summary>The EOBD system's identification shown, its CVN typed as an assigned string that does not split in two.</summary>
+            public string[] ReadAnUndecodableItem(string passThruRegistry) => WithVci(passThruRegistry, () =>
+            {
+                var model = IdentificationOf("SYSTEM_EOBD");
+                model.EcuIdentList.Single(i => i.Mnemonic == "IDENT_CVN").DataType = "ASSIGNEDSTRING";
+                model.ReadEcuIdentInfo();
+                return model.IdentDisplayDict.Select(pair => pair.Key + ": " + pair.Value).ToArray();
+            });
+
             public object[] ReadMissingRows()
             {
                 var db = DBData.Instance;
@@ -135,6 +167,13 @@ namespace Tests.RuntimeEobd
             Comms.J2534StandIn.Register();
             Assert.Equal(new[] { "InvalidOperationException", "True", "1BR1N3TRA0S101234", "ArgumentException", "True" },
                 RuntimeEobdTests.Run(p => p.ReadIdentificationAfterAFailure(Comms.J2534StandIn.RegistryName)));
+        }
+
+        [Fact]
+        public void AnUndecodableItemIsShownAsNA()
+        {
+            Comms.J2534StandIn.Register();
+            Assert.Contains("Calibration verification number: NA", RuntimeEobdTests.Run(p => p.ReadAnUndecodableItem(Comms.J2534StandIn.RegistryName)));
         }
     }
 }

@@ -486,7 +486,8 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
 						}
 						else
 						{
-							if (decoder.GetType() == typeof(AssignedStringDecoder))
+							// A failed lookup or decode leaves "NA" under the item's description
+							if (decoder is AssignedStringDecoder && assignmentList.Count == 2)
 							{
 								_identDisplayDict.Add(assignmentList[0], assignmentList[1]);
 							}
