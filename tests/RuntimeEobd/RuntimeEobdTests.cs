@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using Brinetra.ThreeG.Runtime.AppLayer.DataAccess;
@@ -116,6 +117,8 @@ namespace Tests.RuntimeEobd
                 return model.IdentDisplayDict.Select(pair => pair.Key + ": " + pair.Value).ToArray();
             });
 
+            public int CountIdentItemsOfTheDefaultInstance() => IdentificationOf("SYSTEM_EOBD").EcuIdentList.Count;
+
             public object[] ReadMissingRows()
             {
                 var db = DBData.Instance;
@@ -129,11 +132,37 @@ namespace Tests.RuntimeEobd
         internal static T Run<T>(Func<Program, T> job) =>
             ProgramDomain.Run("<configuration>" + ProgramDomain.ShippedDatabase + "</configuration>", job);
 
+        /// <summary>Runs job in a program whose database is a copy of the shipped one, changed by sql.</summary>
+        internal static T RunOnACopy<T>(string sql, Func<Program, T> job)
+        {
+            string copy = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".db");
+            File.Copy(Path.Combine(ProgramDomain.Bin, "ThreeGData.db"), copy, true);
+            try
+            {
+                using (var connection = new SQLiteConnection("Data Source=" + copy))
+                {
+                    connection.Open();
+                    new SQLiteCommand(sql, connection).ExecuteNonQuery();
+                }
+                return ProgramDomain.Run("<configuration>" + ProgramDomain.ShippedDatabase.Replace("|DataDirectory|ThreeGData.db", copy) + "</configuration>", job);
+            }
+            finally
+            {
+                File.Delete(copy);
+            }
+        }
+
         [Fact]
         public void TheShippedDatabaseHoldsTheEobdSystem()
         {
             Assert.Equal(new[] { "SYSTEM_EOBD", "True", "P0301", "Cylinder 1 misfire detected", "Engine speed", "1726", "EOBDServices" },
                          Run(p => p.ReadEobdSystem()));
+        }
+
+        [Fact]
+        public void EachInstanceListsOnlyItsOwnIdentItems()
+        {
+            Assert.Equal(4, RunOnACopy("INSERT INTO EcuLink VALUES (1, 2, 1)", p => p.CountIdentItemsOfTheDefaultInstance()));
         }
 
         [Fact]

@@ -576,9 +576,10 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
 				foreach (Guid ecuGuid in _database.GetEcus(ECUID).Values)
 				{
 					var ecu = _database.GetECU(ecuGuid);
-					// identDataList is never cleared, so each instance's list also holds the items
-					// of every instance before it.
-					identDataList.AddRange(_database.GetEcuIdentItems(ecuGuid));
+					// identDataList gathers the items of every instance for the count; each
+					// instance's list holds only its own.
+					var instanceDataList = _database.GetEcuIdentItems(ecuGuid);
+					identDataList.AddRange(instanceDataList);
 					_ecuSystemName = LanguageManager.Instance.GetString(ecu.NameText.Mnemonic);
 					if (_ecuSystemName == "Condition Based Servicing")
 					{
@@ -588,7 +589,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
 					lastCount = identDataList.Count;
 
 	                _ecuIdentList = new List<EcuIdentItem>();
-	                foreach (EcuIdentData data in identDataList)
+	                foreach (EcuIdentData data in instanceDataList)
 	                {
 	                    // translation of text and conversion to ident item
 	                    data.ItemText.Text = LanguageManager.Instance.GetString(data.ItemText.Mnemonic);
