@@ -281,17 +281,22 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
                 if (err == null)
                 {
                     double val = new double();
+                    Error first = null;
+                    bool anyRead = false;
                     foreach (KeyValuePair<int, LiveDataItem> pair in _liveDataItemList)
                     {
                         // The value goes to val but is unused here; decoding uses the item's own
-                        // fields. err holds only the last item's result, so a failure earlier in
-                        // the loop is hidden by a later success.
+                        // fields. As for the raw identity items, the first failure is returned
+                        // only when no item could be read.
                         err = _ecuSystem.Services.ReadDataItem(pair.Value, out val);
                         if (err == null)
                         {
+                            anyRead = true;
                             DecodeLiveDataItem(pair.Value);
                         }
+                        first = first ?? err;
                     }
+                    err = anyRead ? null : first;
                 }
             }
 
