@@ -117,6 +117,19 @@ namespace Tests.RuntimeEobd
                 return model.IdentDisplayDict.Select(pair => pair.Key + ": " + pair.Value).ToArray();
             });
 
+            /// <summary>
+            /// Reads the identification of an EOBD instance that answers no identification request:
+            /// the system of each result (none from a plain read), and the read's error.
+            /// </summary>
+            public string[] ReadUnansweredIdentification(string passThruRegistry) => WithVci(passThruRegistry, () =>
+            {
+                var model = IdentificationOf("ECU_NAME_INSTANCE_SYSTEM_EOBD");
+                var results = new List<string>();
+                model.ecuIdentReadEvent += (sender, e) => results.Add(e.Ecu ?? "none");
+                results.Add(model.ReadEcuIdentInfo()?.ErrorDescription ?? "no error");
+                return results.ToArray();
+            });
+
             public int CountIdentItemsOfTheDefaultInstance() => IdentificationOf("SYSTEM_EOBD").EcuIdentList.Count;
 
             public object[] ReadMissingRows()
@@ -203,6 +216,16 @@ namespace Tests.RuntimeEobd
         {
             Comms.J2534StandIn.Register();
             Assert.Contains("Calibration verification number: NA", RuntimeEobdTests.Run(p => p.ReadAnUndecodableItem(Comms.J2534StandIn.RegistryName)));
+        }
+
+        /// <summary>An EOBD instance's failed read is shown, as no valid identification.</summary>
+        [Fact]
+        public void AnUnansweredEobdReadGivesAResult()
+        {
+            Comms.J2534StandIn.Register();
+            Assert.Equal(new[] { "none", "no error" }, RuntimeEobdTests.RunOnACopy(
+                "UPDATE Ecu SET Mnemonic = 'ECU_NAME_INSTANCE_SYSTEM_EOBD' WHERE PK_ID = 1; UPDATE Request SET Address = '22 F1 99' WHERE Address LIKE '09 %'",
+                p => p.ReadUnansweredIdentification(Comms.J2534StandIn.RegistryName)));
         }
     }
 }

@@ -248,7 +248,8 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
                         }
                         else
                         {
-                            // Decode Ident data
+                            // Decode Ident data; an EOBD unit's read error is dropped here
+                            err = null;
                             DecodeIdentInfo();
                         }
                     }
