@@ -118,8 +118,9 @@ namespace Tests.RuntimeEobd
             });
 
             /// <summary>
-            /// Reads the identification of an EOBD instance that answers no identification request:
-            /// the system of each result (none from a plain read), and the read's error.
+            /// Reads the identification of an EOBD instance that answers no identification request,
+            /// then all its identification twice: the system of each result (none from a plain read),
+            /// and the plain read's error.
             /// </summary>
             public string[] ReadUnansweredIdentification(string passThruRegistry) => WithVci(passThruRegistry, () =>
             {
@@ -127,6 +128,8 @@ namespace Tests.RuntimeEobd
                 var results = new List<string>();
                 model.ecuIdentReadEvent += (sender, e) => results.Add(e.Ecu ?? "none");
                 results.Add(model.ReadEcuIdentInfo()?.ErrorDescription ?? "no error");
+                for (int i = 0; i < 2; i++)
+                    model.ReadAllEcuInfo(new[] { "ECU_NAME_INSTANCE_SYSTEM_EOBD" });
                 return results.ToArray();
             });
 
@@ -218,12 +221,12 @@ namespace Tests.RuntimeEobd
             Assert.Contains("Calibration verification number: NA", RuntimeEobdTests.Run(p => p.ReadAnUndecodableItem(Comms.J2534StandIn.RegistryName)));
         }
 
-        /// <summary>An EOBD instance's failed read is shown, as no valid identification.</summary>
+        /// <summary>An EOBD instance's failed read is shown, as no valid identification, and each read gives one result.</summary>
         [Fact]
-        public void AnUnansweredEobdReadGivesAResult()
+        public void AnUnansweredEobdReadGivesOneResultEach()
         {
             Comms.J2534StandIn.Register();
-            Assert.Equal(new[] { "none", "no error" }, RuntimeEobdTests.RunOnACopy(
+            Assert.Equal(new[] { "none", "no error", "ECU_NAME_INSTANCE_SYSTEM_EOBD", "ECU_NAME_INSTANCE_SYSTEM_EOBD" }, RuntimeEobdTests.RunOnACopy(
                 "UPDATE Ecu SET Mnemonic = 'ECU_NAME_INSTANCE_SYSTEM_EOBD' WHERE PK_ID = 1; UPDATE Request SET Address = '22 F1 99' WHERE Address LIKE '09 %'",
                 p => p.ReadUnansweredIdentification(Comms.J2534StandIn.RegistryName)));
         }

@@ -186,8 +186,8 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
                     {
                         if ((err = ReadAllEcuIdentItems(ecuMnemonics)) == null)
                         {
-                            // The handler is removed only on success; after a failure it stays
-                            // attached to the last unit system.
+                            // Each unit's system lost the handler after its own read; this finds
+                            // none left to remove.
                             _ecuSystem.Services.EcuIdentUpdateEvent -= Services_EcuIdentUpdateEvent;
                         }
                     }
@@ -415,9 +415,8 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
                         {
                             if ((err = ObtainECUSystem(ecuGuid)) == null)
                             {
-                                // A handler is added on every pass, so a retry or a second unit
-                                // sharing the same system object raises the update event more than
-                                // once.
+                                // The handler stays on this unit's system for this pass only; the
+                                // finally below removes it.
                                 _ecuSystem.Services.EcuIdentUpdateEvent += Services_EcuIdentUpdateEvent;
 
                                 // Reset ident list to empty and load new
@@ -438,6 +437,13 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
                     catch (Exception e)
                     {
                         retry = TryHandleError(new Error(e, ErrorLevel.NonCritical, ErrorNumberType.ThreeG_AppError, "ReadAllEcuIdentItems Unknown Exception", string.Empty));
+                    }
+                    finally
+                    {
+                        if (_ecuSystem != null)
+                        {
+                            _ecuSystem.Services.EcuIdentUpdateEvent -= Services_EcuIdentUpdateEvent;
+                        }
                     }
                 }
             }
