@@ -541,9 +541,9 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
                 // need to reverse the response if supplied as little endian
                 if (item.IsLittleEndian)
                 {
-                    // Reverses the payload array in place, so each decode of the same item flips
-                    // its byte order again.
-                    Array.Reverse(tmpVal);
+                    // A reversed copy, so the item's stored payload keeps its order for a later
+                    // decode.
+                    tmpVal = Enumerable.Reverse(tmpVal).ToArray();
                 }
 
                 switch (item.DataType.ToUpper())
