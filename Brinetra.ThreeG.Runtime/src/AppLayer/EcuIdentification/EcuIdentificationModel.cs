@@ -260,7 +260,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
                 }
                 catch (Exception e)
                 {
-                    retry = TryHandleError(new Error(e, ErrorLevel.NonCritical, ErrorNumberType.ThreeG_AppError, "ReadEcuIdentItems Unknown Exception", string.Empty));
+                    retry = TryHandleError(err = new Error(e, ErrorLevel.NonCritical, ErrorNumberType.ThreeG_AppError, "ReadEcuIdentItems Unknown Exception", string.Empty));
                 }
             }
             while (retry);
@@ -436,7 +436,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
                     }}
                     catch (Exception e)
                     {
-                        retry = TryHandleError(new Error(e, ErrorLevel.NonCritical, ErrorNumberType.ThreeG_AppError, "ReadAllEcuIdentItems Unknown Exception", string.Empty));
+                        retry = TryHandleError(err = new Error(e, ErrorLevel.NonCritical, ErrorNumberType.ThreeG_AppError, "ReadAllEcuIdentItems Unknown Exception", string.Empty));
                     }
                     finally
                     {
