@@ -133,6 +133,9 @@ namespace Tests.RuntimeEobd
                 return results.ToArray();
             });
 
+            public string ReadAllIdentification(string passThruRegistry) =>
+                WithVci(passThruRegistry, () => IdentificationOf("SYSTEM_EOBD").ReadAllEcuInfo(new[] { "SYSTEM_EOBD" })?.ErrorDescription ?? "no error");
+
             public int CountIdentItemsOfTheDefaultInstance() => IdentificationOf("SYSTEM_EOBD").EcuIdentList.Count;
 
             public object[] ReadMissingRows()
@@ -229,6 +232,14 @@ namespace Tests.RuntimeEobd
             Assert.Equal(new[] { "none", "no error", "ECU_NAME_INSTANCE_SYSTEM_EOBD", "ECU_NAME_INSTANCE_SYSTEM_EOBD" }, RuntimeEobdTests.RunOnACopy(
                 "UPDATE Ecu SET Mnemonic = 'ECU_NAME_INSTANCE_SYSTEM_EOBD' WHERE PK_ID = 1; UPDATE Request SET Address = '22 F1 99' WHERE Address LIKE '09 %'",
                 p => p.ReadUnansweredIdentification(Comms.J2534StandIn.RegistryName)));
+        }
+
+        [Fact]
+        public void AllIdentificationOfASystemWithoutIdentItemsIsNothing()
+        {
+            Comms.J2534StandIn.Register();
+            Assert.Equal("no error", RuntimeEobdTests.RunOnACopy("DELETE FROM EcuInstanceInformationItemInstance WHERE FK_Ecu_Id = 1",
+                p => p.ReadAllIdentification(Comms.J2534StandIn.RegistryName)));
         }
     }
 }

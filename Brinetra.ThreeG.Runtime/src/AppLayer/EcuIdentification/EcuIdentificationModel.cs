@@ -424,8 +424,10 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
                                 {
                                     err = _ecuSystem.Services.ReadEcuIdentItems(_ecuIdentList);
                                 }
-                                else
+                                else if (err != null)
                                 {
+                                    // Only an error is handled: a unit without identity items has
+                                    // nothing to read
                                     retry = TryHandleError(err);
                                 }
                             }
