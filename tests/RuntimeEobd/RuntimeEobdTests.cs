@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using Brinetra.ThreeG.Runtime.AppLayer.DataAccess;
@@ -85,6 +86,59 @@ namespace Tests.RuntimeEobd
                 }
             }
 
+            /// <summary>Runs read with the J2534 stand-in as the VCI, then closes the comms.</summary>
+            static T WithVci<T>(string passThruRegistry, Func<T> read)
+            {
+                RuntimeDiagnosis.VehicleSelectionTests.Program.UseVci(Comms.J2534StandIn.Name, passThruRegistry);
+                try
+                {
+                    return read();
+                }
+                finally
+                {
+                    SessionManager.Instance.CloseAllComms();
+                    DeviceFactory.Instance.ClearDownDevices();
+                }
+            }
+
+            static EcuIdentificationModel IdentificationOf(string mnemonic)
+            {
+                bool listed;
+                var model = new EcuIdentificationModel { ECUID = DBData.Instance.GetECUFromMnemonic(mnemonic).Id };
+                model.ObtainEcuIdentList(out listed);
+                return model;
+            }
+
+            /// <summary>The EOBD system's identification shown, its CVN typed as an assigned string that does not split in two.</summary>
+            public string[] ReadAnUndecodableItem(string passThruRegistry) => WithVci(passThruRegistry, () =>
+            {
+                var model = IdentificationOf("SYSTEM_EOBD");
+                model.EcuIdentList.Single(i => i.Mnemonic == "IDENT_CVN").DataType = "ASSIGNEDSTRING";
+                model.ReadEcuIdentInfo();
+                return model.IdentDisplayDict.Select(pair => pair.Key + ": " + pair.Value).ToArray();
+            });
+
+            /// <summary>
+            /// Reads the identification of an EOBD instance that answers no identification request,
+            /// then all its identification twice: the system of each result (none from a plain read),
+            /// and the plain read's error.
+            /// </summary>
+            public string[] ReadUnansweredIdentification(string passThruRegistry) => WithVci(passThruRegistry, () =>
+            {
+                var model = IdentificationOf("ECU_NAME_INSTANCE_SYSTEM_EOBD");
+                var results = new List<string>();
+                model.ecuIdentReadEvent += (sender, e) => results.Add(e.Ecu ?? "none");
+                results.Add(model.ReadEcuIdentInfo()?.ErrorDescription ?? "no error");
+                for (int i = 0; i < 2; i++)
+                    model.ReadAllEcuInfo(new[] { "ECU_NAME_INSTANCE_SYSTEM_EOBD" });
+                return results.ToArray();
+            });
+
+            public string ReadAllIdentification(string passThruRegistry) =>
+                WithVci(passThruRegistry, () => IdentificationOf("SYSTEM_EOBD").ReadAllEcuInfo(new[] { "SYSTEM_EOBD" })?.ErrorDescription ?? "no error");
+
+            public int CountIdentItemsOfTheDefaultInstance() => IdentificationOf("SYSTEM_EOBD").EcuIdentList.Count;
+
             public object[] ReadMissingRows()
             {
                 var db = DBData.Instance;
@@ -112,11 +166,37 @@ namespace Tests.RuntimeEobd
         internal static T Run<T>(Func<Program, T> job) =>
             ProgramDomain.Run("<configuration>" + ProgramDomain.ShippedDatabase + "</configuration>", job);
 
+        /// <summary>Runs job in a program whose database is a copy of the shipped one, changed by sql.</summary>
+        internal static T RunOnACopy<T>(string sql, Func<Program, T> job)
+        {
+            string copy = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".db");
+            File.Copy(Path.Combine(ProgramDomain.Bin, "ThreeGData.db"), copy, true);
+            try
+            {
+                using (var connection = new SQLiteConnection("Data Source=" + copy))
+                {
+                    connection.Open();
+                    new SQLiteCommand(sql, connection).ExecuteNonQuery();
+                }
+                return ProgramDomain.Run("<configuration>" + ProgramDomain.ShippedDatabase.Replace("|DataDirectory|ThreeGData.db", copy) + "</configuration>", job);
+            }
+            finally
+            {
+                File.Delete(copy);
+            }
+        }
+
         [Fact]
         public void TheShippedDatabaseHoldsTheEobdSystem()
         {
             Assert.Equal(new[] { "SYSTEM_EOBD", "True", "P0301", "Cylinder 1 misfire detected", "Engine speed", "1726", "EOBDServices" },
                          Run(p => p.ReadEobdSystem()));
+        }
+
+        [Fact]
+        public void EachInstanceListsOnlyItsOwnIdentItems()
+        {
+            Assert.Equal(4, RunOnACopy("INSERT INTO EcuLink VALUES (1, 2, 1)", p => p.CountIdentItemsOfTheDefaultInstance()));
         }
 
         [Fact]
@@ -160,6 +240,31 @@ namespace Tests.RuntimeEobd
             Comms.J2534StandIn.Register();
             Assert.Equal(new[] { "InvalidOperationException", "True", "1BR1N3TRA0S101234", "ArgumentException", "True" },
                 RuntimeEobdTests.Run(p => p.ReadIdentificationAfterAFailure(Comms.J2534StandIn.RegistryName)));
+        }
+
+        [Fact]
+        public void AnUndecodableItemIsShownAsNA()
+        {
+            Comms.J2534StandIn.Register();
+            Assert.Contains("Calibration verification number: NA", RuntimeEobdTests.Run(p => p.ReadAnUndecodableItem(Comms.J2534StandIn.RegistryName)));
+        }
+
+        /// <summary>An EOBD instance's failed read is shown, as no valid identification, and each read gives one result.</summary>
+        [Fact]
+        public void AnUnansweredEobdReadGivesOneResultEach()
+        {
+            Comms.J2534StandIn.Register();
+            Assert.Equal(new[] { "none", "no error", "ECU_NAME_INSTANCE_SYSTEM_EOBD", "ECU_NAME_INSTANCE_SYSTEM_EOBD" }, RuntimeEobdTests.RunOnACopy(
+                "UPDATE Ecu SET Mnemonic = 'ECU_NAME_INSTANCE_SYSTEM_EOBD' WHERE PK_ID = 1; UPDATE Request SET Address = '22 F1 99' WHERE Address LIKE '09 %'",
+                p => p.ReadUnansweredIdentification(Comms.J2534StandIn.RegistryName)));
+        }
+
+        [Fact]
+        public void AllIdentificationOfASystemWithoutIdentItemsIsNothing()
+        {
+            Comms.J2534StandIn.Register();
+            Assert.Equal("no error", RuntimeEobdTests.RunOnACopy("DELETE FROM EcuInstanceInformationItemInstance WHERE FK_Ecu_Id = 1",
+                p => p.ReadAllIdentification(Comms.J2534StandIn.RegistryName)));
         }
     }
 }

@@ -186,8 +186,8 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
                     {
                         if ((err = ReadAllEcuIdentItems(ecuMnemonics)) == null)
                         {
-                            // The handler is removed only on success; after a failure it stays
-                            // attached to the last unit system.
+                            // Each unit's system lost the handler after its own read; this finds
+                            // none left to remove.
                             _ecuSystem.Services.EcuIdentUpdateEvent -= Services_EcuIdentUpdateEvent;
                         }
                     }
@@ -248,7 +248,8 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
                         }
                         else
                         {
-                            // Decode Ident data
+                            // Decode Ident data; an EOBD unit's read error is dropped here
+                            err = null;
                             DecodeIdentInfo();
                         }
                     }
@@ -259,7 +260,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
                 }
                 catch (Exception e)
                 {
-                    retry = TryHandleError(new Error(e, ErrorLevel.NonCritical, ErrorNumberType.ThreeG_AppError, "ReadEcuIdentItems Unknown Exception", string.Empty));
+                    retry = TryHandleError(err = new Error(e, ErrorLevel.NonCritical, ErrorNumberType.ThreeG_AppError, "ReadEcuIdentItems Unknown Exception", string.Empty));
                 }
             }
             while (retry);
@@ -281,17 +282,22 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
                 if (err == null)
                 {
                     double val = new double();
+                    Error first = null;
+                    bool anyRead = false;
                     foreach (KeyValuePair<int, LiveDataItem> pair in _liveDataItemList)
                     {
                         // The value goes to val but is unused here; decoding uses the item's own
-                        // fields. err holds only the last item's result, so a failure earlier in
-                        // the loop is hidden by a later success.
+                        // fields. As for the raw identity items, the first failure is returned
+                        // only when no item could be read.
                         err = _ecuSystem.Services.ReadDataItem(pair.Value, out val);
                         if (err == null)
                         {
+                            anyRead = true;
                             DecodeLiveDataItem(pair.Value);
                         }
+                        first = first ?? err;
                     }
+                    err = anyRead ? null : first;
                 }
             }
 
@@ -409,9 +415,8 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
                         {
                             if ((err = ObtainECUSystem(ecuGuid)) == null)
                             {
-                                // A handler is added on every pass, so a retry or a second unit
-                                // sharing the same system object raises the update event more than
-                                // once.
+                                // The handler stays on this unit's system for this pass only; the
+                                // finally below removes it.
                                 _ecuSystem.Services.EcuIdentUpdateEvent += Services_EcuIdentUpdateEvent;
 
                                 // Reset ident list to empty and load new
@@ -419,8 +424,10 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
                                 {
                                     err = _ecuSystem.Services.ReadEcuIdentItems(_ecuIdentList);
                                 }
-                                else
+                                else if (err != null)
                                 {
+                                    // Only an error is handled: a unit without identity items has
+                                    // nothing to read
                                     retry = TryHandleError(err);
                                 }
                             }
@@ -431,7 +438,14 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
                     }}
                     catch (Exception e)
                     {
-                        retry = TryHandleError(new Error(e, ErrorLevel.NonCritical, ErrorNumberType.ThreeG_AppError, "ReadAllEcuIdentItems Unknown Exception", string.Empty));
+                        retry = TryHandleError(err = new Error(e, ErrorLevel.NonCritical, ErrorNumberType.ThreeG_AppError, "ReadAllEcuIdentItems Unknown Exception", string.Empty));
+                    }
+                    finally
+                    {
+                        if (_ecuSystem != null)
+                        {
+                            _ecuSystem.Services.EcuIdentUpdateEvent -= Services_EcuIdentUpdateEvent;
+                        }
                     }
                 }
             }
@@ -486,7 +500,8 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
 						}
 						else
 						{
-							if (decoder.GetType() == typeof(AssignedStringDecoder))
+							// A failed lookup or decode leaves "NA" under the item's description
+							if (decoder is AssignedStringDecoder && assignmentList.Count == 2)
 							{
 								_identDisplayDict.Add(assignmentList[0], assignmentList[1]);
 							}
@@ -528,9 +543,9 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
                 // need to reverse the response if supplied as little endian
                 if (item.IsLittleEndian)
                 {
-                    // Reverses the payload array in place, so each decode of the same item flips
-                    // its byte order again.
-                    Array.Reverse(tmpVal);
+                    // A reversed copy, so the item's stored payload keeps its order for a later
+                    // decode.
+                    tmpVal = Enumerable.Reverse(tmpVal).ToArray();
                 }
 
                 switch (item.DataType.ToUpper())
@@ -575,9 +590,10 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
 				foreach (Guid ecuGuid in _database.GetEcus(ECUID).Values)
 				{
 					var ecu = _database.GetECU(ecuGuid);
-					// identDataList is never cleared, so each instance's list also holds the items
-					// of every instance before it.
-					identDataList.AddRange(_database.GetEcuIdentItems(ecuGuid));
+					// identDataList gathers the items of every instance for the count; each
+					// instance's list holds only its own.
+					var instanceDataList = _database.GetEcuIdentItems(ecuGuid);
+					identDataList.AddRange(instanceDataList);
 					_ecuSystemName = LanguageManager.Instance.GetString(ecu.NameText.Mnemonic);
 					if (_ecuSystemName == "Condition Based Servicing")
 					{
@@ -587,7 +603,7 @@ namespace Brinetra.ThreeG.Runtime.AppLayer.EcuIdentification
 					lastCount = identDataList.Count;
 
 	                _ecuIdentList = new List<EcuIdentItem>();
-	                foreach (EcuIdentData data in identDataList)
+	                foreach (EcuIdentData data in instanceDataList)
 	                {
 	                    // translation of text and conversion to ident item
 	                    data.ItemText.Text = LanguageManager.Instance.GetString(data.ItemText.Mnemonic);
